@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+using Object = UnityEngine.Object;
+using MyGUITools;
+
+
+[System.Serializable]
+public class GUIHelpController : UIComponent
+{	
+	public override void PostStart()
+	{	
+	}
+
+	public override void OnClick()
+	{
+		End();
+	}
+
+}
