@@ -36,7 +36,7 @@ public class AreaInfoListItemController : ListItemController{
 	/// <summary>
 	/// Clears any earlier callback so a reused item does not fire a previous handler.
 	/// </summary>
-	public override void Init(ArenaInfo arenaInfo){
+	public virtual void Init(ArenaInfo arenaInfo){
 		callback_ = null;
 		arenaInfo_ = arenaInfo;
 		RefreshContent();
@@ -45,7 +45,7 @@ public class AreaInfoListItemController : ListItemController{
 
 	}
 
-	public override void OnReplay(GameObject btnObject){
+	public virtual void OnReplay(GameObject btnObject){
 		LogReplayHelper helper = new LogReplayHelper(arenaInfo_, false);
 		helper.OnReplay();
 	}

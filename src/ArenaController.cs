@@ -108,7 +108,7 @@ public class ArenaController : UIRootComponent
         isStart = true;
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if (isStart == false) return;
 
@@ -121,7 +121,7 @@ public class ArenaController : UIRootComponent
     /////////////////////////////////////////////////////////
     // Control
 
-    public override void SetState(ArenaState state)
+    public virtual void SetState(ArenaState state)
     {
         // Re-entering the current state does nothing. That is what stops Update from sending a
         // fetch every frame while one is already pending.
@@ -160,7 +160,7 @@ public class ArenaController : UIRootComponent
         }
     }
 
-    public override void OnBuyCount()
+    public virtual void OnBuyCount()
     {
         // The price depends on how many attempts the player has already bought today.
         // BuyCountSuccess raises that count, so the next purchase is priced from the new count.
@@ -183,13 +183,13 @@ public class ArenaController : UIRootComponent
         	buyMoney));        
     }
 
-    public override void BuyCountCallback()
+    public virtual void BuyCountCallback()
     {
         SocketNetCommand cmd = new SocketNetCommand((short)SocketProtocal.ARENA_BUY_BATTLE_TIMES, new ArenaCallable<JsonValue>(BuyCountSuccess));
         SocketManager.GetInstance().Send(cmd);
     }
 
-    public override void BuyCountSuccess(JsonValue jsonData)
+    public virtual void BuyCountSuccess(JsonValue jsonData)
     {
         NetUtility.ProcessCurrency(jsonData, true);
         ArenaManager.GetInstance().SetBattleTimes(jsonData.Get("battleTimes").GetInt());
@@ -203,7 +203,7 @@ public class ArenaController : UIRootComponent
     }
 
 
-    public override void SendFetchEnemiesRequest()
+    public virtual void SendFetchEnemiesRequest()
     {
         SocketNetCommand cmd = new SocketNetCommand((short)SocketProtocal.ARENNA_QUERY, new ArenaCallable<JsonValue>(OnReceiveEnemies));
         // Sends the time of the previous fetch so the server can decide what is new since then.
@@ -211,7 +211,7 @@ public class ArenaController : UIRootComponent
         SocketManager.GetInstance().Send(cmd);
     }
 
-    public override void OnReceiveEnemies(JsonValue json)
+    public virtual void OnReceiveEnemies(JsonValue json)
     {
         // A missing "rank" becomes 0, which GetRankStr shows as "10000+".
         int rank = JsonUtility.GetInt(json, "rank", 0);
@@ -234,7 +234,7 @@ public class ArenaController : UIRootComponent
         OnReceiveArenaInfos(json.Get("arenaLogs"));
     }
 
-    public override void OnReceiveArenaInfos(JsonValue json)
+    public virtual void OnReceiveArenaInfos(JsonValue json)
     {
         // With no new logs the bar is still rebuilt from the records already held, so it never
         // keeps stale rows.
@@ -249,12 +249,12 @@ public class ArenaController : UIRootComponent
         }
     }
     
-    public override void OnQueryRewardFail(JsonValue json)
+    public virtual void OnQueryRewardFail(JsonValue json)
     {
         SetState(ArenaState.normal);
     }
 
-    public override void OnQueryReward(JsonValue json)
+    public virtual void OnQueryReward(JsonValue json)
     {
         // A null or missing reward clears the stored reward JSON. IsReward can then refuse a claim
         // before any request is sent.
@@ -295,13 +295,13 @@ public class ArenaController : UIRootComponent
         }
     }
 
-    public override void OnBattleFirst()
+    public virtual void OnBattleFirst()
     {
         // Attacks the first row. This throws when the enemy list is empty.
         OnStartBattle(enemyList_[0]);
     }
 
-    public override void OnStartBattle(ArenaEnemyItemController enemyItem)
+    public virtual void OnStartBattle(ArenaEnemyItemController enemyItem)
     {
         if (!ArenaManager.GetInstance().IsPermitArena())
         {
@@ -423,7 +423,7 @@ public class ArenaController : UIRootComponent
         enemyContainer_.Reposition();
     }
 
-    public override void OnMoreInfo()
+    public virtual void OnMoreInfo()
     {
         if(ArenaManager.GetInstance().GetArenaInfoCount() == 0)
         {
@@ -433,7 +433,7 @@ public class ArenaController : UIRootComponent
         ArenaInfoListUI.Create(preArenaInfoPanel_);
     }
 
-    public override void OnRefreshEnemies()
+    public virtual void OnRefreshEnemies()
     {
         if (ArenaManager.GetInstance().IsRequestRefresh())
         {
@@ -443,12 +443,12 @@ public class ArenaController : UIRootComponent
         WeakTipController.Create(LanguageManager.GetInstance().GetText(GlobalConfig.GetDialogLocalName("refreshFast")));
     }
 
-    public override void OnRank()
+    public virtual void OnRank()
     {
         RankListController.Create();
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         // Closing is blocked while a task is running, or before NextFrame has started the screen.
         if (ExecutionManager.GetInstance().HasTask()) return;
@@ -456,7 +456,7 @@ public class ArenaController : UIRootComponent
         End();
     }
 
-    public override void OnRequstReward()
+    public virtual void OnRequstReward()
     {
         // Nothing is sent unless the manager reports a reward to claim.
         if(!ArenaManager.GetInstance().IsReward())return;
@@ -471,7 +471,7 @@ public class ArenaController : UIRootComponent
         SocketManager.GetInstance().Send(cmd);
     }
 
-    public override void OnReward(JsonValue json)
+    public virtual void OnReward(JsonValue json)
     {
         this.StartCoroutine(rewardBtnAnim_.PlayRevertAnimation());
         rewardSound_.volume = 0;
@@ -484,7 +484,7 @@ public class ArenaController : UIRootComponent
         NetUtility.ProcessCurrency(json, true);
     }
 
-    public override void OnRewardFail(JsonValue json)
+    public virtual void OnRewardFail(JsonValue json)
     {
         int statusCode = NetUtility.GetStatusCode(json);
         // Only status 10000 clears the reward UI. Any other failure leaves the reward bar and
@@ -603,13 +603,13 @@ public class ArenaEnemyItemController : ListItemController
         return controller;
     }
 
-    public override void OnBattle()
+    public virtual void OnBattle()
     {
         if(callback_ == null) return;
         callback_.Call(new object[] { this });
     }
 
-    public override ArenaRankData GetEnemyData()
+    public virtual ArenaRankData GetEnemyData()
     {
         return enemyData_;
     }

@@ -22,7 +22,7 @@ public class ArenaInfoListUI : UIRootComponent
         return ArenaInfoList;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         ArenaInfo[] arenaInfos = ArenaManager.GetInstance().GetArenaInfoList();
         // Walks the list from last to first, so rows are created in the reverse of the manager's
@@ -49,7 +49,7 @@ public class ArenaInfoListUI : UIRootComponent
 
     }
 
-    public override void OnConfirm()
+    public virtual void OnConfirm()
     {
         EndWithMask();
     }

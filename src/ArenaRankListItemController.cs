@@ -43,24 +43,24 @@ public class ArenaRankListItemController : ListItemController
         return ariController as ArenaRankListItemController;
     }
 
-    public override ArenaRankData GetRankData()
+    public virtual ArenaRankData GetRankData()
     {
         return rankData_;
     }
 
-    public override void SetHideCallback(ICallable hideCallBack)
+    public virtual void SetHideCallback(ICallable hideCallBack)
     {
         hideCallBack_ = hideCallBack;
     }
     
-    public override void OnHide(GameObject hideObject)
+    public virtual void OnHide(GameObject hideObject)
     {
         // The callback receives this row as its only argument.
         if (null != hideCallBack_)
             hideCallBack_.Call(new object[] { this });
     }
 
-    public override void Init(ArenaRankData rankData, ICallable callback)
+    public virtual void Init(ArenaRankData rankData, ICallable callback)
     {
         rankData_ = rankData;
 

@@ -80,7 +80,7 @@ public class ArmamentLevelController : TabItemController
         return controller;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_next_level"), nextLabelTrans);
         NGUIUtility.SetLabelText(
@@ -141,7 +141,7 @@ public class ArmamentLevelController : TabItemController
     /// Checks run in a fixed order and only the first failing one shows a tip: player level cap,
     /// max level, coins, then consumable stock. No request is sent unless all pass.
     /// </summary>
-    public override void OnReinforce()
+    public virtual void OnReinforce()
     {
         if (currentItem_ == null) return;
 
@@ -232,7 +232,7 @@ public class ArmamentLevelController : TabItemController
             LanguageManager.GetInstance().GetText("dialog_armament_reinforce_fail_notify"));
     }
 
-    public override void OnSelectKnapsack()
+    public virtual void OnSelectKnapsack()
     {
         isUsingKnapsack = !isUsingKnapsack;
         RefreshKnapsack();

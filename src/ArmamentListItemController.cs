@@ -60,7 +60,7 @@ public class ArmamentListItemController : ListItemController
     /// <summary>
     /// The row starts unselected; ArmamentLevelController.SelectItem sets the highlight.
     /// </summary>
-    public override void Init(ArmamentItem item, Boo.Lang.ICallable callback)
+    public virtual void Init(ArmamentItem item, Boo.Lang.ICallable callback)
     {
         item_ = item;
         callback_ = callback;
@@ -68,7 +68,7 @@ public class ArmamentListItemController : ListItemController
         SetSelect(false);
     }
 
-    public override void Refresh()
+    public virtual void Refresh()
     {
         NGUIUtility.SetSprite(item_.GetIcon(), iconTrans);
         NGUIUtility.SetLabelText(string.Format(NAME_FORMAT, item_.GetName()), nameTrans);
@@ -119,12 +119,12 @@ public class ArmamentListItemController : ListItemController
         NGUITools.SetActive(bonusValueObj, true);
     }
 
-    public override void SetSelect(bool val)
+    public virtual void SetSelect(bool val)
     {
         NGUITools.SetActive(selectObj, val);
     }
 
-    public override ArmamentItem GetItem()
+    public virtual ArmamentItem GetItem()
     {
         return item_;
     }

@@ -91,7 +91,7 @@ public class ArmamentStepController : TabItemController
 	}
 
 	// 初始化
-	public override void Init ()
+	public virtual void Init ()
 	{
 		// 下一阶
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_next_step"), nextStepLabelTrans);
@@ -142,7 +142,7 @@ public class ArmamentStepController : TabItemController
 	}
 
 	// 选择背包物品
-	public override void OnSelectKnapsack()
+	public virtual void OnSelectKnapsack()
 	{
 		// Toggles between paying with the single step stone and paying with the next step's recipe
 		// materials.
@@ -151,7 +151,7 @@ public class ArmamentStepController : TabItemController
 	}
 
 	// 进阶
-	public override void OnMoveStep()
+	public virtual void OnMoveStep()
 	{
 		// 没有选择
 		if (currentItem_ == null)

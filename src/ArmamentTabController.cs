@@ -32,7 +32,7 @@ public class ArmamentTabController : UIRootComponent
 		return component;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		// 升级
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_armament_level_title"), levelObj.transform.FindChild("Label"));
@@ -50,7 +50,7 @@ public class ArmamentTabController : UIRootComponent
 		StartCoroutine(LoadStep());
 	}
 
-	public override IEnumerator LoadStep()
+	public virtual IEnumerator LoadStep()
 	{
 		// Any non-null yield value just waits one frame; the 5 has no effect.
 		yield return 5;
@@ -64,7 +64,7 @@ public class ArmamentTabController : UIRootComponent
 	}
 
 	// 标签切换
-	public override void OnTab(GameObject target)
+	public virtual void OnTab(GameObject target)
 	{
 		// currentTab_ must already be set by ActiveTab; the current tab can block the switch, for
 		// example while an animation plays.
@@ -75,7 +75,7 @@ public class ArmamentTabController : UIRootComponent
 	}
 
 	// 关闭
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}
@@ -91,7 +91,7 @@ public class ArmamentTabController : UIRootComponent
 	}
 
 	// 背包
-	public override void OnKnapsack()
+	public virtual void OnKnapsack()
 	{
 		KnapsackDetailController.Create(KnapsackGroupType.Armament);
 	}

@@ -62,7 +62,7 @@ using Boo.Lang.Runtime;
 			return controller;
 		}
 		
-		public override void Init()
+		public virtual void Init()
 		{
 			NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_bar_title"), titleLabelTrans);
 			NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeTrans);
@@ -101,7 +101,7 @@ using Boo.Lang.Runtime;
 			ShowSailorList();
 		}
 		
-		public override void Update()
+		public virtual void Update()
 		{
 			UpdateTime();
 		}

@@ -33,7 +33,7 @@ using Boo.Lang.Runtime;
 			base.Start();
 		}
 		
-		public override void Init()
+		public virtual void Init()
 		{
 			NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sailor_recruit_title"), titleTrans);
 			NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_bar"), barTrans);

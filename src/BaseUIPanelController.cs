@@ -197,13 +197,13 @@ public class BaseUIPanelController : UIComponent
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         foreach(VarDetect varDetect in varDetects_)
             varDetect.Update();
     }
     
-    public override void AddCurrency(CurrencyPack numberPack)
+    public virtual void AddCurrency(CurrencyPack numberPack)
     {
         if (numberPack.currencyType_ == MoneyType.Coin && coinAnimEffect != null )
            coinAnimEffect.Play(numberPack.startNum_, numberPack.addNum_);
@@ -213,7 +213,7 @@ public class BaseUIPanelController : UIComponent
     /// Toggles the menu; NavOpen and NavClose both ignore calls that are already in their target
     /// state.
     /// </summary>
-    public override void OnExtend()
+    public virtual void OnExtend()
     {
         if(isClose_)
             NavOpen();
@@ -221,7 +221,7 @@ public class BaseUIPanelController : UIComponent
             NavClose();
     }
 
-    public override void NavClose()
+    public virtual void NavClose()
     {
         if(isClose_)
             return;
@@ -258,14 +258,14 @@ public class BaseUIPanelController : UIComponent
         StartCoroutine(DelayScreenshot());
     }
 	
-    public override IEnumerator DelayScreenshot ()
+    public virtual IEnumerator DelayScreenshot ()
     {
         yield return new WaitForSeconds(0.6f);
 		
         UIManager.GetInstance().Screenshot();
     }
 
-    public override void NavOpen()
+    public virtual void NavOpen()
     {
         if(!isClose_)
             return;
@@ -310,16 +310,16 @@ public class BaseUIPanelController : UIComponent
 
     #region CALLBACK
 
-    public override void OnMoneyToCoin()
+    public virtual void OnMoneyToCoin()
     {
         MoneyToCoinController.Create();
     }
 
-    public override void OnCheat()
+    public virtual void OnCheat()
     {
     }
 
-    public override void OnEnterSkills ()
+    public virtual void OnEnterSkills ()
     {
         if(!GameManager.GetInstance().CanTouch())
             return;
@@ -329,7 +329,7 @@ public class BaseUIPanelController : UIComponent
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.PageSkill);
     }
 
-    public override void OnEnterArena ()
+    public virtual void OnEnterArena ()
     {
         if(PlayerInfo.GetInstance().GetLevel() < GlobalConfigManager.BaseLevelOfArena)
         {
@@ -344,18 +344,18 @@ public class BaseUIPanelController : UIComponent
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.PageArena);
     }
 
-    public override void OnUserInfo (GameObject target)
+    public virtual void OnUserInfo (GameObject target)
     {
         UserInfoController.Create();
     }
 
-    public override void OnStory ()
+    public virtual void OnStory ()
     {
         MapController.Create();
     }
 
 
-    public override void OnDailyTasks ()
+    public virtual void OnDailyTasks ()
     {
         if(!GameManager.GetInstance().CanTouch())
             return;
@@ -365,7 +365,7 @@ public class BaseUIPanelController : UIComponent
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.PageTask);
     }
 
-    public override void OnHelp ()
+    public virtual void OnHelp ()
     {
         if(!GameManager.GetInstance().CanTouch())
             return;
@@ -373,7 +373,7 @@ public class BaseUIPanelController : UIComponent
         HelpTabController.Create();
     }
 
-    public override void OnFriend ()
+    public virtual void OnFriend ()
     {
         if(!GameManager.GetInstance().CanTouch())
             return;
@@ -381,7 +381,7 @@ public class BaseUIPanelController : UIComponent
         FriendTabController.Create(false);
     }
 
-    public override void OnOption ()
+    public virtual void OnOption ()
     {
         if(!GameManager.GetInstance().CanTouch())
             return;
@@ -396,7 +396,7 @@ public class BaseUIPanelController : UIComponent
 		}
     }
 
-    public override void OnRob ()
+    public virtual void OnRob ()
     {
         if(PlayerInfo.GetInstance().GetLevel() < GlobalConfigManager.BaseLevelOfPillage)
         {
@@ -409,39 +409,39 @@ public class BaseUIPanelController : UIComponent
         RobTabController.Create();
     }
 
-    public override void OnGift ()
+    public virtual void OnGift ()
     {
         GiftController.Create();
     }
 
-    public override void OnGiftEng ()
+    public virtual void OnGiftEng ()
     {
         GiftEngController.Create();
     }
 
-    public override void OnShop ()
+    public virtual void OnShop ()
     {
         ShopController.Create();
     }
 
-    public override void OnNewbieTask()
+    public virtual void OnNewbieTask()
     {
         NewbieTaskController.Create();
     }
 
-    public override void OnSignInTask()
+    public virtual void OnSignInTask()
     {
         SignInTaskController.Create();
     }
 
-    public override void OnDailyTask()
+    public virtual void OnDailyTask()
     {
         DailyTaskController.Create();
     }
 
     #endregion
 
-    public override void OnPlayerDetail (GameObject target)
+    public virtual void OnPlayerDetail (GameObject target)
     {
         // A next-exp value of zero or less is shown as MAX.
         string expNextString= null;
@@ -470,7 +470,7 @@ public class BaseUIPanelController : UIComponent
 
     }
 
-    public override void OnCoinDetail (GameObject target)
+    public virtual void OnCoinDetail (GameObject target)
     {
         LightTipController.Create(string.Format(
                                         LanguageManager.GetInstance().GetText("light_tip_coin_detail"),
@@ -480,7 +480,7 @@ public class BaseUIPanelController : UIComponent
                                             target.transform.position);
     }
 
-    public override void OnMoneyDetail (GameObject target)
+    public virtual void OnMoneyDetail (GameObject target)
     {
         LightTipController.Create(string.Format(
                                         LanguageManager.GetInstance().GetText("light_tip_money_detail"),
@@ -489,7 +489,7 @@ public class BaseUIPanelController : UIComponent
                                             target.transform.position);
     }
 
-    public override void OnReputeDetail (GameObject target)
+    public virtual void OnReputeDetail (GameObject target)
     {
         LightTipController.Create(string.Format(
                                         LanguageManager.GetInstance().GetText("light_tip_repute_detail"),
@@ -498,7 +498,7 @@ public class BaseUIPanelController : UIComponent
                                             target.transform.position);
     }
 
-    public override void OnWorkerDetail (GameObject target)
+    public virtual void OnWorkerDetail (GameObject target)
     {
         LightTipController.Create(string.Format(
                                         LanguageManager.GetInstance().GetText("light_tip_worker_detail"),
@@ -508,7 +508,7 @@ public class BaseUIPanelController : UIComponent
                                             target.transform.position);
     }
 
-    public override void OnShieldDetail (GameObject target)
+    public virtual void OnShieldDetail (GameObject target)
     {
         // Remaining shield time in whole minutes; integer division truncates, so under one minute
         // counts as no shield.
@@ -526,71 +526,71 @@ public class BaseUIPanelController : UIComponent
                                             target.transform.position);
     }
 
-    public override void DisplayGiftButton()
+    public virtual void DisplayGiftButton()
     {
         NGUITools.SetActive(giftButtonObj, true);
     }
     
-    public override void HideGiftButton()
+    public virtual void HideGiftButton()
     {
         NGUITools.SetActive(giftButtonObj, false);
     }
 
-    public override void DisplayGiftEngButton()
+    public virtual void DisplayGiftEngButton()
     {
         NGUITools.SetActive(giftEngButtonObj, true);
     }
 
-    public override void HideGiftEngButton()
+    public virtual void HideGiftEngButton()
     {
         NGUITools.SetActive(giftEngButtonObj, false);
     }
 
-    public override void DisplayNewbieTaskButton()
+    public virtual void DisplayNewbieTaskButton()
     {
         NGUITools.SetActive(newbieTaskButtonObj, true);
     }
 
-    public override void HideNewbieTaskButton()
+    public virtual void HideNewbieTaskButton()
     {
         NGUITools.SetActive(newbieTaskButtonObj, false);
     }
 
-    public override void DisplaySignInTaskButton()
+    public virtual void DisplaySignInTaskButton()
     {
         NGUITools.SetActive(signInTaskButtonObj, true);
     }
 
-    public override void HideSignInTaskButton()
+    public virtual void HideSignInTaskButton()
     {
         NGUITools.SetActive(signInTaskButtonObj, false);
     }
 
-    public override void DisplayDailyTaskButton()
+    public virtual void DisplayDailyTaskButton()
     {
         NGUITools.SetActive(dailyTaskButtonObj, true);
     }
 
-    public override void HideDailyTaskButton()
+    public virtual void HideDailyTaskButton()
     {
         NGUITools.SetActive(dailyTaskButtonObj, false);
     }
 
-    public override void DisplayDailyTaskUnStartState()
+    public virtual void DisplayDailyTaskUnStartState()
     {
         NGUITools.SetActive(dailyTaskUnStartObj, true);
         NGUITools.SetActive(dailyTaskStartObj, false);
         NGUITools.SetActive(dailyTaskFinishObj, false);
     }
 
-    public override void DisplayDailyTaskStartState()
+    public virtual void DisplayDailyTaskStartState()
     {
         NGUITools.SetActive(dailyTaskUnStartObj, false);
         NGUITools.SetActive(dailyTaskStartObj, true);
         NGUITools.SetActive(dailyTaskFinishObj, false);
     }
 
-    public override void DisplayDailyTaskFinishState()
+    public virtual void DisplayDailyTaskFinishState()
     {
         NGUITools.SetActive(dailyTaskUnStartObj, false);
         NGUITools.SetActive(dailyTaskStartObj, false);

@@ -157,7 +157,7 @@ public class BattlePlayer : UIComponent {
 	/// </summary>
 	/// <param name="attackRoute">Attack route.</param>
 	/// <param name="defendRoute">Defend route.</param>
-	public override void Init (RouteInScene attackRoute,RouteInScene defendRoute, JsonValue iconsJson)
+	public virtual void Init (RouteInScene attackRoute,RouteInScene defendRoute, JsonValue iconsJson)
 	{
 		attackRoute_ = attackRoute;
 		defendRoute_ = defendRoute;
@@ -178,7 +178,7 @@ public class BattlePlayer : UIComponent {
 	/// 开始战斗
 	/// </summary>
 	/// <param name="logJson">Log json.</param>
-	public override void StartGame (JsonValue logJson)
+	public virtual void StartGame (JsonValue logJson)
 	{	
 		battleParams_ = BattleManager.GetInstance();
 		battleParams_.SetIsPass(false);
@@ -325,7 +325,7 @@ public class BattlePlayer : UIComponent {
 	/// </summary>
 	/// <returns>The treasure.</returns>
 	/// <param name="isForward">正向回合数，还一个则是反向回合数.</param>
-	public override int GetTreasureTurn(bool isForward)
+	public virtual int GetTreasureTurn(bool isForward)
 	{
 		float vValue = UnityEngine.Random.value;
 		// Picks a random turn in the first half of the window. The mirrored turn lands in the
@@ -339,7 +339,7 @@ public class BattlePlayer : UIComponent {
 	/// Determines whether the battle is fast play.
 	/// </summary>
 	/// <returns><c>true</c> if this instance is fast; otherwise, <c>false</c>.</returns>
-	public override bool IsFast()
+	public virtual bool IsFast()
 	{
 		return isFast_;
 	}
@@ -347,7 +347,7 @@ public class BattlePlayer : UIComponent {
 	/// <summary>
 	/// Battle accelerate or slow down.
 	/// </summary>
-	public override void OnSpeedup()
+	public virtual void OnSpeedup()
 	{
 		if (isFast_)
 		{
@@ -391,7 +391,7 @@ public class BattlePlayer : UIComponent {
 	/// <summary>
 	/// Replay the battle.
 	/// </summary>
-	public override IEnumerator Replay ()
+	public virtual IEnumerator Replay ()
 	{	
 		isFinish_ = false;
 		foreach(BattlePerformer performer in shipPerformerMap_.Values)
@@ -579,12 +579,12 @@ public class BattlePlayer : UIComponent {
 		return null;
 	}
 	
-	public override void OnPass(GameObject passObj)
+	public virtual void OnPass(GameObject passObj)
 	{	
 		BattleManager.GetInstance().SetIsPass(true);
 	}
 	
-	public override void OnPause(bool isPause)
+	public virtual void OnPause(bool isPause)
 	{
 		// Repeated calls with the same state are ignored, so performers never get Pause twice in a
 		// row.
@@ -612,12 +612,12 @@ public class BattlePlayer : UIComponent {
 	/// Determines whether this instance is pause.
 	/// </summary>
 	/// <returns><c>true</c> if this instance is pause; otherwise, <c>false</c>.</returns>
-	public override bool IsPause()
+	public virtual bool IsPause()
 	{
 		return isPause_;
 	}
 	
-	public override bool IsFinish()
+	public virtual bool IsFinish()
 	{
 		return isFinish_;
 	}
@@ -627,7 +627,7 @@ public class BattlePlayer : UIComponent {
 	/// </summary>
 	/// <param name="performer">攻击者</param>
 	/// <param name="battleEvent">目标人物所拥有的动画</param>
-	public override void ReplayShipImpl(BattlePerformer performer,BattleEvent battleEvent)
+	public virtual void ReplayShipImpl(BattlePerformer performer,BattleEvent battleEvent)
 	{
 		if(performer == null)
 		{
@@ -661,13 +661,13 @@ public class BattlePlayer : UIComponent {
 		}
 	}
 		
-	public override void Update ()
+	public virtual void Update ()
 	{
 		if(timeTrans_ != null)
 			NGUIUtility.SetLabelText(( (int)(Time.time - startTime_)).ToString() ,timeTrans_);
 	}
 	
-	public override BattlePerformer GetShipPerformer( int id )
+	public virtual BattlePerformer GetShipPerformer( int id )
 	{
 		BattlePerformer performer = null;
 		
@@ -678,7 +678,7 @@ public class BattlePlayer : UIComponent {
 		return performer;
 	}
 	
-	public override BattleInfoPerformer[] GetEnemyInfoPerformers()
+	public virtual BattleInfoPerformer[] GetEnemyInfoPerformers()
 	{
 		BattleInfoPerformer[] performers = new BattleInfoPerformer[infoPerformerMap_.Count];
 		infoPerformerMap_.Values.CopyTo(performers,0);
@@ -691,7 +691,7 @@ public class BattlePlayer : UIComponent {
 	/// </summary>
 	/// <returns>The info performer.</returns>
 	/// <param name="id">Identifier.</param>
-	public override BattleInfoPerformer GetInfoPerformer(int id)
+	public virtual BattleInfoPerformer GetInfoPerformer(int id)
 	{
 		BattleInfoPerformer performer = null;
 		if(!infoPerformerMap_.TryGetValue(id ,out performer))
@@ -702,7 +702,7 @@ public class BattlePlayer : UIComponent {
 		return performer;
 	}
 	
-	public override BattleInfoPerformer GetInfoPerformer(bool isDefend)
+	public virtual BattleInfoPerformer GetInfoPerformer(bool isDefend)
 	{
 		return !isDefend?GetInfoPerformer(ATTACK_ID) :GetInfoPerformer(DEFEND_ID);
 	}
@@ -711,7 +711,7 @@ public class BattlePlayer : UIComponent {
 	/// Determines whether this instance is win.
 	/// </summary>
 	/// <returns><c>true</c> if this instance is win; otherwise, <c>false</c>.</returns>
-	public override bool IsWin()
+	public virtual bool IsWin()
 	{
 		return isWin_;
 	}

@@ -33,7 +33,7 @@ public class BattleReadyPanelController : UIComponent
         return comp;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         cameraNode_ = BattleManager.GetInstance().cameraNode;
         readyAnimName_ = startAnim.name;
@@ -55,7 +55,7 @@ public class BattleReadyPanelController : UIComponent
         cameraNode_.animation.Play(readyAnimName_);
     }
 
-    public override IEnumerator PlayEnd()
+    public virtual IEnumerator PlayEnd()
     {
         // Polls every half second, so End can come up to 0.5 s after the clip stops.
         while (!isFinish_ || cameraNode_.animation.IsPlaying(readyAnimName_))
@@ -66,7 +66,7 @@ public class BattleReadyPanelController : UIComponent
         End();
     }
 
-    public override void OnFinish()
+    public virtual void OnFinish()
     {
         isFinish_ = true;
     }

@@ -236,7 +236,7 @@ public class BattleSweepTestController : UIMaskComponent
         SocketManager.GetInstance().Send(socketNetCommand);
     }
 
-    public override void OnConfirm()
+    public virtual void OnConfirm()
     {
         End();
     }

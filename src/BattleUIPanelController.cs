@@ -25,16 +25,16 @@ public class BattleUIPanelController : UIComponent
         return isMask_;
     }
 
-    public override void OnEnterSailors()
+    public virtual void OnEnterSailors()
     {
     }
 
-    public override void OnReturn()
+    public virtual void OnReturn()
     {
         GameManager.GetInstance().SceneToShipOutSide();
     }
 
-    public override void OnRestart()
+    public virtual void OnRestart()
     {
         // SendMessage does nothing if _BattleManager has no Restart method, but Find returns null
         // if the object is missing.

@@ -21,7 +21,7 @@ public class BusinessCabinBehavior : WorkingCabinBehavior {
 			tipCoin_.SetActive(false);
 	}
 
-	public override bool CheckCollectingAvailable()
+	public virtual bool CheckCollectingAvailable()
 	{
 		// While the guide runs, its current step decides: selecting a cabin hides the coin tip,
 		// collecting forces it on regardless of elapsed time.
@@ -75,7 +75,7 @@ public class BusinessCabinBehavior : WorkingCabinBehavior {
 
 	}
 
-	public override void Update ()
+	public virtual void Update ()
 	{
 		// Runs every frame; the tip turns red while coins are full and white otherwise.
 		if (CheckCollectingAvailable()) {
@@ -90,7 +90,7 @@ public class BusinessCabinBehavior : WorkingCabinBehavior {
 		}
 	}
 
-	public override void Start ()
+	public virtual void Start ()
 	{
 
 	}
@@ -116,13 +116,13 @@ public class BusinessCabinBehavior : WorkingCabinBehavior {
 	/// <summary>
 	/// Sends request 2307 for this cabin's index; the coin animation waits for the server reply.
 	/// </summary>
-	public override void CollectCoin() {
+	public virtual void CollectCoin() {
 		SocketNetCommand request = new SocketNetCommand(2307, new CallableMethod<JsonValue>(OnCollectCoin));
 		request.AddField("index", cabinInfo_.GetIndex());
 		SocketManager.GetInstance().Send(request);
 	}
 
-	public override void OnCollectCoin(JsonValue collectJson) {
+	public virtual void OnCollectCoin(JsonValue collectJson) {
 		int addCoin = collectJson.Get ("addCoin").GetInt ();
 		NetUtility.ProcessCurrency (collectJson);
 

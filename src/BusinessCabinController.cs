@@ -87,14 +87,14 @@ public class BusinessCabinController : WorkCabinController {
 		ShowExtraInfo ();
 	}
 
-	public override void ShowExtraInfo() {
+	public virtual void ShowExtraInfo() {
 		CabinFactory.GetInstance ().SetCabinIcon (iconTrans_, cabinInfo_);
 
 		string desc = LanguageManager.GetInstance ().GetText (GlobalConfig.GetCabinLocalDesc (cabinInfo_.GetCabinNameId().ToString () ));
 		NGUIUtility.SetLabelText (desc, descLabelTrans_);
 	}
 
-	public override void OnExtra ()
+	public virtual void OnExtra ()
 	{
 		// The feature page is chosen by the model object's name, so renaming a model prefab breaks
 		// this mapping.

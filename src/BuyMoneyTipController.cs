@@ -32,7 +32,7 @@ public class BuyMoneyTipController : UIRootComponent
         return tip;
     }
 
-    public override void Init(MsgInfo msg)
+    public virtual void Init(MsgInfo msg)
     {
         JsonValue json = msg.GetData();
         deltaMoney_ = json.Get("deltaMoney").GetInt();
@@ -56,7 +56,7 @@ public class BuyMoneyTipController : UIRootComponent
             .Loops(-1, LoopType.Yoyo)).Play();
     }
 
-    public override void OnEnter()
+    public virtual void OnEnter()
     {
         // Command 1001 refreshes the player's basic data so the new balance is loaded before the
         // money banners are queued.

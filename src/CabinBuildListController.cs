@@ -38,7 +38,7 @@ public class CabinBuildListController : UIRootComponent {
 	/// Coin type means a fresh build; any other type is a rebuild, which changes the title and the
 	/// closing style.
 	/// </summary>
-	public override void Init (int cabibId, int level, KnapsackType type, Boo.Lang.ICallable callback) {
+	public virtual void Init (int cabibId, int level, KnapsackType type, Boo.Lang.ICallable callback) {
 		originCabinId_ = cabibId;
 		level_ = level;
 		type_ = type;
@@ -59,13 +59,13 @@ public class CabinBuildListController : UIRootComponent {
 		DetectDragPanelMove();
 	}
 
-	public override void OnBuildFirst()
+	public virtual void OnBuildFirst()
 	{
 		// Assumes the list is not empty.
 		OnSelectItem (items_ [0]);
 	}
 	
-	public override void OnSelectItem (CabinBuildListItemController item) {
+	public virtual void OnSelectItem (CabinBuildListItemController item) {
 
 		// check enough Dollar
 		if ( item.GetItemType() == KnapsackType.Money && !PlayerInfo.GetInstance().IsMoneyEnough(item.RebuildCostMoney()) ) {
@@ -99,14 +99,14 @@ public class CabinBuildListController : UIRootComponent {
 		uiGrid.Reposition ();
 	}
 	
-	public override void OnClose(GameObject target) {
+	public virtual void OnClose(GameObject target) {
 		if( type_ == KnapsackType.Coin )
 			End ();
 		else
 			EndWithMask ();
 	}
 
-	public override void OnKnapsack()
+	public virtual void OnKnapsack()
 	{
 		KnapsackDetailController.Create (KnapsackGroupType.Card);
 	}

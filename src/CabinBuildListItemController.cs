@@ -41,7 +41,7 @@ public class CabinBuildListItemController : ListItemController {
 		return controller;
 	}
 	
-	public override void Init(KnapsackType type, CabinValueConfig config, Boo.Lang.ICallable callback) {
+	public virtual void Init(KnapsackType type, CabinValueConfig config, Boo.Lang.ICallable callback) {
 		type_ = type;
 		config_ = config;
 		callback_ = callback;
@@ -111,16 +111,16 @@ public class CabinBuildListItemController : ListItemController {
 		NGUITools.SetActive(bonusValueObj, true);
 	}
 	
-	public override CabinValueConfig GetConfig() {
+	public virtual CabinValueConfig GetConfig() {
 		return config_;
 	}
 
-	public override KnapsackType GetItemType ()
+	public virtual KnapsackType GetItemType ()
 	{
 		return type_;
 	}
 
-	public override int RebuildCostMoney()
+	public virtual int RebuildCostMoney()
 	{
 		return config_.rebuildCostMoney_;
 	}

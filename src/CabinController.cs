@@ -24,7 +24,7 @@ public class CabinController : UIRootComponent {
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_speedup_btn"), speedupBtnLabel_);
 	}
 
-	protected override void UpdateTime() {
+	protected virtual void UpdateTime() {
 		// Clamped to zero so a finished build shows 00:00:00 and an empty bar.
 		int timeLeft = (int)(cabinInfo_.GetBuildEndTime() - GameManager.GetInstance().GetCurrentTime());
 		timeLeft = Mathf.Max(timeLeft, 0);
@@ -37,12 +37,12 @@ public class CabinController : UIRootComponent {
 	}
 
 	// speed up button
-	public override void OnShowSpeedUpDialog() {
+	public virtual void OnShowSpeedUpDialog() {
 		CabinSpeedupActivity activity = new CabinSpeedupActivity(cabinInfo_, RefreshCabinState);
 		activity.ShowSpeedUpDialog();
 	}
 
-	public override void Upgrade() {
+	public virtual void Upgrade() {
 		CabinManager.PermitInfo permitCode = CabinManager.GetInstance().PermitUpgrade(cabinInfo_);
 		if( permitCode == CabinManager.PermitInfo.CABIN_QUEUE_FULL ) {
 			WeakTipController.Create (LanguageManager.GetInstance().GetText("dialog_full_of_builder"));
@@ -66,7 +66,7 @@ public class CabinController : UIRootComponent {
 		}
 	}
 
-	public override void ConfirmUpgrade() {
+	public virtual void ConfirmUpgrade() {
 		// check coin
 		CabinValueConfig config = CabinConfigManager.GetInstance().GetLevelValueConfig(cabinInfo_.GetCabinNameId(), cabinInfo_.GetLevel()+1);
 		int feeCoin = config.costCoin_;
@@ -89,7 +89,7 @@ public class CabinController : UIRootComponent {
 		SocketManager.GetInstance().Send(request);
 	}
 
-	public override void OnNetUpgrade(JsonValue json) {
+	public virtual void OnNetUpgrade(JsonValue json) {
 		isResponseLock_ = false;	// unlock event: update view will send event
 
 		NetUtility.ProcessCurrency (json, true);
@@ -102,15 +102,15 @@ public class CabinController : UIRootComponent {
 		RefreshCabinState ();
 	}
 
-	public override void OnNetUpgradeFail(JsonValue json) {
+	public virtual void OnNetUpgradeFail(JsonValue json) {
 		isResponseLock_ = false;
 	}
 	
-	public override CabinInfo GetCabinInfo() {
+	public virtual CabinInfo GetCabinInfo() {
 		return cabinInfo_;
 	}
 
-	protected override void RefreshCabinState(){}
+	protected virtual void RefreshCabinState(){}
 	
 	protected override void CloseMaskLayer() {
 		UIManager.GetInstance().HideMaskLayer();

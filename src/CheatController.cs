@@ -72,7 +72,7 @@ public class CheatController : UIMaskComponent
         this.Init();
     }
 
-    public override void  Init()
+    public virtual void  Init()
     {
         // The label mirrors the static settings, so a reopened panel shows the level chosen
         // earlier.
@@ -89,7 +89,7 @@ public class CheatController : UIMaskComponent
     /// Each press raises the shown skill level by one. Past 10 it wraps to 0 and turns the special
     /// display off, so the level cycles 1..10 and then off.
     /// </summary>
-    public override void OnSkill(){
+    public virtual void OnSkill(){
         SKILL_LIMIT_SHOW_LEVEL++;
         if(SKILL_LIMIT_SHOW_LEVEL>10){
             IS_SKILL_LIMIT_SHOW=false;
@@ -103,65 +103,65 @@ public class CheatController : UIMaskComponent
     }
 
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         this.End();
     }
 
-    public override void OnAddExp()
+    public virtual void OnAddExp()
     {
         this.Request(COMMAND_ADD_EXP);
     }
 
-    public override void OnAddCoin()
+    public virtual void OnAddCoin()
     {
         this.Request(COMMAND_ADD_COIN);
     }
 
-    public override void OnAddRepute()
+    public virtual void OnAddRepute()
     {
         this.Request(COMMAND_ADD_REPUTE);
     }
 
-    public override void OnAddMoney()
+    public virtual void OnAddMoney()
     {
         this.Request(COMMAND_ADD_MONEY);
     }
 
-    public override void OnAddPhysicalPower()
+    public virtual void OnAddPhysicalPower()
     {
         this.Request(COMMAND_ADD_PHYSICAL_POWER);
     }
 
-    public override void OnAddExpBook()
+    public virtual void OnAddExpBook()
     {
         this.Request(COMMAND_ADD_EXP_BOOK);
     }
 
-    public override void OnCabinLevelUp()
+    public virtual void OnCabinLevelUp()
     {
         this.isUpdateCabin_ = true;
         this.Request(COMMAND_UPDATE_CABIN_LEVEL);
     }
 
-    public override void OnUpdateAreanRank()
+    public virtual void OnUpdateAreanRank()
     {
         this.Request(COMMAND_UPDATE_AREAN_RANK);
     }
 
-    public override void OnSpeedUpHours()
+    public virtual void OnSpeedUpHours()
     {
         this.isSpeedUp_ = true;
         this.Request(COMMAND_SPEED_UP_12_HOURS);
     }
 
-    public override void OnMockOneDay()
+    public virtual void OnMockOneDay()
     {
         this.isMockOneDay_ = true;
         this.Request(COMMAND_MOCK_1_DAY);
     }
 
-    public override void Request(string command)
+    public virtual void Request(string command)
     {
         // Every command goes out as request type 40 with a single "command" field; the reply
         // always comes back through OnRequestSuccess, whichever button sent it.
@@ -170,7 +170,7 @@ public class CheatController : UIMaskComponent
         SocketManager.GetInstance().Send(loadCommand_);
     }
 
-    public override void OnRequestSuccess(JsonValue jsonData)
+    public virtual void OnRequestSuccess(JsonValue jsonData)
     {
         // The reply is read the same way for every command. Fields that a command does not return
         // are expected to read as zero here.

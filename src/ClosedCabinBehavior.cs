@@ -5,7 +5,7 @@ public class ClosedCabinBehavior : CabinBehavior
 {
 	private BuildStrategy buildStrategy_;
 	
-	public override void Start ()
+	public virtual void Start ()
 	{
 	}
 	
@@ -24,7 +24,7 @@ public class ClosedCabinBehavior : CabinBehavior
 		}
 	}
 	
-	public override void Select ()
+	public virtual void Select ()
 	{
 		if (GetInformationSource() == null) return;
 		// Only the cabin next in line to be bought responds to selection.

@@ -122,7 +122,7 @@ public class ConvoyController : TabItemController
     /// Fills in the static labels once. Each ribbon label i is formatted with
     /// ConvoyWinRewardCounts[i], so that list needs at least as many entries as rewardRibbonLabels.
     /// </summary>
-    public override void Init(RobTabController robTabPanel)
+    public virtual void Init(RobTabController robTabPanel)
     {
         this.robTabPanel_ = robTabPanel ;
         downSide.queryLabel.text = LanguageManager.GetInstance().GetText("rob_query_btn_name");
@@ -406,7 +406,7 @@ public class ConvoyController : TabItemController
     #endregion fetch info
 
 
-    public override void OnConvoyRewardCoin(GameObject obj)
+    public virtual void OnConvoyRewardCoin(GameObject obj)
     {
         string text = string.Format(LanguageManager.GetInstance().GetText("dialog_convoy_tip_win_reward"), GlobalConfigManager.ConvoyWinCoinMaxCount);
         LightTipController.Create(text, 20, obj.transform.position);
@@ -420,7 +420,7 @@ public class ConvoyController : TabItemController
     /// Only convoying and hasCandidate change over time. They poll every frame for the run ending,
     /// a refetch being required, or the search result expiring.
     /// </summary>
-    public override void Update()
+    public virtual void Update()
     {
         switch (state_)
         {
@@ -492,14 +492,14 @@ public class ConvoyController : TabItemController
         FetchLocalInfo();
     }
 
-    public override void OnRank()
+    public virtual void OnRank()
 	{
         upSide.rightBtnAnim.gameObject.SetActive(false);
         downSide.queryBtnAnim.gameObject.SetActive(false);
 		RobRankListController.Create( robTabPanel_.preRankList );
 	}
     
-    public override void OnMoreInfo()
+    public virtual void OnMoreInfo()
     {  
         if(RobManager.GetInstance().GetRobLogInfoCount() == 0)
         {
@@ -512,7 +512,7 @@ public class ConvoyController : TabItemController
 		RobInfoListController.Create(this.robTabPanel_.preRobInfoItem , RobLogType.convoy);
 	}
 	
-	public override void OnQuery(GameObject btnObject)
+	public virtual void OnQuery(GameObject btnObject)
     {
 		// A search is only allowed while no run is in progress and a count remains. The coin check
 		// here is only on the client.
@@ -538,7 +538,7 @@ public class ConvoyController : TabItemController
         SocketManager.GetInstance().Send(command);
 	}
 
-    public override void OnQuerySuccess(JsonValue json)
+    public virtual void OnQuerySuccess(JsonValue json)
     {
         NetUtility.ProcessCurrency(json, true);
 
@@ -605,7 +605,7 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnQueryFail(JsonValue json)
+    public virtual void OnQueryFail(JsonValue json)
     {
         int code = NetUtility.GetStatusCode(json);
         // 不足
@@ -618,7 +618,7 @@ public class ConvoyController : TabItemController
 
     }
 
-    public override void OnConvoy(GameObject btnObject)
+    public virtual void OnConvoy(GameObject btnObject)
     {
         if(this.state_ == ConvoyState.hasCandidate )
         {
@@ -632,7 +632,7 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnConvoySuccess(JsonValue json)
+    public virtual void OnConvoySuccess(JsonValue json)
     {
         long endTime = json.Get("endTime").GetLong();
         int availCount = json.Get("availCount").GetInt();
@@ -644,7 +644,7 @@ public class ConvoyController : TabItemController
         SetState(ConvoyState.convoying);
     }
 
-    public override void OnConvoyFail(JsonValue json)
+    public virtual void OnConvoyFail(JsonValue json)
     {
         int code = NetUtility.GetStatusCode(json);
         // With 2500 the server sends back the real remaining count, which decides between
@@ -674,7 +674,7 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnSpeedUp(GameObject btnObject)
+    public virtual void OnSpeedUp(GameObject btnObject)
     {
         // Buying is only offered once no count remains. The price depends on how many purchases
         // have already been made.
@@ -690,14 +690,14 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnRequestSpeedup()
+    public virtual void OnRequestSpeedup()
     {
         SocketNetCommand command = new SocketNetCommand(1411
                     , this.OnSpeedUpSuccess );
         SocketManager.GetInstance().Send(command);
     }
 
-    public override void OnSpeedUpSuccess(JsonValue json )
+    public virtual void OnSpeedUpSuccess(JsonValue json )
     {
         NetUtility.ProcessCurrency(json, true);
         int availCount = json.Get("availCount").GetInt();
@@ -708,7 +708,7 @@ public class ConvoyController : TabItemController
         SetState(ConvoyState.noCandidate);
     }
 
-    public override void OnReward(GameObject btnObject)
+    public virtual void OnReward(GameObject btnObject)
     {
         // Checked before the state, so a full coin balance blocks claiming in every state.
         if (PlayerInfo.GetInstance().IsCoinFull())
@@ -728,7 +728,7 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnInspire(GameObject inspireBtn)
+    public virtual void OnInspire(GameObject inspireBtn)
     {
         if(this.state_ == ConvoyState.convoying)
         {
@@ -746,7 +746,7 @@ public class ConvoyController : TabItemController
         }
     }
 
-    public override void OnInspireConfirm()
+    public virtual void OnInspireConfirm()
     {
         ConvoyInfo convoyInfo =  RobManager.GetInstance().GetConvoyInfo();
         int inspireCount = convoyInfo.GetInspireCount();
@@ -765,7 +765,7 @@ public class ConvoyController : TabItemController
         SocketManager.GetInstance().Send(command);
     }
 
-    public override void OnInspireSuccess(JsonValue json)
+    public virtual void OnInspireSuccess(JsonValue json)
     {
         ConvoyInfo convoyInfo = RobManager.GetInstance().GetConvoyInfo();
         NetUtility.ProcessCurrency(json, true);
@@ -776,7 +776,7 @@ public class ConvoyController : TabItemController
         RefreshConvoyingInfo();
     }
 
-    public override void OnRewardSuccess(JsonValue json)
+    public virtual void OnRewardSuccess(JsonValue json)
     {
         NetUtility.ProcessCurrency(json, true);
         // Resetting first makes the following state choice see a closed run.
@@ -792,7 +792,7 @@ public class ConvoyController : TabItemController
         RefreshMyBattleInfo();
     }
 
-    public override void OnRewardFail(JsonValue json)
+    public virtual void OnRewardFail(JsonValue json)
     {
 
     }

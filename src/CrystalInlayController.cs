@@ -53,7 +53,7 @@ public class CrystalInlayController: TabItemController {
         return controller;
     }
 
-    public override void Init(CabinInfo cabin)
+    public virtual void Init(CabinInfo cabin)
     {
         cabin_ = cabin;
         data_ = cabin_.GetCrystals();
@@ -83,7 +83,7 @@ public class CrystalInlayController: TabItemController {
     /// Pressing down only records the item under the pointer. Releasing drops the drag copy onto
     /// whatever is hit, then always destroys the copy.
     /// </summary>
-    public override void OnPress(bool isDown)
+    public virtual void OnPress(bool isDown)
     {
         if (UICamera.lastTouchPosition == null || uiCamera_ == null) {
             return;
@@ -119,7 +119,7 @@ public class CrystalInlayController: TabItemController {
     /// The copy is made on the first drag event, not on press, so a tap with no movement still
     /// reaches OnClick.
     /// </summary>
-    public override void OnDrag(Vector2 delta)
+    public virtual void OnDrag(Vector2 delta)
     {
         if (currentHitObject_ != null) {
             CreateDragObject(currentHitObject_);
@@ -140,7 +140,7 @@ public class CrystalInlayController: TabItemController {
     /// <summary>
     /// Only locked slots react to a tap, by showing their unlock level.
     /// </summary>
-    public override void OnClick()
+    public virtual void OnClick()
     {
         if (currentHitObject_ != null) {
             ShowUnlockSlotConfirm(currentHitObject_);
@@ -148,7 +148,7 @@ public class CrystalInlayController: TabItemController {
         currentHitObject_ = null;
     }
 
-    public override void SelectObject(GameObject target)
+    public virtual void SelectObject(GameObject target)
     {
         currentHitObject_ = target;
     }
@@ -187,7 +187,7 @@ public class CrystalInlayController: TabItemController {
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.Drag);
     }
 
-    public override void HandleSelectObject(GameObject target)
+    public virtual void HandleSelectObject(GameObject target)
     {
         if (null == currentDragObject_) {
             return;
@@ -240,7 +240,7 @@ public class CrystalInlayController: TabItemController {
     }
 
     // 选中拉出区域，dragobj销毁
-    public override void HandleNoHitSelectObject()
+    public virtual void HandleNoHitSelectObject()
     {
         if (null == currentDragObject_) {
             return;

@@ -39,7 +39,7 @@ public class CrystalInlayListItemController : ListItemController {
     /// <summary>
     /// Starts unlocked and unselected with index -1. Only cabin slots get a real index.
     /// </summary>
-    override public void Init(CrystalItem item)
+    virtual public void Init(CrystalItem item)
     {
         isSelected_ = false;
         isLock_ = false;
@@ -48,7 +48,7 @@ public class CrystalInlayListItemController : ListItemController {
         Refresh();
     }
 
-    public override void Refresh()
+    public virtual void Refresh()
     {
         // A null item and a count of zero or less both show as an empty cell.
         if (item_ != null && item_.GetNum() > 0) {
@@ -73,32 +73,32 @@ public class CrystalInlayListItemController : ListItemController {
     /// <summary>
     /// The setters only store values. Refresh must be called to update the display.
     /// </summary>
-    public override void SetLock(bool val)
+    public virtual void SetLock(bool val)
     {
         isLock_ = val;
     }
 
-    public override bool IsLock()
+    public virtual bool IsLock()
     {
         return isLock_;
     }
 
-    public override void SetSelected(bool val)
+    public virtual void SetSelected(bool val)
     {
         isSelected_ = val;
     }
 
-    public override bool IsSelected()
+    public virtual bool IsSelected()
     {
         return isSelected_;
     }
 
-    public override void SetItem(CrystalItem item)
+    public virtual void SetItem(CrystalItem item)
     {
         item_ = item;
     }
 
-    public override CrystalItem GetItem()
+    public virtual CrystalItem GetItem()
     {
         return item_;
     }
@@ -106,17 +106,17 @@ public class CrystalInlayListItemController : ListItemController {
     /// <summary>
     /// True for any non-null item, even one with a count of zero.
     /// </summary>
-    public override bool HasItem()
+    public virtual bool HasItem()
     {
         return item_ != null;
     }
 
-    public override void SetIndex(int val)
+    public virtual void SetIndex(int val)
     {
         index_ = val;
     }
 
-    public override int GetIndex()
+    public virtual int GetIndex()
     {
         return index_;
     }

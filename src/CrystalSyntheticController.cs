@@ -67,7 +67,7 @@ public class CrystalSyntheticController : TabItemController
 		return comp;
 	}
 	
-	public override void Init ()
+	public virtual void Init ()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_synthetic"), switchLabelTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_current_crystal"), destListLabelTrans);
@@ -122,7 +122,7 @@ public class CrystalSyntheticController : TabItemController
 		}
 	}
 	
-	public override void OnSelectItem (CrystalSyntheticListItemController item)
+	public virtual void OnSelectItem (CrystalSyntheticListItemController item)
 	{
 		if (null != currentItem_)
 		{
@@ -139,7 +139,7 @@ public class CrystalSyntheticController : TabItemController
 		RefreshUI();
 	}
 	
-	public override void OnSynthetic ()
+	public virtual void OnSynthetic ()
 	{
 		if (null == currentItem_) return;
 		

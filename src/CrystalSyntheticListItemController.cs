@@ -35,14 +35,14 @@ public class CrystalSyntheticListItemController : ListItemController
 		return comp;
 	}
 	
-	public override void Init (CrystalItem item, Boo.Lang.ICallable callback)
+	public virtual void Init (CrystalItem item, Boo.Lang.ICallable callback)
 	{
 		item_ = item;
 		callback_ = callback;
 		Refresh();
 	}
 
-	public override void Refresh ()
+	public virtual void Refresh ()
 	{
 		// Entries with no crystals left are hidden rather than destroyed, so the controller's list
 		// keeps its size and order.
@@ -58,7 +58,7 @@ public class CrystalSyntheticListItemController : ListItemController
 		}
 	}
 
-	public override void SetSelect (bool val)
+	public virtual void SetSelect (bool val)
 	{
 		if (val)
 		{
@@ -70,7 +70,7 @@ public class CrystalSyntheticListItemController : ListItemController
 		}
 	}
 
-	public override CrystalItem GetItem ()
+	public virtual CrystalItem GetItem ()
 	{
 		return item_;
 	}

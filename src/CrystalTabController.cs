@@ -36,7 +36,7 @@ public class CrystalTabController : UIRootComponent
 		return comp;
 	}
 	
-	public override void Init (CabinInfo cabin)
+	public virtual void Init (CabinInfo cabin)
 	{
 		cabin_ = cabin;
 		SetIsHideMaskLayer(false);
@@ -55,7 +55,7 @@ public class CrystalTabController : UIRootComponent
 		StartCoroutine(LoadStep());
 	}
 	
-	public override IEnumerator LoadStep ()
+	public virtual IEnumerator LoadStep ()
 	{
 		// Yielding a number just waits one frame in Unity; the 5 has no effect on the delay.
 		yield return 5;
@@ -70,12 +70,12 @@ public class CrystalTabController : UIRootComponent
 		ActiveTab(firstObj);
 	}
 	
-	public override void OnTab (GameObject target)
+	public virtual void OnTab (GameObject target)
 	{
 		ActiveTab(target);
 	}
 	
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}

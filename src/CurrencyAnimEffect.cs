@@ -13,7 +13,7 @@ public class CurrencyAnimEffect : NumberAnimEffect
 	
 	private Vector3 originScale;
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		// The rest scale is captured once at Start and restored after every play.
 		originScale = targetIcon.localScale;

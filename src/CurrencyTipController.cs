@@ -38,7 +38,7 @@ public class CurrencyTipController : UIComponent
 		return com;
 	}
 		
-	public override void Init(WeakTip weakTip, ICallable callback)
+	public virtual void Init(WeakTip weakTip, ICallable callback)
 	{
 		callback_ = callback;
 
@@ -118,7 +118,7 @@ public class CurrencyTipController : UIComponent
 		StartCoroutine(PlayAnimation());
 	}
 				
-	public override IEnumerator PlayAnimation()
+	public virtual IEnumerator PlayAnimation()
 	{
 		// Yielding an int only waits one frame, so this delays the start by a single frame, giving
 		// the top layer time to be set up.
@@ -142,7 +142,7 @@ public class CurrencyTipController : UIComponent
 		yield return 0;
 	}
 		
-	public override IEnumerator FadeOutCallback()
+	public virtual IEnumerator FadeOutCallback()
 	{
 		yield return new WaitForSeconds(0.7f);
 		
@@ -160,7 +160,7 @@ public class CurrencyTipController : UIComponent
 		}
 	}
 				
-	public override IEnumerator RunCallback()
+	public virtual IEnumerator RunCallback()
 	{
 		yield return new WaitForSeconds(0.2f);
 		
@@ -183,7 +183,7 @@ public class CurrencyTipController : UIComponent
 	/// Kills the sequence if the object is destroyed while the tween is still running, so HOTween
 	/// does not keep animating a destroyed transform.
 	/// </summary>
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		if(action_ != null)
 		{

@@ -37,7 +37,7 @@ public class DailyTaskController : UIRootComponent
 		return root;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_daily_task_title"), titleTrans);
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("dialog_label_task_goal")), taskTitleLabelTrans);
@@ -128,7 +128,7 @@ public class DailyTaskController : UIRootComponent
 		NGUIUtility.SetLabelText(string.Format(LanguageManager.GetInstance().GetText("dialog_daily_task_times_remain_notify"), PlayerInfo.GetInstance().GetDailyTaskTimes()), remainLabelTrans);
 	}
 	
-	public override void LoadTask()
+	public virtual void LoadTask()
 	{
 		SocketNetCommand command = new SocketNetCommand(
 			2100, 
@@ -155,7 +155,7 @@ public class DailyTaskController : UIRootComponent
 	/// The single button does the action that fits the current state: accept when unstarted, give
 	/// up when started, claim when finished.
 	/// </summary>
-	public override void OnHunt()
+	public virtual void OnHunt()
 	{
 		if(DailyTaskManager.GetInstance().HasTask()) {
 			DailyTaskState state = DailyTaskManager.GetInstance().GetDailyTaskState();
@@ -259,7 +259,7 @@ public class DailyTaskController : UIRootComponent
 	{
 	}
 	
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		End();
 	}

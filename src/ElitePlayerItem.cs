@@ -27,7 +27,7 @@ public class ElitePlayerItem : ListItemController {
     /// Enemies and selected teammates share this item; only the player type reacts to press and
     /// drag, enemies only show stars.
     /// </summary>
-    public override void Init(EliteStoryController eliteStoryController, int index, AbilityInfo abilityInfo) {
+    public virtual void Init(EliteStoryController eliteStoryController, int index, AbilityInfo abilityInfo) {
     	index_ = index;
     	abilityInfo_ = abilityInfo;
     	eliteStoryController_ = eliteStoryController;
@@ -46,7 +46,7 @@ public class ElitePlayerItem : ListItemController {
 		}
     }
 
-    public override int GetIndex() {
+    public virtual int GetIndex() {
     	return index_;
     }
 
@@ -54,7 +54,7 @@ public class ElitePlayerItem : ListItemController {
     /// Release ends a drag: every gui collider under the touch point is checked for another player
     /// item to swap with.
     /// </summary>
-    public override void OnPress(bool isDown) {
+    public virtual void OnPress(bool isDown) {
     	// 如果不是角色 则更换无效
     	if (abilityInfo_.GetInfoType() != AbilityInfoType.player) {
     		return;
@@ -108,7 +108,7 @@ public class ElitePlayerItem : ListItemController {
     /// The drag copy is created on the first drag event and then follows the touch on each later
     /// event.
     /// </summary>
-    public override void OnDrag(Vector2 delta) {
+    public virtual void OnDrag(Vector2 delta) {
     	// 如果不是角色 则更换无效
     	if (abilityInfo_.GetInfoType() != AbilityInfoType.player) {
     		return;
@@ -128,7 +128,7 @@ public class ElitePlayerItem : ListItemController {
 		dragObject_.transform.localPosition = localPos;
     }
 
-    public override AbilityInfo GetAbilityInfo() {
+    public virtual AbilityInfo GetAbilityInfo() {
     	return abilityInfo_;
     }
    

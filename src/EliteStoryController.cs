@@ -76,7 +76,7 @@ public class EliteStoryController : UIRootComponent {
 	}
 
 
-	public override void Init(int chapterId) {
+	public virtual void Init(int chapterId) {
 		// 初始化界面
 		titleLabel_.text = LanguageManager.GetInstance().GetText("dialog_elite_story_title");
 		closeButtonLabel_.text = LanguageManager.GetInstance().GetText("dialog_button_close");
@@ -212,15 +212,15 @@ public class EliteStoryController : UIRootComponent {
         }
     }
 
-    public override void OnClose() {
+    public virtual void OnClose() {
         EndWithMask();
     }
 
-    public override void SelectEnemy(ListItemController itemContoller) {
+    public virtual void SelectEnemy(ListItemController itemContoller) {
     	ElitePlayerItem elitePlayerItem = (ElitePlayerItem)itemContoller;
     }
 
-    public override void OnAddMemeber(ListItemController itemContoller) {
+    public virtual void OnAddMemeber(ListItemController itemContoller) {
 		// With no candidates from the server the picker is not opened.
 		if (memberInfos_ == null || memberInfos_.Count <= 0) {
 			return;
@@ -240,7 +240,7 @@ public class EliteStoryController : UIRootComponent {
 	/// Called after each change to the selection; it rebuilds all three slots, an add button for
 	/// each empty one.
 	/// </summary>
-	public override void RefreshSelectPlayers() {
+	public virtual void RefreshSelectPlayers() {
 		for (int index = 0; index < selectMemberInfos_.Length; ++index) {
     		if (playerItems_[index] != null) {
     			DestroyImmediate((playerItems_[index] as MonoBehaviour).gameObject);
@@ -259,11 +259,11 @@ public class EliteStoryController : UIRootComponent {
     	}
 	}
 
-	public override List<PlayerAbilityInfo> GetMemberInfos() {
+	public virtual List<PlayerAbilityInfo> GetMemberInfos() {
 		return memberInfos_;
 	}
 
-	public override PlayerAbilityInfo[] GetSelectMemberInfos() {
+	public virtual PlayerAbilityInfo[] GetSelectMemberInfos() {
 		return selectMemberInfos_;
 	}
 
@@ -271,7 +271,7 @@ public class EliteStoryController : UIRootComponent {
     /// Order of checks: attempts, then stamina, then a confirm when only the player is selected,
     /// then no fight while a scene loads.
     /// </summary>
-    public override void OnFight(GameObject fightObject) {
+    public virtual void OnFight(GameObject fightObject) {
     	if (!eliteStory_.CouldFight()) {
     		WeakTipController.Create(LanguageManager.GetInstance().GetText("elite_story_no_count"));
     	} else if (!PlayerInfo.GetInstance().IsPhysicalPowerEnough(eliteStory_.GetCostPhysicalPower())) {
@@ -287,7 +287,7 @@ public class EliteStoryController : UIRootComponent {
     	}
     }
 
-    public override void OnRequestFight() {
+    public virtual void OnRequestFight() {
     	SocketNetCommand request = new SocketNetCommand((short)1801, OnFightSuccess);
         request.AddField("chapterId", eliteStory_.GetChapterId());
         request.AddField(SELECTED_MEMBERS_KEY, BuildMembersJson());
@@ -295,7 +295,7 @@ public class EliteStoryController : UIRootComponent {
         SocketManager.GetInstance().Send(request);
     }
 
-    public override void OnFightSuccess(JsonValue json) {
+    public virtual void OnFightSuccess(JsonValue json) {
     	// 解析体力
         PlayerInfo.GetInstance().SetPhysicalPower(json.Get("pp").GetInt());
         
@@ -349,7 +349,7 @@ public class EliteStoryController : UIRootComponent {
     }
 
     // judge
-    public override bool Exist(PlayerAbilityInfo memberInfo) {
+    public virtual bool Exist(PlayerAbilityInfo memberInfo) {
     	foreach (PlayerAbilityInfo info in selectMemberInfos_) {
     		if (info == memberInfo) {
     			return true;
@@ -360,7 +360,7 @@ public class EliteStoryController : UIRootComponent {
     }
 
 
-    public override bool AssignNullPlace(PlayerAbilityInfo memberInfo) {
+    public virtual bool AssignNullPlace(PlayerAbilityInfo memberInfo) {
     	for (int index = 0; index < selectMemberInfos_.Length; ++index) {
     		if (selectMemberInfos_[index] == null) {
     			selectMemberInfos_[index] = memberInfo;
@@ -374,7 +374,7 @@ public class EliteStoryController : UIRootComponent {
     /// <summary>
     /// Clears every slot that holds this member, including slot 0 if it is the player.
     /// </summary>
-    public override void UncheckMember(PlayerAbilityInfo memberInfo) {
+    public virtual void UncheckMember(PlayerAbilityInfo memberInfo) {
 		for (int index = 0; index < selectMemberInfos_.Length; ++index) {
     		if (memberInfo == selectMemberInfos_[index]) {
     			selectMemberInfos_[index] = null;
@@ -385,7 +385,7 @@ public class EliteStoryController : UIRootComponent {
     /// <summary>
     /// Both indexes default to 0, so a member missing from the selection swaps with slot 0.
     /// </summary>
-    public override void ExchangeMember(PlayerAbilityInfo memberInfo1, PlayerAbilityInfo memberInfo2) {
+    public virtual void ExchangeMember(PlayerAbilityInfo memberInfo1, PlayerAbilityInfo memberInfo2) {
 		int member1Index = 0;
 		int member2Index = 0;
 
@@ -418,7 +418,7 @@ public class EliteStoryController : UIRootComponent {
     	return container;
     }
 
-    public override int GetSelectMembersLength() {
+    public virtual int GetSelectMembersLength() {
     	int size = 0;
 
     	for (int index = 0; index < selectMemberInfos_.Length; ++index) {

@@ -37,7 +37,7 @@ public class EliteStoryMemberController : UIRootComponent
         memberList_ = new System.Collections.Generic.List<EliteStoryMemberItem>();
     }
 
-    public override void  Init (EliteStoryController eliteStoryController)
+    public virtual void  Init (EliteStoryController eliteStoryController)
     {
         eliteStoryController_ = eliteStoryController;
         // The controller owns the selection; this panel only mirrors it and asks it to change.
@@ -66,12 +66,12 @@ public class EliteStoryMemberController : UIRootComponent
         RefreshSelectMemberNumLabel();
     }
 
-    public override void  OnClose ()
+    public virtual void  OnClose ()
     {
         EndWithMask();
     }
 
-    public override void  OnCheck ( ListItemController itemController )
+    public virtual void  OnCheck ( ListItemController itemController )
     {
         EliteStoryMemberItem item = (EliteStoryMemberItem)itemController;
         

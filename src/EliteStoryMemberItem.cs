@@ -37,7 +37,7 @@ public class EliteStoryMemberItem : ListItemController
         return script;
     }
 
-    public override void  Init ( PlayerAbilityInfo abilityInfo )
+    public virtual void  Init ( PlayerAbilityInfo abilityInfo )
     {
         abilityInfo_ = abilityInfo;
 
@@ -67,17 +67,17 @@ public class EliteStoryMemberItem : ListItemController
     /// <summary>
     /// Checked state is purely visual; the selection itself is kept by the story controller.
     /// </summary>
-    public override void  Checked ()
+    public virtual void  Checked ()
     {
         checkedObject.SetActive(true);
     }
 
-    public override void  Unchecked ()
+    public virtual void  Unchecked ()
     {
         checkedObject.SetActive(false);
     }
 
-    public override PlayerAbilityInfo GetAbilityInfo ()
+    public virtual PlayerAbilityInfo GetAbilityInfo ()
     {
         return abilityInfo_;
     }

@@ -14,12 +14,12 @@ public class EmptyCabinBehavior : CabinBehavior {
 
     public enum EmptyCabinState { wait, building, finished }
 
-    public override void Awake(){
+    public virtual void Awake(){
         state_ = EmptyCabinState.wait;
         timeLabel_ = null;
     }
 
-    public override void Update(){
+    public virtual void Update(){
         if(state_ == EmptyCabinState.building){
             UpdateTime();
             // Once the end time passes, entering finished fires BuildFinished once, because
@@ -58,7 +58,7 @@ public class EmptyCabinBehavior : CabinBehavior {
         else Debug.LogError("wrong empty state");
     }
 
-    public override void Select(){
+    public virtual void Select(){
         if(state_ == EmptyCabinState.building || state_ ==EmptyCabinState.finished){
             if(cabinInfo_.IsBusinessCabin()){
                 BusinessCabinController.Create(this);
@@ -73,7 +73,7 @@ public class EmptyCabinBehavior : CabinBehavior {
         }
     }
 
-    public override void BuildFinished(){
+    public virtual void BuildFinished(){
         // While the guide runs, a state-2 business or military cabin completes locally without
         // asking the server.
         if(GuideManager.GetInstance().IsWorking() && cabinInfo_.GetState() == 2){
@@ -101,13 +101,13 @@ public class EmptyCabinBehavior : CabinBehavior {
         }
     }
 
-    public override void OnGuideBuild(){
+    public virtual void OnGuideBuild(){
         CabinManager.GetInstance().BuildFinished(GetInformationSource());
         PlayerManager.GetInstance().CalCoinCapacity(PlayerInfo.GetInstance());
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.BuildFinish);
     }
 
-    public override void OnBuildFinished(JsonValue json){
+    public virtual void OnBuildFinished(JsonValue json){
         int state = json.Get("state").GetInt();
         // State 3 means the server accepted completion; any other state means it has not, and the
         // server's end time replaces the local one.
@@ -125,7 +125,7 @@ public class EmptyCabinBehavior : CabinBehavior {
         }
     }
 
-    public override void OnBuildFinishFail(JsonValue json){
+    public virtual void OnBuildFinishFail(JsonValue json){
         Debug.Log("build finished fail ");
         SetState(EmptyCabinState.building);
         // Retries about 2 seconds from now through Update.

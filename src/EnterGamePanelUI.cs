@@ -58,7 +58,7 @@ public class EnterGamePanelUI : UIComponent
 		HOTween.To(bottomRightTrans,ANIMATION_TIME, new TweenParms().Prop("position",bottomRightDestTrans.position)).Play();
 	}
 	
-	public override void EnterState ()
+	public virtual void EnterState ()
 	{
 		ResetEnterGameButton();
 	}		
@@ -67,7 +67,7 @@ public class EnterGamePanelUI : UIComponent
 	/// Ignored while login is busy or while an enter is already under way, so double taps do
 	/// nothing.
 	/// </summary>
-	public override void OnEnterGame(GameObject target)
+	public virtual void OnEnterGame(GameObject target)
 	{
 		if(LoginManager.GetInstance().IsIdleState()==false)		return;
 		if(isEnter_ == true) return;
@@ -79,7 +79,7 @@ public class EnterGamePanelUI : UIComponent
 		sequence.Play();	
 	}
 	
-	public override void EnterGameCallback()
+	public virtual void EnterGameCallback()
 	{
 		// Each failed check shows a tip and re-arms the button; only success moves login on.
 		if(SessionManager.GetInstance().HasCurrentServer() == false)
@@ -118,18 +118,18 @@ public class EnterGamePanelUI : UIComponent
 		isEnter_ = false;
 	}
 	
-	public override void OnServerSwitch(GameObject target)
+	public virtual void OnServerSwitch(GameObject target)
 	{
 		SelectServerController.Create();
 	}
 	
-	public override void OnAccountSwitch(GameObject target)
+	public virtual void OnAccountSwitch(GameObject target)
 	{
 		LoginManager.GetInstance().UpdateState(LoginState.SwitchAccount);
 		
 	}
 	
-	public override void OnUnload()
+	public virtual void OnUnload()
 	{
 		// Asset unload comes before the collection, so assets freed by the unload are also
 		// collected.

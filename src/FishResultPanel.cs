@@ -19,14 +19,14 @@ public class FishResultPanel : UIMaskComponent{
 	/// <summary>
 	/// The format strings take the cost and the reward as argument {0}.
 	/// </summary>
-	public override void Init (int gameCost, int coinReward) {
+	public virtual void Init (int gameCost, int coinReward) {
 		feeTxt.text = string.Format(LanguageManager.GetInstance().GetText("dialog_fish_cost_coin"), gameCost);
 		coinTxt.text = string.Format(LanguageManager.GetInstance().GetText("dialog_fish_reward_coin"), coinReward);
 	}
 	/// <summary>
 	/// Closing the result leaves the contest and goes back to the ship scene.
 	/// </summary>
-	public override void OnConfirm () {
+	public virtual void OnConfirm () {
 		End();
 		GameManager.GetInstance().SceneToShipOutSide();
 	}

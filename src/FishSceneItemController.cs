@@ -30,12 +30,12 @@ public class FishSceneItemController : ListItemController{
 		itemController.Init(fishSceneConfig, callback);
 		return itemController;
 	}
-	public override void Init (FishSceneConfig fishSceneConfig, ICallable callback) {
+	public virtual void Init (FishSceneConfig fishSceneConfig, ICallable callback) {
 		callback_ = callback;
 		fishSceneConfig_ = fishSceneConfig;
 		InitItems();
 	}
-	public override void InitItems () {
+	public virtual void InitItems () {
 		leftSide.InitNull();
 		leftSide.sceneNameTxt.text = LanguageManager.GetInstance().GetText(GlobalConfig.GetSceneName(fishSceneConfig_.id_));
 		leftSide.rewardIntroLabel.text = LanguageManager.GetInstance().GetText("dialog_fish_reward_intro");
@@ -60,7 +60,7 @@ public class FishSceneItemController : ListItemController{
 	/// rankData and lastWeekRank must not be null; the panel passes the manager's slots, which stay
 	/// null until a rank refresh has filled them.
 	/// </summary>
-	public override void RefreshRank (FishRankData rankData, FishLastWeekRank lastWeekRank) {
+	public virtual void RefreshRank (FishRankData rankData, FishLastWeekRank lastWeekRank) {
 		lastWeekRank_ = lastWeekRank;
 		// With free tries left it shows the count, otherwise the diamond price of the next bought
 		// try, which depends on how many have been bought.
@@ -112,7 +112,7 @@ public class FishSceneItemController : ListItemController{
 	/// Checks again before sending: not the champion, already claimed, or coins at the cap each
 	/// stop the request.
 	/// </summary>
-	public override void OnRequstReward () {
+	public virtual void OnRequstReward () {
 		if(lastWeekRank_.id_ != PlayerInfo.GetInstance().GetUserId()){
 			return;
 		}
@@ -129,17 +129,17 @@ public class FishSceneItemController : ListItemController{
 		cmd.AddField ("sceneId", fishSceneConfig_.id_);
 		SocketManager.GetInstance().Send(cmd);
 	}
-	public override int GetSceneId () {
+	public virtual int GetSceneId () {
 		return fishSceneConfig_.id_;
 	}
-	public override FishSceneConfig GetSceneConfig () {
+	public virtual FishSceneConfig GetSceneConfig () {
 		return fishSceneConfig_;
 	}
 	/// <summary>
 	/// Marks the prize claimed locally so later refreshes show the best score instead of the
 	/// button.
 	/// </summary>
-	public override void OnReward (JsonValue json) {
+	public virtual void OnReward (JsonValue json) {
 		NetUtility.ProcessCurrency(json, true);
 		StartCoroutine(rightSide.rewardBtnAnim.PlayRevertAnimation());
 		isOpen_ = false;
@@ -150,7 +150,7 @@ public class FishSceneItemController : ListItemController{
 	/// Both of these status codes are treated as the prize being gone: the button closes and the
 	/// prize is marked claimed. Other failures leave the button open to retry.
 	/// </summary>
-	public override void OnRewardFail (JsonValue json) {
+	public virtual void OnRewardFail (JsonValue json) {
 		int statusCode = NetUtility.GetStatusCode(json);
 		if(statusCode == 10000){
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_arena_no_reward_info"));

@@ -58,7 +58,7 @@ public class FishUIPanelController : UIRootComponent{
 	/// <summary>
 	/// Replies that arrive after the panel has closed or moved to a run are ignored.
 	/// </summary>
-	public override void ResponseRanks (JsonValue json) {
+	public virtual void ResponseRanks (JsonValue json) {
 		if(isClosed_){
 			return;
 		}
@@ -66,7 +66,7 @@ public class FishUIPanelController : UIRootComponent{
 		FishRankManager.GetInstance().Refresh(json);
 		RefreshContent();
 	}
-	public override void ResponseRanksFail (JsonValue json) {
+	public virtual void ResponseRanksFail (JsonValue json) {
 		if(isClosed_){
 			return;
 		}
@@ -77,7 +77,7 @@ public class FishUIPanelController : UIRootComponent{
 			isLockNet_ = false;
 		}
 	}
-	public override void Update () {
+	public virtual void Update () {
 		if(isLockNet_){
 			return;
 		}
@@ -101,7 +101,7 @@ public class FishUIPanelController : UIRootComponent{
 			sceneMap_[sceneConfig.id_].RefreshRank(rankData, lastWeekRank);
 		}
 	}
-	public override void OnRequestFish (ListItemController itemController) {
+	public virtual void OnRequestFish (ListItemController itemController) {
 		if(isLockNet_){
 			return;
 		}
@@ -154,7 +154,7 @@ public class FishUIPanelController : UIRootComponent{
 	/// The refresh time is reset so the panel refetches ranks on return, since tries and counts
 	/// changed.
 	/// </summary>
-	public override void OnStartFish (JsonValue json) {
+	public virtual void OnStartFish (JsonValue json) {
 		NetUtility.ProcessCurrency(json, true);
 		FishRankManager.GetInstance().RequireRefreshTime();
 		if(!GuideManager.GetInstance().IsWorking()){
@@ -176,7 +176,7 @@ public class FishUIPanelController : UIRootComponent{
 		HTSceneManager.GetInstance().LoadScene(fishScene);
 		SocketManager.GetInstance().ClearAllTasks();
 	}
-	public override void OnClose () {
+	public virtual void OnClose () {
 		End();
 	}	
 }

@@ -27,7 +27,7 @@ public class FriendController : TabItemController {
   public UIGrid uiGrid;
   private List<FriendListItemController> items_ = new List<FriendListItemController> ();
 
-  public override void Init () {
+  public virtual void Init () {
     NGUIUtility.SetLabelText (string.Empty, countLabelTrans);
   }
   
@@ -45,7 +45,7 @@ public class FriendController : TabItemController {
   }
   
   #region Request data
-  public override void LoadFriends () {
+  public virtual void LoadFriends () {
     SocketNetCommand cmd = new SocketNetCommand (1501, 
                                                  LoadFriendsSuccess);
     cmd.UseSign ();
@@ -55,7 +55,7 @@ public class FriendController : TabItemController {
     AddCommand (cmd);
   }
   
-  public override void LoadFriendsSuccess (JsonValue jsonData) {
+  public virtual void LoadFriendsSuccess (JsonValue jsonData) {
     FriendManager.GetInstance ().SetData (jsonData.Get ("friends"));
     RefreshList ();
   }
@@ -67,7 +67,7 @@ public class FriendController : TabItemController {
   /// Rebuilds every row from FriendManager data; old rows are ended first so repeated loads never
   /// stack duplicate rows in the grid.
   /// </summary>
-  public override void RefreshList () {
+  public virtual void RefreshList () {
     foreach (FriendListItemController item in items_) {
       item.End ();
     }
@@ -92,7 +92,7 @@ public class FriendController : TabItemController {
   /// Called by a row once the friend is gone on the server; removes it from manager, row list and
   /// grid, without a full reload.
   /// </summary>
-  public override void OnDeleteItem (FriendListItemController item) {
+  public virtual void OnDeleteItem (FriendListItemController item) {
     FriendManager.GetInstance ().Remove (item.GetData ());
     items_.Remove (item);
     item.End ();
@@ -112,7 +112,7 @@ public class FriendController : TabItemController {
   /// <summary>
   /// Example: 12 rows and a maximum of 30 friends show "&lt;label&gt;: 12/30".
   /// </summary>
-  public override void RefreshCountLabel () {
+  public virtual void RefreshCountLabel () {
     NGUIUtility.SetLabelText (string.Format (COUNT_LABEL_FORMAT,
                                              LanguageManager.GetInstance ().GetText ("dialog_label_friends"),
                                              items_.Count, 

@@ -57,7 +57,7 @@ public class FriendListItemController : ListItemController {
   /// The callback is invoked whenever this friend must leave the list: after a delete or when the
   /// server says the target no longer exists.
   /// </summary>
-  public override void Init (FriendInfo data, Action<FriendListItemController> callback) {
+  public virtual void Init (FriendInfo data, Action<FriendListItemController> callback) {
     data_ = data;
     finalCallback_ = callback;
     NameIconHelper.GetInstance ().SetName (data_.GetName (), data_.GetNobility (), nameTrans, false);
@@ -96,7 +96,7 @@ public class FriendListItemController : ListItemController {
   /// <summary>
   /// The same button collects a pending gift if there is one, otherwise sends stamina.
   /// </summary>
-  public override void RefreshPpButton () {
+  public virtual void RefreshPpButton () {
     if (data_.HasGiftPp ()) {
       NGUIUtility.SetLabelText (LanguageManager.GetInstance ().GetText ("dialog_button_get_pp"), getPpLabelTrans);
     } else {
@@ -104,7 +104,7 @@ public class FriendListItemController : ListItemController {
     }
   }
   
-  public override void OnGetPp () {
+  public virtual void OnGetPp () {
     if (data_.HasGiftPp ()) {
       GetGiftPp ();
     } else {
@@ -130,7 +130,7 @@ public class FriendListItemController : ListItemController {
     SocketManager.GetInstance ().Send (cmd);
   }
   
-  public override void GetGiftPpSuccess (JsonValue jsonData) {
+  public virtual void GetGiftPpSuccess (JsonValue jsonData) {
     NetUtility.ProcessCurrency (jsonData, true);
     data_.ResetGiftPp ();
     RefreshPpButton ();
@@ -140,7 +140,7 @@ public class FriendListItemController : ListItemController {
   /// The gift is cleared even on failure, so the row stops offering to collect it whatever the
   /// status code.
   /// </summary>
-  public override void GetGiftPpFail (JsonValue jsonData) {
+  public virtual void GetGiftPpFail (JsonValue jsonData) {
     data_.ResetGiftPp ();
     RefreshPpButton ();
 
@@ -165,13 +165,13 @@ public class FriendListItemController : ListItemController {
     SocketManager.GetInstance ().Send (cmd);
   }
   
-  public override void SendPpSuccess (JsonValue jsonData) {
+  public virtual void SendPpSuccess (JsonValue jsonData) {
     WeakTipController.Create (string.Format (LanguageManager.GetInstance ().GetText ("dialog_friend_send_pp_notify"), data_.GetName ()));
     data_.SendPp ();
     RefreshPpButton ();
   }
   
-  public override void SendPpFail (JsonValue jsonData) {
+  public virtual void SendPpFail (JsonValue jsonData) {
     switch (NetUtility.GetStatusCode (jsonData)) {
       case 2006: // 对方已经达到接收好友赠送体力次数限制
         WeakTipController.Create (string.Format (LanguageManager.GetInstance ().GetText ("dialog_friend_send_pp_count_limit_notify"),
@@ -185,7 +185,7 @@ public class FriendListItemController : ListItemController {
     }
   }
   
-  public override void OnFight () {
+  public virtual void OnFight () {
     if (!PlayerInfo.GetInstance ().IsCoinEnough (GlobalConfigManager.CoinOfFightWithFriend)) {
       WeakTipController.Create (LanguageManager.GetInstance ().GetText ("basic_no_coin"));
       return;
@@ -204,11 +204,11 @@ public class FriendListItemController : ListItemController {
     SocketManager.GetInstance ().Send (cmd);
   }
     
-  public override void FightFail (JsonValue jsonData) {
+  public virtual void FightFail (JsonValue jsonData) {
     isLockFight_ = false;
   }
   
-  public override void FightSuccess (JsonValue jsonData) {
+  public virtual void FightSuccess (JsonValue jsonData) {
     NetUtility.ProcessCurrency (jsonData, true);
     
     // The return page is set only when no guide is running, so a guide's own page flow is kept.
@@ -223,25 +223,25 @@ public class FriendListItemController : ListItemController {
     StartCoroutine (FightStep (battlePlayerScene));
   }
   
-  public override IEnumerator FightStep (BattlePlayerScene battlePlayerScene) {
+  public virtual IEnumerator FightStep (BattlePlayerScene battlePlayerScene) {
     // Half-second wait before the scene load, after the battle scene has been created.
     yield return new WaitForSeconds (0.5f);
     
     HTSceneManager.GetInstance ().LoadScene (battlePlayerScene);
   }
   
-  public override void OnSend () {
+  public virtual void OnSend () {
     FriendSendMsgController.Create (data_);
   }
   
-  public override void OnDelete () {
+  public virtual void OnDelete () {
     UIConfirmController.CreateWithText (OnDeleteConfirm, null, string.Format (LanguageManager.GetInstance ().GetText ("dialog_friend_delete_confirm_notify"), data_.GetName ()));
   }
   
   /// <summary>
   /// Runs only after the player confirms; the row stays until the server answers.
   /// </summary>
-  public override void OnDeleteConfirm (GameObject target) {
+  public virtual void OnDeleteConfirm (GameObject target) {
     SocketNetCommand cmd = new SocketNetCommand (1506, 
                                                  DeleteFriendSuccess, 
                                                  DeleteFriendFail);
@@ -249,12 +249,12 @@ public class FriendListItemController : ListItemController {
     SocketManager.GetInstance ().Send (cmd);
   }
   
-  public override void DeleteFriendSuccess (JsonValue jsonData) {
+  public virtual void DeleteFriendSuccess (JsonValue jsonData) {
     WeakTipController.Create (string.Format (LanguageManager.GetInstance ().GetText ("dialog_friend_delete_notify"), data_.GetName ()));
     finalCallback_ (this);
   }
   
-  public override void DeleteFriendFail (JsonValue jsonData) {
+  public virtual void DeleteFriendFail (JsonValue jsonData) {
     switch (NetUtility.GetStatusCode (jsonData)) {
       // Status 2010 means the target player has been deleted, so the row is removed as on success.
       case 2010:
@@ -265,7 +265,7 @@ public class FriendListItemController : ListItemController {
     }
   }
   
-  public override FriendInfo GetData () {
+  public virtual FriendInfo GetData () {
     return data_;
   }
 }

@@ -28,7 +28,7 @@ public class FriendMsgController : TabItemController {
   private List<FriendMsgListItemController> items_ = new List<FriendMsgListItemController> ();
   
 
-  public override void Init () {
+  public virtual void Init () {
     NGUIUtility.SetLabelText (string.Empty, countLabelTrans);
   }
   
@@ -40,7 +40,7 @@ public class FriendMsgController : TabItemController {
   }
   
   #region Request data
-  public override void LoadFriendMsgs () {
+  public virtual void LoadFriendMsgs () {
     SocketNetCommand cmd = new SocketNetCommand (1600, 
                                                  LoadFriendMsgsSuccess);
     cmd.AddField ("lastTime", FriendManager.GetInstance ().GetLastTime ());
@@ -48,7 +48,7 @@ public class FriendMsgController : TabItemController {
     AddCommand (cmd);
   }
   
-  public override void LoadFriendMsgsSuccess (JsonValue jsonData) {
+  public virtual void LoadFriendMsgsSuccess (JsonValue jsonData) {
     // isSave is true, so every load writes the merged list to the user's file.
     FriendManager.GetInstance ().AddMsgs (jsonData.Get ("msgList"), true);
     RefreshList ();
@@ -57,7 +57,7 @@ public class FriendMsgController : TabItemController {
   
   
   #region Refresh list
-  public override void RefreshList () {
+  public virtual void RefreshList () {
     foreach (FriendMsgListItemController item in items_) {
       item.End ();
     }
@@ -80,7 +80,7 @@ public class FriendMsgController : TabItemController {
   /// Deleting a message is local only; the file is saved at once so it stays deleted in later
   /// sessions.
   /// </summary>
-  public override void OnDeleteItem (FriendMsgListItemController item) {
+  public virtual void OnDeleteItem (FriendMsgListItemController item) {
     FriendManager.GetInstance ().RemoveMsg (item.GetData ());
     items_.Remove (item);
     item.End ();
@@ -101,7 +101,7 @@ public class FriendMsgController : TabItemController {
   /// <summary>
   /// Example: 8 messages and MsgMaxCount 50 show "&lt;label&gt;: 8/50".
   /// </summary>
-  public override void RefreshCountLabel () {
+  public virtual void RefreshCountLabel () {
     NGUIUtility.SetLabelText (string.Format (COUNT_LABEL_FORMAT,
                                              LanguageManager.GetInstance ().GetText ("dialog_label_msg"),
                                              items_.Count,

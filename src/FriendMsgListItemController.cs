@@ -37,7 +37,7 @@ public class FriendMsgListItemController : ListItemController {
 		return item;
 	}
 
-	public override void Init(FriendMsgInfo data, ICallable callback) {
+	public virtual void Init(FriendMsgInfo data, ICallable callback) {
 		data_ = data;
 		finalCallback_ = callback;
 		// label
@@ -55,7 +55,7 @@ public class FriendMsgListItemController : ListItemController {
 		NGUITools.SetActive(replyObj, data_.IsFriendType());
 	}
 
-	public override void OnReply() {
+	public virtual void OnReply() {
 		FriendInfo friend = new FriendInfo();
 		friend.SetGpID(data_.GetGpID());
 		friend.SetName(data_.GetName());
@@ -66,7 +66,7 @@ public class FriendMsgListItemController : ListItemController {
 	/// Non-friend messages are removed locally at once; friend messages need a confirm dialog and a
 	/// server delete.
 	/// </summary>
-	public override void OnDelete() {
+	public virtual void OnDelete() {
 		if (!data_.IsFriendType()) {
 			finalCallback_.Call(new object[] { this });
 		} else {
@@ -74,7 +74,7 @@ public class FriendMsgListItemController : ListItemController {
 		}
 	}
 
-	public override void OnDeleteConfirm(GameObject target) {
+	public virtual void OnDeleteConfirm(GameObject target) {
 		// Command 1602 deletes the message whose id is sent.
 		SocketNetCommand cmd = new SocketNetCommand(1602, new CallableAction<JsonValue>(DeleteMsgSuccess), new CallableAction<JsonValue>(DeleteMsgFail));
 		cmd.AddField("id", data_.GetID());
@@ -85,15 +85,15 @@ public class FriendMsgListItemController : ListItemController {
 	/// Success and failure both hand this item to the owner's callback, so the row is removed from
 	/// the list either way.
 	/// </summary>
-	public override void DeleteMsgSuccess(JsonValue jsonData) {
+	public virtual void DeleteMsgSuccess(JsonValue jsonData) {
 		finalCallback_.Call(new object[] { this });
 	}
 
-	public override void DeleteMsgFail(JsonValue jsonData) {
+	public virtual void DeleteMsgFail(JsonValue jsonData) {
 		finalCallback_.Call(new object[] { this });
 	}
 
-	public override FriendMsgInfo GetData() {
+	public virtual FriendMsgInfo GetData() {
 		return data_;
 	}
 }

@@ -25,21 +25,21 @@ public class FriendRequestController : TabItemController {
 		return item;
 	}
 
-	public override void Init() {
+	public virtual void Init() {
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("dialog_label_your_player_id")), gpIdLabelTrans);
 		NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetUserId().ToString(), gpIdTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_add_friend"), addLabelTrans);
 		ResetGpIdInput();
 	}
 
-	public override void ResetGpIdInput() {
+	public virtual void ResetGpIdInput() {
 		gpIdUIInput.label.text = LanguageManager.GetInstance().GetText("dialog_friend_add_input_notify");
 		Color c1 = gpIdUIInput.label.color;
 		c1.a = 0.8f;
 		gpIdUIInput.label.color = c1;
 	}
 
-	public override void OnTouchInput() {
+	public virtual void OnTouchInput() {
 		Color c1 = gpIdUIInput.label.color;
 		c1.a = 1.0f;
 		gpIdUIInput.label.color = c1;
@@ -49,7 +49,7 @@ public class FriendRequestController : TabItemController {
 	/// The input label holds the placeholder text until the player types, so matching it means
 	/// nothing was entered.
 	/// </summary>
-	public override void OnAdd() {
+	public virtual void OnAdd() {
 		string gpId = gpIdUIInput.label.text.Trim();
 		if (LanguageManager.GetInstance().GetText("dialog_friend_add_input_notify").Equals(gpId)) {
 			return;
@@ -100,13 +100,13 @@ public class FriendRequestController : TabItemController {
 	/// Command 1500 is registered through AddCommand as well as sent, so the base tab controller
 	/// can track it.
 	/// </summary>
-	public override void LoadFriendRequests() {
+	public virtual void LoadFriendRequests() {
 		SocketNetCommand cmd = new SocketNetCommand(1500, new CallableAction<JsonValue>(LoadFriendRequestsSuccess));
 		SocketManager.GetInstance().Send(cmd);
 		AddCommand(cmd);
 	}
 
-	public override void LoadFriendRequestsSuccess(JsonValue jsonData) {
+	public virtual void LoadFriendRequestsSuccess(JsonValue jsonData) {
 		JsonValue friend = jsonData.Get("friends");
 		// The list is cleared before parsing, so a reply with a null "friends" leaves the panel
 		// empty.
@@ -125,7 +125,7 @@ public class FriendRequestController : TabItemController {
 	/// Rebuilds every row from data_: old items are ended first, then the grid is repositioned once
 	/// all rows exist.
 	/// </summary>
-	public override void RefreshList() {
+	public virtual void RefreshList() {
 		foreach (FriendRequestListItemController item in items_) {
 			item.End();
 		}
@@ -143,7 +143,7 @@ public class FriendRequestController : TabItemController {
 	/// Called back by a row after accept, reject or failure; removes both the data and the view so
 	/// the two lists stay in step.
 	/// </summary>
-	public override void OnDeleteItem(FriendRequestListItemController item) {
+	public virtual void OnDeleteItem(FriendRequestListItemController item) {
 		data_.Remove(item.GetData());
 		items_.Remove(item);
 		item.End();

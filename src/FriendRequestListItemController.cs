@@ -44,7 +44,7 @@ public class FriendRequestListItemController : ListItemController {
 		return item;
 	}
 
-	public override void Init(FriendInfo data, ICallable callback) {
+	public virtual void Init(FriendInfo data, ICallable callback) {
 		data_ = data;
 		finalCallback_ = callback;
 		// naem
@@ -72,26 +72,26 @@ public class FriendRequestListItemController : ListItemController {
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_delete"), deleteLabelTrans);
 	}
 
-	public override void OnEnter() {
+	public virtual void OnEnter() {
 		// Command 1504 accepts the request with this id; 1505 in OnDelete rejects it.
 		SocketNetCommand cmd = new SocketNetCommand(1504, new CallableAction<JsonValue>(RequestAgreeSuccess), new CallableAction<JsonValue>(RequestFail));
 		cmd.AddField("id", data_.GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}
 
-	public override void RequestAgreeSuccess(JsonValue jsonData) {
+	public virtual void RequestAgreeSuccess(JsonValue jsonData) {
 		WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("dialog_friend_agree_notify"), data_.GetName()));
 		// Gives this row to the owner, which drops it from the list and ends it.
 		finalCallback_.Call(new object[] { this });
 	}
 
-	public override void OnDelete() {
+	public virtual void OnDelete() {
 		SocketNetCommand cmd = new SocketNetCommand(1505, new CallableAction<JsonValue>(RequestRejectSuccess), new CallableAction<JsonValue>(RequestFail));
 		cmd.AddField("id", data_.GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}
 
-	public override void RequestRejectSuccess(JsonValue jsonData) {
+	public virtual void RequestRejectSuccess(JsonValue jsonData) {
 		WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("dialog_friend_reject_notify"), data_.GetName()));
 		finalCallback_.Call(new object[] { this });
 	}
@@ -100,7 +100,7 @@ public class FriendRequestListItemController : ListItemController {
 	/// Shared by accept and reject. For 2000, 2002 and 2004 the row stays and a tip is shown; any
 	/// other code removes the row through the owner's callback.
 	/// </summary>
-	public override void RequestFail(JsonValue jsonData) {
+	public virtual void RequestFail(JsonValue jsonData) {
 		int statusCode = NetUtility.GetStatusCode(jsonData);
 		if (statusCode == 2000) {
 			WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("dialog_friend_add_has_been_friend_notify"), data_.GetName()));
@@ -113,7 +113,7 @@ public class FriendRequestListItemController : ListItemController {
 		}
 	}
 
-	public override FriendInfo GetData() {
+	public virtual FriendInfo GetData() {
 		return data_;
 	}
 }

@@ -22,7 +22,7 @@ public class FriendSendMsgController : UIMaskComponent {
 		return item;
 	}
 
-	public override void Init(FriendInfo friend) {
+	public virtual void Init(FriendInfo friend) {
 		friend_ = friend;
 		// label
 		NGUIUtility.SetLabelText(string.Format(RECEIVER_FORMAT, LanguageManager.GetInstance().GetText("dialog_label_receiver"), friend_.GetName()), titleTrans);
@@ -37,7 +37,7 @@ public class FriendSendMsgController : UIMaskComponent {
 		JudgeWordCount();
 	}
 
-	public override void JudgeWordCount() {
+	public virtual void JudgeWordCount() {
 		StartCoroutine(JudgeWordCountStep());
 	}
 
@@ -45,7 +45,7 @@ public class FriendSendMsgController : UIMaskComponent {
 	/// Runs every 0.5 s and starts itself again, so it keeps going for as long as the object lives.
 	/// Remaining count example: max 100 and 30 typed characters shows 70.
 	/// </summary>
-	public override System.Collections.IEnumerator JudgeWordCountStep() {
+	public virtual System.Collections.IEnumerator JudgeWordCountStep() {
 		yield return new WaitForSeconds(0.5f);
 		if (LanguageManager.GetInstance().GetText("dialog_friend_send_msg_input_notify").Equals(contentUIInput.label.text)) {
 			// While the placeholder is showing, the full max count is shown, not max minus the
@@ -62,7 +62,7 @@ public class FriendSendMsgController : UIMaskComponent {
 	/// Sending the placeholder does nothing; text over MsgContentMaxCount is refused with a tip,
 	/// and the limit counts characters before escaping.
 	/// </summary>
-	public override void OnSend() {
+	public virtual void OnSend() {
 		if (LanguageManager.GetInstance().GetText("dialog_friend_send_msg_input_notify").Equals(contentUIInput.label.text)) {
 			return;
 		} else if ((GlobalConfigManager.MsgContentMaxCount - contentUIInput.label.text.Length) < 0) {
@@ -78,7 +78,7 @@ public class FriendSendMsgController : UIMaskComponent {
 		SocketManager.GetInstance().Send(cmd);
 	}
 
-	public override void SendMsgSuccess(JsonValue jsonData) {
+	public virtual void SendMsgSuccess(JsonValue jsonData) {
 		WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_friend_send_msg_notify"));
 		EndWithMask();
 	}
@@ -86,20 +86,20 @@ public class FriendSendMsgController : UIMaskComponent {
 	/// <summary>
 	/// Only 2003 shows a tip; on any failure the panel stays open so the text can be edited.
 	/// </summary>
-	public override void SendMsgFail(JsonValue jsonData) {
+	public virtual void SendMsgFail(JsonValue jsonData) {
 		int statusCode = NetUtility.GetStatusCode(jsonData);
 		if (statusCode == 2003) {
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_friend_send_msg_sensitive_notify"));
 		}
 	}
 
-	public override void OnTouchInput() {
+	public virtual void OnTouchInput() {
 		Color c1 = contentUIInput.label.color;
 		c1.a = 1.0f;
 		contentUIInput.label.color = c1;
 	}
 
-	public override void OnClose() {
+	public virtual void OnClose() {
 		EndWithMask();
 	}
 }

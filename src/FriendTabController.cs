@@ -27,7 +27,7 @@ public class FriendTabController : UIRootComponent {
 	/// The message tab is created at once; the friend and request tabs come in later frames through
 	/// coroutines.
 	/// </summary>
-	public override void Init(bool isFriend) {
+	public virtual void Init(bool isFriend) {
 		isFriend_ = isFriend;
 		// lable
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_friend_msg_title"), msgObj.transform.FindChild("Label"));
@@ -44,7 +44,7 @@ public class FriendTabController : UIRootComponent {
 		}
 	}
 
-	public override System.Collections.IEnumerator LoadStep() {
+	public virtual System.Collections.IEnumerator LoadStep() {
 		// Yielding an int only waits one frame; the 5 is not a count.
 		yield return 5;
 		AddTab(friendObj, FriendController.Create());
@@ -54,19 +54,19 @@ public class FriendTabController : UIRootComponent {
 		StartCoroutine(LoadSecStep());
 	}
 
-	public override System.Collections.IEnumerator LoadSecStep() {
+	public virtual System.Collections.IEnumerator LoadSecStep() {
 		yield return 5;
 		AddTab(requestObj, FriendRequestController.Create());
 	}
 
-	public override void OnTab(GameObject target) {
+	public virtual void OnTab(GameObject target) {
 		ActiveTab(target);
 	}
 
 	/// <summary>
 	/// Every tab gets Unactive before the root is ended.
 	/// </summary>
-	public override void OnClose(GameObject target) {
+	public virtual void OnClose(GameObject target) {
 		foreach (TabItemController tab in tabs_.Values) {
 			tab.Unactive();
 		}

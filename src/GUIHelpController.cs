@@ -12,7 +12,7 @@ public class GUIHelpController : UIComponent
 	{	
 	}
 
-	public override void OnClick()
+	public virtual void OnClick()
 	{
 		End();
 	}

@@ -40,7 +40,7 @@ public class GiftController : UIRootComponent
 		return com;
 	}
 		
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeLabelTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_get_reward"), enterLabelTrans);
@@ -53,7 +53,7 @@ public class GiftController : UIRootComponent
 		RefreshUI ();
 	}
 		
-	public override void RefreshUI()
+	public virtual void RefreshUI()
 	{
 		NGUIUtility.SetLabelText(currentGift_.GetTitle(), titleLabelTrans);
 		NGUIUtility.SetLabelText(currentGift_.GetDesc(), descLabelTrans);
@@ -82,7 +82,7 @@ public class GiftController : UIRootComponent
 		uiGrid.Reposition();
 	}
 									
-	public override void OnEnter()
+	public virtual void OnEnter()
 	{
 		// The confirm dialog appears only when the gift gives coins and the player's coins are
 		// already full; otherwise the claim goes straight through.
@@ -93,7 +93,7 @@ public class GiftController : UIRootComponent
 		else EnterCallback(null);
 	}
 		
-	public override void EnterCallback(GameObject target)
+	public virtual void EnterCallback(GameObject target)
 	{
 		// Command 1301 claims one gift by id, and GetGiftSuccess runs on the reply.
 		SocketNetCommand comm = new SocketNetCommand(1301, new JsonCallable(GetGiftSuccess));
@@ -127,7 +127,7 @@ public class GiftController : UIRootComponent
 		items_.Add(GiftItemController.Create(k, uiGrid.gameObject));
 	}
 		
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		End();
 	}

@@ -34,7 +34,7 @@ public class GiftEngController : UIRootComponent
 		return com;
 	}
 		
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeLabelTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_get_reward"), enterLabelTrans);
@@ -48,7 +48,7 @@ public class GiftEngController : UIRootComponent
 		RefreshUI ();
 	}
 		
-	public override void RefreshUI()
+	public virtual void RefreshUI()
 	{
 		NGUIUtility.SetLabelText(currentGift_.GetTitle(), titleLabelTrans);
 		NGUIUtility.SetLabelText(currentGift_.GetDesc(), descLabelTrans);
@@ -57,7 +57,7 @@ public class GiftEngController : UIRootComponent
 		NGUIUtility.SetLabelText(String.Format(VALUE_FORMAT, currentGift_.GetPhysicalPower()), engValueTrans);
 	}
 		
-	public override void OnEnter()
+	public virtual void OnEnter()
 	{
 		// When power is full the claim is refused with a tip and no request is sent, unlike the
 		// bag panel, which asks for confirmation.
@@ -94,7 +94,7 @@ public class GiftEngController : UIRootComponent
 		}
 	}
 		
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		End();
 	}

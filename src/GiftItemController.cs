@@ -32,7 +32,7 @@ public class GiftItemController : ListItemController
 		return com;
 	}
 
-	public override void Init(KnapsackItem item)
+	public virtual void Init(KnapsackItem item)
 	{
 		item_ = item;
 

@@ -23,7 +23,7 @@ public class GuideDelayController : UIComponent
         StartCoroutine_Auto(StepCoroutine());
 	}
 
-	public override IEnumerator StepCoroutine ()
+	public virtual IEnumerator StepCoroutine ()
 	{
         // The event id of a delay step is read as its wait in seconds; 0 ends the step on the next
         // frame.
@@ -31,13 +31,13 @@ public class GuideDelayController : UIComponent
         StepCallback();
 	}
 
-	public override void StepCallback ()
+	public virtual void StepCallback ()
 	{
         GuideManager.GetInstance().EndAction();
 	}
 
     //初始化
-    public override void Init (GuideItem item){
+    public virtual void Init (GuideItem item){
         item_ = item;
     }
 }

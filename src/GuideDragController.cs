@@ -68,7 +68,7 @@ public class GuideDragController : UIComponent
     }
 
     //初始化
-    public override void Init (GuideItem item){
+    public virtual void Init (GuideItem item){
         item_ = item;
     }
 
@@ -78,7 +78,7 @@ public class GuideDragController : UIComponent
         Destroy(this.gameObject);
     }
 
-    public override void OnSkipGuide ()
+    public virtual void OnSkipGuide ()
 	{
         // Skipping ends every remaining guide step, not just this one.
         GuideManager.GetInstance().SkipAllGuide();

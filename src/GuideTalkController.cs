@@ -27,7 +27,7 @@ public class GuideTalkController : UIComponent
 	
 	private GuideItem item_;
 	
-	public override void Init(GuideItem item)
+	public virtual void Init(GuideItem item)
 	{
 		item_ = item;
 
@@ -36,7 +36,7 @@ public class GuideTalkController : UIComponent
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_skip_guide"), skipLabelTrans);
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		GuideManager.GetInstance().EndAction();
 	}
@@ -44,7 +44,7 @@ public class GuideTalkController : UIComponent
 	/// <summary>
 	/// Skips the whole tutorial through the server, not just this step.
 	/// </summary>
-	public override void OnSkipGuide()
+	public virtual void OnSkipGuide()
 	{
 		GuideManager.GetInstance().SkipAllGuide();
 	}

@@ -101,18 +101,18 @@ public class GuideTouchController : UIComponent
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_skip_guide"), skipLabelTrans);
 	}
 
-	public override void Init(GuideItem item)
+	public virtual void Init(GuideItem item)
 	{
 		item_ = item;
 	}
 
 	//强制点击
-	public override void OnClickObject(GameObject target)
+	public virtual void OnClickObject(GameObject target)
 	{
 		GuideManager.GetInstance().EndAction();
 	}
 		
-	public override void OnSkipGuide()
+	public virtual void OnSkipGuide()
 	{
 		GuideManager.GetInstance().SkipAllGuide();
 	}

@@ -34,7 +34,7 @@ public class HelpController : TabItemController
 	public Transform faqLabelTrans;
 	public Transform guideLabelTrans;
 
-	public override void Init()
+	public virtual void Init()
 	{	
 		//标题
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_help_faq"), faqLabelTrans);
@@ -112,7 +112,7 @@ public class HelpController : TabItemController
 	}
 	
 	//选择TAB
-	public override void OnSelect(HelpItemController item)
+	public virtual void OnSelect(HelpItemController item)
 	{
 		HelpInfoController.Create(item.GetData());	
 	}

@@ -29,7 +29,7 @@ public class HelpInfoController : UIMaskComponent
 	private HelpTipInfo info_;	
 
 
-	public override void Init(HelpTipInfo helpInfo)
+	public virtual void Init(HelpTipInfo helpInfo)
 	{
 		info_ = helpInfo;
 
@@ -45,7 +45,7 @@ public class HelpInfoController : UIMaskComponent
 	}
 	
 	//返回
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		EndWithMask();
 	}

@@ -27,7 +27,7 @@ private const string LV_FORMAT = "Lv:{0}";
 		controller.Init(abilityInfo);
 		return controller;
 	}
-	public override void Init(AbilityInfo abilityInfo)
+	public virtual void Init(AbilityInfo abilityInfo)
 	{
 		abilityInfo_ = abilityInfo;
 		panel_ = gameObject.GetComponent<UIPanel>();
@@ -50,19 +50,19 @@ private const string LV_FORMAT = "Lv:{0}";
 		StartCoroutine(PlayAnimation());
 	}
 	
-	public override System.Collections.IEnumerator PlayAnimation()
+	public virtual System.Collections.IEnumerator PlayAnimation()
 	{
 		// Waits one frame before tweening, so the fade starts after the panel's first layout.
 		yield return 1;
 		HOTween.To(panel_, 0.3f, new TweenParms().Prop("alpha", 1)).Play();
 	}
 	
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		HOTween.To(panel_, 0.3f, new TweenParms().Prop("alpha", 0).OnComplete(End)).Play();
 	}
 	
-	public override void OnConfirm()
+	public virtual void OnConfirm()
 	{
 		SocketNetCommand cmd = new SocketNetCommand(SocketCommandId.ADDFRIEND_REQUEST,AddFriendSuccess,AddFriendFail);
 		cmd.AddField("fGpId",abilityInfo_.GetUserId());

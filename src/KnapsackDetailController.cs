@@ -35,7 +35,7 @@ public class KnapsackDetailController : UIComponent
 	/// <summary>
 	/// The empty-label state is set only after every group item has been added.
 	/// </summary>
-	public override void Init(KnapsackGroupType type)
+	public virtual void Init(KnapsackGroupType type)
 	{
 		List<KnapsackItem> items = KnapsackManager.GetInstance().GetItemsByGroup(type);
 		foreach(KnapsackItem item in items)
@@ -56,7 +56,7 @@ public class KnapsackDetailController : UIComponent
 	/// <summary>
 	/// A reward always hides the empty label, even if it adds no rows.
 	/// </summary>
-	public override void InitWithReward(RewardInfo reward)
+	public virtual void InitWithReward(RewardInfo reward)
 	{
 		NGUITools.SetActive(emptyLabelTrans.gameObject, false);
 
@@ -86,7 +86,7 @@ public class KnapsackDetailController : UIComponent
 		KnapsackListItemController.Create(k, uiTable.gameObject);
 	}
 			
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}

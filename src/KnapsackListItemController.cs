@@ -30,7 +30,7 @@ public class KnapsackListItemController : ListItemController
 		return com;
 	}
 
-	public override void Init(KnapsackItem item)
+	public virtual void Init(KnapsackItem item)
 	{
 		item_ = item;
 

@@ -47,7 +47,7 @@ public class KnapsackTipController : UIComponent
         return controller;
     }
 
-    public override void Init(WeakTip weakTip, ICallable callback)
+    public virtual void Init(WeakTip weakTip, ICallable callback)
     {
         callback_ = callback;
         bool isAdd = false;
@@ -122,7 +122,7 @@ public class KnapsackTipController : UIComponent
         StartCoroutine(PlayAnimation());
     }
 
-    public override IEnumerator PlayAnimation()
+    public virtual IEnumerator PlayAnimation()
     {
         yield return 2;
         ((Component)this).transform.localEulerAngles = new Vector3(0, ((Component)this).transform.localEulerAngles.y, ((Component)this).transform.localEulerAngles.z);
@@ -140,13 +140,13 @@ public class KnapsackTipController : UIComponent
         action_ = seq;
     }
 
-    public override IEnumerator FadeOutCallback()
+    public virtual IEnumerator FadeOutCallback()
     {
         yield return new WaitForSeconds(raiseUpTime - fadeTime);
         FadeAllWidgets(0);
     }
 
-    protected override void HandleLayout()
+    protected virtual void HandleLayout()
     {
         if(!isLarge_)
         {
@@ -173,7 +173,7 @@ public class KnapsackTipController : UIComponent
         }
     }
 
-    public override IEnumerator RunCallback()
+    public virtual IEnumerator RunCallback()
     {
         yield return new WaitForSeconds(callbackTime);
 
@@ -188,7 +188,7 @@ public class KnapsackTipController : UIComponent
         action_ = null;
     }
 
-    public override void OnDestroy()
+    public virtual void OnDestroy()
     {
         if(action_ != null)
         {

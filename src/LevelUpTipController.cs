@@ -29,7 +29,7 @@ public class LevelUpTipController : UIRootComponent
         return tip;
     }
 
-    public override void Init(MsgInfo msg)
+    public virtual void Init(MsgInfo msg)
     {
         JsonValue json = msg.GetData();
         // From spins the shine from 720 degrees back to its set rotation every 8 seconds,
@@ -71,14 +71,14 @@ public class LevelUpTipController : UIRootComponent
         AudioManager.GetInstance().PlaySound(AudioManager.SoundType.Win);
     }
     
-    public override void OnShowSkill(GameObject target)
+    public virtual void OnShowSkill(GameObject target)
     {
         if (currentSkillId_ <= 0) return;
         
         SkillUtility.ShowSkill(currentSkillId_);
     }
 
-    public override void OnClose(GameObject target)
+    public virtual void OnClose(GameObject target)
     {
         MessageManager.GetInstance().ShowDialogMsg();
         // More than two open UIs means another panel stays under this one, so the mask is kept.

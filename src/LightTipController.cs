@@ -39,7 +39,7 @@ public class LightTipController : UIComponent
         return controller;
     }
 
-    public override void Init(string content, int lineCount, Vector3 point)
+    public virtual void Init(string content, int lineCount, Vector3 point)
     {
         lineCount_ = lineCount;
         point_ = point;
@@ -140,7 +140,7 @@ public class LightTipController : UIComponent
        
     }
 
-    public override IEnumerator PlayAnimation()
+    public virtual IEnumerator PlayAnimation()
     {
         yield return 2;
 
@@ -151,7 +151,7 @@ public class LightTipController : UIComponent
         HOTween.To(backgroundSprite, 0.3f, new TweenParms().Prop("color", Color.white)).Play();
     }
 
-    public override void OnClick()
+    public virtual void OnClick()
     {
         if(isClose_)                     return;
 

@@ -36,7 +36,7 @@ public class LivingCabinBehavior : WorkingCabinBehavior {
         SetName(GetInformationSource().GetNameText(),string.Empty,ColorsFactory.GetInstance().livingColor);
     }
 
-    public override string GetNameText()
+    public virtual string GetNameText()
     {
         return cabinInfo_.GetNameText();
     }

@@ -25,7 +25,7 @@ public class LivingExpandController : UIMaskComponent
         return UIcontroller;
     }
 
-	public override void Init(CabinValueConfig levelValueConfig, int expandCount, ICallable confirmFun)
+	public virtual void Init(CabinValueConfig levelValueConfig, int expandCount, ICallable confirmFun)
 	{
 		levelValueConfig_ = levelValueConfig;
 		confirmFun_ = confirmFun;
@@ -45,14 +45,14 @@ public class LivingExpandController : UIMaskComponent
 	/// The confirm callback runs before the dialog closes; a null callback throws and leaves the
 	/// dialog open.
 	/// </summary>
-	public override void OnConfirm()
+	public virtual void OnConfirm()
 	{
 		confirmFun_.Call(new object[0]);
 
 		EndWithMask();
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		EndWithMask();
 	}

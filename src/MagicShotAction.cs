@@ -18,7 +18,7 @@ public class MagicShotAction : SkillAction {
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public virtual void Update () {
 		transform.position = transform.position + velocity_*Time.deltaTime;
 		timeLife_ -= Time.deltaTime;
 	}

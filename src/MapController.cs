@@ -62,7 +62,7 @@ public class MapController : UIRootComponent
         return script;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         isLock_ = false;
     }
@@ -160,12 +160,12 @@ public class MapController : UIRootComponent
         HOTween.To(mapLayer.transform, startAnimTime, new TweenParms().Prop("position", v3).OnComplete(FinishAnim)).Play();
     }
 
-    public override void  FinishAnim ()
+    public virtual void  FinishAnim ()
     {
         isLock_ = true;
     }
 
-    public override void  Update ()
+    public virtual void  Update ()
     {
         if (!isLock_)
             return;
@@ -204,7 +204,7 @@ public class MapController : UIRootComponent
         CreateNode(lastNode_, true);
     }
 
-    public override void  OnClick ()
+    public virtual void  OnClick ()
     {
         Ray ray = camera_.ScreenPointToRay(UICamera.lastTouchPosition);
 
@@ -231,7 +231,7 @@ public class MapController : UIRootComponent
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
-    public override void OnDrag( Vector2 delta )
+    public virtual void OnDrag( Vector2 delta )
     {
         // Drag adds to velocity rather than moving the layer, so Update applies the motion and the
         // bounds.
@@ -260,7 +260,7 @@ public class MapController : UIRootComponent
         }
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         // Locking first stops inertia from fighting the closing slide back to the start position.
         isLock_ = false;
@@ -273,7 +273,7 @@ public class MapController : UIRootComponent
             .OnComplete(End)).Play();
     }
 
-    public override void OnTreasure()
+    public virtual void OnTreasure()
     {
         if(PlayerInfo.GetInstance().GetLevel() < GlobalConfigManager.BaseLevelOfTreasure)
             WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("dialog_treasure_no_enough_level"), GlobalConfigManager.BaseLevelOfTreasure));
@@ -281,17 +281,17 @@ public class MapController : UIRootComponent
             TreasureController.Create(this);
     }
 
-    public override void  OpenHistory ( int chapterId )
+    public virtual void  OpenHistory ( int chapterId )
     {
         MapStoryController mapStoryController = OnSelectNodeByChapterId(chapterId);
     }
 
-    public override MapStoryController OnSelectNodeByChapterId(int chapterId)
+    public virtual MapStoryController OnSelectNodeByChapterId(int chapterId)
     {
         return MapStoryController.Create(chapterId, GetPreEliteNode(chapterId));
     }
 
-    public override void OnSelectFirstNode()
+    public virtual void OnSelectFirstNode()
     {
         GameObject mapStoryController = MapStoryController.Create(FIRST_CHAPTER_ID, GetPreEliteNode(FIRST_CHAPTER_ID)).gameObject;
         // Only during the guide is the story screen pushed onto the navigator.
@@ -299,17 +299,17 @@ public class MapController : UIRootComponent
             NavigatorManager.GetInstance().PushUI(mapStoryController);
     }
 
-    public override void OnSelectNode(MapNodeController node)
+    public virtual void OnSelectNode(MapNodeController node)
     {
         OnSelectNodeByChapterId(node.GetData().GetChapterId());
     }
 
-    public override void CreateNode(Chapter node, bool isNewNode)
+    public virtual void CreateNode(Chapter node, bool isNewNode)
     {
         MapNodeController.Create(node, new SelectNodeCallback(OnSelectNode), nodeHolder, mapNodePos[node.GetIndex()].transform.localPosition, isNewNode);
     }
 
-    public override void CreatePath(Chapter node, bool isNewNode)
+    public virtual void CreatePath(Chapter node, bool isNewNode)
     {
         int index = node.GetIndex();
         if(index > 0)
@@ -321,7 +321,7 @@ public class MapController : UIRootComponent
         }
     }
 
-    public override void PlayTreasureGame(JsonValue json)
+    public virtual void PlayTreasureGame(JsonValue json)
     {        
         StartCoroutine(DelayPlayTreasureBattle(json));
     }

@@ -48,7 +48,7 @@ public class MapNodeController : ListItemController
         return script;
     }
 
-    public override void Init(Chapter chapter, Boo.Lang.ICallable callback, bool isNewNode)
+    public virtual void Init(Chapter chapter, Boo.Lang.ICallable callback, bool isNewNode)
     {
         item_ = chapter;
         callback_ = callback;
@@ -115,7 +115,7 @@ public class MapNodeController : ListItemController
         }
     }
 
-    public override Chapter GetData()
+    public virtual Chapter GetData()
     {
         return item_;
     }

@@ -30,7 +30,7 @@ public class MapStoryController : UIRootComponent
     /// <summary>
     /// The chapter id has to be set first because every later lookup reads chapterId_.
     /// </summary>
-    public override void Init(int chapterId, GameObject preEliteNode)
+    public virtual void Init(int chapterId, GameObject preEliteNode)
     {
         SetChapterId(chapterId);
 
@@ -107,7 +107,7 @@ public class MapStoryController : UIRootComponent
         }
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         EndWithMask();
     }
@@ -116,14 +116,14 @@ public class MapStoryController : UIRootComponent
     /// Opens the stage panel for the fixed first story; it is pushed onto the navigator only while
     /// the guide is running.
     /// </summary>
-    public override void OnSelectFirstNode()
+    public virtual void OnSelectFirstNode()
     {
         GameObject storyObj = StoryController.Create(TranscriptManager.GetInstance().GetStory(FIRST_STORY_ID)).gameObject;
         if (GuideManager.GetInstance().IsWorking())
             NavigatorManager.GetInstance().PushUI(storyObj);
     }
 
-    public override void OnSelectNode(GameObject levelNode)
+    public virtual void OnSelectNode(GameObject levelNode)
     {
         // The node's GameObject name is the key used to find its story, which is why CreateNode
         // renames each node.
@@ -131,12 +131,12 @@ public class MapStoryController : UIRootComponent
         StoryController.Create(storyTemp);
     }
 
-    public override void OnSelectEliteNode(GameObject eliteNode)
+    public virtual void OnSelectEliteNode(GameObject eliteNode)
     {
         EliteStoryController.Create(chapterId_);
     }
 
-    public override void CreateNode(Story node)
+    public virtual void CreateNode(Story node)
     {
         // A story with no enemies returns null here, so every story placed on the map needs at
         // least one enemy.
@@ -185,7 +185,7 @@ public class MapStoryController : UIRootComponent
         NGUIUtility.SetParent(starObj, starPoint.gameObject);
     }
 
-    public override void SetChapterId(int val)
+    public virtual void SetChapterId(int val)
     {
         chapterId_ = val;
     }

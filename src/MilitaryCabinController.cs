@@ -37,13 +37,13 @@ public class MilitaryCabinController : WorkCabinController {
         base.Init(activeCabin);
     }
 
-    public override void OnResetCabin()
+    public virtual void OnResetCabin()
     {
         CabinBuildListController.Create(cabinInfo_.GetCabinNameId(),cabinInfo_.GetLevel(),KnapsackType.Money,OnRebuildCabin);
     }
 
     //OVERRIDE
-    public override void OnExtraInfo(){
+    public virtual void OnExtraInfo(){
        CrystalTabController.Create(cabinInfo_);
     }
     //OVERRIDE
@@ -60,7 +60,7 @@ public class MilitaryCabinController : WorkCabinController {
         }
     }
 
-    public override void OnRebuildCabin(CabinValueConfig cabinValueConfig)
+    public virtual void OnRebuildCabin(CabinValueConfig cabinValueConfig)
     {
         SocketNetCommand refreshCmd = new SocketNetCommand(2302,OnNetResponseRebuildCabin,OnNetRebuildCabinFail);
         refreshCmd.AddField("index",cabinInfo_.GetIndex());
@@ -73,7 +73,7 @@ public class MilitaryCabinController : WorkCabinController {
     }
         
     //OVERRIDE
-    public override void OnNetResponseRebuildCabin(JsonValue json){
+    public virtual void OnNetResponseRebuildCabin(JsonValue json){
         NetUtility.ProcessCurrency(json,true);
          cabinInfo_.Refresh(json);
         CabinManager.GetInstance().RebuildCabin(cabinInfo_);
@@ -88,9 +88,9 @@ public class MilitaryCabinController : WorkCabinController {
     }
 
     //OVERRIDE
-    public override void OnNetRebuildCabinFail(JsonValue json){}
+    public virtual void OnNetRebuildCabinFail(JsonValue json){}
 
-    public override void ShowBonusInfo(BattlePropInfo[] bonuses){
+    public virtual void ShowBonusInfo(BattlePropInfo[] bonuses){
         int index = 0;
         foreach(BattlePropInfo bonus in bonuses){
             // Bonuses beyond the second are ignored, and that early return also skips the hiding
@@ -109,7 +109,7 @@ public class MilitaryCabinController : WorkCabinController {
         }
     }
 
-    public override void ShowBonus(BattlePropInfo bonus,GameObject bonusValueObj,GameObject bonusAddValueObj){
+    public virtual void ShowBonus(BattlePropInfo bonus,GameObject bonusValueObj,GameObject bonusAddValueObj){
         Transform bonusLabelTrans = bonusValueObj.transform.FindChild(LABEL_NAME);
         Transform bonusValueTrans = bonusValueObj.transform.FindChild(VALUE_NAME);
         Transform bonusAddLabelTrans = bonusAddValueObj.transform.FindChild(LABEL_NAME);

@@ -41,7 +41,7 @@ public  class MoneyToCoinController : UIRootComponent
 		return c;
 	}
 	
-	public override  void  Init()
+	public virtual  void  Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_money_to_coin_title"),titleLabelTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"),closeLabelTrans);
@@ -54,7 +54,7 @@ public  class MoneyToCoinController : UIRootComponent
 		RefreshUI();
 	}
 	
-	public override  void  RefreshUI()
+	public virtual  void  RefreshUI()
 	{
 		NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetMoney().ToString(),totalMoneyLabelTrans);
 		NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetCoin().ToString(),coinLabelTrans);
@@ -64,7 +64,7 @@ public  class MoneyToCoinController : UIRootComponent
 		NGUIUtility.SetLabelText(GlobalConfigManager.DeltaNumOfExchangeCoin.ToString(),gainValueTrans);
 	}
 	
-	public override  void  OnEnter()
+	public virtual  void  OnEnter()
 	{
 		// The coin cap is checked before money, so a full wallet never sends a request even when
 		// money is enough.
@@ -96,7 +96,7 @@ public  class MoneyToCoinController : UIRootComponent
 		RefreshUI();
 	}
 	
-	public override  void  OnClose()
+	public virtual  void  OnClose()
 	{
 		End();
 	}

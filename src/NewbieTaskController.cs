@@ -32,7 +32,7 @@ public class NewbieTaskController : UIRootComponent
         return component;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_newbie_task_title"), this.titleTrans);
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), this.closeTrans);
@@ -89,7 +89,7 @@ public class NewbieTaskController : UIRootComponent
         }
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         base.End();
     }

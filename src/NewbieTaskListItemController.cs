@@ -40,7 +40,7 @@ public class NewbieTaskListItemController : ListItemController
         return component;
     }
 
-    public override void Init(int day, TaskInfo task, ICallable callback)
+    public virtual void Init(int day, TaskInfo task, ICallable callback)
     {
         this.day_ = day;
         this.task_ = task;
@@ -88,7 +88,7 @@ public class NewbieTaskListItemController : ListItemController
         }
     }
 
-    public override void Refresh()
+    public virtual void Refresh()
     {
         // Finished means claimable (button shown); ended means already claimed (label only);
         // otherwise the task is still in progress and the label is blanked.
@@ -127,7 +127,7 @@ public class NewbieTaskListItemController : ListItemController
     /// Full stamina blocks stamina rewards outright; full coins block any reward containing coin;
     /// stamina rewards otherwise need a confirmation before the request.
     /// </summary>
-    public override void OnHunt()
+    public virtual void OnHunt()
     {
         if (!this.task_.IsFinish())
         {
@@ -152,7 +152,7 @@ public class NewbieTaskListItemController : ListItemController
         }
     }
 
-    public override void RequestReward()
+    public virtual void RequestReward()
     {
         SocketNetCommand socket = new SocketNetCommand((short)1060, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
         socket.AddField("taskId", this.task_.GetID());
@@ -163,7 +163,7 @@ public class NewbieTaskListItemController : ListItemController
     /// Sign-in claims update the daily-type set and both sign-in counters; other tasks are recorded
     /// by ID. The task lists are reprocessed before Refresh so the row reads the new state.
     /// </summary>
-    public override void OnReceiveRewardSuccess(JsonValue jsonData)
+    public virtual void OnReceiveRewardSuccess(JsonValue jsonData)
     {
         NetUtility.ProcessCurrency(jsonData, true);
         if (this.task_.IsDailySignInTask())
@@ -193,7 +193,7 @@ public class NewbieTaskListItemController : ListItemController
         }
     }
 
-    public override void OnReceiveRewardFail(JsonValue jsonData)
+    public virtual void OnReceiveRewardFail(JsonValue jsonData)
     {
         // Status 1023 is handled exactly like a success so the client records the claim; any other
         // failure leaves the state untouched.
@@ -203,7 +203,7 @@ public class NewbieTaskListItemController : ListItemController
         }
     }
 
-    public override TaskInfo GetItem()
+    public virtual TaskInfo GetItem()
     {
         return this.task_;
     }

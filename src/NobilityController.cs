@@ -39,7 +39,7 @@ public class NobilityController : UIRootComponent
 		return con;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_nobility_title"), titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeButtonLabel);
@@ -71,7 +71,7 @@ public class NobilityController : UIRootComponent
 	/// A level of 0 or below means no rank yet, so name, coin and pp are blanked and colour 0 is
 	/// used. A level with no config entry returns null from the manager.
 	/// </summary>
-	public override void	RefreshCurrentNobility()
+	public virtual void	RefreshCurrentNobility()
 	{
         if(PlayerInfo.GetInstance().GetNobilityLevel() <= 0)
         {
@@ -91,7 +91,7 @@ public class NobilityController : UIRootComponent
 		NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetRepute().ToString(), currentReputeTrans);
 	}
 
-	public override void MoveToCurrentNobility()
+	public virtual void MoveToCurrentNobility()
 	{
         if(PlayerInfo.GetInstance().GetNobilityLevel() > 0)
         {
@@ -105,7 +105,7 @@ public class NobilityController : UIRootComponent
 	/// <summary>
 	/// The request carries no level; the server decides the next rank.
 	/// </summary>
-	public override void UpgradeRequest()
+	public virtual void UpgradeRequest()
 	{
 		this.loadCommand_ = new SocketNetCommand((short)1004, UpgradeSuccess);
 		SocketManager.GetInstance().Send(this.loadCommand_);
@@ -135,7 +135,7 @@ public class NobilityController : UIRootComponent
         TaskManager.GetInstance().ProcessAllTask();
 	}
 
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		this.End();
 	}

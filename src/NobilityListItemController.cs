@@ -32,7 +32,7 @@ public class NobilityListItemController : ListItemController
 		return con;
 	}
 	
-	public override void Init(NobilityInfo nobility, Action callback)
+	public virtual void Init(NobilityInfo nobility, Action callback)
 	{
 		data_				= nobility;
 		upgradeCallback_	= callback;
@@ -55,7 +55,7 @@ public class NobilityListItemController : ListItemController
 	/// The repute check happens on the client before the callback runs; the server response still
 	/// decides the actual upgrade.
 	/// </summary>
-	public override void OnUpgrade(GameObject target)
+	public virtual void OnUpgrade(GameObject target)
 	{
 		if(!PlayerInfo.GetInstance().IsReputeEnough(data_.GetCostRepute()))
 		{
@@ -73,7 +73,7 @@ public class NobilityListItemController : ListItemController
 	/// Only the row for the player's level plus one shows the upgrade button, e.g. level 2 shows it
 	/// on the row for level 3.
 	/// </summary>
-	public override void CheckUpgrade()
+	public virtual void CheckUpgrade()
 	{
 		int nextLevel 			= PlayerInfo.GetInstance().GetNobilityLevel() + 1;
 		if(data_.GetLevel() == nextLevel)
@@ -86,7 +86,7 @@ public class NobilityListItemController : ListItemController
 		}
 	}
 
-	public override NobilityInfo GetData()
+	public virtual NobilityInfo GetData()
 	{
 		return this.data_;	
 	}

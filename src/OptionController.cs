@@ -74,7 +74,7 @@ public  class OptionController : UIRootComponent
 		return c;
 	}
 	
-	public override  void  Init()
+	public virtual  void  Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_option_title"),tilteTrans);
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT,LanguageManager.GetInstance().GetText("dialog_label_option_content_label_player_id")),contentALabelTrans);
@@ -99,7 +99,7 @@ public  class OptionController : UIRootComponent
 		NGUIUtility.SetLabelText(string.Format(VERSION_LABEL_FORMAT,"1.5"),versionLabelTrans);
 	}
 	
-	public override  void  OnMusic()
+	public virtual  void  OnMusic()
 	{
 		if(SessionManager.GetInstance().IsMusicOn())
 		{
@@ -115,29 +115,29 @@ public  class OptionController : UIRootComponent
 		RefreshMusicButton();
 	}
 	
-	public override  void  OnSound()
+	public virtual  void  OnSound()
 	{
 		SessionManager.GetInstance().SetSoundOn(!SessionManager.GetInstance().IsSoundOn());
 		SessionManager.GetInstance().Save();
 		RefreshSoundButton();
 	}
 	
-	public override  void  OnItemA()
+	public virtual  void  OnItemA()
 	{
 		ItemHandler(0);
 	}
 	
-	public override  void  OnItemB()
+	public virtual  void  OnItemB()
 	{
 		ItemHandler(1);
 	}
 	
-	public override  void  OnItemC()
+	public virtual  void  OnItemC()
 	{
 		ItemHandler(2);
 	}
 	
-	public override  void  OnItemD()
+	public virtual  void  OnItemD()
 	{
 		ItemHandler(3);
 	}
@@ -162,28 +162,28 @@ public  class OptionController : UIRootComponent
 		func.Call(new object[0]);
 	}
 	
-	public override  void  OnAccount()
+	public virtual  void  OnAccount()
 	{
 		// Logout runs only after the player confirms the dialog.
 		UIConfirmController.CreateWithText(OnAccountCallback,null,LanguageManager.GetInstance().GetText("dialog_account_logout_notify"));
 	}
 	
-	public override  void  OnAccountCallback()
+	public virtual  void  OnAccountCallback()
 	{
 		NavigatorManager.GetInstance().Logout();
 	}
 	
-	public override  void  OnService()
+	public virtual  void  OnService()
 	{
 		GamePlatform.GetInstance().UserFeedBack();
 	}
 	
-	public override  void  OnNDBBS()
+	public virtual  void  OnNDBBS()
 	{
 		GamePlatform.GetInstance().EnterAppBBS();
 	}
 	
-	public override  void  OnPlatform()
+	public virtual  void  OnPlatform()
 	{
 		GamePlatform.GetInstance().EnterPlatform();
 	}
@@ -198,7 +198,7 @@ public  class OptionController : UIRootComponent
 		NGUITools.SetActive(soundButtonObj,SessionManager.GetInstance().IsSoundOn());
 	}
 	
-	public override  void  OnClose()
+	public virtual  void  OnClose()
 	{
 		End();
 	}

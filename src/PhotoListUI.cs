@@ -58,7 +58,7 @@ public  class PhotoListUI : UIMaskComponent
 		return c;
 	}
 	
-	public override  void  Init(GameCreateUI gameCreateUI)
+	public virtual  void  Init(GameCreateUI gameCreateUI)
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_select_photo_title"),titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_select_photo"),selectButtonTrans);
@@ -111,7 +111,7 @@ public  class PhotoListUI : UIMaskComponent
 		base.Start();
 	}
 	
-	public override  void  OnSelectPhoto(GameObject clickObject)
+	public virtual  void  OnSelectPhoto(GameObject clickObject)
 	{
 		// Clicking the photo that is already selected leaves the highlight as it is.
 		if(clickObject.transform==selectPhoto_)	return;
@@ -120,7 +120,7 @@ public  class PhotoListUI : UIMaskComponent
 		selectBack_=HTUtility.BuildPrefab(preConSelectObj_,selectPhoto_);
 	}
 	
-	public override  void  OnConfirm(GameObject clickObject)
+	public virtual  void  OnConfirm(GameObject clickObject)
 	{
 		string str=selectPhoto_.name;
 		// The id is the text after the last '.', e.g. "photo.7" gives 7.

@@ -33,7 +33,7 @@ public class PrisonController : UIRootComponent
 		sailorItems_ = new List<PrisonListItemController>();
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		PrisonController self = this;
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_prison_title"), titleTrans);
@@ -101,7 +101,7 @@ public class PrisonController : UIRootComponent
 		self.RefreshCapacity();
 	}
 
-	public override void OnFreeAll()
+	public virtual void OnFreeAll()
 	{
 		VoidDelegate onConfirm;
 		onConfirm = new VoidDelegate(OnFreeAllConfirm);
@@ -130,7 +130,7 @@ public class PrisonController : UIRootComponent
 		AudioManager.GetInstance().PlaySound(AudioManager.SoundType.Free);
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		SessionManager.GetInstance().SetLivingCabinRecruit(false);
 		End();
@@ -139,12 +139,12 @@ public class PrisonController : UIRootComponent
 	/// <summary>
 	/// Throws if the list is empty, since it indexes the first item directly.
 	/// </summary>
-	public override void OnRecruitFirst()
+	public virtual void OnRecruitFirst()
 	{
 		OnSelectItem(sailorItems_[0]);
 	}
 
-	public override void OnSelectItem(PrisonListItemController item)
+	public virtual void OnSelectItem(PrisonListItemController item)
 	{
 		currentItem_ = item;
 		// currentItem_ is the target of every later recruit or free request, so it must stay set
@@ -155,7 +155,7 @@ public class PrisonController : UIRootComponent
 			NavigatorManager.GetInstance().PushUI(sailorInfoPanel);
 	}
 
-	public override void OnRecruitSailor()
+	public virtual void OnRecruitSailor()
 	{
 		// Living room space is checked before coins, so with both short only the room tip is
 		// shown.
@@ -173,12 +173,12 @@ public class PrisonController : UIRootComponent
 		RequestRecruit();
 	}
 
-	public override void OnCancelRequest()
+	public virtual void OnCancelRequest()
 	{
 		Debug.Log("cancel request");
 	}
 
-	public override void RequestRecruit()
+	public virtual void RequestRecruit()
 	{
 		loadCommand_ = new SocketNetCommand(1037, 
 		                                    new CallBackWithParamDelegate(0f, OnRecruitSuccess), 
@@ -210,12 +210,12 @@ public class PrisonController : UIRootComponent
 		currentItem_ = null;
 	}
 
-	public override void OnFreeSailor()
+	public virtual void OnFreeSailor()
 	{
 		OnFreeSailorRequest();
 	}
 
-	public override void OnFreeSailorRequest()
+	public virtual void OnFreeSailorRequest()
 	{
 		loadCommand_ = new SocketNetCommand(1027, 
 			new CallBackWithParamDelegate(0f, OnFreeSuccess), 

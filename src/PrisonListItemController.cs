@@ -24,7 +24,7 @@ public class PrisonListItemController : ListItemController
 		return item_controller;
 	}
 
-	public override void Init(SailorInfo sailor, ICallable callback)
+	public virtual void Init(SailorInfo sailor, ICallable callback)
 	{
 		sailor_ = sailor;
 		callback_ = callback;
@@ -35,7 +35,7 @@ public class PrisonListItemController : ListItemController
 		NGUIUtility.SetLabelText(sailor_.GetCostCoin().ToString(), reputeTrans);
 	}
 
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}

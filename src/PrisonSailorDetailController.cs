@@ -26,7 +26,7 @@ public class PrisonSailorDetailController : UIRootComponent
 		return item_controller;
 	}
 
-	public override void Init(SailorInfo sailor, ICallable OnRecruitSailor, ICallable OnFreeSailor)
+	public virtual void Init(SailorInfo sailor, ICallable OnRecruitSailor, ICallable OnFreeSailor)
 	{
 		sailor_ = sailor;
 		recruitFunc_ = OnRecruitSailor;
@@ -50,21 +50,21 @@ public class PrisonSailorDetailController : UIRootComponent
 	/// <summary>
 	/// Runs the caller's action first, then closes the popup with its mask.
 	/// </summary>
-	public override void OnRecruit()
+	public virtual void OnRecruit()
 	{
 		recruitFunc_.Call(new object[0]);
 
 		EndWithMask();
 	}
 
-	public override void OnFree()
+	public virtual void OnFree()
 	{
 		freeFunc_.Call(new object[0]);
 
 		EndWithMask();
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		EndWithMask();
 	}

@@ -62,7 +62,7 @@ public class RankListController : UIRootComponent
         return controller;
     }
 
-    public override void Init () 
+    public virtual void Init () 
     {
         // 刷新显示文本
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_arena_rank_title"), title_);        
@@ -134,7 +134,7 @@ public class RankListController : UIRootComponent
     }
     
     //挑战
-    public override void OnPlayForFun(ArenaRankListItemController rankItem)
+    public virtual void OnPlayForFun(ArenaRankListItemController rankItem)
     {
         // 是否体力值不足以开启挑战
         if (!PlayerInfo.GetInstance().IsPhysicalPowerEnough(GlobalConfigManager.PhysicalPowerOfArenaTryBattle))
@@ -157,7 +157,7 @@ public class RankListController : UIRootComponent
         UIConfirmController.CreateWithText(new Callable<object>(arg => OnConfirmStartBattle()), null, intro);
     }
     
-    public override void OnPlayForTest(ArenaRankListItemController rankItem)
+    public virtual void OnPlayForTest(ArenaRankListItemController rankItem)
     {
         // 是否体力值不足以开启挑战
         if (!PlayerInfo.GetInstance().IsPhysicalPowerEnough(GlobalConfigManager.PhysicalPowerOfArenaTryBattle))
@@ -197,7 +197,7 @@ public class RankListController : UIRootComponent
         HTSceneManager.GetInstance().LoadScene(battleScene);
     }
     
-    public override void OnConfirm()
+    public virtual void OnConfirm()
     {
         // 返回
         EndWithMask();

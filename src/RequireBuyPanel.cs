@@ -13,7 +13,7 @@ public class RequireBuyPanel : UIComponent {
 	protected RequireConfig requireConfig_;
 	protected UIPanel panel_;
 	
-	public override void Init( RequireConfig requireConfig ) {
+	public virtual void Init( RequireConfig requireConfig ) {
 		panel_ = gameObject.GetComponent<UIPanel>();
 		// The panel starts clear and fades in from PlayAnimation, which NextFrame starts.
 		panel_.alpha = 0;
@@ -33,7 +33,7 @@ public class RequireBuyPanel : UIComponent {
 		StartCoroutine( PlayAnimation() );
 	}
 	
-	public override System.Collections.IEnumerator PlayAnimation() {
+	public virtual System.Collections.IEnumerator PlayAnimation() {
 		// Waits one frame before the fade; the yielded number does not matter.
 		yield return 1;
 		
@@ -41,12 +41,12 @@ public class RequireBuyPanel : UIComponent {
 		
 	}
 	
-	protected override string GetProductName() {	
+	protected virtual string GetProductName() {	
 		return string.Empty;
 	}
 	
 	//Button-------------------------------------------------------------------
-	public override void OnClose() {
+	public virtual void OnClose() {
 		// End runs only after the fade out has finished.
 		HOTween.To( panel_, 0.3f, new TweenParms().Prop( "alpha", 0 ).OnComplete( End ) ).Play();	
 	}

@@ -24,7 +24,7 @@ public class RequireDetailPanel : UIComponent {
 		return detailReqPanel;
 	}
 
-	public override void Init( RequireConfig requireConfig ) {
+	public virtual void Init( RequireConfig requireConfig ) {
 		panel = gameObject.GetComponent<UIPanel>();
 		panel.alpha = 0;
 		requireConfig_ = requireConfig;
@@ -108,24 +108,24 @@ public class RequireDetailPanel : UIComponent {
 		StartCoroutine( PlayAnimation() );
 	}
 	
-	public override System.Collections.IEnumerator PlayAnimation() {
+	public virtual System.Collections.IEnumerator PlayAnimation() {
 		yield return 1;
 		
 		HOTween.To( panel, 0.3f, new TweenParms().Prop( "alpha", 1) ).Play();	
 		
 	}
 	
-	protected override void RefreshDetail( int curIndex, UILabel[] labelArray ) {
+	protected virtual void RefreshDetail( int curIndex, UILabel[] labelArray ) {
 	}
 	
-	public override void OnClick() {
+	public virtual void OnClick() {
 		HOTween.To( panel, 0.3f, new TweenParms().Prop( "alpha", 0 ).OnComplete( End ) ).Play();			
 	}
 	
 	/// <summary>
 	/// Holds the same four checks as Init, so the count and the labels filled always agree.
 	/// </summary>
-	protected override int GetRequireCount( RequireConfig config ) {
+	protected virtual int GetRequireCount( RequireConfig config ) {
 		int count = 0;
 		
 		if( config.limitLevel_ != 0) {

@@ -72,7 +72,7 @@ public class RobController : TabItemController {
 		
 	}
 
-	public override void Init(RobTabController robTabPanel)
+	public virtual void Init(RobTabController robTabPanel)
 	{		
 		robTabPanel_ = robTabPanel;
 		enemyRobPlayerInfo_ = null;
@@ -126,7 +126,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void SetState(RobState state) {
+	public virtual void SetState(RobState state) {
 		
 		// Re-entering the current state does nothing. Because of this, StartTab writes start
 		// straight into state_ first, so the next SetState call always runs its panel setup.
@@ -248,7 +248,7 @@ public class RobController : TabItemController {
 		
 	}
 		
-	public override void OnFetchRobInfo(JsonValue json) {
+	public virtual void OnFetchRobInfo(JsonValue json) {
 		
 		// Applies the server data before redrawing the log bar and saving, so both the bar and the
 		// saved copy show the new data.
@@ -267,7 +267,7 @@ public class RobController : TabItemController {
 	/// example, 45 seconds after the query the label reads 75; past 120 the enemy is dropped and
 	/// the tab goes back to noCandidate.
 	/// </summary>
-	public override void Update() {
+	public virtual void Update() {
 		
 		//fresh info
 		NGUIUtility.SetLabelText(GetUpIntro(), remainCountLabel_);
@@ -332,7 +332,7 @@ public class RobController : TabItemController {
 	}
 	
 	//on query
-	public override void OnQueryEnemy() {
+	public virtual void OnQueryEnemy() {
 		
 		//check state
 		if(state_ == RobState.noTime) {
@@ -358,7 +358,7 @@ public class RobController : TabItemController {
 		
 	}
 
-	public override void OnRequestQueryEnemy(JsonValue json) {
+	public virtual void OnRequestQueryEnemy(JsonValue json) {
 
 		enemyRobPlayerInfo_ = new RobEnemyInfo();	
 		
@@ -381,7 +381,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnFailQueryEnemy(JsonValue json) {
+	public virtual void OnFailQueryEnemy(JsonValue json) {
 
 		int statusCode = NetUtility.GetStatusCode(json);
 		
@@ -397,7 +397,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnNetNoPermitRob(int statusCode) {
+	public virtual void OnNetNoPermitRob(int statusCode) {
 		
 		// 1040 means no attempts are left on the server. The local count is set to zero and the
 		// refresh moves the tab to noTime.
@@ -414,7 +414,7 @@ public class RobController : TabItemController {
 	}
 	
 	//on rob
-	public override void OnRob() {
+	public virtual void OnRob() {
 		
 		//check is loading
 		if(HTSceneManager.GetInstance().IsLoadingScene()) {
@@ -439,7 +439,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnRequestRob() {
+	public virtual void OnRequestRob() {
 
 		SocketNetCommand netCommand = new SocketNetCommand((short)GameRequest.RqPillageReady, OnRobSuccess, OnRobFail);
 		netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
@@ -452,7 +452,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnRobSuccess(JsonValue json) {
+	public virtual void OnRobSuccess(JsonValue json) {
 		
 		int addCoin = json.Get("addCoin").GetInt();
 		PlayerInfo.GetInstance().AddCoin(addCoin);
@@ -511,7 +511,7 @@ public class RobController : TabItemController {
 
 	}
 	
-	public override void OnRobFail(JsonValue json) {
+	public virtual void OnRobFail(JsonValue json) {
 		
 		int statusCode = NetUtility.GetStatusCode(json);
 
@@ -553,7 +553,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnSkill() {
+	public virtual void OnSkill() {
 		
 		queryBtnAnim_.gameObject.SetActive(false);
 		upBtnAnim_.gameObject.SetActive(false);
@@ -566,7 +566,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnRank() {
+	public virtual void OnRank() {
 		
 		queryBtnAnim_.gameObject.SetActive(false);
 		upBtnAnim_.gameObject.SetActive(false);
@@ -576,7 +576,7 @@ public class RobController : TabItemController {
 	}
 	
 	//on show info
-	public override void OnMoreInfo() {
+	public virtual void OnMoreInfo() {
 		
 		if(RobManager.GetInstance().GetRobLogInfoCount() == 0) {
 			
@@ -593,7 +593,7 @@ public class RobController : TabItemController {
 	}
 	
 	//on speed up rob
-	public override void OnSpeedUpRob() {
+	public virtual void OnSpeedUpRob() {
 		
 		if(state_ != RobState.noTime) {
 			return;
@@ -621,7 +621,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnRequestSpeedupRob() {
+	public virtual void OnRequestSpeedupRob() {
 		
 		Debug.Log("request spped up");
 		
@@ -631,7 +631,7 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnSpeedupRobSuccess(JsonValue json) {
+	public virtual void OnSpeedupRobSuccess(JsonValue json) {
 		
 		// The reply's currency is processed before the count and recover time, so the refresh
 		// shows balances that match the server.
@@ -646,12 +646,12 @@ public class RobController : TabItemController {
 		
 	}
 	
-	public override void OnSpeedupRobFail(JsonValue json) {
+	public virtual void OnSpeedupRobFail(JsonValue json) {
 		
 		WeakTipController.Create(LanguageManager.GetInstance().GetText("basic_no_enough_money"));
 	}
 
-	public override void OnTokenDetailTip(GameObject detailObject) {
+	public virtual void OnTokenDetailTip(GameObject detailObject) {
 		
 		string tipText = "No Detail";
 		int fontSize = 10;
@@ -672,7 +672,7 @@ public class RobController : TabItemController {
 		
 	}
 
-	public override string OnGetGuardStr() {
+	public virtual string OnGetGuardStr() {
 		
 		string guardText;
 		if(null != enemyRobPlayerInfo_ && enemyRobPlayerInfo_.IsGuard()) {

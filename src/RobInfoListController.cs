@@ -69,7 +69,7 @@ public class RobInfoListController : UIRootComponent {
         isFinishStart_ = true;
     }
 
-    public override void ClearAllContent() {
+    public virtual void ClearAllContent() {
         foreach (RobInfoItemController itemInfo in infoItemList_) {
             DestroyImmediate(itemInfo.gameObject);
         }
@@ -78,7 +78,7 @@ public class RobInfoListController : UIRootComponent {
         infoItemList_.Clear();
     }
     
-    public override void RefreshContent() {
+    public virtual void RefreshContent() {
         AddRobInfo(limitItemCount1_);
         RefreshDataPanel();
         // The panel is moved back to its starting x with y reset to 0, which scrolls the list to
@@ -119,7 +119,7 @@ public class RobInfoListController : UIRootComponent {
         }
     }
 
-    public override void Update() {
+    public virtual void Update() {
         if (isFinishStart_) {
             bound = this.dragPanel.bounds;
             min = bound.min;
@@ -181,7 +181,7 @@ public class RobInfoListController : UIRootComponent {
         RefreshContent();
     }
 
-    public override void OnConfirm() {
+    public virtual void OnConfirm() {
         this.EndWithMask();
     }
 }

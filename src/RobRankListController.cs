@@ -36,7 +36,7 @@ public class RobRankListController : UIRootComponent
     /// <summary>
     /// Hides the three podium slots until the rank reply arrives.
     /// </summary>
-    public override void Init()
+    public virtual void Init()
     {
         titleLabel_.text = LanguageManager.GetInstance().GetText("dialog_rob_rank_list_title");
         closeButtonLabel_.text = LanguageManager.GetInstance().GetText("dialog_button_close");
@@ -104,7 +104,7 @@ public class RobRankListController : UIRootComponent
         container_.Reposition();
     }
 
-	public override void OnConfirm()
+	public virtual void OnConfirm()
 	{
 	    EndWithMask();
 	}

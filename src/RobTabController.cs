@@ -37,7 +37,7 @@ public class RobTabController : UIRootComponent
         return tabController;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         robLabel.text = LanguageManager.GetInstance().GetText("dialog_rob_title");
         convoyLabel.text = LanguageManager.GetInstance().GetText("dialog_convoy_title");		
@@ -67,7 +67,7 @@ public class RobTabController : UIRootComponent
 	/// Pressing the tab that is already active does nothing, which avoids deactivating it and
 	/// activating it again.
 	/// </summary>
-	public override void OnTabRob()
+	public virtual void OnTabRob()
 	{
 		if (activeTab_ == robTabController_)
 			return ;
@@ -79,7 +79,7 @@ public class RobTabController : UIRootComponent
 		AssignTabs();
 	}
 	
-	public override void OnTabConvoy()
+	public virtual void OnTabConvoy()
 	{
 		if (activeTab_ == convoyTabController_)
 			return ;
@@ -95,7 +95,7 @@ public class RobTabController : UIRootComponent
 	/// Rebuilds the info bar from the newest log backwards and skips attack logs. At most one item
 	/// is placed per slot object, each at that slot's position under the slot's parent.
 	/// </summary>
-	public override void RefreshRobInfoBar(RobLogInfo[] robInfos, GameObject[] robInfoSimpleObjects)
+	public virtual void RefreshRobInfoBar(RobLogInfo[] robInfos, GameObject[] robInfoSimpleObjects)
 	{
 		foreach (RobInfoSimpleItemController item in infoBarItemControllers_)
 		{
@@ -147,7 +147,7 @@ public class RobTabController : UIRootComponent
         activeTab_.OnResume();
     }
 
-	public override void OnClose()
+	public virtual void OnClose()
     {
         // Closing is ignored while ExecutionManager still has a pending task.
         if (ExecutionManager.GetInstance().HasTask())

@@ -30,7 +30,7 @@ public class SailLogoItemBuyPanel : RequireBuyPanel
 		successCallback_ = successCallback;
 	}
 
-	public override void OnBuy()
+	public virtual void OnBuy()
 	{
 		// Funds are checked locally first so no request is sent when the player cannot pay.
 		if (!MoneyTypeHelper.CheckEnough(requireConfig_.moneyType_, requireConfig_.moneyCount_))
@@ -51,7 +51,7 @@ public class SailLogoItemBuyPanel : RequireBuyPanel
 	/// Owned logos and money are updated from the server reply before the callback, so the caller
 	/// sees the new state.
 	/// </summary>
-	public override void OnBuySuccess(JsonValue json)
+	public virtual void OnBuySuccess(JsonValue json)
 	{
 		PlayerInfo.GetInstance().SetSailLogos(json.Get("sailLogos"));
 		MoneyTypeHelper.CutDown((MoneyType)json.Get("currencyType").GetInt(), json.Get("costCurrency").GetInt(), true);

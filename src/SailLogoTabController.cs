@@ -44,7 +44,7 @@ public class SailLogoTabController : SailPartTabController
 	/// <summary>
 	/// Waits before tweening so the repositioned items have their final positions.
 	/// </summary>
-	public override IEnumerator MoveToCurrent()
+	public virtual IEnumerator MoveToCurrent()
 	{
 		yield return 2;
 		// Only scrolls for logo ids above 5; lower ids are taken to be visible already.
@@ -92,19 +92,19 @@ public class SailLogoTabController : SailPartTabController
 		}
 	}
 
-	public override void OnUseSailLogoFail(JsonValue json)
+	public virtual void OnUseSailLogoFail(JsonValue json)
 	{
 		string text = LanguageManager.GetInstance().GetText("net_unknow_error");
 		UIConfirmController.CreateWithText(null, null, text);
 	}
 
-	public override void OnResponseUseSailLogo(JsonValue json)
+	public virtual void OnResponseUseSailLogo(JsonValue json)
 	{
 		PlayerInfo.GetInstance().SetSuitInfo(curSuitInfo_);
 		WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_suit_confirm_use"));
 	}
 
-	public override void OnSelectColor(GameObject colorBtnObject)
+	public virtual void OnSelectColor(GameObject colorBtnObject)
 	{
 		Debug.Log("select color btn " + colorBtnObject.name);
 		IdContainer component = colorBtnObject.GetComponent<IdContainer>();

@@ -39,7 +39,7 @@ public class SailMeshTabController : SailPartTabController {
 	/// Waits a couple of frames so the grid has repositioned before reading the selected item's
 	/// position.
 	/// </summary>
-	public override IEnumerator MoveToCurrent(){
+	public virtual IEnumerator MoveToCurrent(){
 		yield return 2;
 		// Only scrolls when the selected mesh id is above 5; lower ids are assumed to already be
 		// in view.
@@ -60,7 +60,7 @@ public class SailMeshTabController : SailPartTabController {
 		Destroy(selectColorFlag_);
 	}
 	
-	public override void OnSelectColor(GameObject colorBtnObject){
+	public virtual void OnSelectColor(GameObject colorBtnObject){
 		Debug.Log("select color btn " + colorBtnObject.name);
 		var idContainer = (IdContainer) colorBtnObject.GetComponent("IdContainer");
 		// Reselecting the current colour is a no-op, so the flag is not rebuilt and the ship look

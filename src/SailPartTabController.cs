@@ -200,7 +200,7 @@ public class SailPartTabController : TabItemController {
 		isAnim_ = false;
 	}
 	
-	public override void Update(){
+	public virtual void Update(){
 		var deltaPos = dragPanel.transform.localPosition - lastDragPanelPos_;
 		lastDragPanelPos_ = dragPanel.transform.localPosition;
 		foreach(Transform gear in gears_){

@@ -29,7 +29,7 @@ public class SailorIllustratedItemController : ListItemController
 		return item_controller;
 	}
 
-	public override void Init(SailorInfo item, ICallable callback)
+	public virtual void Init(SailorInfo item, ICallable callback)
 	{
 		item_ = item;
 		callback_ = callback;
@@ -44,7 +44,7 @@ public class SailorIllustratedItemController : ListItemController
 	/// Swaps the background sprite to mark selection; the extra true argument is passed through to
 	/// the sprite setter.
 	/// </summary>
-	public override void SetSelect(bool val)
+	public virtual void SetSelect(bool val)
 	{
 		if (val)
 			NGUIUtility.SetSprite(SPRITE_SELECTED, backgroundTrans, true);
@@ -52,7 +52,7 @@ public class SailorIllustratedItemController : ListItemController
 			NGUIUtility.SetSprite(SPRITE_NORMAL, backgroundTrans, true);
 	}
 
-	public override SailorInfo GetData()
+	public virtual SailorInfo GetData()
 	{
 		return item_;
 	}

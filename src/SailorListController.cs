@@ -37,7 +37,7 @@ public class SailorListController : TabItemController
 	UnityEngine.Vector2 max_;
 	UnityEngine.Vector3 offset_;
 
-	public override void Init(SailorTabController sailorTabController)
+	public virtual void Init(SailorTabController sailorTabController)
 	{
 		sailorTabController_ = sailorTabController;
 		// The list is built lazily on first activation.
@@ -146,7 +146,7 @@ public class SailorListController : TabItemController
 
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		SailorListController self = this;
 		if (isActive_)
@@ -171,7 +171,7 @@ public class SailorListController : TabItemController
 		self.ReloadSailors();
 	}
 
-	public override void OnSelectItem(SailorListItemController item)
+	public virtual void OnSelectItem(SailorListItemController item)
 	{
 		currentItem_ = item;
 

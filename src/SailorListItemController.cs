@@ -47,13 +47,13 @@ public class SailorListItemController : ListItemController
 		return controller;
 	}
 
-	public override void Init ()
+	public virtual void Init ()
 	{
 		state_ = ItemState.NoData;
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("sailor_recruit_verb"), recruitLabelTrans);
 	}
 
-	public override void OnSelectSailor (GameObject target)
+	public virtual void OnSelectSailor (GameObject target)
 	{
 		// Assumes SetSailor was called first; on an empty item sailor_ is null and this throws.
 		if (sailor_.IsWorking())
@@ -62,7 +62,7 @@ public class SailorListItemController : ListItemController
 			OnExpelSailor();
 	}
 
-	protected override void OnFireSailor ()
+	protected virtual void OnFireSailor ()
 	{
 		// Command 1025 fires the sailor. Local state changes only in OnFireSuccess, so a failed
 		// request leaves the entry as it was.
@@ -71,7 +71,7 @@ public class SailorListItemController : ListItemController
 		SocketManager.GetInstance().Send(fireCmd);
 	}
 
-	protected override void OnFireSuccess (JsonValue json)
+	protected virtual void OnFireSuccess (JsonValue json)
 	{
 		NetUtility.ProcessCurrency(json, true);
 		SailorManager.GetInstance().FireSailor(sailor_);
@@ -84,7 +84,7 @@ public class SailorListItemController : ListItemController
 			refreshCallback_.Call(new object[0]);
 	}
 
-	protected override void OnFireFail (JsonValue json)
+	protected virtual void OnFireFail (JsonValue json)
 	{
 	}
 
@@ -144,7 +144,7 @@ public class SailorListItemController : ListItemController
 	/// <summary>
 	/// Requires sailor_ to be set; the button label and color follow whether the sailor is working.
 	/// </summary>
-	public override void SetHasData ()
+	public virtual void SetHasData ()
 	{
 		state_ = ItemState.HasData;
 		SailorUtility.Assemble(dataObj.transform, sailor_);
@@ -166,7 +166,7 @@ public class SailorListItemController : ListItemController
 	}
 
 
-	public override void SetNoData()
+	public virtual void SetNoData()
 	{
 		state_ = ItemState.NoData;
 		sailor_ = null;
@@ -175,22 +175,22 @@ public class SailorListItemController : ListItemController
 		HTUtility.EnableCollider(this.noDataTrans);
 	}
 
-	public override bool IsNoData ()
+	public virtual bool IsNoData ()
 	{
 		return ItemState.NoData == state_;
 	}
 
-	public override void SetSailor(SailorInfo sailor)
+	public virtual void SetSailor(SailorInfo sailor)
 	{
 		this.sailor_ = sailor;
 	}
 
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return this.sailor_;
 	}
 
-	public override void SetRefreshCallback(Boo.Lang.ICallable func)
+	public virtual void SetRefreshCallback(Boo.Lang.ICallable func)
 	{
 		refreshCallback_ = func;
 	}

@@ -63,7 +63,7 @@ public class SailorSkillResetController : TabItemController
 		return script;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_skill_reset"), resetButtonTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_skill_enter"), enterButtonTrans);
@@ -107,7 +107,7 @@ public class SailorSkillResetController : TabItemController
 		NGUITools.SetActive(gameObject, false);
 	}
 	
-	public override void OnCurrentSkillShow(UnityEngine.GameObject target)
+	public virtual void OnCurrentSkillShow(UnityEngine.GameObject target)
 	{
 		if ((currentItem_ == (SailorSmallListItemController)null))
 		{
@@ -116,7 +116,7 @@ public class SailorSkillResetController : TabItemController
 		SkillUtility.ShowSkill(currentItem_.GetSailor().GetSkillId());
 	}
 	
-	public override void OnResetSkillShow(UnityEngine.GameObject target)
+	public virtual void OnResetSkillShow(UnityEngine.GameObject target)
 	{
 		// A value of 0 or below means no reroll result is waiting, so there is nothing to show.
 		if ((currentSkillId_ <= 0))
@@ -169,7 +169,7 @@ public class SailorSkillResetController : TabItemController
 		ReSelectSailor();
 	}
 	
-	public override void OnSelectFirst()
+	public virtual void OnSelectFirst()
 	{
 		// This throws if the ship has no sailors or the list has not been built yet.
 		SelectItem(sailorItems_[0]);
@@ -196,7 +196,7 @@ public class SailorSkillResetController : TabItemController
 	{
 	}
 	
-	public override void OnSkillReset()
+	public virtual void OnSkillReset()
 	{
 		if ((currentItem_ == (SailorSmallListItemController)null))
 		{
@@ -253,7 +253,7 @@ public class SailorSkillResetController : TabItemController
 		SetResetButtonNotify();
 	}
 	
-	public override void OnSave()
+	public virtual void OnSave()
 	{
 		if ((currentItem_ == (SailorSmallListItemController)null))
 		{
@@ -370,7 +370,7 @@ public class SailorSkillResetController : TabItemController
 		return IsRefreshedSkill();
 	}
 	
-	public override bool IsRefreshedSkill()
+	public virtual bool IsRefreshedSkill()
 	{
 		return (currentSkillId_ > 0);
 	}

@@ -29,7 +29,7 @@ public class SailorSmallListItemController : ListItemController
 		return script;
 	}
 	
-	public override void Init(SailorInfo sailor, Boo.Lang.ICallable callback)
+	public virtual void Init(SailorInfo sailor, Boo.Lang.ICallable callback)
 	{
 		sailor_ = sailor;
 		callback_ = callback;
@@ -38,12 +38,12 @@ public class SailorSmallListItemController : ListItemController
 		NGUITools.SetActive(perfectObj, sailor_.IsAtDreamWork());
 	}
 	
-	public override void Refresh()
+	public virtual void Refresh()
 	{
 		SailorUtility.Assemble(transform, sailor_);
 	}
 	
-	public override void SetSelect(bool val)
+	public virtual void SetSelect(bool val)
 	{
 		if (val)
 		{
@@ -55,7 +55,7 @@ public class SailorSmallListItemController : ListItemController
 		}
 	}
 	
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}

@@ -43,7 +43,7 @@ public class SailorTabController : CabinController
 		return script;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sailor_list_title"), listObj.transform.FindChild("Label"));
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sailor_train_title"), trainObj.transform.FindChild("Label"));
@@ -66,7 +66,7 @@ public class SailorTabController : CabinController
 		StartCoroutine(this.LoadStep());
 	}
 	
-	public override System.Collections.IEnumerator LoadStep()
+	public virtual System.Collections.IEnumerator LoadStep()
 	{
 		// The yielded value carries no timing meaning to Unity: any non-yield-instruction value
 		// waits a single frame.
@@ -75,14 +75,14 @@ public class SailorTabController : CabinController
 		StartCoroutine(LoadSecStep());
 	}
 	
-	public override System.Collections.IEnumerator LoadSecStep()
+	public virtual System.Collections.IEnumerator LoadSecStep()
 	{
 		yield return 5;
 		AddTab(upgradeObj, SailorUpgradeController.Create());
 		StartCoroutine(LoadThirdStep());
 	}
 	
-	public override System.Collections.IEnumerator LoadThirdStep()
+	public virtual System.Collections.IEnumerator LoadThirdStep()
 	{
 		yield return 5;
 		AddTab(skillObj, SailorSkillResetController.Create());
@@ -122,7 +122,7 @@ public class SailorTabController : CabinController
 		RefreshCapacity();
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		if (isBuilding_)
 		{
@@ -137,7 +137,7 @@ public class SailorTabController : CabinController
 		}
 	}
 	
-	public override void OnUpgrade()
+	public virtual void OnUpgrade()
 	{
 		// The level cap is cabin group × BaseNumOfLivingCabin, for example 2 × 5 = 10. At or above
 		// the cap the upgrade is refused.
@@ -194,7 +194,7 @@ public class SailorTabController : CabinController
 		RefreshCabinState();
 	}
 	
-	public override void RefreshCapacity()
+	public virtual void RefreshCapacity()
 	{
 		CabinInfo info = CabinManager.GetInstance().GetLivingCabin();
 		int capacity = CabinManager.GetInstance().GetLivingCapacity();
@@ -212,12 +212,12 @@ public class SailorTabController : CabinController
 		NGUIUtility.SetLabelText(((((capacityText + sailors.Count) + "/") + capacity)), capacityTxt);
 	}
 	
-	public override void OnSailorTab()
+	public virtual void OnSailorTab()
 	{
 		OnTab(listObj);
 	}
 	
-	public override void OnUpgradeTab()
+	public virtual void OnUpgradeTab()
 	{
 		OnTab(upgradeObj);
 	}
@@ -226,52 +226,52 @@ public class SailorTabController : CabinController
 	/// These messages go by name to the tab components, so the method names must stay in sync. An
 	/// indexer call throws before that tab has loaded.
 	/// </summary>
-	public override void OnUpgradeTabSelectFirst()
+	public virtual void OnUpgradeTabSelectFirst()
 	{
 		tabs_[upgradeObj].SendMessage("OnSelectFirst");
 	}
 	
-	public override void OnUpgradeTabUpgradeA()
+	public virtual void OnUpgradeTabUpgradeA()
 	{
 		tabs_[upgradeObj].SendMessage("OnUpgradeA");
 	}
 	
-	public override void OnUpgradeTabUpgradeB()
+	public virtual void OnUpgradeTabUpgradeB()
 	{
 		tabs_[upgradeObj].SendMessage("OnUpgradeB");
 	}
 	
-	public override void OnUpgradeTabUpgradeC()
+	public virtual void OnUpgradeTabUpgradeC()
 	{
 		tabs_[upgradeObj].SendMessage("OnUpgradeC");
 	}
 	
-	public override void OnSkillTab()
+	public virtual void OnSkillTab()
 	{
 		OnTab(skillObj);
 	}
 	
-	public override void OnSkillTabSelectFirst()
+	public virtual void OnSkillTabSelectFirst()
 	{
 		tabs_[skillObj].SendMessage("OnSelectFirst");
 	}
 	
-	public override void OnSkillTabSkillReset()
+	public virtual void OnSkillTabSkillReset()
 	{
 		tabs_[skillObj].SendMessage("OnSkillReset");
 	}
 	
-	public override void OnSkillTabSkillSave()
+	public virtual void OnSkillTabSkillSave()
 	{
 		tabs_[skillObj].SendMessage("OnSave");
 	}
 	
-	public override void OnTab(UnityEngine.GameObject target)
+	public virtual void OnTab(UnityEngine.GameObject target)
 	{
 		ActiveTab(target);
 	}
 	
-	public override void OnClose(UnityEngine.GameObject target)
+	public virtual void OnClose(UnityEngine.GameObject target)
 	{
 		End();
 	}
@@ -290,7 +290,7 @@ public class SailorTabController : CabinController
 		base.End();
 	}
 	
-	public override void OnKnapsack()
+	public virtual void OnKnapsack()
 	{
 		KnapsackDetailController.Create(KnapsackGroupType.Card);
 	}

@@ -51,7 +51,7 @@ public class SailorTokenController : UIRootComponent
 		return guiScripit;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sailor_token_title"), titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeTrans);
@@ -102,7 +102,7 @@ public class SailorTokenController : UIRootComponent
 	/// <summary>
 	/// Acts on the first sorted row; with an empty list the target is null.
 	/// </summary>
-	public override void OnExchangeTopItem()
+	public virtual void OnExchangeTopItem()
 	{
 		OnSelectItem(topItem_, false);
 	}
@@ -119,12 +119,12 @@ public class SailorTokenController : UIRootComponent
 		else RequestReward();
 	}
 
-	public override void OnSwitchItem()
+	public virtual void OnSwitchItem()
 	{
 		SailorTokenSwitchController.Create(currentItem_.GetItem());
 	}
 
-	public override void RequestReward()
+	public virtual void RequestReward()
 	{
 		// Recruiting a crew member the ship lacks needs a free room, so the request is blocked up
 		// front when the ship cannot employ.
@@ -145,7 +145,7 @@ public class SailorTokenController : UIRootComponent
 	/// The currency update comes first, then the recruited sailor is added, and only then are
 	/// tokens reloaded so each row's owned state reflects the new member.
 	/// </summary>
-	public override void OnReceiveRewardSuccess(JsonValue jsonData)
+	public virtual void OnReceiveRewardSuccess(JsonValue jsonData)
 	{
 		NetUtility.ProcessCurrency(jsonData, true);
 
@@ -162,7 +162,7 @@ public class SailorTokenController : UIRootComponent
 		RefreshList();
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		End();
 	}

@@ -43,7 +43,7 @@ public class SailorTokenItemController : ListItemController
 		return comp;
 	}
 
-	public override void Init(SailorTokenInfo item, Boo.Lang.ICallable callback)
+	public virtual void Init(SailorTokenInfo item, Boo.Lang.ICallable callback)
 	{
 		item_ = item;
 		callback_ = callback;
@@ -83,17 +83,17 @@ public class SailorTokenItemController : ListItemController
 	/// <summary>
 	/// The args order must match the controller's callback: [this, isSwitch].
 	/// </summary>
-	public override void OnSwitch()
+	public virtual void OnSwitch()
 	{
 		callback_.Call(new object[] { this, true });
 	}
 
-	public override void OnExchange()
+	public virtual void OnExchange()
 	{
 		callback_.Call(new object[] { this, false });
 	}
 
-	public override SailorTokenInfo GetItem()
+	public virtual SailorTokenInfo GetItem()
 	{
 		return item_;
 	}

@@ -39,7 +39,7 @@ public class SailorTokenSwitchListItemController : ListItemController
 		return sailorTokenSwitchListItemController;
 	}
 
-	public override void Init(SailorTokenInfo item, ICallable callback)
+	public virtual void Init(SailorTokenInfo item, ICallable callback)
 	{
 		item_ = item;
 		callback_ = callback;
@@ -52,7 +52,7 @@ public class SailorTokenSwitchListItemController : ListItemController
 		NGUIUtility.SetParent(gameObject, starPointObj);
 	}
 
-	public override void Refresh()
+	public virtual void Refresh()
 	{
 		NGUIUtility.SetSprite(item_.GetIcon(), iconTrans);
 		NGUIUtility.SetLabelText(item_.GetListTitle(), titleTrans);
@@ -61,7 +61,7 @@ public class SailorTokenSwitchListItemController : ListItemController
 	/// <summary>
 	/// Selected rows take the shared highlight colour. Deselected rows go back to white.
 	/// </summary>
-	public override void SetSelect(bool val)
+	public virtual void SetSelect(bool val)
 	{
 		if (val)
 		{
@@ -73,7 +73,7 @@ public class SailorTokenSwitchListItemController : ListItemController
 		}
 	}
 
-	public override SailorTokenInfo GetData()
+	public virtual SailorTokenInfo GetData()
 	{
 		return item_;
 	}

@@ -120,7 +120,7 @@ public class SailorTrainController : TabItemController
 		return sailorTrainController;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("user_attr_hp")), hpLabelTrans);
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("user_attr_armor")), armorLabelTrans);
@@ -183,7 +183,7 @@ public class SailorTrainController : TabItemController
 	/// Drops any unsaved bonus and redraws the selected crew member's base stats. It also runs
 	/// after a successful save and on every new selection.
 	/// </summary>
-	public override void OnGiveUp()
+	public virtual void OnGiveUp()
 	{
 		SailorTrainController sailorTrainController = this;
 		isTrain_ = false;
@@ -198,7 +198,7 @@ public class SailorTrainController : TabItemController
 	/// after local checks on the count and token stock. The lock is taken before branching, so
 	/// every branch that doesn't send a request must release it.
 	/// </summary>
-	public override void OnTrain()
+	public virtual void OnTrain()
 	{
 		SailorTrainController sailorTrainController = this;
 		if (currentItem_ == null || sailorTrainController.IsLock())

@@ -31,7 +31,7 @@ public class SailorTrainListItemController : ListItemController
 		return sailorTrainListItemController;
 	}
 
-	public override void Init(SailorInfo sailor, ICallable callback)
+	public virtual void Init(SailorInfo sailor, ICallable callback)
 	{
 		sailor_ = sailor;
 		callback_ = callback;
@@ -40,12 +40,12 @@ public class SailorTrainListItemController : ListItemController
 		NGUITools.SetActive(perfectObj, sailor_.IsAtDreamWork());
 	}
 
-	public override void Refresh()
+	public virtual void Refresh()
 	{
 		SailorUtility.Assemble(transform, sailor_);
 	}
 
-	public override void SetSelect(bool val)
+	public virtual void SetSelect(bool val)
 	{
 		if (val)
 		{
@@ -57,7 +57,7 @@ public class SailorTrainListItemController : ListItemController
 		}
 	}
 
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}

@@ -50,7 +50,7 @@ public class SailorUpgradeController : TabItemController
 		return ctrl;
 	}
 	
-	public override void Init ()
+	public virtual void Init ()
 	{	
 		RefreshBooks();
 	}
@@ -119,13 +119,13 @@ public class SailorUpgradeController : TabItemController
 		ReSelectSailor();
 	}
 	
-	public override void OnSelectFirst ()
+	public virtual void OnSelectFirst ()
 	{
 		// Throws if the list is empty, such as before NextFrame has filled it.
 		SelectItem(sailorItems_[0] as SailorUpgradeListItemController);
 	}
 	
-	public override void OnUpgradeA ()
+	public virtual void OnUpgradeA ()
 	{		
 		// Books are consumed first; money is offered only when the matching book count is zero or
 		// below.
@@ -139,7 +139,7 @@ public class SailorUpgradeController : TabItemController
 		}
 	}
 	
-	public override void OnUpgradeC ()
+	public virtual void OnUpgradeC ()
 	{
 		if (UpgradeCondition(GlobalConfigManager.ThirdBookTypeExp)) {
 			
@@ -213,7 +213,7 @@ public class SailorUpgradeController : TabItemController
 	/// Both the book and money paths land here; currencies and book counts are refreshed from the
 	/// reply.
 	/// </summary>
-	public override void OnUpgradeSuccess (JsonValue jsonData)
+	public virtual void OnUpgradeSuccess (JsonValue jsonData)
 	{
 		int addExp = jsonData.Get("addSailorExp").GetInt();
 		// Exp is added locally from the reply instead of reloading the sailor.

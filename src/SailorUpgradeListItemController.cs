@@ -31,7 +31,7 @@ public class SailorUpgradeListItemController : ListItemController
 		return item;
 	}
 	
-	public override void Init (SailorInfo sailor, Boo.Lang.ICallable callback)		
+	public virtual void Init (SailorInfo sailor, Boo.Lang.ICallable callback)		
 	{
 		sailor_ = sailor;
 		callback_ = callback;
@@ -44,12 +44,12 @@ public class SailorUpgradeListItemController : ListItemController
 	/// <summary>
 	/// Rebuilds the detail view from the same SailorInfo after its exp changes.
 	/// </summary>
-	public override void Refresh ()
+	public virtual void Refresh ()
 	{
 		SailorUtility.Assemble( transform, sailor_ );
 	}
 	
-	public override void SetSelect (bool val)
+	public virtual void SetSelect (bool val)
 	{
 		if (val) {
 			NGUIUtility.SetWidgetColor(ColorsFactory.GetInstance().listSelectedColor, backgroundTrans);
@@ -58,7 +58,7 @@ public class SailorUpgradeListItemController : ListItemController
 		}
 	}
 	
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}

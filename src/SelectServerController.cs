@@ -35,7 +35,7 @@ public class SelectServerController : UIRootComponent
 		return obj;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_select_server"), titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_enter"), enterTrans);
@@ -77,7 +77,7 @@ public class SelectServerController : UIRootComponent
 		uiGrid.Reposition();
 	}
 	
-	public override void OnRestoreLastServer(GameObject target)
+	public virtual void OnRestoreLastServer(GameObject target)
 	{
 		AreaServerInfo lastLoginServer = SessionManager.GetInstance().GetLastLoginServer();
 		
@@ -97,7 +97,7 @@ public class SelectServerController : UIRootComponent
 		}
 	}
 	
-	public override void OnSave(GameObject target)
+	public virtual void OnSave(GameObject target)
 	{
 		// With nothing selected, the panel closes without changing the server.
 		if(currentItem_ != null)
@@ -111,12 +111,12 @@ public class SelectServerController : UIRootComponent
 		End();
 	}
 	
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}
 	
-	public override void OnSelectItem(SelectServerListItemController item)
+	public virtual void OnSelectItem(SelectServerListItemController item)
 	{
 		// Keeps at most one item highlighted at a time.
 		if(null != currentItem_) currentItem_.SetSelect(false);

@@ -34,7 +34,7 @@ public class SelectServerListItemController : ListItemController
 	/// Shows the name, the localized status text and the status icon; the callback is kept for the
 	/// base class to invoke.
 	/// </summary>
-	public override void Init(AreaServerInfo server, Boo.Lang.ICallable callback)
+	public virtual void Init(AreaServerInfo server, Boo.Lang.ICallable callback)
 	{
 		server_ = server;
 		callback_ = callback;
@@ -49,14 +49,14 @@ public class SelectServerListItemController : ListItemController
 	/// <summary>
 	/// The selected background is the only visual change; nothing else tracks selection here.
 	/// </summary>
-	public override void SetSelect(bool val)
+	public virtual void SetSelect(bool val)
 	{
 		NGUITools.SetActive(bgSelectedTrans, val);
 	}
 
 
 
-	public override AreaServerInfo GetServer()
+	public virtual AreaServerInfo GetServer()
 	{
 		return server_;
 	}

@@ -24,7 +24,7 @@ public class ShopController : UIRootComponent
         return controller;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_shop_title"),
                                  titleTrans);
@@ -38,7 +38,7 @@ public class ShopController : UIRootComponent
         RequestGoods();
     }
 
-    public override void RequestGoods()
+    public virtual void RequestGoods()
     {
         SocketNetCommand command = new SocketNetCommand
             (SocketCommandId.GOODS, new ActionCallable(RequestGoodsSuccess));
@@ -57,7 +57,7 @@ public class ShopController : UIRootComponent
         RefreshUI ();
     }
 
-    public override void RefreshUI()
+    public virtual void RefreshUI()
     {
         List<GoodsInfo> goodsInfo = ShopManager.GetInstance().GetGoods();
         GoodsInfo info;
@@ -69,7 +69,7 @@ public class ShopController : UIRootComponent
         uiTable.Reposition();
     }
 
-    public override void OnSelectItem(ShopItemController item)
+    public virtual void OnSelectItem(ShopItemController item)
     {
         // Purchases are disabled on the Dummy platform.
         if(GamePlatform.GetInstance().GetPlatformType() == PlatformType.Dummy)
@@ -86,7 +86,7 @@ public class ShopController : UIRootComponent
         
     }
 
-    public override void BuyItem(GoodsInfo goods)
+    public virtual void BuyItem(GoodsInfo goods)
     {
         // Blocks further purchases until a failure reply clears it; success leaves it set for the
         // rest of this screen.
@@ -105,7 +105,7 @@ public class ShopController : UIRootComponent
          SocketManager.GetInstance().Send(command);
     }
 
-    public override void BuyItemSuccess(JsonValue jsonData)
+    public virtual void BuyItemSuccess(JsonValue jsonData)
     {
         string orderNo = jsonData.Get("orderNo").GetString();
         float price = jsonData.Get("price").GetFloat();
@@ -119,19 +119,19 @@ public class ShopController : UIRootComponent
             GamePlatform.GetInstance().Pay(orderNo, info.GetIapId());
     }
 
-    public override void BuyItemFail(JsonValue jsonData)
+    public virtual void BuyItemFail(JsonValue jsonData)
     {
         isLock_ = false;
     }
 
-    public override void OnVIP()
+    public virtual void OnVIP()
     {
         RemoveCloseAnimation ();
         VIPController.Create ();
         EndWithMask ();
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         End ();
     }

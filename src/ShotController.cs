@@ -19,14 +19,14 @@ public class ShotController: SkillEffectController
 		cannonControllers_ = new List<CannonController>();
 	}
 
-	public override void Init(BattleShipPerformer myShip, BattleShipPerformer targetShip, EffectConfig effect)
+	public virtual void Init(BattleShipPerformer myShip, BattleShipPerformer targetShip, EffectConfig effect)
 	{
 		this.myShip_ = myShip;
 		this.targetShip_ = targetShip;
 		this.effectConfig_ = effect;
 	}
 
-	public override void SetDodge(bool isDodge)
+	public virtual void SetDodge(bool isDodge)
 	{
 		this.isDodge_ = isDodge;
 	}

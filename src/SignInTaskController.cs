@@ -41,7 +41,7 @@ public class SignInTaskController : UIRootComponent
         return component;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sign_in_task_title"), this.titleTrans);
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), this.closeTrans);
@@ -61,7 +61,7 @@ public class SignInTaskController : UIRootComponent
     /// Box names are expected as prefix_index, where the index is a 0-based position in
     /// totalSignInTasks_; any other name throws on parse or lookup.
     /// </summary>
-    public override void OnGetTotal(GameObject target)
+    public virtual void OnGetTotal(GameObject target)
     {
         string[] strArray = target.name.Split(new char[] { '_' });
         int num = int.Parse(strArray[1]);
@@ -140,7 +140,7 @@ public class SignInTaskController : UIRootComponent
         }
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         base.End();
     }

@@ -34,7 +34,7 @@ using System.Text.RegularExpressions;
 		/// Rows are created in order, so the header comes first and the footer last. Reposition
 		/// must run after all rows exist so the table lays them out.
 		/// </summary>
-		public override void Init (SkillInfo skill)
+		public virtual void Init (SkillInfo skill)
 		{
 			SkillDetailItemController.Create(LanguageManager.GetInstance().GetText("dialog_label_skill_tip_label"), 
 				string.Format( LanguageManager.GetInstance().GetText("dialog_label_skill_tip_name") ,LanguageManager.GetInstance().GetText(skill.GetName()), skill.GetLevel() ), 
@@ -60,7 +60,7 @@ using System.Text.RegularExpressions;
 			uiTable.Reposition();
 		}
 
-		public override void SetCloseCallback (Boo.Lang.ICallable closeCallback)
+		public virtual void SetCloseCallback (Boo.Lang.ICallable closeCallback)
 		{
 			closeCallback_ = closeCallback;
 		}
@@ -68,7 +68,7 @@ using System.Text.RegularExpressions;
 		/// <summary>
 		/// The callback runs before End so it still sees the live panel.
 		/// </summary>
-		public override void OnClose (UnityEngine.GameObject target)
+		public virtual void OnClose (UnityEngine.GameObject target)
 		{
 
 			if (closeCallback_ != null){

@@ -50,7 +50,7 @@ using UnityScript.Lang;
 			return controller;
 		}
 
-		public override void Init ()
+		public virtual void Init ()
 		{
 			NGUIUtility.SetLabelText( LanguageManager.GetInstance().GetText("dialog_store_title") , titleTrans);
 			NGUIUtility.SetLabelText( LanguageManager.GetInstance().GetText("dialog_button_close") , closeLabelTrans);
@@ -60,7 +60,7 @@ using UnityScript.Lang;
 			RequestStore();
 		}
 
-		public override void Update ()
+		public virtual void Update ()
 		{
 			UpdateTime();
 		}
@@ -172,7 +172,7 @@ using UnityScript.Lang;
 		/// <summary>
 		/// Also rebuilds the purchase list, because a buy can add entries to it.
 		/// </summary>
-		public override void RefreshUI()
+		public virtual void RefreshUI()
 		{
 			NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetCoin().ToString(), totalCoinLabelTrans);
 			NGUIUtility.SetLabelText(PlayerInfo.GetInstance().GetMoney().ToString(), totalMoneyLabelTrans);
@@ -184,7 +184,7 @@ using UnityScript.Lang;
 		/// Marks any pending request as destroyed before End, so its callbacks do not run on a
 		/// removed panel.
 		/// </summary>
-		public override void OnClose ()
+		public virtual void OnClose ()
 		{
 			if(loadCommand_ != null){
 				loadCommand_.SetDestroy(true);

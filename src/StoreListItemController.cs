@@ -49,7 +49,7 @@ using System;
 			return controller;
 		}
 
-		public override void Init (StoreItem item,Boo.Lang.ICallable callback)
+		public virtual void Init (StoreItem item,Boo.Lang.ICallable callback)
 		{
 			item_ = item;
 			callback_ = callback;
@@ -83,7 +83,7 @@ using System;
 		/// Checks the balance locally before sending, so an unaffordable buy shows a tip and sends
 		/// nothing.
 		/// </summary>
-		public override void OnBuy()
+		public virtual void OnBuy()
 		{
 			if( !MoneyTypeHelper.CheckEnough(item_.GetCurrencyType(), item_.GetCurrency()) ){
 				WeakTipController.Create( MoneyTypeHelper.GetMoneyTypeNoEnough(item_.GetCurrencyType())  );
@@ -136,7 +136,7 @@ using System;
 			}
 		}
 
-		public override StoreItem GetItem ()
+		public virtual StoreItem GetItem ()
 		{
 			return item_;
 		}

@@ -37,7 +37,7 @@ using System;
 			return controller;
 		}
 
-		public override void Init (StoreTradeInfo item)
+		public virtual void Init (StoreTradeInfo item)
 		{
 			item_ = item;
 			
@@ -50,7 +50,7 @@ using System;
 			widgetsSequence.Refresh();
 		}
 		
-		public override  StoreTradeInfo GetItem ()
+		public virtual  StoreTradeInfo GetItem ()
 		{
 			return item_;
 		}

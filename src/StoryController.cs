@@ -45,7 +45,7 @@ public class StoryController : UIMaskComponent
         return inst;
     }
 
-    public override void Init(Story story)
+    public virtual void Init(Story story)
     {
         story_ = story;
 
@@ -91,7 +91,7 @@ public class StoryController : UIMaskComponent
         NGUITools.SetActive(quickAttackMoneyObj, !PlayerInfo.GetInstance().GetFreeQuickBattle());
     }
 
-    public override void OnClose(GameObject target)
+    public virtual void OnClose(GameObject target)
     {
         EndWithMask();
     }
@@ -100,7 +100,7 @@ public class StoryController : UIMaskComponent
     /// A free quick battle goes straight to the confirm step; a paid one asks the player to confirm
     /// the money first.
     /// </summary>
-    public override void OnQuickBattle(GameObject target)
+    public virtual void OnQuickBattle(GameObject target)
     {
         if (PlayerInfo.GetInstance().GetFreeQuickBattle())
         {
@@ -116,7 +116,7 @@ public class StoryController : UIMaskComponent
     /// <summary>
     /// Money is checked before stamina, so a player short of both sees the money message.
     /// </summary>
-    public override void OnQuickBattleConfirm()
+    public virtual void OnQuickBattleConfirm()
     {
         if (!PlayerInfo.GetInstance().GetFreeQuickBattle() && !PlayerInfo.GetInstance().IsMoneyEnough(GlobalConfigManager.QuickBattleStoryMoneyNum))
         {
@@ -148,7 +148,7 @@ public class StoryController : UIMaskComponent
         PlayerInfo.GetInstance().ReceiveRewardForQuickBattle(lk);
     }
 
-    public override void OnBattle()
+    public virtual void OnBattle()
     {
         if (!PlayerInfo.GetInstance().IsPhysicalPowerEnough(story_.GetCostPhysicalPower()))
         {

@@ -15,7 +15,7 @@ public class SuitBuyPanel : RequireBuyPanel
 		base.Init(suitConfig);
 	}
 
-	public override void OnBuy()
+	public virtual void OnBuy()
 	{
 		// Checks funds locally first so no purchase request is sent that the server would refuse.
 		if (!MoneyTypeHelper.CheckEnough(requireConfig_.moneyType_, requireConfig_.moneyCount_))

@@ -216,7 +216,7 @@ public class SuitShipTabController : TabItemController {
     /// Usable or owned ships do nothing here; otherwise a ship that cannot yet be bought opens its
     /// requirements, and a buyable one opens the buy panel.
     /// </summary>
-    public override void OnClickShip(GameObject btnObject)
+    public virtual void OnClickShip(GameObject btnObject)
     {
         RequireConfig config = suitPanel_.GetShipConfig (curIndex_);
         if(requireConfigHelper_.IsPermitUse(config) || PlayerInfo.GetInstance().IsInSuits(config.id_))
@@ -274,7 +274,7 @@ public class SuitShipTabController : TabItemController {
         NGUIUtility.SetLabelText (LanguageManager.GetInstance ().GetText (key), label);
     }
 
-    public override void RefreshShipContent()
+    public virtual void RefreshShipContent()
     {
         suitPanel_.OnSwitchShip (curIndex_);
         string tempString = LanguageManager.GetInstance ().GetText (GlobalConfig.GetSuitDesc(suitPanel_.GetSuitId(curIndex_)));

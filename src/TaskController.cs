@@ -43,7 +43,7 @@ public class TaskController : UIRootComponent
         return component;
     }
 
-    public override void Init()
+    public virtual void Init()
     {
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_task_title"), this.titleTrans);
         NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), this.closeTrans);
@@ -86,7 +86,7 @@ public class TaskController : UIRootComponent
         this.uiGrid.Reposition();
     }
 
-    public override void OnGetTopTask()
+    public virtual void OnGetTopTask()
     {
         if (this.topItem_ != null)
         {
@@ -124,14 +124,14 @@ public class TaskController : UIRootComponent
         }
     }
 
-    public override void RequestReward()
+    public virtual void RequestReward()
     {
         this.loadCommand_ = new SocketNetCommand((short)1060, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
         this.loadCommand_.AddField("taskId", this.currentItem_.GetTask().GetID());
         SocketManager.GetInstance().Send(this.loadCommand_);
     }
 
-    public override void OnReceiveRewardSuccess(JsonValue jsonData)
+    public virtual void OnReceiveRewardSuccess(JsonValue jsonData)
     {
         NetUtility.ProcessCurrency(jsonData, true);
         TaskInfo task = this.currentItem_.GetTask();
@@ -152,7 +152,7 @@ public class TaskController : UIRootComponent
     /// Status 1023 repeats the success bookkeeping but skips currency processing; other codes keep
     /// currentItem_ set.
     /// </summary>
-    public override void OnReceiveRewardFail(JsonValue jsonData)
+    public virtual void OnReceiveRewardFail(JsonValue jsonData)
     {
         if (NetUtility.GetStatusCode(jsonData) == 1023)
         {
@@ -171,7 +171,7 @@ public class TaskController : UIRootComponent
         }
     }
 
-    public override void OnClose()
+    public virtual void OnClose()
     {
         base.End();
     }

@@ -47,7 +47,7 @@ public class TaskItemController : ListItemController
 		return ctrl;
 	}
 	
-	public override void Init(TaskInfo task, ICallable callback)
+	public virtual void Init(TaskInfo task, ICallable callback)
 	{
 		task_ = task;
 		callback_ = callback;
@@ -104,7 +104,7 @@ public class TaskItemController : ListItemController
 		widgetsSequence.Refresh();
 	}
 
-	public override TaskInfo GetTask()
+	public virtual TaskInfo GetTask()
 	{
 		return task_;
 	}

@@ -26,7 +26,7 @@ public class TopTipController : UIComponent
         return tip;
     }
 
-    public override void Init(string content, Boo.Lang.ICallable callback)
+    public virtual void Init(string content, Boo.Lang.ICallable callback)
     {
         NGUIUtility.SetLabelText(content, labelTrans);
         callback_ = callback;
@@ -41,7 +41,7 @@ public class TopTipController : UIComponent
         StartCoroutine(PlayAnimation());
     }
 
-    public override IEnumerator PlayAnimation()
+    public virtual IEnumerator PlayAnimation()
     {
         // Yielding a non-null value waits one frame, giving layout a frame before the start
         // position is captured.
@@ -69,7 +69,7 @@ public class TopTipController : UIComponent
         action_ = null;
     }
     
-    public override void FinalCallback()
+    public virtual void FinalCallback()
     {
         if (!RuntimeServices.EqualityOperator(callback_, null))
             callback_.Call(new object[0]);
@@ -82,7 +82,7 @@ public class TopTipController : UIComponent
     /// Kills the sequence if the object is destroyed mid-animation, so tweens do not drive a
     /// destroyed transform.
     /// </summary>
-    public override void OnDestroy()
+    public virtual void OnDestroy()
     {
         if (!RuntimeServices.EqualityOperator(action_, null))
         {

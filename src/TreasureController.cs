@@ -32,7 +32,7 @@ public class TreasureController : UIMaskComponent {
     /// <summary>
     /// Fills the list, then the remaining-count label.
     /// </summary>
-    public override void Init(MapController mapController) {
+    public virtual void Init(MapController mapController) {
         mapController_ = mapController;
         NGUIUtility.SetLabelText( LanguageManager.GetInstance().GetText("dialog_treasure_title"), titleTrans );
         
@@ -40,7 +40,7 @@ public class TreasureController : UIMaskComponent {
         RequireRefresh();
     }
 
-    public override void RequireRefresh() {
+    public virtual void RequireRefresh() {
         NGUIUtility.SetLabelText( 
             String.Format(LanguageManager.GetInstance().GetText("dialog_treasure_remain_notify"), TranscriptManager.GetInstance().GetAvailableTreasureCount()), 
                                   remainTrans );
@@ -49,7 +49,7 @@ public class TreasureController : UIMaskComponent {
     /// <summary>
     /// Ends old rows before rebuilding one row per treasure map in the knapsack.
     /// </summary>
-    public override void RefreshUI() {
+    public virtual void RefreshUI() {
         foreach( TreasureListItemController item in items_ ) {
             item.End();
         }
@@ -70,7 +70,7 @@ public class TreasureController : UIMaskComponent {
     /// Checks daily count, scene loading and owned quantity before sending; nothing is sent if any
     /// check fails.
     /// </summary>
-    public override void OnFight( TreasureListItemController itemController ) {
+    public virtual void OnFight( TreasureListItemController itemController ) {
         if( TranscriptManager.GetInstance().GetAvailableTreasureCount() <= 0 ) {
             WeakTipController.Create( LanguageManager.GetInstance().GetText("dialog_treasure_time_not_enough") );
             return;
@@ -115,7 +115,7 @@ public class TreasureController : UIMaskComponent {
         EndWithMask();
     }
 
-    public override void OnClose() {
+    public virtual void OnClose() {
         EndWithMask();
     }
 

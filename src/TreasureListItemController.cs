@@ -28,13 +28,13 @@ public class TreasureListItemController : ListItemController {
     /// <summary>
     /// Label shows name and count, e.g. "Map x3", with the count in green.
     /// </summary>
-    public override void Init(KnapsackItem item) {
+    public virtual void Init(KnapsackItem item) {
         item_ = item;
         NGUIUtility.SetSprite( item_.GetIcon(), iconTrans, true );
         NGUIUtility.SetLabelText( String.Format( NAME_FORMATE,item_.GetName(), item_.GetNum() ), nameTrans );
     }
 
-    public override KnapsackItem GetItem() {
+    public virtual KnapsackItem GetItem() {
         return item_;
     }
     

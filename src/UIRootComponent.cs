@@ -25,7 +25,7 @@ public class UIRootComponent : UIMaskComponent
 			ui.text = string.Empty;
 	}
 	
-	public override void OnPrePage ()
+	public virtual void OnPrePage ()
 	{
 		if(dragPanel == null)
 			return;
@@ -45,7 +45,7 @@ public class UIRootComponent : UIMaskComponent
                         .Prop ("Move", new Vector3(-pageNo * pageItemWidth * pageItemCount, 0, 0))).Play();
 	}
 	
-	public override void OnNextPage ()
+	public virtual void OnNextPage ()
 	{
 		if(dragPanel == null)
 			return;
@@ -74,7 +74,7 @@ public class UIRootComponent : UIMaskComponent
 		
 	}
 	
-	protected override void PlayAnchorAction ()
+	protected virtual void PlayAnchorAction ()
 	{
 		// The flag keeps repeated calls from stacking more infinite yoyo tweens on the arrows.
 		if(isShineAnchor_)
@@ -90,7 +90,7 @@ public class UIRootComponent : UIMaskComponent
 		HOTween.To(leftAnchor, 1.5f, new TweenParms().Prop ("color", Color.white).Loops(-1, LoopType.Yoyo)).Play();
 	}
 	
-	protected override void StopAnchorAction()
+	protected virtual void StopAnchorAction()
 	{
 		isShineAnchor_ = false;
 		
@@ -104,7 +104,7 @@ public class UIRootComponent : UIMaskComponent
 		ResetShineAnchor();
 	}
 	
-	protected override void ResetShineAnchor()
+	protected virtual void ResetShineAnchor()
 	{
 		Color rightMatColor = rightAnchor.color;
 		rightMatColor.a = 0;
@@ -118,7 +118,7 @@ public class UIRootComponent : UIMaskComponent
 	/// <summary>
 	/// Arrows shine only while the content can still be dragged.
 	/// </summary>
-	protected override void DetectDragPanelMove ()
+	protected virtual void DetectDragPanelMove ()
 	{
           if (dragPanel.shouldMoveHorizontally || dragPanel.shouldMoveVertically)
                PlayAnchorAction();

@@ -61,7 +61,7 @@ public class UserInfoController : UIRootComponent {
 		return component;
 	}
 
-	public override void Init ()
+	public virtual void Init ()
 	{	
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_userinfo_title"), titleTrans);
 
@@ -90,7 +90,7 @@ public class UserInfoController : UIRootComponent {
 		RefreshShip();	
 	}
 
-	public override void RefreshUI ()
+	public virtual void RefreshUI ()
 	{
 		// player icon
 		NGUIUtility.SetSprite(GlobalConfig.GetPhotoNameById(PlayerInfo.GetInstance().GetIcon()), iconTrans, false);
@@ -128,7 +128,7 @@ public class UserInfoController : UIRootComponent {
 	/// then destroys the placeholder. A second call would read shipModel_ after it has been
 	/// destroyed.
 	/// </summary>
-	public override void RefreshShip ()
+	public virtual void RefreshShip ()
 	{
 		shipContainer_.SetActive(true);
 		
@@ -158,12 +158,12 @@ public class UserInfoController : UIRootComponent {
 		shipContainer_.SetActive(true);
 	}
 
-	public override void OnClose ()
+	public virtual void OnClose ()
 	{	
 		this.End();
 	}
 
-	public override void OnVIP ()
+	public virtual void OnVIP ()
 	{
 		// The next panel is created first; the close animation is removed before ending, so this
 		// panel is replaced rather than animated out.
@@ -172,21 +172,21 @@ public class UserInfoController : UIRootComponent {
 		this.EndWithMask();
 	}
 
-	public override void OnNobility ()
+	public virtual void OnNobility ()
 	{
 		NobilityController.Create();
 		this.RemoveCloseAnimation();
 		this.EndWithMask();
 	}
 
-	public override void  OnIconSelect ()
+	public virtual void  OnIconSelect ()
 	{
 		IconSelectPanel.Create();
 		this.RemoveCloseAnimation();
 		this.EndWithMask();
 	}
 
-	public override void OnShowSkill(GameObject target)
+	public virtual void OnShowSkill(GameObject target)
 	{
 		try
 		{

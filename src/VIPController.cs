@@ -64,7 +64,7 @@ public class VIPController : UIRootComponent
 		return controller;
 	}
 	
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_vip_title"), titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeButtonTrans);
@@ -105,7 +105,7 @@ public class VIPController : UIRootComponent
 		PlayAnchorAction();
 	}
 	
-	public override void RefreshUI()
+	public virtual void RefreshUI()
 	{
 		// Zero means nothing to claim; otherwise it holds the lowest level at or below the
 		// player's level without a recorded reward.
@@ -131,7 +131,7 @@ public class VIPController : UIRootComponent
 	/// Slots are appended, not replaced, so callers must clear the slots before showing another
 	/// level.
 	/// </summary>
-	public override void DisplayReward(int vipLevel, bool canGetReward)
+	public virtual void DisplayReward(int vipLevel, bool canGetReward)
 	{
 		List<VipItemConfig> itemConfigs = PlayerManager.GetInstance().GetVipItemConfigs(vipLevel);
 		// A level with no config, such as one past the maximum, clears the label and hides the
@@ -162,7 +162,7 @@ public class VIPController : UIRootComponent
 		NGUITools.SetActive(rewardButtonObj, canGetReward);
 	}
 	
-	public override void RefreshVIPDetailUI()
+	public virtual void RefreshVIPDetailUI()
 	{
 		for (int i = 1; i <= PlayerManager.GetInstance().GetMaxVipLevel(); ++i)
 		{
@@ -178,7 +178,7 @@ public class VIPController : UIRootComponent
 	/// Scrolls so the current level's card is first; level 1 gives offset 0, level 3 gives two item
 	/// widths.
 	/// </summary>
-	public override void MoveToCurrentVIP()
+	public virtual void MoveToCurrentVIP()
 	{
 		if (PlayerInfo.GetInstance().GetVipLevel() > 0)
 		{
@@ -187,12 +187,12 @@ public class VIPController : UIRootComponent
 		}
 	}
 	
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}
 	
-	public override void OnCharge(GameObject target)
+	public virtual void OnCharge(GameObject target)
 	{
 		ShopController.Create();
 		EndWithMask();
@@ -202,7 +202,7 @@ public class VIPController : UIRootComponent
 	/// Claiming is refused if any coin reward would arrive while coins are full, so that the coins
 	/// are not lost.
 	/// </summary>
-	public override void OnReward(GameObject target)
+	public virtual void OnReward(GameObject target)
 	{
 		if (rewardVipLevel_ <= 0)
 			return;

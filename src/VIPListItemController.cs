@@ -27,7 +27,7 @@ public class VIPListItemController : ListItemController
 		return controller;
 	}
 	
-	public override void Init(int index, List<VipItemConfig> items)
+	public virtual void Init(int index, List<VipItemConfig> items)
 	{
 		// The card heading takes the VIP level as the format argument.
 		NGUIUtility.SetLabelText(string.Format(LanguageManager.GetInstance().GetText("dialog_vip_desc_notify"), index), descLabelTrans);

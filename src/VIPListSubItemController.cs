@@ -23,7 +23,7 @@ public class VIPListSubItemController : ListItemController
 		return controller;
 	}
 	
-	public override void Init(string content)
+	public virtual void Init(string content)
 	{
 		NGUIUtility.SetLabelText(content, labelTrans);
 	}

@@ -77,7 +77,7 @@ public  class VelneViaOptionController : UIRootComponent
 		return c;
 	}
 	
-	public override  void  Init()
+	public virtual  void  Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_option_title"),tilteTrans);
 		NGUIUtility.SetLabelText(string.Format(LABEL_FORMAT,LanguageManager.GetInstance().GetText("dialog_label_option_content_label_player_id")),contentALabelTrans);
@@ -107,7 +107,7 @@ public  class VelneViaOptionController : UIRootComponent
 		NGUIUtility.SetLabelText(string.Format(VERSION_LABEL_FORMAT,"1.5"),versionLabelTrans);
 	}
 	
-	public override  void  OnMusic()
+	public virtual  void  OnMusic()
 	{
 		if(SessionManager.GetInstance().IsMusicOn())
 		{
@@ -124,34 +124,34 @@ public  class VelneViaOptionController : UIRootComponent
 		RefreshMusicButton();
 	}
 	
-	public override  void  OnSound()
+	public virtual  void  OnSound()
 	{
 		SessionManager.GetInstance().SetSoundOn(!SessionManager.GetInstance().IsSoundOn());
 		SessionManager.GetInstance().Save();
 		RefreshSoundButton();
 	}
 	
-	public override  void  OnItemA()
+	public virtual  void  OnItemA()
 	{
 		ItemHandler(0);
 	}
 	
-	public override  void  OnItemB()
+	public virtual  void  OnItemB()
 	{
 		ItemHandler(1);
 	}
 	
-	public override  void  OnItemC()
+	public virtual  void  OnItemC()
 	{
 		ItemHandler(2);
 	}
 	
-	public override  void  OnItemD()
+	public virtual  void  OnItemD()
 	{
 		ItemHandler(3);
 	}
 	
-	public override  void  OnItemE()
+	public virtual  void  OnItemE()
 	{
 		ItemHandler(4);
 	}
@@ -196,12 +196,12 @@ public  class VelneViaOptionController : UIRootComponent
 		}
 	}
 	
-	public override  void  OnAccount()
+	public virtual  void  OnAccount()
 	{
 		UIConfirmController.CreateWithText(OnAccountCallback,null,LanguageManager.GetInstance().GetText("dialog_account_logout_notify"));
 	}
 	
-	public override  void  OnAccountCallback()
+	public virtual  void  OnAccountCallback()
 	{
 		NavigatorManager.GetInstance().Logout();
 	}
@@ -217,7 +217,7 @@ public  class VelneViaOptionController : UIRootComponent
 		NGUITools.SetActive(soundButtonObj,SessionManager.GetInstance().IsSoundOn());
 	}
 	
-	public override  void  OnClose()
+	public virtual  void  OnClose()
 	{
 		End();
 	}

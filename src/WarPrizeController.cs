@@ -57,7 +57,7 @@ public class WarPrizeController : UIRootComponent
         return controller;
     }
 
-    public override void Init(bool isWin, RewardInfo reward, bool isQuickBattle)
+    public virtual void Init(bool isWin, RewardInfo reward, bool isQuickBattle)
     {
         WarPrizeController _this = this;
         isWin_ = isWin;
@@ -72,7 +72,7 @@ public class WarPrizeController : UIRootComponent
     /// <summary>
     /// Replaces the default return to the ship scene; OnClose runs it only outside quick battles.
     /// </summary>
-    public override void SetFinishCallback(ICallable finishCallback)
+    public virtual void SetFinishCallback(ICallable finishCallback)
     {
         finishCallback_ = finishCallback;
     }
@@ -191,7 +191,7 @@ public class WarPrizeController : UIRootComponent
     /// End runs before the callback, so the dialog is closed before the scene changes or the custom
     /// callback does its work.
     /// </summary>
-    public override void OnClose(GameObject target)
+    public virtual void OnClose(GameObject target)
     {
         End();
 
@@ -204,7 +204,7 @@ public class WarPrizeController : UIRootComponent
     /// <summary>
     /// The replay is started before End closes the dialog, and the finish callback is not run.
     /// </summary>
-    public override void OnReplay(GameObject target)
+    public virtual void OnReplay(GameObject target)
     {
         BattleManager.GetInstance().ReplayAgain();
         End();

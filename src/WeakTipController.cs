@@ -36,7 +36,7 @@ public class WeakTipController : UIComponent
         return controller;
     }
 
-    public override void Init(string content, ICallable callback)
+    public virtual void Init(string content, ICallable callback)
     {
         callback_ = callback;
         NGUIUtility.SetLabelText(content, labelSprite.transform);
@@ -74,7 +74,7 @@ public class WeakTipController : UIComponent
         StartCoroutine(PlayAnimation());
     }
 
-    public override IEnumerator PlayAnimation()
+    public virtual IEnumerator PlayAnimation()
     {
         yield return 2;
         ((Component)this).transform.localEulerAngles = new Vector3(0, ((Component)this).transform.localEulerAngles.y, ((Component)this).transform.localEulerAngles.z);
@@ -104,7 +104,7 @@ public class WeakTipController : UIComponent
         action_ = seq;
     }
 
-    public override IEnumerator RunCallback()
+    public virtual IEnumerator RunCallback()
     {
         yield return new WaitForSeconds(0.5F);
 
@@ -119,7 +119,7 @@ public class WeakTipController : UIComponent
         action_ = null;
     }
 
-    public override void OnDestroy()
+    public virtual void OnDestroy()
     {
         if(action_ != null)
         {

@@ -62,7 +62,7 @@ public class WordTipController : UIComponent
     }
 
     //初始化
-    public override void Init (string content, int lineCount)
+    public virtual void Init (string content, int lineCount)
     {
         lineCount_ = lineCount;
         int gap = 0;
@@ -172,7 +172,7 @@ public class WordTipController : UIComponent
     }
 
     //动画
-    public override IEnumerator PlayAnimation()
+    public virtual IEnumerator PlayAnimation()
     {
         // Returning a plain number waits a single frame.
         yield return 2;
@@ -186,7 +186,7 @@ public class WordTipController : UIComponent
         HOTween.To(backgroundSprite, 0.3f, new TweenParms().Prop("color", Color.white)).Play();
     }
 
-    public override void OnClick()
+    public virtual void OnClick()
     {
         // A second tap during the fade-out is ignored so End is never queued twice.
         if (isClose_)

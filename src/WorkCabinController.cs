@@ -74,7 +74,7 @@ public class WorkCabinController : CabinController {
 
 	protected bool lockTurnPage_;
 
-	public override void Init(CabinBehavior activeCabin) {
+	public virtual void Init(CabinBehavior activeCabin) {
 		cabinInfo_ = activeCabin.GetInformationSource();
 		sailorItem_ = CabinSailorItemController.Create(gameObject, sailorPoint_.localPosition);
 		// The item's tap callback receives the item itself as args[0]; the return value is
@@ -98,7 +98,7 @@ public class WorkCabinController : CabinController {
 		PlayAnchorAction();
 	}
 
-	public override void OnUpgrade() {
+	public virtual void OnUpgrade() {
 		// Cabin level is capped at the player's level; dividing by 1 leaves the integer level
 		// unchanged.
 		if (cabinInfo_.GetLevel() >= (PlayerInfo.GetInstance().GetLevel() / 1)) {
@@ -110,7 +110,7 @@ public class WorkCabinController : CabinController {
 		Upgrade();
 	}
 
-	public override void HireSailor(CabinSailorItemController item) {
+	public virtual void HireSailor(CabinSailorItemController item) {
 		// With no sailors on the ship there is nothing to assign, so only a tip is shown.
 		if (PlayerInfo.GetInstance().GetCurShip().GetSailorCount() == 0) {
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_cabin_no_sailor_hire"));
@@ -121,7 +121,7 @@ public class WorkCabinController : CabinController {
 		this.OnHireSailor();
 	}
 
-	public override void OnHireSailor() {
+	public virtual void OnHireSailor() {
 		// The sailor list opens only when the cabin has no sailor; an occupied cabin does nothing
 		// here.
 		if (cabinInfo_.GetSailors().Length <= 0) {
@@ -133,7 +133,7 @@ public class WorkCabinController : CabinController {
 		}
 	}
 
-	public override void RefreshUI() {
+	public virtual void RefreshUI() {
 		NGUIUtility.SetLabelText(string.Format(TITLE_NAME_FORMAT, cabinInfo_.GetNameText(), cabinInfo_.GetLevel()), titleTrans);
 		ShowSailorInfo();
 		// Next-level info is hidden once the cabin reaches the global maximum level, since no
@@ -157,7 +157,7 @@ public class WorkCabinController : CabinController {
 		}
 	}
 
-	public override void Update() {
+	public virtual void Update() {
 		// While building, poll each frame: once the cabin reports working again the buttons switch
 		// back, otherwise the countdown advances.
 		if (isBuilding_) {
@@ -175,7 +175,7 @@ public class WorkCabinController : CabinController {
 		RefreshUI();
 	}
 
-	public override void ShowSailorInfo() {
+	public virtual void ShowSailorInfo() {
 		// Only the first assigned sailor is shown; stat labels are hidden when the cabin has none.
 		if (cabinInfo_.GetSailors().Length <= 0) {
 			sailorItem_.SetNoData();
@@ -217,7 +217,7 @@ public class WorkCabinController : CabinController {
 		RefreshUI();
 	}
 
-	public override void OnClose(GameObject target) {
+	public virtual void OnClose(GameObject target) {
 		End();
 	}
 
@@ -264,7 +264,7 @@ public class WorkCabinController : CabinController {
 	/// Returns null for cabin types other than business and military, so paging to such a cabin
 	/// opens nothing new.
 	/// </summary>
-	protected override WorkCabinController CreateUI(CabinBehavior cabin) {
+	protected virtual WorkCabinController CreateUI(CabinBehavior cabin) {
 		WorkCabinController result = null;
 		if (cabin.GetInformationSource().GetCabinType() == CabinType.business) {
 			result = BusinessCabinController.Create(cabin);

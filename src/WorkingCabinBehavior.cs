@@ -15,7 +15,7 @@ public class WorkingCabinBehavior : CabinBehavior {
 		base.Init(info);
 	}
 
-	public override void Select() {
+	public virtual void Select() {
 	}
 
 	public override void SetInformationSource(CabinInfo info) {
@@ -29,7 +29,7 @@ public class WorkingCabinBehavior : CabinBehavior {
 		SocketManager.GetInstance().Send(command);
 	}
 
-	public override void OnResetCabin(JsonValue json) {
+	public virtual void OnResetCabin(JsonValue json) {
 		// Sailors are fired before Clean so the sailor list is still readable when they are
 		// released.
 		SailorManager.GetInstance().FireAllSailors(GetInformationSource());
@@ -41,13 +41,13 @@ public class WorkingCabinBehavior : CabinBehavior {
 		AudioManager.GetInstance().PlaySound(AudioManager.SoundType.BuildRemove);
 	}
 
-	public override void AddSailor(SailorInfo sailor) {
+	public virtual void AddSailor(SailorInfo sailor) {
 	}
 
-	public override void RemoveSailor(SailorInfo sailor) {
+	public virtual void RemoveSailor(SailorInfo sailor) {
 	}
 
-	public override void OnUpgrade(JsonValue json) {
+	public virtual void OnUpgrade(JsonValue json) {
 		NetUtility.ProcessCurrency(json, false);
 		CabinValueConfig config = CabinConfigManager.GetInstance().GetLevelValueConfig(GetInformationSource().GetCabinNameId(), GetInformationSource().GetLevel() + 1);
 		// buildEndTime comes from the server reply and is passed on unchanged as the end of

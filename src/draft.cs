@@ -51,7 +51,7 @@ public class HelpInfoItemController : ListItemController
 		return component;
 	}
 
-	public override void Init(HelpTipSubInfo helpInfo)
+	public virtual void Init(HelpTipSubInfo helpInfo)
 	{
 		item_ = helpInfo;
 		NGUIUtility.SetLabelText(string.Format(TITLE_FORMAT, item_.GetTitle()), ((Component)titleUILabel).transform);
@@ -107,14 +107,14 @@ public class HelpItemController : ListItemController
 		return component;
 	}
 
-	public override void Init(HelpTipInfo helpInfo, Boo.Lang.ICallable callback)
+	public virtual void Init(HelpTipInfo helpInfo, Boo.Lang.ICallable callback)
 	{
 		item_ = helpInfo;
 		callback_ = callback;
 		NGUIUtility.SetLabelText(item_.GetTitle(), labelTrans);
 	}
 
-	public override HelpTipInfo GetData()
+	public virtual HelpTipInfo GetData()
 	{
 		return item_;
 	}
@@ -204,7 +204,7 @@ public class HelpTabController : UIRootComponent
 		return component;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_help_title"), helpObj.transform.FindChild("Label"));
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_notice_title"), noticeObj.transform.FindChild("Label"));
@@ -217,7 +217,7 @@ public class HelpTabController : UIRootComponent
 		StartCoroutine(LoadStep());
 	}
 
-	public override IEnumerator LoadStep()
+	public virtual IEnumerator LoadStep()
 	{
 		// The notice tab is created a few frames after the help tab, so the two panels are not
 		// built in the same frame.
@@ -232,12 +232,12 @@ public class HelpTabController : UIRootComponent
 		ActiveTab(helpObj);
 	}
 
-	public override void OnTab(GameObject target)
+	public virtual void OnTab(GameObject target)
 	{
 		ActiveTab(target);
 	}
 
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}
@@ -390,7 +390,7 @@ public class HelpTipItemController : ListItemController
 		return component;
 	}
 
-	public override void Init(string content, string val)
+	public virtual void Init(string content, string val)
 	{
 		NGUIUtility.SetLabelText(content, contentTrans);
 		NGUIUtility.SetLabelText(val, valueTrans);
@@ -490,7 +490,7 @@ public class NoticeController : TabItemController
 		return component;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		RefreshUI();
 	}
@@ -585,7 +585,7 @@ public class IconBuyPanel : RequireBuyPanel
 		base.Init(iconConfig);
 	}
 
-	public override void OnBuy()
+	public virtual void OnBuy()
 	{
 		// Currency is checked on the client before the request is sent. The amount deducted
 		// afterwards comes from the server reply, not from the config.
@@ -602,7 +602,7 @@ public class IconBuyPanel : RequireBuyPanel
 		}
 	}
 
-	public override void OnBuySuccess(JsonValue json)
+	public virtual void OnBuySuccess(JsonValue json)
 	{
 		PlayerInfo.GetInstance().SetIcons(json.Get("icons"));
 		// The currency type and cost are taken from the server's answer, so the local balance
@@ -945,7 +945,7 @@ public class IconSelectPanel : UIRootComponent
 		return component;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		closeLabel_.text = LanguageManager.GetInstance().GetText("dialog_button_close");
 		titleLabel_.text = LanguageManager.GetInstance().GetText("dialog_icon_select_title");
@@ -1000,7 +1000,7 @@ public class IconSelectPanel : UIRootComponent
 		MoveToCurrent();
 	}
 
-	public override void MoveToCurrent()
+	public virtual void MoveToCurrent()
 	{
 		int icon = ((UserEntity)PlayerInfo.GetInstance()).GetIcon();
 		// Only a current icon id above 8 scrolls the panel. The panel moves left by the selected
@@ -1013,7 +1013,7 @@ public class IconSelectPanel : UIRootComponent
 		}
 	}
 
-	public override void SelectItem(IconSelectItemController iconSelectItem)
+	public virtual void SelectItem(IconSelectItemController iconSelectItem)
 	{
 		// This keeps a single selected item. The previous item is cleared unless it is the same
 		// one, which avoids clearing the item that is being selected.
@@ -1049,7 +1049,7 @@ public class IconSelectPanel : UIRootComponent
 		}
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		((UIMaskComponent)this).End();
 	}

@@ -83,7 +83,7 @@ public class SailorTokenSwitchController : UIRootComponent
 		return sailorTokenSwitchController;
 	}
 
-	public override void Init(SailorTokenInfo data)
+	public virtual void Init(SailorTokenInfo data)
 	{
 		data_ = data;
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_sailor_token_switch_title"), titleTrans);
@@ -106,7 +106,7 @@ public class SailorTokenSwitchController : UIRootComponent
 	/// after a finished switch, so star prefabs are destroyed before being recreated to avoid
 	/// stacking copies.
 	/// </summary>
-	public override void RefreshUI()
+	public virtual void RefreshUI()
 	{
 		NGUIUtility.SetSprite(data_.GetIcon(), iconTrans);
 		if (starObject_ != null)
@@ -169,7 +169,7 @@ public class SailorTokenSwitchController : UIRootComponent
 	/// itself, so a token can't be switched into itself. It is only called from Init, because
 	/// repeated calls would append duplicates to items_.
 	/// </summary>
-	public override void RefreshList()
+	public virtual void RefreshList()
 	{
 		List<SailorTokenInfo> tokensByStar = SailorTokenManager.GetInstance().GetTokensByStar(data_.GetStar());
 		// Remove relies on the manager returning the same instance as data_, or on equality. If it
@@ -195,7 +195,7 @@ public class SailorTokenSwitchController : UIRootComponent
 	/// Checks run in order: selection, coins, then origin count. Only the first failing one shows a
 	/// tip. Diamond sufficiency is not checked here and is left to the server.
 	/// </summary>
-	public override void OnSwitch()
+	public virtual void OnSwitch()
 	{
 		if (currentItem_ == null)
 		{
@@ -223,7 +223,7 @@ public class SailorTokenSwitchController : UIRootComponent
 	/// The counter is bumped only when this switch was paid for. This must happen before
 	/// availableTimes is overwritten from the reply, since that overwrite changes the condition.
 	/// </summary>
-	public override void SwitchSuccess(JsonValue jsonData)
+	public virtual void SwitchSuccess(JsonValue jsonData)
 	{
 		SailorTokenSwitchController sailorTokenSwitchController = this;
 		if (PlayerInfo.GetInstance().GetAvailableSwitchSailorTokenTimes() <= 0)
@@ -256,7 +256,7 @@ public class SailorTokenSwitchController : UIRootComponent
 	/// <summary>
 	/// Single selection: the previous item is unhighlighted before the new one is marked.
 	/// </summary>
-	public override void OnSelectItem(SailorTokenSwitchListItemController item)
+	public virtual void OnSelectItem(SailorTokenSwitchListItemController item)
 	{
 		if (currentItem_ != null)
 		{
@@ -267,7 +267,7 @@ public class SailorTokenSwitchController : UIRootComponent
 		RefreshUI();
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		EndWithMask();
 	}

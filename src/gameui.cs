@@ -41,7 +41,7 @@ public class BarSailorController : ListItemController
 		return (BarSailorController)gameObject.GetComponent(typeof(BarSailorController));
 	}
 
-	public override void Init(SailorInfo sailor, ICallable callback)
+	public virtual void Init(SailorInfo sailor, ICallable callback)
 	{
 		sailor_ = sailor;
 		callback_ = callback;
@@ -53,17 +53,17 @@ public class BarSailorController : ListItemController
 		}
 	}
 
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}
 
-	public override void SetIndex(int val)
+	public virtual void SetIndex(int val)
 	{
 		index_ = val;
 	}
 
-	public override int GetIndex()
+	public virtual int GetIndex()
 	{
 		return index_;
 	}
@@ -100,7 +100,7 @@ public class CabinSailorListController : UIRootComponent
 		return cabinSailorListController;
 	}
 
-	public override void Init(CabinInfo cabin)
+	public virtual void Init(CabinInfo cabin)
 	{
 		cabin_ = cabin;
 		SetIsHideMaskLayer(false);
@@ -115,7 +115,7 @@ public class CabinSailorListController : UIRootComponent
 		DetectDragPanelMove();
 	}
 
-	public override void OnEmployFirst()
+	public virtual void OnEmployFirst()
 	{
 		// This needs at least one sailor on the current ship, or the index fails.
 		sailorItems_[0].OnSelectItem(null);
@@ -133,7 +133,7 @@ public class CabinSailorListController : UIRootComponent
 		uiGrid.Reposition();
 	}
 
-	public override void OnClose(GameObject target)
+	public virtual void OnClose(GameObject target)
 	{
 		End();
 	}
@@ -171,7 +171,7 @@ public class CabinSailorListItemController : ListItemController
 		return cabinSailorListItemController;
 	}
 
-	public override void Init(SailorInfo sailor, CabinInfo cabin)
+	public virtual void Init(SailorInfo sailor, CabinInfo cabin)
 	{
 		sailor_ = sailor;
 		cabin_ = cabin;
@@ -196,7 +196,7 @@ public class CabinSailorListItemController : ListItemController
 		}
 	}
 
-	public override void OnSelectItem(GameObject target)
+	public virtual void OnSelectItem(GameObject target)
 	{
 		if (sailor_.IsWorking())
 		{
@@ -229,7 +229,7 @@ public class CabinSailorListItemController : ListItemController
 		NGUIUtility.SetLabelColor(ColorsFactory.GetInstance().employSailorColor, employTrans);
 	}
 
-	public override void OnRequestEmploy()
+	public virtual void OnRequestEmploy()
 	{
 		// Command 1024 hires the sailor into this list's cabin, sent as the cabin index.
 		SocketNetCommand socketNetCommand = new SocketNetCommand(1024, new CallableAdapter(OnEmploy));
@@ -238,7 +238,7 @@ public class CabinSailorListItemController : ListItemController
 		SocketManager.GetInstance().Send(socketNetCommand);
 	}
 
-	public override void OnEmploy(JsonValue json)
+	public virtual void OnEmploy(JsonValue json)
 	{
 		NetUtility.ProcessCurrency(json);
 		SailorManager.GetInstance().EmploySailor(sailor_, cabin_);
@@ -249,12 +249,12 @@ public class CabinSailorListItemController : ListItemController
 		}
 	}
 
-	public override void SetFinalCallback(ICallable callback)
+	public virtual void SetFinalCallback(ICallable callback)
 	{
 		finalCallback_ = callback;
 	}
 
-	public override SailorInfo GetSailor()
+	public virtual SailorInfo GetSailor()
 	{
 		return sailor_;
 	}
@@ -638,7 +638,7 @@ public class SailorIllustratedController : UIRootComponent
 		return sailorIllustratedController;
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		NGUITools.SetActive(iconTrans.gameObject, false);
 		NGUITools.SetActive(nameLabelTrans.gameObject, false);
@@ -711,7 +711,7 @@ public class SailorIllustratedController : UIRootComponent
 		}
 	}
 
-	public override void OnSelectItem(SailorIllustratedItemController item)
+	public virtual void OnSelectItem(SailorIllustratedItemController item)
 	{
 		if (currentItem_ != null)
 		{
@@ -777,7 +777,7 @@ public class SailorIllustratedController : UIRootComponent
 		}
 	}
 
-	public override string GetChapterName(int storyId)
+	public virtual string GetChapterName(int storyId)
 	{
 		string result = null;
 		Chapter chapterByStoryId = TranscriptManager.GetInstance().GetChapterByStoryId(storyId);
@@ -792,12 +792,12 @@ public class SailorIllustratedController : UIRootComponent
 		return result;
 	}
 
-	public override void OnClose()
+	public virtual void OnClose()
 	{
 		End();
 	}
 
-	public override void OnGainDetail(GameObject target)
+	public virtual void OnGainDetail(GameObject target)
 	{
 		LightTipController.Create(LanguageManager.GetInstance().GetText("light_tip_illustrated_gain_detail"), 20, target.transform.position);
 	}

@@ -38,7 +38,7 @@ public class ShopItemController : ListItemController {
 		return controller;
 	}
 	
-	public override void Init ( GoodsInfo goods , Boo.Lang.ICallable callback ) {
+	public virtual void Init ( GoodsInfo goods , Boo.Lang.ICallable callback ) {
 		item_ = goods;
 		callback_ = callback;
 		// Any money already bought means this is not the player's first purchase, so the x2 bonus
@@ -78,7 +78,7 @@ public class ShopItemController : ListItemController {
 		NGUIUtility . SetSprite ( String . Format ( SPRITE_FORMATE , item_ . GetIcon () ) , iconTrans , true );
 	}
 	
-	public override GoodsInfo GetData () {
+	public virtual GoodsInfo GetData () {
 		return item_;
 	}
 }
@@ -195,7 +195,7 @@ public class SkillController : UIRootComponent {
 		return controller;
 	}
 	
-	public override void Init () {
+	public virtual void Init () {
 		NGUIUtility . SetLabelText ( LanguageManager . GetInstance () . GetText ( "dialog_button_close" ) , closeTrans );
 		NGUIUtility . SetLabelText ( LanguageManager . GetInstance () . GetText ( "dialog_button_reset" ) , resetLabelTrans );
 		NGUIUtility . SetLabelText ( LanguageManager . GetInstance () . GetText ( "dialog_skill_title" ) , titleTrans );
@@ -236,7 +236,7 @@ public class SkillController : UIRootComponent {
 		skillAvailable_ = PlayerInfo . GetInstance () . GetSkillAvailable ();
 	}
 	
-	public override void OnPress ( bool isDown ) {
+	public virtual void OnPress ( bool isDown ) {
 		if ( UICamera . lastTouchPosition == null || uiCamera_ == null )
 			return;
 		var hasHitObject = false;
@@ -263,7 +263,7 @@ public class SkillController : UIRootComponent {
 			ClearCurrentSelect ();
 	}
 	
-	public override void OnDrag ( Vector2 delta ) {
+	public virtual void OnDrag ( Vector2 delta ) {
 		// The drag copy is created on the first drag event after a press, so a plain tap never
 		// spawns one and OnClick can still show details.
 		if ( currentHitObject_ != null ) {
@@ -277,18 +277,18 @@ public class SkillController : UIRootComponent {
 		}
 	}
 	
-	public override void OnClick () {
+	public virtual void OnClick () {
 		if ( currentHitObject_ != null )
 			ShowSkillDetail ( currentHitObject_ );
 		// Cleared after every click so a later drag cannot reuse a stale press target.
 		currentHitObject_ = null;
 	}
 	
-	public override void OnUnlockSlot ( GameObject target ) {
+	public virtual void OnUnlockSlot ( GameObject target ) {
 		ShowUnlockSkillSlotConfirm ();
 	}
 	
-	public override void ShowSkillDetail ( GameObject target ) {
+	public virtual void ShowSkillDetail ( GameObject target ) {
 		var skillItem = target . GetComponent<SkillItem> ();
 		var skillID = skillItem . GetID ();
 		if ( skillID <= 0 )
@@ -300,7 +300,7 @@ public class SkillController : UIRootComponent {
 		SkillUtility . ShowSkill ( skill );
 	}
 	
-	public override void SelectSkill ( GameObject target ) {
+	public virtual void SelectSkill ( GameObject target ) {
 		currentHitObject_ = target;
 	}
 	
@@ -329,7 +329,7 @@ public class SkillController : UIRootComponent {
 		AudioManager . GetInstance () . PlaySound ( AudioManager . SoundType . Drag );
 	}
 	
-	public override void HandleSelectSkill ( GameObject target ) {
+	public virtual void HandleSelectSkill ( GameObject target ) {
 		if ( null == currentSkillObject_ )
 			return;
 		var targetItem = target . GetComponent<SkillItem> ();
@@ -365,7 +365,7 @@ public class SkillController : UIRootComponent {
 		}
 	}
 	
-	public override void HandleNoHitSelectSkill () {
+	public virtual void HandleNoHitSelectSkill () {
 		if ( null == currentSkillObject_ )
 			return;
 		var dragItem = currentSkillObject_ . GetComponent<SkillItem> ();
@@ -373,7 +373,7 @@ public class SkillController : UIRootComponent {
 			RemoveSelectedSkill ( dragItem );
 	}
 	
-	public override void OnReset () {
+	public virtual void OnReset () {
 		// Reset is refused when the player already owns every skill.
 		if ( PlayerInfo . GetInstance () . GetSkills () . Count >= SkillManager . GetInstance () . GetSkillCount () )
 			WeakTipController . Create ( LanguageManager . GetInstance () . GetText ( "dialog_all_skills_full_not_reset_notify" ) );
@@ -381,12 +381,12 @@ public class SkillController : UIRootComponent {
 			UIConfirmController . CreateWithText ( OnResetConfirm , null , String . Format ( LanguageManager . GetInstance () . GetText ( "dialog_all_skills_reset_notify" ) , GlobalConfigManager . ResetPlayerSkillsMoneyNum ) );
 	}
 	
-	public override void OnResetConfirm () {
+	public virtual void OnResetConfirm () {
 		var command = new SocketNetCommand ( ( ( short ) 1105 ) , new JsonCallable ( OnResetSuccess ) );
 		SocketManager . GetInstance () . Send ( command );
 	}
 	
-	public override void OnResetSuccess ( JsonValue jsonData ) {
+	public virtual void OnResetSuccess ( JsonValue jsonData ) {
 		// Diamonds are deducted locally only after the server confirms the reset.
 		WeakTipManager . GetInstance () . DecMoney ( GlobalConfigManager . ResetPlayerSkillsMoneyNum );
 		PlayerInfo . GetInstance () . CostMoney ( GlobalConfigManager . ResetPlayerSkillsMoneyNum );
@@ -406,7 +406,7 @@ public class SkillController : UIRootComponent {
 		}
 	}
 	
-	public override void OnClose () {
+	public virtual void OnClose () {
 		// Closing is blocked while the guide expects a drag.
 		if ( GuideManager . GetInstance () . IsDragAction () )
 			return;
@@ -604,7 +604,7 @@ public class SkillDetailController : UIMaskComponent {
 		return controller;
 	}
 	
-	public override void Init ( SkillInfo skill ) {
+	public virtual void Init ( SkillInfo skill ) {
 		NGUIUtility . SetLabelText ( LanguageManager . GetInstance () . GetText ( "dialog_button_close" ) , closeButtonTrans );
 		NGUIUtility . SetLabelText ( LanguageManager . GetInstance () . GetText ( "dialog_skill_detail_title" ) , titleTrans );
 		NGUIUtility . SetSprite ( GlobalConfig . GetSkillImageName ( skill . GetID () ) , skillIconTrans );
@@ -618,11 +618,11 @@ public class SkillDetailController : UIMaskComponent {
 		}
 	}
 	
-	public override void SetCloseCallback ( Boo.Lang.ICallable closeCallback ) {
+	public virtual void SetCloseCallback ( Boo.Lang.ICallable closeCallback ) {
 		closeCallback_ = closeCallback;
 	}
 	
-	public override void OnClose ( GameObject target ) {
+	public virtual void OnClose ( GameObject target ) {
 		if ( closeCallback_ != null )
 			closeCallback_ . Call ( new object [] { this } );
 		End ();
