@@ -48,8 +48,8 @@ public class AbilityView {
 		NGUIUtility.SetLabelText(abilityInfo.GetLevel().ToString(), levelTrans);
 		// This builds a new helper, while InquireFriendController uses the shared GetInstance.
 		NameIconHelper nameIconHelper = new NameIconHelper();
-		nameIconHelper.SetName(abilityInfo.GetName(), abilityInfo.GetStar(), nameTrans);
-		nameIconHelper.SetIcon(abilityInfo.GetIcon(), iconTrans);
+		nameIconHelper.SetName(abilityInfo.GetName(), abilityInfo.GetStar(), nameTrans, abilityInfo.GetInfoType() == AbilityInfoType.storyEnemy);
+		nameIconHelper.SetIcon(abilityInfo.GetIcon(), iconTrans, abilityInfo.GetInfoType() == AbilityInfoType.storyEnemy);
 		
 		TestAssign(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("user_attr_hp")), hpLabelTrans);
 		TestAssign(string.Format(LABEL_FORMAT, LanguageManager.GetInstance().GetText("user_attr_armor")), armorLabelTrans);

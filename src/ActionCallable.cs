@@ -33,3 +33,25 @@ public class ActionCallable : ICallable
         return null;
     }
 }
+
+public sealed class ActionCallable<T> : ICallable
+{
+    private readonly Action<T> action_;
+
+    public ActionCallable(Action<T> action)
+    {
+        this.action_ = action;
+    }
+
+    public object Call(object[] args)
+    {
+        if (this.action_ != null)
+        {
+            // Only the first argument is used; a missing or empty args array passes default(T),
+            // and a non-T first argument throws on the cast.
+            T arg = (args != null && args.Length > 0) ? (T)args[0] : default(T);
+            this.action_(arg);
+        }
+        return null;
+    }
+}

@@ -263,7 +263,7 @@ public class ArmamentStepController : TabItemController
 			foreach (ArmamentItem item in items)
 			{
 				ArmamentListItemController itemController = 
-					ArmamentListItemController.Create(item, SelectItem, uiGrid.gameObject);
+					ArmamentListItemController.Create(item, CallableAdapter.Create<ArmamentListItemController>(SelectItem), uiGrid.gameObject);
 				items_.Add(itemController);
 			}
 			uiGrid.Reposition();

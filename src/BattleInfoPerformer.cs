@@ -296,7 +296,7 @@ public class BattleInfoPerformer : MonoBehaviour, BattlePerformer {
         SkillInfo skillInfo = SkillManager.GetInstance().GetSkillInfo(target.skillId_, target.level_);
 
         SkillTipDetailController ctrl = SkillUtility.ShowSkill(skillInfo);
-        ctrl.SetCloseCallback(OnCloseSkill);
+        ctrl.SetCloseCallback(CallableAdapter.Create(OnCloseSkill));
     }
 
     public virtual void OnShowBuffInfo(GameObject skillInfoBtn) {
@@ -329,12 +329,9 @@ public class BattleInfoPerformer : MonoBehaviour, BattlePerformer {
                 level = 1;
         }
 
-        BuffInfo buffInfo = BuffManager.GetInstance().GetBuffInfo(skillId);
         SkillInfo skillInfo = SkillManager.GetInstance().GetSkillInfo(skillId, level);
 
-        SkillTipDetailController ctrl = SkillUtility.ShowSkill(skillInfo, true);
-
-        ctrl.SetBuffInfo(buffInfo);
+        SkillTipDetailController ctrl = SkillUtility.ShowSkill(skillInfo);
     }
 
     public virtual void Pause(bool isPause) {

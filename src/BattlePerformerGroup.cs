@@ -24,6 +24,36 @@ public class BattlePerformerGroup : BattlePerformer {
             performer.PlayBuff(battleEvent);
     }
 
+    public virtual void Instance(BattleEvent battleEvent) {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.Instance(battleEvent);
+    }
+
+    public virtual void UnmountBuff(BattleEvent battleEvent) {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.UnmountBuff(battleEvent);
+    }
+
+    public virtual void OnEventFinish() {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.OnEventFinish();
+    }
+
+    public virtual void StartBattle() {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.StartBattle();
+    }
+
+    public virtual void Destroy() {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.Destroy();
+    }
+
+    public virtual void Pause(bool isPause) {
+        foreach (BattlePerformer performer in battlePerformerList_)
+            performer.Pause(isPause);
+    }
+
     public virtual void Die() {
         foreach (BattlePerformer performer in battlePerformerList_)
             performer.Die();

@@ -14,7 +14,7 @@ public class BuildMilitaryStrategy : BuildStrategy
 		
         // The build list calls PurchaseCabin with the chosen config, so the cost check runs
         // against that selection.
-        GameObject preObj = CabinBuildListController.Create(1, KnapsackType.Coin, PurchaseCabin).gameObject;
+        GameObject preObj = CabinBuildListController.Create(1, KnapsackType.Coin, CallableAdapter.Create<CabinValueConfig>(PurchaseCabin)).gameObject;
 		
 		// While the guide is running, the list is registered with the navigator.
 		if(GuideManager.GetInstance().IsWorking())

@@ -38,12 +38,12 @@ public class CabinController : UIRootComponent {
 
 	// speed up button
 	public virtual void OnShowSpeedUpDialog() {
-		CabinSpeedupActivity activity = new CabinSpeedupActivity(cabinInfo_, RefreshCabinState);
+		CabinSpeedupActivity activity = new CabinSpeedupActivity(cabinInfo_, CallableAdapter.Create(RefreshCabinState));
 		activity.ShowSpeedUpDialog();
 	}
 
 	public virtual void Upgrade() {
-		CabinManager.PermitInfo permitCode = CabinManager.GetInstance().PermitUpgrade(cabinInfo_);
+		CabinManager.PermitInfo permitCode = (CabinManager.PermitInfo)CabinManager.GetInstance().PermitUpgrade(cabinInfo_);
 		if( permitCode == CabinManager.PermitInfo.CABIN_QUEUE_FULL ) {
 			WeakTipController.Create (LanguageManager.GetInstance().GetText("dialog_full_of_builder"));
 			return;

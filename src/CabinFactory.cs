@@ -52,8 +52,8 @@ public class CabinFactory : MonoBehaviour
 		}
 		GameObject obj = null;
 		CabinStateObject models = GetStateModels(cabinInfo.GetCabinType());
-		int state = cabinInfo.GetState();
-		if (state == CabinState.close) {
+		CabinState state = (CabinState)cabinInfo.GetState();
+		if (state == CabinState.closed) {
 				// A closed cabin that is next in line to be bought is shown with the open model so
 				// the player can see it is available.
 				if (cabinInfo.IsTurnToBought()) {
@@ -61,7 +61,7 @@ public class CabinFactory : MonoBehaviour
 				} else {
 					obj = GameObject.Instantiate(Resources.Load(models.closed_.modelPath)) as GameObject;
 				}
-		} else if (state == CabinState.open) {
+		} else if (state == CabinState.reset) {
 			obj = GameObject.Instantiate(Resources.Load(models.open_.modelPath)) as GameObject;
 		} else if (state == CabinState.building ||
 					state == CabinState.upgrading) {
@@ -84,8 +84,8 @@ public class CabinFactory : MonoBehaviour
 	{
 		CabinStateObject models = GetStateModels(CabinType.living);
 		GameObject obj = null;
-		if (cabinInfo.GetState() == CabinState.upgrading || 
-			cabinInfo.GetState() == CabinState.building) {
+		if ((CabinState)cabinInfo.GetState() == CabinState.upgrading || 
+			(CabinState)cabinInfo.GetState() == CabinState.building) {
 			// Only the group one below the current group count shows the building model; with 3
 			// groups that is groupIndex 2.
 			if (groupIndex+1 == CabinManager.GetInstance().GetCabinGroup()) {

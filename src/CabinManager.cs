@@ -169,12 +169,22 @@ public class CabinManager {
 		return GetLivingCabin().GetCapacity();
 	}
 
+	/// <summary>
+	/// The answers of PermitUpgrade under the names CabinController reads them by.
+	/// </summary>
+	public enum PermitInfo
+	{
+		CABIN_OK = UpgradePermitCode.ok,
+		CABIN_NO_PERMIT = UpgradePermitCode.levelLimit,
+		CABIN_QUEUE_FULL = UpgradePermitCode.countLimit,
+	}
+
 	public virtual UpgradePermitCode PermitUpgrade (CabinInfo cabinInfo)
 	{
 		if (PlayerInfo.GetInstance().IsBuilderBusy()) {
-			return UpgradePermitCode.Busy;
+			return UpgradePermitCode.countLimit;
 		}
-		return UpgradePermitCode.Success;
+		return UpgradePermitCode.ok;
 	}
 	
 	public virtual bool  PermitBuild (CabinInfo cabinInfo)
@@ -270,7 +280,7 @@ public class CabinManager {
 		if (cabinInfo.IsDreamAt()) {
 			// With IsDreamAt the sailor's stat is scaled by PerfectDreamValue in thousandths, e.g.
 			// 1500 turns 40 into 60 (integer division).
-			resultBusiness = GlobalConfig.CalCabinProp(valueConfig.bussinessProfitsAmount_, sailorBusinessProp * GlobalConfigManager.PerfectDreamValue / 1000);
+			resultBusiness = GlobalConfig.CalCabinProp(valueConfig.bussinessProfitsAmount_, (float)(sailorBusinessProp * GlobalConfigManager.PerfectDreamValue / 1000));
 		} else {
 			resultBusiness = GlobalConfig.CalCabinProp(valueConfig.bussinessProfitsAmount_,  sailorBusinessProp);
 		}
@@ -300,7 +310,7 @@ public class CabinManager {
 			int resultDef = 0;
 			if (cabinInfo.IsDreamAt()) {
 				resultDef = GlobalConfig.CalCabinProp(info.GetValue(), 
-													   1.0f * sailorMilitaryProp * GlobalConfigManager.PerfectDreamValue / 1000) - info.GetValue();
+													   (float)(1.0f * sailorMilitaryProp * GlobalConfigManager.PerfectDreamValue / 1000)) - info.GetValue();
 				result.AddAdditionalValue(resultDef);
 			} else {
 				resultDef = GlobalConfig.CalCabinProp(info.GetValue(), sailorMilitaryProp) - info.GetValue();

@@ -5,8 +5,8 @@ using System;
 #pragma warning disable 0618
 #pragma warning disable 0169
 /// <summary>
-/// Wraps a parameterless or an argument-taking Action so it can be passed wherever a Boo ICallable
-/// is expected.
+/// Wraps a parameterless, a JSON-taking or an argument-taking Action so it can be passed wherever a
+/// Boo ICallable is expected.
 /// </summary>
 public  class CallableAdapter : Boo.Lang.ICallable 
 {
@@ -23,6 +23,30 @@ public  class CallableAdapter : Boo.Lang.ICallable
 	public  CallableAdapter(Action<object[]> action)
 	{
 		this.action_=action;
+	}
+	
+	public  CallableAdapter(Action<JsonValue> action)
+	{
+		this.action_=delegate(object[] args)
+		{
+			// Only the first argument is used, and it must be a JsonValue.
+			action((JsonValue)args[0]);
+		};
+	}
+	
+	public static CallableAdapter Create(Action action)
+	{
+		return new CallableAdapter(action);
+	}
+	
+	public static CallableAdapter Create<T>(Action<T> action)
+	{
+		// Missing or empty args pass default(T) instead of throwing; a non-T first argument fails
+		// the cast.
+		return new CallableAdapter(delegate(object[] args)
+		{
+			action(args != null && args.Length > 0 ? (T)args[0] : default(T));
+		});
 	}
 	
 	public  object Call(object[] args)

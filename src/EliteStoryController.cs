@@ -158,7 +158,7 @@ public class EliteStoryController : UIRootComponent {
 		return false;
 	}
 
-	public override void OnNextPage(GameObject btnObject) {
+	public virtual void OnNextPage(GameObject btnObject) {
 		int nextEliteStory = eliteStory_.GetChapterId() + 100;
 		if (!EliteStoryManager.GetInstance().IsEliteStoryUnlock(nextEliteStory)) {
 			return;
@@ -168,7 +168,7 @@ public class EliteStoryController : UIRootComponent {
 		RefreshEliteStoryInfo();
 	}
 
-	public override void OnPrePage(GameObject btnObject) {
+	public virtual void OnPrePage(GameObject btnObject) {
 		int preEliteStory = eliteStory_.GetChapterId() - 100;
 		if (!EliteStoryManager.GetInstance().IsEliteStoryUnlock(preEliteStory)) {
 			return;
@@ -249,11 +249,11 @@ public class EliteStoryController : UIRootComponent {
     		// 没有角色
             if (selectMemberInfos_[index] == null) {
     			EliteAddItem item = EliteAddItem.Create(preAddPlayerObject, playerSlots_[index].transform);
-    			item.SetCallback(OnAddMemeber);
+    			item.SetCallback(CallableAdapter.Create<ListItemController>(OnAddMemeber));
             	playerItems_[index] = item;
     		} else {
     			ElitePlayerItem item = ElitePlayerItem.Create(prePlayerObject, this, playerSlots_[index].transform, index, selectMemberInfos_[index]);
-    			item.SetCallback(OnAddMemeber);
+    			item.SetCallback(CallableAdapter.Create<ListItemController>(OnAddMemeber));
     			playerItems_[index] = item;
     		}
     	}

@@ -90,7 +90,7 @@ public class FishRankManager : RootManager{
 			bool isFinish = fishInfo.IsFinish();
 			if(isFinish){
 				FishCommitHelper fch = new FishCommitHelper(fishInfo, PlayerInfo.GetInstance().GetUserId());
-				fch.SetFinishCallback(OnFinishCommit);
+				fch.SetFinishCallback(CallableAdapter.Create<JsonValue>(OnFinishCommit));
 				fch.Send();
 			}
 		}

@@ -41,7 +41,7 @@ public class FishUIPanelController : UIRootComponent{
 		FishSceneConfig[] confs = FishRankManager.GetInstance().GetFishSceneConfigs();
 		for (int i=0; i<confs.Length; ++i){
 			FishSceneConfig p = confs[i];
-			FishSceneItemController itemController = FishSceneItemController.Create(preFishSceneItem_, confs[i], OnRequestFish, container_.gameObject);
+			FishSceneItemController itemController = FishSceneItemController.Create(preFishSceneItem_, confs[i], CallableAdapter.Create<ListItemController>(OnRequestFish), container_.gameObject);
 			sceneMap_[p.id_] = itemController;
 		}
 	}

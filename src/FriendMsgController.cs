@@ -65,7 +65,7 @@ public class FriendMsgController : TabItemController {
     items_.Clear ();
     
     foreach (FriendMsgInfo item in FriendManager.GetInstance ().GetMsgData ()) {
-      FriendMsgListItemController newController = FriendMsgListItemController.Create (item, OnDeleteItem, uiGrid.gameObject);
+      FriendMsgListItemController newController = FriendMsgListItemController.Create (item, CallableAdapter.Create<FriendMsgListItemController>(OnDeleteItem), uiGrid.gameObject);
       items_.Add (newController); 
     }
     

@@ -112,6 +112,9 @@ public enum BattleSkillCastTime : int
     PostDefend = 4,
     PreDefend = 5,
     Dead = 6,
+    Buff = 7,
+    None = -1,
+    NONE = None,
 }
 
 [System.Serializable]
@@ -259,6 +262,9 @@ public enum KnapsackType : int
     ArmamentReinforceStone1 = 401,
     ArmamentReinforceStone2 = 402,
     ArmamentReinforceStone3 = 403,
+    PrimaryReinforcePill = ArmamentReinforceStone1,
+    MediumReinforcePill = ArmamentReinforceStone2,
+    AdvancedReinforcePill = ArmamentReinforceStone3,
     StepStone1 = 501,
     StepStone2 = 502,
     StepStone3 = 503,
@@ -481,6 +487,7 @@ public enum TaskType : int
     SailorAllStar = 8,
     NobilityLevel = 9,
     RewardTokenLevel = 10,
+    Level10 = RewardTokenLevel,
     /// <summary>
     /// Task codes are grouped by range: single digits for normal tasks, 1000s for login rewards,
     /// 100000s for daily tasks and 200000s for further daily tasks.

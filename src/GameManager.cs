@@ -234,7 +234,7 @@ public class GameManager
 	    // If a dialog message is pending, guide handling waits for its callback, so the guide does
 	    // not overlap the dialog.
 	    if (MessageManager.GetInstance().HasDialogMsg())
-	        MessageManager.GetInstance().SetDialogMsgCallback(GuideHandle);
+	        MessageManager.GetInstance().SetDialogMsgCallback(CallableAdapter.Create(GuideHandle));
 	    else
 	        GuideHandle();
 	    MessageManager.GetInstance().EnableDisplay();

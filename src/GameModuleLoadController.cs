@@ -172,7 +172,7 @@ public class GameModuleLoadController : UIMaskComponent {
 	
 	public virtual void OnFailLoad() {
 		state_ = State.Finish;
-		UIConfirmController.CreateRootPanel(null, 
+		UIConfirmController.CreateRootPanel((DefaultFunc)null, 
 			LanguageManager.GetInstance().GetText("dialog_config_data_error_notify"));
 		LoginManager.GetInstance().UpdateState(LoginState.Idle);
 		End();

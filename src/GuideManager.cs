@@ -477,7 +477,7 @@ public class GuideManager : RootManager
 
 	public virtual void SkipAllGuide()
 	{
-		SocketNetCommand command = new SocketNetCommand(CMD_SKIP_USER_GUIDE, SkipAllGuideSuccess);
+		SocketNetCommand command = new SocketNetCommand(CMD_SKIP_USER_GUIDE, CallableAdapter.Create(SkipAllGuideSuccess));
 		SocketManager.GetInstance().Send(command);
 	}
 	

@@ -37,8 +37,8 @@ private const string LV_FORMAT = "Lv:{0}";
 		closeLabel.text =  LanguageManager.GetInstance().GetText("dialog_button_close");
 		confirmLabel.text = LanguageManager.GetInstance().GetText("dialog_button_enter");
 		NameIconHelper nameIconHelper = NameIconHelper.GetInstance();
-		nameIconHelper.SetName(abilityInfo_.GetName(), abilityInfo_.GetStar(), nameTrans);
-		nameIconHelper.SetIcon(abilityInfo_.GetIcon(), iconTrans);
+		nameIconHelper.SetName(abilityInfo_.GetName(), abilityInfo_.GetStar(), nameTrans, false);
+		nameIconHelper.SetIcon(abilityInfo_.GetIcon(), iconTrans, false);
 		lvTxt.text = string.Format(LV_FORMAT, abilityInfo_.GetLevel());
 		
 		introLabel.text = LanguageManager.GetInstance().GetText("dialog_inquire_add_friend");

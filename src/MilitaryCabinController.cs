@@ -39,7 +39,7 @@ public class MilitaryCabinController : WorkCabinController {
 
     public virtual void OnResetCabin()
     {
-        CabinBuildListController.Create(cabinInfo_.GetCabinNameId(),cabinInfo_.GetLevel(),KnapsackType.Money,OnRebuildCabin);
+        CabinBuildListController.Create(cabinInfo_.GetCabinNameId(),cabinInfo_.GetLevel(),KnapsackType.Money,CallableAdapter.Create<CabinValueConfig>(OnRebuildCabin));
     }
 
     //OVERRIDE

@@ -58,7 +58,7 @@ using Boo.Lang;
 			{
 				// A third-platform account on VelneVia is rebound to the new player ID rather than
 				// logged out.
-				if(GamePlatform.GetInstance().IsVelneViaPlatform() && SessionManager.GetInstance().GetAccountType() == ((int)AccountType.ThirdPlatform))
+				if(GamePlatform.GetInstance().IsVelneViaPlatform() && SessionManager.GetInstance().GetAccountType() == ((int)AccountType.Facebook))
 				{
 					VelneViaLoginManager.GetInstance().SetLoginName(GamePlatform.GetInstance().GetUserName());
 					VelneViaLoginManager.GetInstance().VelneViaThirdBindingAccount(GamePlatform.GetInstance().GetPlayerID());
@@ -75,7 +75,7 @@ using Boo.Lang;
 					// On VelneVia, third-platform accounts are bound and other account types log
 					// in with their session account type. Other platforms just finish the login
 					// state.
-					if(SessionManager.GetInstance().GetAccountType() == ((int)AccountType.ThirdPlatform))
+					if(SessionManager.GetInstance().GetAccountType() == ((int)AccountType.Facebook))
 					{
 						VelneViaLoginManager.GetInstance().SetLoginName(GamePlatform.GetInstance().GetUserName());
 						VelneViaLoginManager.GetInstance().VelneViaThirdBindingAccount(GamePlatform.GetInstance().GetPlayerID());

@@ -14,22 +14,22 @@ public class NDAndroidSDKPlatform : ISDKPlatform
 			return true;
 		}
 		
-		public virtual void Login()
+		public override void Login()
 		{
 			NDAndroid.login();
 		}
 		
-		public virtual void DebugMode()
+		public override void DebugMode()
 		{
 			NDAndroid.debugMode();
 		}
 		
-		public virtual void Pause()
+		public override void Pause()
 		{
 			NDAndroid.pause();
 		}
 		
-		public virtual void UniPay(string cooOrderSerial, string productId, string productName, double productPrice, double productOriginalPrice, int productCount, string payDescription)
+		public override void UniPay(string cooOrderSerial, string productId, string productName, double productPrice, double productOriginalPrice, int productCount, string payDescription)
 		{
 			NDAndroid.pay(cooOrderSerial, productId, productName, productPrice, productOriginalPrice, productCount, payDescription);
 		}
@@ -38,37 +38,37 @@ public class NDAndroidSDKPlatform : ISDKPlatform
 		{
 		}
 		
-		public virtual void Logout()
+		public override void Logout()
 		{
 			NDAndroid.loginOut();
 		}
 		
-		public virtual void Quit()
+		public override void Quit()
 		{
 			NDAndroid.NdQuit();
 		}
 		
-		public virtual void SwitchAccount()
+		public override void SwitchAccount()
 		{
 			NDAndroid.switchAccount();
 		}
 		
-		public virtual bool IsLogined()
+		public override bool IsLogined()
 		{
 			return NDAndroid.isLogined();
 		}
 		
-		public virtual void EnterPlatform()
+		public override void EnterPlatform()
 		{
 			NDAndroid.enter91();
 		}
 		
-		public virtual void EnterAppBBS()
+		public override void EnterAppBBS()
 		{
 			NDAndroid.enterBBS();
 		}
 		
-		public virtual void UserFeedBack()
+		public override void UserFeedBack()
 		{
 			NDAndroid.enterFeedBack();
 		}
@@ -76,18 +76,18 @@ public class NDAndroidSDKPlatform : ISDKPlatform
 		/// <summary>
 		/// nFlag is ignored on Android.
 		/// </summary>
-		public virtual void CheckUpdate(int nFlag)
+		public override void CheckUpdate(int nFlag)
 		{
 			NDAndroid.checkUpdate();
 		}
 		
-		public virtual string GetPlayerID()
+		public override string GetPlayerID()
 		{
 			// Concatenating with an empty string turns the SDK's player ID into a string.
 			return (string.Empty + NDAndroid.getPlayerID());
 		}
 		
-		public virtual string GetUserName()
+		public override string GetUserName()
 		{
 			return NDAndroid.getNickname();
 		}
@@ -95,17 +95,17 @@ public class NDAndroidSDKPlatform : ISDKPlatform
 		/// <summary>
 		/// The login type and account type are fixed on this platform, whatever the SDK reports.
 		/// </summary>
-		public virtual int GetLoginType()
+		public override int GetLoginType()
 		{
-			return ((int)LoginType.Quick);
+			return ((int)LoginType.quick);
 		}
 		
-		public virtual int GetAccountType()
+		public override int GetAccountType()
 		{
-			return ((int)AccountType.GuestAccount);
+			return ((int)AccountType.QuickGame);
 		}
 		
-		public virtual PlatformType GetPlatformType()
+		public override PlatformType GetPlatformType()
 		{
 			return PlatformType.ND91Android;
 		}

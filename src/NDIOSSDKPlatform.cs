@@ -100,12 +100,12 @@ public class NDIOSSDKPlatform : ISDKPlatform
 		public virtual int GetLoginType()
 		{
 			// The login type and account type are fixed on this platform, as on Android.
-			return ((int)LoginType.Quick);
+			return ((int)LoginType.quick);
 		}
 		
 		public virtual int GetAccountType()
 		{
-			return ((int)AccountType.GuestAccount);
+			return ((int)AccountType.QuickGame);
 		}
 		
 		public virtual void EnableLockScreen(bool val)

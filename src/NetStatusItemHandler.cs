@@ -9,7 +9,7 @@ public class NetStatusItemHandler
     private int statusCode_;
     private string info_;
     private bool isInfo_;
-    private ICallable fun_;
+    private Action<JsonValue> fun_;
     private JsonValue json_;
     
     private bool isError_;
@@ -17,13 +17,13 @@ public class NetStatusItemHandler
     /// <summary>
     /// This overload always shows the info prompt before calling the function.
     /// </summary>
-    public NetStatusItemHandler(int statusCode, string info, ICallable fun)
+    public NetStatusItemHandler(int statusCode, string info, Action<JsonValue> fun)
         : this(statusCode, true, info, fun)
     {
         
     }
     
-    public NetStatusItemHandler(int statusCode, bool isInfo, string info, ICallable fun)
+    public NetStatusItemHandler(int statusCode, bool isInfo, string info, Action<JsonValue> fun)
     {
         statusCode_ = statusCode;
         info_ = info;
@@ -62,11 +62,11 @@ public class NetStatusItemHandler
             json_ = null;
             return;
         }
-        fun_.Call(new object[] { json_ });
+        fun_(json_);
         json_ = null;
     }
     
-    public virtual void SetFunction(ICallable func)
+    public virtual void SetFunction(Action<JsonValue> func)
     {
         fun_ = func;
     }

@@ -112,7 +112,7 @@ public class LogReplayHelper
         int cmdId = (isFetchRobLog_ ? 1405 : 1043);
         if (!logInfo_.HasLog())
         {
-            SocketNetCommand command = new SocketNetCommand(cmdId, OnFetchLogSuccess, OnFetchLogFail);
+            SocketNetCommand command = new SocketNetCommand((short)cmdId, OnFetchLogSuccess, OnFetchLogFail);
             command.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
             command.AddField("id", logInfo_.GetId());
             SocketManager.GetInstance().Send(command);
@@ -168,7 +168,7 @@ public class LogReplayHelper
 
         // Logs where the player defended play reversed so the player stays on the same side.
         bool isRevert = !logInfo_.IsAttack();
-        BattleParams battleParams = new BattleParams((!isFetchRobLog_) ? BattleSourceType.ARENA : BattleSourceType.ROB, eventListJson);
+        BattleParams battleParams = new BattleParams((!isFetchRobLog_) ? BattleSourceType.arena : BattleSourceType.rob, eventListJson);
         battleParams.isRevert_ = isRevert;
         battleParams.isVideo_ = true;
         battleParams.isWin_ = logInfo_.IsWinForMe();

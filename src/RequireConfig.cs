@@ -11,7 +11,7 @@ public class RequireConfig : System.IComparable {
     public int storyId_;
     public int order_;
 
-    public void Init(JsonValue requireJson)
+    public virtual void Init(JsonValue requireJson)
     {
         id_ = requireJson.Get("id").GetInt();
         order_ = requireJson.Get("order").GetInt();

@@ -18,7 +18,7 @@ public class RobPlayerView : AbilityView
 		RefreshContent(robPlayerInfo, 1);
 	}
 	
-	public override void RefreshContent(RobPlayerInfo robPlayerInfo, float addRate)
+	public virtual void RefreshContent(RobPlayerInfo robPlayerInfo, float addRate)
 	{
 		robPlayerInfo_ = robPlayerInfo;
 		base.RefreshContent(robPlayerInfo, addRate);

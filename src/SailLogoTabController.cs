@@ -77,7 +77,7 @@ public class SailLogoTabController : SailPartTabController
 		{
 			PlayerInfo.GetInstance().SetSuitInfo(curSuitInfo_);
 			string text = JsonUtility.ToString(curSuitInfo_.ToJson());
-			UIConfirmController uIConfirmController = UIConfirmController.CreateWithText(null, null, text);
+			UIConfirmController uIConfirmController = UIConfirmController.CreateWithText((DefaultFunc)null, null, text);
 			uIConfirmController.SetFinalDepth(UIManager.TOP_LAYER_Z);
 			HTUtility.WriteJsonToFile(curSuitInfo_.ToJson(), "editorShip.txt");
 		}
@@ -95,7 +95,7 @@ public class SailLogoTabController : SailPartTabController
 	public virtual void OnUseSailLogoFail(JsonValue json)
 	{
 		string text = LanguageManager.GetInstance().GetText("net_unknow_error");
-		UIConfirmController.CreateWithText(null, null, text);
+		UIConfirmController.CreateWithText((DefaultFunc)null, null, text);
 	}
 
 	public virtual void OnResponseUseSailLogo(JsonValue json)

@@ -78,7 +78,7 @@ public class SailMeshTabController : SailPartTabController {
 		if(suitPanel_.isForEditor_){
 			PlayerInfo.GetInstance().SetSuitInfo(curSuitInfo_);
 			var jsonStr = JsonUtility.ToString(curSuitInfo_.ToJson());
-			var confirm = UIConfirmController.CreateWithText(null, null, jsonStr);
+			var confirm = UIConfirmController.CreateWithText((DefaultFunc)null, null, jsonStr);
 			confirm.SetFinalDepth(UIManager.TOP_LAYER_Z);
 			HTUtility.WriteJsonToFile(curSuitInfo_.ToJson(), "editorShip.txt");
 			return ;
@@ -109,7 +109,7 @@ public class SailMeshTabController : SailPartTabController {
 		// Index 0 is the "no pattern" item created with a null part; OnItemSelect relies on this
 		// offset when it reads meshCandidates_[index - 1].
 		var curIndex = 0;
-		var meshItem = SailMeshItemController.Create(preMeshItem_, container_.gameObject, curIndex, null, OnItemSelect);
+		var meshItem = SailMeshItemController.Create(preMeshItem_, container_.gameObject, curIndex, null, CallableAdapter.Create<SailMeshItemController>(OnItemSelect));
 		if(curSuitInfo_.meshId_ == 0){
 			meshItem.SelectItem(true);
 			selectMeshItem_ = meshItem;
@@ -122,7 +122,7 @@ public class SailMeshTabController : SailPartTabController {
 										container_.gameObject, 
 										curIndex++, 
 										sailType,
-										OnItemSelect);
+										CallableAdapter.Create<SailMeshItemController>(OnItemSelect));
 										
 			meshItems_.Add(meshItem);
 			if(sailType.id_ == curSuitInfo_.meshId_){
@@ -142,7 +142,7 @@ public class SailMeshTabController : SailPartTabController {
 	}
 	
 	public void OnUseSailMeshFail(JsonValue json){
-		UIConfirmController.CreateWithText(null, null, 
+		UIConfirmController.CreateWithText((DefaultFunc)null, null, 
 				LanguageManager.GetInstance().GetText("net_unknow_error"));
 	}
 	

@@ -212,7 +212,7 @@ public class SailorSkillResetController : TabItemController
 				}
 				else
 				{
-					UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(this.ResetSkillRequest)), (Boo.Lang.ICallable)null, System.String.Format(LanguageManager.GetInstance().GetText("dialog_skill_reset_notify"), GlobalConfigManager.RefreshSailorSkillMoneyNum));
+					UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(this.ResetSkillRequest)), null, System.String.Format(LanguageManager.GetInstance().GetText("dialog_skill_reset_notify"), GlobalConfigManager.RefreshSailorSkillMoneyNum));
 				}
 			}
 			else

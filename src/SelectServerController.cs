@@ -58,7 +58,7 @@ public class SelectServerController : UIRootComponent
 		
 		foreach(AreaServerInfo info in SessionManager.GetInstance().GetServers())
 		{
-			SelectServerListItemController item = SelectServerListItemController.Create(info, OnSelectItem, uiGrid.gameObject);
+			SelectServerListItemController item = SelectServerListItemController.Create(info, CallableAdapter.Create<SelectServerListItemController>(OnSelectItem), uiGrid.gameObject);
 			
 			// Pre-selects the current server. This is a reference comparison against the list just
 			// stored.

@@ -64,7 +64,7 @@ public class ShopController : UIRootComponent
         // Each call adds a new row per item, so a second refresh appends to rows already shown.
         foreach (object o in goodsInfo) {
             info = (GoodsInfo)o;
-            ShopItemController.Create(info, OnSelectItem, uiTable.gameObject);
+            ShopItemController.Create(info, CallableAdapter.Create<ShopItemController>(OnSelectItem), uiTable.gameObject);
         }
         uiTable.Reposition();
     }
@@ -75,7 +75,7 @@ public class ShopController : UIRootComponent
         if(GamePlatform.GetInstance().GetPlatformType() == PlatformType.Dummy)
             return;
         
-        if(SessionManager.GetInstance().GetAccountType() == AccountType.VelneVia)
+        if(SessionManager.GetInstance().GetAccountType() == AccountType.Velnevia)
             VelneViaLoginBindingController.Create();
         else if (isLock_)
             WeakTipController.Create (LanguageManager.GetInstance ().GetText ("dialog_shop_buy_limit_notify"));

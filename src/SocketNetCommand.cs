@@ -50,6 +50,18 @@ public class SocketNetCommand : NetCommand
 	}
 
 	/// <summary>
+	/// Callable objects are called with the reply as their only argument.
+	/// </summary>
+	public SocketNetCommand(short code, Boo.Lang.ICallable successFun, Boo.Lang.ICallable errorFun = null) : this(code, Wrap(successFun), Wrap(errorFun))
+	{
+	}
+
+	private static Action<JsonValue> Wrap(Boo.Lang.ICallable fun)
+	{
+		return fun == null ? null : (Action<JsonValue>)(json => fun.Call(new object[] { json }));
+	}
+
+	/// <summary>
 	/// 响应命令.
 	/// </summary>
 	/// <param name="recvStr">Received string.</param>

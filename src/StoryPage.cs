@@ -22,7 +22,7 @@ public class StoryPage : BaseCustomPage {
 	}
 	
 	public virtual void OpenPage() {
-		UIManager.GetInstance().LazyOpenTranscript(chapterId_, FinishOpenPage);
+		UIManager.GetInstance().LazyOpenTranscript(chapterId_, CallableAdapter.Create(FinishOpenPage));
 	}
 	
 	/// <summary>

@@ -25,6 +25,8 @@ public partial class SuitShipRotate : ShipRotate
 
 	private float delayStartTime_;
 
+	private RotateState state_;
+
 	public SuitShipRotate()
 	{
 		selfRotateSpeed_ = 1;

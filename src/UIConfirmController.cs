@@ -122,6 +122,50 @@ public class UIConfirmController: UIMaskComponent
 	}
 	
 	
+	/// <summary>
+	/// The same dialogs for callers that hand a parameterless method or a callable; the button's
+	/// GameObject is not passed to a parameterless method.
+	/// </summary>
+	public static UIConfirmController CreateRootPanel(System.Action confirmFun,string text)
+	{
+		return CreateRootPanel(ToFunc(confirmFun),text);
+	}
+	
+	public static UIConfirmController CreateWithText(System.Action confirmFun,DefaultFunc cancelFun,string text)
+	{
+		return CreateWithText(ToFunc(confirmFun),cancelFun,text);
+	}
+	
+	public static UIConfirmController CreateWithText(Boo.Lang.ICallable confirmFun,DefaultFunc cancelFun,string text)
+	{
+		return CreateWithText(ToFunc(confirmFun),cancelFun,text);
+	}
+	
+	public static UIConfirmController CreateRootText(Boo.Lang.ICallable confirmFun,DefaultFunc cancelFun,string text)
+	{
+		return CreateRootText(ToFunc(confirmFun),cancelFun,text);
+	}
+	
+	/// <summary>
+	/// Null stays null, so a dialog without callbacks keeps the info layout.
+	/// </summary>
+	public static DefaultFunc ToFunc(System.Action action)
+	{
+		if(action == null)
+			return null;
+		return delegate(GameObject obj) { action(); };
+	}
+	
+	/// <summary>
+	/// The callable gets the button's GameObject as its only argument.
+	/// </summary>
+	public static DefaultFunc ToFunc(Boo.Lang.ICallable callable)
+	{
+		if(callable == null)
+			return null;
+		return delegate(GameObject obj) { callable.Call(new object[] { obj }); };
+	}
+	
 	public virtual void Init()
 	{
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_confirm_title"),titleTrans);

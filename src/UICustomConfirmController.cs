@@ -25,6 +25,12 @@ public class UICustomConfirmController: UIMaskComponent
 	}
 	
 	
+	public static UICustomConfirmController Create(GameObject prePanel,System.Action confirmFun,System.Action cancelFun,string text)
+	{
+		return Create(prePanel,UIConfirmController.ToFunc(confirmFun),UIConfirmController.ToFunc(cancelFun),text);
+	}
+	
+	
 	public virtual void Init(DefaultFunc confirmFun,DefaultFunc cancelFun,string text)
 	{
 		confirmFun_ = confirmFun;

@@ -52,6 +52,17 @@ public class UIMoneyConfirmController: UIMaskComponent
 	}
 	
 	
+	public static UIMoneyConfirmController Create(string key,System.Action confirmFun,DefaultFunc cancelFun,string content)
+	{
+		return Create(key,UIConfirmController.ToFunc(confirmFun),cancelFun,content);
+	}
+	
+	public static UIMoneyConfirmController Create(string key,Boo.Lang.ICallable confirmFun,DefaultFunc cancelFun,string content)
+	{
+		return Create(key,UIConfirmController.ToFunc(confirmFun),cancelFun,content);
+	}
+	
+	
 	public virtual void Init(string key,DefaultFunc confirmFun,DefaultFunc cancelFun,string content)
 	{
 		confirmFun_ = confirmFun;

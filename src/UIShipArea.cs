@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using Holoville.HOTween;
+using Holoville.HOTween.Core;
 using Boo.Lang;
 
 [Serializable]

@@ -88,7 +88,7 @@ public class VelneViaLoginManager
 		SocketManager.GetInstance().Send(command);
 	}
 	
-	void VelneViaLoginSuccess (JsonValue jsonData)
+	public virtual void VelneViaLoginSuccess (JsonValue jsonData)
 	{	
 
 		SessionManager.GetInstance().SetLoginId(jsonData.Get("uin").GetString());
@@ -97,7 +97,7 @@ public class VelneViaLoginManager
 		LoginManager.GetInstance().UpdateState(LoginState.LoginFinish);
 	}
 	
-	void VelneViaLoginFail (JsonValue jsonData)
+	public virtual void VelneViaLoginFail (JsonValue jsonData)
 	{
 		int statusCode					= NetUtility.GetStatusCode(jsonData);
 		if (statusCode == 10003)

@@ -580,7 +580,7 @@ public class IconBuyPanel : RequireBuyPanel
 		return component;
 	}
 
-	public override void Init(RequireConfig iconConfig, IconSelectItemController iconSelectItem)
+	public virtual void Init(RequireConfig iconConfig, IconSelectItemController iconSelectItem)
 	{
 		base.Init(iconConfig);
 	}
@@ -635,7 +635,7 @@ public class IconDetailPanel : RequireDetailPanel
 		return component;
 	}
 
-	public override void Init(RequireConfig iconConfig, IconSelectItemController iconSelectItem)
+	public virtual void Init(RequireConfig iconConfig, IconSelectItemController iconSelectItem)
 	{
 		iconConfig_ = (IconConfig)iconConfig;
 		base.Init(iconConfig);
@@ -1026,12 +1026,12 @@ public class IconSelectPanel : UIRootComponent
 
 	public override void PostStart()
 	{
-		((UIRootComponent)this).ResetShineAnchor();
+		ResetShineAnchor();
 	}
 
 	public override void NextSecFrame()
 	{
-		((UIRootComponent)this).DetectDragPanelMove();
+		DetectDragPanelMove();
 	}
 
 	public override void OnResume()

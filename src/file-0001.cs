@@ -272,23 +272,3 @@ public class SailorTokenSwitchController : UIRootComponent
 		EndWithMask();
 	}
 }
-
-/// <summary>
-/// Adapts a typed delegate to Boo's ICallable. Only args[0] is used, and it must be castable to T,
-/// or Call throws InvalidCastException.
-/// </summary>
-public class CallableAction<T> : Boo.Lang.ICallable
-{
-	private Action<T> action_;
-
-	public CallableAction(Action<T> action)
-	{
-		action_ = action;
-	}
-
-	public object Call(object[] args)
-	{
-		action_((T)args[0]);
-		return null;
-	}
-}

@@ -260,36 +260,6 @@ public class CabinSailorListItemController : ListItemController
 	}
 }
 
-public class CallableAdapter : ICallable
-{
-	private readonly Func<object[], object> function_;
-
-	public CallableAdapter(Action action)
-	{
-		// Arguments are ignored, so the same adapter fits callbacks that pass no data.
-		function_ = delegate
-		{
-			action();
-			return null;
-		};
-	}
-
-	public CallableAdapter(Action<JsonValue> action)
-	{
-		function_ = delegate(object[] args)
-		{
-			// Only the first argument is used, and it must be a JsonValue.
-			action((JsonValue)args[0]);
-			return null;
-		};
-	}
-
-	public object Call(object[] args)
-	{
-		return function_(args);
-	}
-}
-
 [Serializable]
 public class LoadingCharacterFactory : MonoBehaviour
 {
@@ -698,7 +668,7 @@ public class SailorIllustratedController : UIRootComponent
 		Dictionary<long, SailorInfo> rewardSailors = SailorTokenManager.GetInstance().GetRewardSailors();
 		foreach (KeyValuePair<long, SailorInfo> item in rewardSailors)
 		{
-			SailorIllustratedItemController sailorIllustratedItemController = SailorIllustratedItemController.Create(item.Value, OnSelectItem, uiTable.gameObject);
+			SailorIllustratedItemController sailorIllustratedItemController = SailorIllustratedItemController.Create(item.Value, CallableAdapter.Create<SailorIllustratedItemController>(OnSelectItem), uiTable.gameObject);
 			if (fistItem == null && PlayerInfo.GetInstance().GetCurShip().IsSailorIconIn(item.Value.GetIcon()))
 			{
 				fistItem = sailorIllustratedItemController;

@@ -1,0 +1,29 @@
+// The start's scene table: the scenes themselves are not written; each level lists only the game's scripts
+// that its scene carries, one placeholder object each.
+using System;
+using System.Collections.Generic;
+
+namespace GameStart
+{
+	public static class SceneTable
+	{
+		public static readonly Dictionary<string, Type[]> Levels = new Dictionary<string, Type[]> {
+			{ HTSceneManager.SCENE_STARTUP, new Type[] {
+				typeof(SystemStartup), typeof(HTSceneManager), typeof(AudioManager), typeof(MobileSDKPlatformMsgHandler),
+				typeof(TestStart), typeof(PreLoadResource), typeof(RuntimeAtlasManager), typeof(SailFactory) } },
+			{ HTSceneManager.SCENE_LOADING, new Type[] {
+				typeof(LoadingSync), typeof(LoadingCharacterFactory) } },
+			{ HTSceneManager.SCENE_LOAD_SCENE, new Type[] {
+				typeof(UIManager), typeof(LoginManager), typeof(EnterGamePanelUI) } },
+			{ HTSceneManager.SCENE_SHIP_INSIDE, new Type[] {
+				typeof(UIManager), typeof(PlayerInfoController), typeof(BaseUIPanelController), typeof(CabinCamera),
+				typeof(ShipInsideController), typeof(CabinFactory), typeof(ColorsFactory), typeof(EquipTypeFactory),
+				typeof(SailColorFactory), typeof(SailorModelFactory) } },
+			{ HTSceneManager.SCENE_ON_BATTLE, new Type[] {
+				typeof(StartUpManager), typeof(UIManager), typeof(BattleSceneFactory), typeof(SkillEffectFactory),
+				typeof(ColorsFactory), typeof(EquipTypeFactory), typeof(SailColorFactory) } },
+			{ HTSceneManager.SCNEE_FISH, new Type[] {
+				typeof(FishManager), typeof(UIManager) } },
+		};
+	}
+}
