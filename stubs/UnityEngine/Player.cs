@@ -320,10 +320,10 @@ namespace UnityEngine
 					object v = f.GetValue(c);
 					if (ft.IsArray)
 					{
-						if (v == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-						else
-							for (int i = 0; i < ((Array)v).Length; i++)
-								if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(Make(c, ft.GetElementType(), f.Name + i), i);
+						// A missing inspector array stands as one empty slot, filled like the others.
+						if (v == null) f.SetValue(c, v = Array.CreateInstance(ft.GetElementType(), 1));
+						for (int i = 0; i < ((Array)v).Length; i++)
+							if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(Make(c, ft.GetElementType(), f.Name + i), i);
 					}
 					else if (v == null && ft.IsGenericType) f.SetValue(c, Activator.CreateInstance(ft));
 					else if (v == null) f.SetValue(c, ft == typeof(AnimationCurve) ? new AnimationCurve() : Make(c, ft, f.Name));
@@ -334,13 +334,27 @@ namespace UnityEngine
 
 		static object Make(Component owner, Type t, string name)
 		{
-			if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract) return null;
+			if (!typeof(Object).IsAssignableFrom(t)) return Plain(t, 0);
+			if (t.IsAbstract) return null;
 			if (t == typeof(GameObject)) return owner.transform.Find(name).gameObject;
 			if (t == typeof(Transform)) return owner.transform.Find(name);
 			if (!typeof(Component).IsAssignableFrom(t)) return Resources.Blank(t, name);
 			Component placed = t == typeof(MonoBehaviour) || t.Assembly == typeof(Object).Assembly ? null
 				: placed_.LastOrDefault(p => !p.destroyed_ && t.IsInstanceOfType(p));
 			return placed ?? (filling_.Contains(t) ? null : owner.transform.Find(name).gameObject.GetComponent(t));
+		}
+		/// <summary>As the engine's serializer leaves them: a text is empty, a [Serializable] class is made with its texts empty.</summary>
+		static object Plain(Type t, int depth)
+		{
+			if (t == typeof(string)) return string.Empty;
+			if (t.IsValueType || t.IsAbstract || depth > 3 || !Serializable(t) || t.GetConstructor(Type.EmptyTypes) == null) return null;
+			object made = Activator.CreateInstance(t);
+			foreach (FieldInfo f in Fields(t))
+				if (f.GetValue(made) == null && f.FieldType.IsArray)
+					f.SetValue(made, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.GetValue(made) == null && !typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsGenericType)
+					f.SetValue(made, Plain(f.FieldType, depth + 1));
+			return made;
 		}
 	}
 
