@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	/// <summary>
+	/// JOBS.md 1, 3, 4: boot, server list, switch account, through the start's scene table.
+	/// </summary>
+	public class StartTests
+	{
+		static string Label(Game game, string path)
+		{
+			return game.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static void ReachLoginScreen(Game game)
+		{
+			game.Boot();
+			game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_LOAD_SCENE && game.Find("LoginManager/serverNameTrans") != null);
+			game.Runner.Frames(10);
+		}
+
+		[Fact]
+		public void BootShowsNoticeAndChosenServer()
+		{
+			using (Game game = new Game()) {
+				ReachLoginScreen(game);
+				Assert.Equal("Welcome aboard! This is the local test server.", Label(game, "LoginManager/noticeTrans"));
+				Assert.Equal("Harbour", Label(game, "LoginManager/serverNameTrans"));
+				Assert.Equal("Captain", Label(game, "LoginManager/playerNameTrans"));
+			}
+		}
+
+		[Fact]
+		public void FailedServerListStillReachesLoginScreen()
+		{
+			using (Game game = new Game()) {
+				game.Server.Stop();
+				ReachLoginScreen(game);
+				Assert.Equal(string.Empty, Label(game, "LoginManager/serverNameTrans"));
+			}
+		}
+
+		[Fact]
+		public void SelectServerShowsChosenName()
+		{
+			using (Game game = new Game()) {
+				ReachLoginScreen(game);
+				game.Do("send EnterGamePanelUI OnServerSwitch EnterGamePanelUI");
+				game.Until(() => game.Find("SelectServerPanel(Clone)/uiGrid") != null
+					&& game.Find("SelectServerPanel(Clone)/uiGrid").transform.childCount == 3);
+				Transform grid = game.Find("SelectServerPanel(Clone)/uiGrid").transform;
+				Assert.Contains("Maintenance", game.Show("SelectServerPanel(Clone)/uiGrid"));
+				grid.GetChild(1).gameObject.SendMessage("OnButtonDown", grid.gameObject);
+				game.Do("send SelectServerPanel(Clone) OnSave SelectServerPanel(Clone)", "frames 5");
+				Assert.Equal("Open Sea", Label(game, "LoginManager/serverNameTrans"));
+				Assert.Null(game.Find("SelectServerPanel(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void SwitchAccountSignsInThroughThePlatformAgain()
+		{
+			using (Game game = new Game()) {
+				ReachLoginScreen(game);
+				Environment.SetEnvironmentVariable("GAME_SDK_USER_NAME", "Mate");
+				Environment.SetEnvironmentVariable("GAME_SDK_USER_ID", "10002");
+				game.Do("send EnterGamePanelUI OnAccountSwitch EnterGamePanelUI");
+				game.Until(() => Label(game, "LoginManager/playerNameTrans") == "Mate");
+			}
+		}
+	}
+}
