@@ -1,4 +1,5 @@
 // 工厂Item对,用来指定工厂的模型对应
+[System.Serializable]
 public class FactoryItemPair
 {
 	public int id;

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 // 船员Item对,用来指定AreaMap工厂的船员模型对应
+[System.Serializable]
 public class SailorModelPair : FactoryItemPair
 {
 	/// <summary>
@@ -13,6 +14,7 @@ public class SailorModelPair : FactoryItemPair
 }
 
 // 船舱Item对,用来指定AreaMap工厂的船舱模型对应
+[System.Serializable]
 public class CabinModelPair : FactoryItemPair
 {
 	public string modelName;

@@ -62,6 +62,20 @@ namespace GameTests
 			return this;
 		}
 
+		/// <summary>
+		/// Boots, enters the game as the login screen's button does, and waits for the ship screen.
+		/// </summary>
+		public Game Ship()
+		{
+			Boot();
+			Until(() => Application.loadedLevelName == HTSceneManager.SCENE_LOAD_SCENE && Find("EnterGamePanelUI") != null);
+			Runner.Frames(10);
+			Do("send EnterGamePanelUI OnEnterGame EnterGamePanelUI");
+			Until(() => Application.loadedLevelName == HTSceneManager.SCENE_SHIP_INSIDE && Find("BaseUIPanelController") != null);
+			Runner.Frames(30);
+			return this;
+		}
+
 		public void Do(params string[] lines)
 		{
 			foreach (string line in lines)
@@ -78,7 +92,7 @@ namespace GameTests
 					return;
 				Runner.Frames(1);
 			}
-			Assert.Fail("condition not met in " + seconds + " s; log:\n" + Output);
+			Assert.Fail("condition not met in " + seconds + " s; screen:\n" + Show() + "\nlog:\n" + Output);
 		}
 
 		public string Show(string path = "")

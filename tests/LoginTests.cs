@@ -53,6 +53,50 @@ namespace GameTests
 			}
 		}
 
+		[Fact]
+		public void VelneViaLoginSignUpAndBind()
+		{
+			using (Game game = new Game(data => File.WriteAllText(Path.Combine(data, "400.json"), "{\"sc\":10003}"))) {
+				game.Boot();
+				game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_LOAD_SCENE && game.Find("LoginManager") != null);
+				game.Runner.Frames(10);
+				VelneViaLoginManager.GetInstance().Login();
+				game.Until(() => game.Find("VelneViaLoginPanel(Clone)") != null);
+				game.Do("type VelneViaLoginPanel(Clone)/accountUIInput sailor@example.org",
+					"type VelneViaLoginPanel(Clone)/passwordUIInput secret",
+					"send VelneViaLoginPanel(Clone) OnLogin");
+				game.Until(() => game.Find("VelneViaLoginPanel(Clone)") == null);
+				Assert.True(VelneViaLoginManager.GetInstance().HasAccount());
+				Assert.Equal("sailor@example.org", VelneViaLoginManager.GetInstance().GetUserName());
+
+				VelneViaSignUpController signUp = VelneViaSignUpController.Create();
+				signUp.VelneViaSignUp("new@example.org", "secret");
+				game.Until(() => game.Show().Contains(LanguageManager.GetInstance().GetText("dialog_sign_up_fail_1_notify")));
+
+				VelneViaLoginBindingController.Create();
+				game.Until(() => game.Find("VelneViaLoginBindingPanel(Clone)") != null);
+				game.Do("type VelneViaLoginBindingPanel(Clone)/accountUIInput sailor@example.org",
+					"type VelneViaLoginBindingPanel(Clone)/passwordUIInput secret",
+					"send VelneViaLoginBindingPanel(Clone) OnLogin");
+				game.Until(() => game.Find("VelneViaLoginBindingPanel(Clone)") == null);
+			}
+		}
+
+		[Fact]
+		public void ShipScreenShowsPlayerAndCabins()
+		{
+			using (Game game = new Game()) {
+				game.Ship();
+				string hud = game.Show("PlayerInfoController");
+				Assert.Contains("playerNameText [label: Captain]", hud);
+				Assert.Contains("coinText [label: 5000]", hud);
+				Assert.Contains("moneyText [label: 100]", hud);
+				Assert.Contains("powerText [label: 50/100]", hud);
+				Assert.Equal(6, CabinManager.GetInstance().GetCabinCount());
+				Assert.NotNull(game.Find("preCabinGroup(Clone)/Living0"));
+			}
+		}
+
 		static GameCreateUI FindCreate(Game game)
 		{
 			return Object.FindObjectOfType(typeof(GameCreateUI)) as GameCreateUI;

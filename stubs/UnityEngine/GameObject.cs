@@ -142,7 +142,8 @@ namespace UnityEngine
 			GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
 		public Renderer renderer => GetComponent<Renderer>();
-		public Collider collider => GetComponent<Collider>();
+		/// <summary>On a placeholder a missing collider is added as a box (a bare Collider cannot be added).</summary>
+		public Collider collider => GetComponents<Collider>().FirstOrDefault() ?? (placeholder_ ? AddComponent<BoxCollider>() : null);
 		public Animation animation => GetComponent<Animation>();
 		public Camera camera => GetComponent<Camera>();
 		public AudioSource audio => GetComponent<AudioSource>();

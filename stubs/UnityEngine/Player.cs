@@ -306,30 +306,55 @@ namespace UnityEngine
 		/// Stands in for the prefab and the inspector: each null serialized engine-object field of a script on a placeholder
 		/// gets the placed script of the level (if the field's type is one), else a placeholder child named after the field,
 		/// or a blank asset; null arrays and lists become empty; empty slots of engine-object arrays get children too.
+		/// The fields of [Serializable] classes the script holds are filled the same way.
 		/// </summary>
 		internal static void Fill(Component c)
 		{
 			Type type = c.GetType();
 			if (filling_.Contains(type) || filling_.Count > 4) return;
 			filling_.Add(type);
-			try
+			try { FillFields(c, c, 0); }
+			finally { filling_.Remove(type); }
+		}
+
+		static void FillFields(Component c, object target, int depth)
+		{
+			foreach (FieldInfo f in Fields(target.GetType()))
 			{
-				foreach (FieldInfo f in Fields(type))
+				Type ft = f.FieldType;
+				object v = f.GetValue(target);
+				if (ft.IsArray)
 				{
-					Type ft = f.FieldType;
-					object v = f.GetValue(c);
-					if (ft.IsArray)
+					// A missing inspector array stands as one empty slot, filled like the others; one of engine objects as
+					// five (scripts index fixed rows of them, e.g. a podium's three, a dialog's five).
+					if (v == null) f.SetValue(target, v = Array.CreateInstance(ft.GetElementType(), typeof(Object).IsAssignableFrom(ft.GetElementType()) ? 5 : 1));
+					for (int i = 0; i < ((Array)v).Length; i++)
 					{
-						// A missing inspector array stands as one empty slot, filled like the others.
-						if (v == null) f.SetValue(c, v = Array.CreateInstance(ft.GetElementType(), 1));
-						for (int i = 0; i < ((Array)v).Length; i++)
-							if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(Make(c, ft.GetElementType(), f.Name + i), i);
+						if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(Ordinal(Make(c, ft.GetElementType(), f.Name + i), i), i);
+						FillPlain(c, ((Array)v).GetValue(i), depth);
 					}
-					else if (v == null && ft.IsGenericType) f.SetValue(c, Activator.CreateInstance(ft));
-					else if (v == null) f.SetValue(c, ft == typeof(AnimationCurve) ? new AnimationCurve() : Make(c, ft, f.Name));
+				}
+				else if (v == null && ft.IsGenericType) f.SetValue(target, Activator.CreateInstance(ft));
+				else
+				{
+					if (v == null) f.SetValue(target, v = ft == typeof(AnimationCurve) ? new AnimationCurve() : Make(c, ft, f.Name));
+					FillPlain(c, v, depth);
 				}
 			}
-			finally { filling_.Remove(type); }
+		}
+
+		/// <summary>A table sized to an enum lists one entry per value in order: slot i's enum fields take the i-th value.</summary>
+		static object Ordinal(object slot, int i)
+		{
+			if (slot == null || slot is Object) return slot;
+			foreach (FieldInfo f in Fields(slot.GetType()))
+				if (f.FieldType.IsEnum && i < Enum.GetValues(f.FieldType).Length) f.SetValue(slot, Enum.GetValues(f.FieldType).GetValue(i));
+			return slot;
+		}
+
+		static void FillPlain(Component c, object v, int depth)
+		{
+			if (v != null && !(v is Object) && !(v is string) && !v.GetType().IsValueType && depth < 3) FillFields(c, v, depth + 1);
 		}
 
 		static object Make(Component owner, Type t, string name)
