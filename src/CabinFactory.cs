@@ -26,6 +26,21 @@ public class CabinFactory : MonoBehaviour
 		// Sizes the state table to one slot per CabinType value; the inspector may replace this
 		// array, and lookups scan it by type_ rather than by position.
 		cabinStateModels = new CabinStateObjectPair[Enum.GetNames(typeof(CabinType)).Length];
+		// The scene's inspector values: each state's prefab under NewCabin/ is named after the
+		// behaviour it carries (closed and open: Closed, building: Empty, working: the type's own).
+		string[] workingModels = {"Living", "Business", "Military"};
+		for (int i = 0; i < cabinStateModels.Length; i++) {
+			cabinStateModels[i] = new CabinStateObjectPair();
+			cabinStateModels[i].type_ = (CabinType)i;
+			cabinStateModels[i].stateObject_ = new CabinStateObject();
+			cabinStateModels[i].stateObject_.closed_ = new CabinModelPair();
+			cabinStateModels[i].stateObject_.closed_.modelPath = "NewCabin/Closed";
+			cabinStateModels[i].stateObject_.open_ = cabinStateModels[i].stateObject_.closed_;
+			cabinStateModels[i].stateObject_.building_ = new CabinModelPair();
+			cabinStateModels[i].stateObject_.building_.modelPath = "NewCabin/Empty";
+			cabinStateModels[i].stateObject_.default_ = new CabinModelPair();
+			cabinStateModels[i].stateObject_.default_.modelPath = "NewCabin/" + workingModels[i];
+		}
 	}
 		 
 	public virtual void  Awake ()

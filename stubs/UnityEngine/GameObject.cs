@@ -114,12 +114,17 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-		/// <summary>The component whose type has this name.</summary>
+		/// <summary>
+		/// The component whose type has this name. A placeholder lacking it gets it added; a prefab named after a kind
+		/// of that script (prefab "Closed", script "CabinBehavior": ClosedCabinBehavior) gets that kind, as it carries it.
+		/// </summary>
 		public Component GetComponent(string type)
 		{
 			Component c = components_.FirstOrDefault(x => x.GetType().Name == type);
 			if (c != null || !placeholder_) return c;
 			Type t = Player.TypeNamed(type);
+			Type kind = t == null ? null : Player.TypeNamed(name.Replace("(Clone)", "") + type);
+			if (kind != null && t.IsAssignableFrom(kind)) t = kind;
 			return t != null && Addable(t) ? AddComponent(t) : null;
 		}
 
