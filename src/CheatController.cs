@@ -63,7 +63,8 @@ public class CheatController : UIMaskComponent
     /// </summary>
     public static void Create()
     {
-        UnityEngine.Object.Instantiate(Resources.Load(GUI_PATH));
+        // The panel's script runs by itself from Start.
+        ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(GUI_PATH))).GetComponent<CheatController>();
     }
 
     public override void Start()

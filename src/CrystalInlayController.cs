@@ -18,8 +18,8 @@ public class CrystalInlayController: TabItemController {
     private const string VALUE_NAME = "Value";
     [NonSerialized()]
     private const string ADD_FORMAT = "+{0}";
-    public CrystalInlayListItemController[] selectedItems;  // 已嵌入的物品
-    public GameObject[] attrItems;  // 属性控件
+    public CrystalInlayListItemController[] selectedItems = new CrystalInlayListItemController[4];  // 已嵌入的物品
+    public GameObject[] attrItems = new GameObject[4];  // 属性控件
     public UITable uiTable;
 
     private CabinInfo cabin_;

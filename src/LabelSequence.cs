@@ -12,13 +12,13 @@ public class LabelSequence : MonoBehaviour {
 	
 	/// <summary>
 	/// Lays the labels out left to right from the first label's x, each one starting where the
-	/// previous label's scaled width ends. textList needs at least as many entries as there are
-	/// labels.
+	/// previous label's scaled width ends. One label is filled per text; there must be at least
+	/// as many labels as texts.
 	/// </summary>
 	public virtual void RefreshContents(List<string> textList) {
 		float pos = 0;
 		float deltaX = sequenceLabels_[0].transform.localPosition.x;
-		for (int i = 0; i < sequenceLabels_.Length; ++i) {
+		for (int i = 0; i < textList.Count; ++i) {
 			UILabel label = sequenceLabels_[i];
             label.text = textList[i];
 			label.transform.localPosition = 

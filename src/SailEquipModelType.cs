@@ -9,6 +9,7 @@ public class SailEquipModelType : EquipModelType
     public SailInnerType[] sailModels;
 
     public SailEquipModelType() {
+        this.kind_ = EquipType.sail;
         // Holds exactly three inner sail models.
         this.sailModels = new SailInnerType[3];
     }

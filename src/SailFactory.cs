@@ -148,7 +148,7 @@ public class SailFactory : MonoBehaviour
 			// empty.
 			value = sailBaseParts_[0];
 		}
-		return (Texture2D)Resources.Load(value.texturePath_);
+		return (Texture2D)Resources.Load(value.texturePath_, typeof(Texture2D));
 	}
 
 	public virtual RenderTexture GetSailTexture(SailEquipModelType equipModelType, int meshId, int meshColorId, int logoId, int logoColorId)
@@ -176,7 +176,7 @@ public class SailFactory : MonoBehaviour
 		}
 		else
 		{
-			Texture2D texture2D = (Texture2D)Resources.Load(basePart.texturePath_);
+			Texture2D texture2D = (Texture2D)Resources.Load(basePart.texturePath_, typeof(Texture2D));
 			result = sailRenderCamera.CreateTexture(texture2D, meshTexPart, meshColorId, logoPart, logoColorId);
 		}
 		return result;

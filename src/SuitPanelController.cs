@@ -144,7 +144,7 @@ public class SuitPanelController : UIRootComponent
 		return curIndex_;
 	}
 
-	public virtual void NextFrame()
+	public override void NextFrame()
 	{
 		activeTab_.ActiveTab();
 	}

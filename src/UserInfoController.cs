@@ -27,7 +27,7 @@ public class UserInfoController : UIRootComponent {
 	
 	public Transform	nameTrans;
 	
-	public Transform[]	skillsTrans;
+	public Transform[]	skillsTrans = new Transform[GlobalConfig.SKILL_SLOT_COUNT];
 	
 	public Transform	hpLabelTrans;
 	public Transform	hpTrans;

@@ -284,6 +284,7 @@ public class VIPController : UIRootComponent
 		
 		StoryRewardController controller = StoryRewardController.Create(k);
 		NGUIUtility.SetParent(controller.gameObject, slotObjs[currentSloatIndex_]);
+		rewardItems_.Add(controller);
 		++currentSloatIndex_;
 	}
 	

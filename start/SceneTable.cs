@@ -20,7 +20,7 @@ namespace GameStart
 				typeof(ShipInsideController), typeof(CabinFactory), typeof(ColorsFactory), typeof(EquipTypeFactory),
 				typeof(SailColorFactory), typeof(SailorModelFactory) } },
 			{ HTSceneManager.SCENE_ON_BATTLE, new Type[] {
-				typeof(StartUpManager), typeof(UIManager), typeof(BattleSceneFactory), typeof(SkillEffectFactory),
+				typeof(StartUpManager), typeof(BattleManager), typeof(UIManager), typeof(BattleSceneFactory), typeof(SkillEffectFactory),
 				typeof(ColorsFactory), typeof(EquipTypeFactory), typeof(SailColorFactory) } },
 			{ HTSceneManager.SCNEE_FISH, new Type[] {
 				typeof(FishManager), typeof(UIManager) } },

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -139,7 +140,7 @@ namespace UnityEngine
 		public static float GetAxis(string axisName) => 0;
 	}
 
-	/// <summary>Nothing has a physical shape here: rays hit nothing.</summary>
+	/// <summary>Rays hit nothing; box colliders touch (trigger contacts).</summary>
 	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = -1)
@@ -149,6 +150,33 @@ namespace UnityEngine
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = -1) => new RaycastHit[0];
+
+		static HashSet<(Collider, Collider)> touching_ = new HashSet<(Collider, Collider)>();
+
+		/// <summary>
+		/// Trigger contacts, as for trigger colliders with a rigidbody: when the boxes of two enabled colliders of live objects
+		/// (size and center scaled by the transform, axis-aligned) start to overlap, the scripts of each get OnTriggerEnter
+		/// with the other, once until they part.
+		/// </summary>
+		internal static void Contacts()
+		{
+			BoxCollider[] all = Player.objects_.Where(g => g.Live).SelectMany(g => g.components_.OfType<BoxCollider>()).Where(c => c.enabled).ToArray();
+			var now = new HashSet<(Collider, Collider)>();
+			foreach (BoxCollider a in all.Where(c => c.gameObject.components_.Any(m => m is MonoBehaviour && Player.Methods(m.GetType(), "OnTriggerEnter").Length > 0)))
+				foreach (BoxCollider b in all)
+					if (a.gameObject != b.gameObject && Overlap(a, b)) now.Add((a, b));
+			foreach (var (a, b) in now)
+				if (!touching_.Contains((a, b)) && a && b) Player.Send(new[] { a.gameObject }, "OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+			touching_ = now;
+		}
+
+		static bool Overlap(BoxCollider a, BoxCollider b)
+		{
+			Vector3 d = a.transform.TransformPoint(a.center) - b.transform.TransformPoint(b.center);
+			Vector3 s = Vector3.Scale(a.size, a.transform.lossyScale), t = Vector3.Scale(b.size, b.transform.lossyScale);
+			return Mathf.Abs(d.x) * 2 < Mathf.Abs(s.x) + Mathf.Abs(t.x) && Mathf.Abs(d.y) * 2 < Mathf.Abs(s.y) + Mathf.Abs(t.y)
+				&& Mathf.Abs(d.z) * 2 < Mathf.Abs(s.z) + Mathf.Abs(t.z);
+		}
 	}
 
 	/// <summary>Layer names and numbers (new names get the next free number from 8).</summary>

@@ -92,11 +92,15 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>Adds a component; on a placeholder its serialized fields are filled; Awake/OnEnable run if the object is active.</summary>
+		/// <summary>
+		/// Adds a component; on a placeholder its serialized fields are filled, and a script that takes trigger contacts
+		/// (OnTriggerEnter) gets the collider its prefab carries; Awake/OnEnable run if the object is active.
+		/// </summary>
 		public Component AddComponent(Type componentType)
 		{
 			Component c = Attach(componentType);
 			if (placeholder_) Player.Fill(c);
+			if (placeholder_ && c is MonoBehaviour && Player.Methods(componentType, "OnTriggerEnter").Length > 0) _ = collider;
 			Player.SyncComponent(c);
 			return c;
 		}

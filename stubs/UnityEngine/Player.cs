@@ -28,7 +28,7 @@ namespace UnityEngine
 		/// <summary>The root objects of the scene.</summary>
 		public static IEnumerable<GameObject> Roots => objects_.Where(g => !g.destroyed_ && g.transform.parent_ == null).ToArray();
 
-		/// <summary>One frame: time, level loads, Start, Update, coroutines, LateUpdate, end-of-frame destruction.</summary>
+		/// <summary>One frame: time, level loads, Start, trigger contacts, Update, coroutines, LateUpdate, end-of-frame destruction.</summary>
 		public static void Frame(float deltaTime)
 		{
 			mainThread_ = Environment.CurrentManagedThreadId;
@@ -49,6 +49,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour m in list)
 					if (!m.started_ && m.running_) { m.started_ = true; Call(m, "Start"); }
 			}
+			Physics.Contacts();
 			foreach (MonoBehaviour m in scripts_.ToArray()) if (m.started_ && m.running_) Call(m, "Update");
 			foreach (Coroutine c in coroutines_.ToArray()) if (!c.done_ && c.Ready) c.Step();
 			coroutines_.RemoveAll(c => c.done_);
@@ -330,11 +331,16 @@ namespace UnityEngine
 					if (v == null) f.SetValue(target, v = Array.CreateInstance(ft.GetElementType(), typeof(Object).IsAssignableFrom(ft.GetElementType()) ? 5 : 1));
 					for (int i = 0; i < ((Array)v).Length; i++)
 					{
-						if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(Ordinal(Make(c, ft.GetElementType(), f.Name + i), i), i);
+						if (((Array)v).GetValue(i) == null) ((Array)v).SetValue(((Array)v).Length > 1 ? Ordinal(Make(c, ft.GetElementType(), f.Name + i), i) : Make(c, ft.GetElementType(), f.Name + i), i);
 						FillPlain(c, ((Array)v).GetValue(i), depth);
 					}
 				}
-				else if (v == null && ft.IsGenericType) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (ft.IsGenericType)
+				{
+					// A list of values left empty stands as one default value, as an array's one slot (a route's point).
+					if (v == null) f.SetValue(target, v = Activator.CreateInstance(ft));
+					if (v is IList l && l.Count == 0 && ft.GetGenericArguments()[0].IsValueType) l.Add(Activator.CreateInstance(ft.GetGenericArguments()[0]));
+				}
 				else
 				{
 					if (v == null) f.SetValue(target, v = ft == typeof(AnimationCurve) ? new AnimationCurve() : Make(c, ft, f.Name));
@@ -343,7 +349,8 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A table sized to an enum lists one entry per value in order: slot i's enum fields take the i-th value.</summary>
+		/// <summary>A table sized to an enum lists one entry per value in order: slot i's enum fields take the i-th value.
+		/// A lone entry is no table: it keeps what its constructor set (a sail type is of the sail kind).</summary>
 		static object Ordinal(object slot, int i)
 		{
 			if (slot == null || slot is Object) return slot;
@@ -368,7 +375,9 @@ namespace UnityEngine
 				: placed_.LastOrDefault(p => !p.destroyed_ && t.IsInstanceOfType(p));
 			return placed ?? (filling_.Contains(t) ? null : owner.transform.Find(name).gameObject.GetComponent(t));
 		}
-		/// <summary>As the engine's serializer leaves them: a text is empty, a [Serializable] class is made with its texts empty.</summary>
+		/// <summary>As the engine's serializer leaves them: a text is empty, a [Serializable] class is made with its texts empty;
+		/// its arrays of engine objects are empty, and its other arrays are left for FillFields, which gives them one slot
+		/// as the script's own (a battle scene's route pair).</summary>
 		static object Plain(Type t, int depth)
 		{
 			if (t == typeof(string)) return string.Empty;
@@ -376,7 +385,7 @@ namespace UnityEngine
 			object made = Activator.CreateInstance(t);
 			foreach (FieldInfo f in Fields(t))
 				if (f.GetValue(made) == null && f.FieldType.IsArray)
-					f.SetValue(made, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					f.SetValue(made, depth > 0 || typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : null);
 				else if (f.GetValue(made) == null && !typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsGenericType)
 					f.SetValue(made, Plain(f.FieldType, depth + 1));
 			return made;

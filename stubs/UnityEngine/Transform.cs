@@ -90,7 +90,12 @@ namespace UnityEngine
 		public void LookAt(Transform target) => LookAt(target.position);
 
 		public int childCount => children_.Count;
-		public Transform GetChild(int index) => children_[index];
+		/// <summary>The child at index; on a placeholder missing children up to it are made (named after their index).</summary>
+		public Transform GetChild(int index)
+		{
+			while (index >= children_.Count && gameObject.placeholder_) Find(children_.Count.ToString());
+			return children_[index];
+		}
 		public IEnumerator GetEnumerator() => children_.ToArray().GetEnumerator();
 
 		/// <summary>The child at the name or path "a/b" (inactive ones too); on a placeholder a missing child is made.</summary>

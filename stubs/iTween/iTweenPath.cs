@@ -7,7 +7,8 @@ public class iTweenPath : MonoBehaviour
 	private static readonly Dictionary<string, iTweenPath> paths_ = new Dictionary<string, iTweenPath>();
 
 	public string pathName = "";
-	public List<Vector3> nodes = new List<Vector3>();
+	/// <summary>World points; a path not laid out in a scene has its start and end at the origin.</summary>
+	public List<Vector3> nodes = new List<Vector3> { Vector3.zero, Vector3.zero };
 
 	public virtual void OnEnable()
 	{
