@@ -1,0 +1,291 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	/// <summary>
+	/// JOBS.md 41-49: store, shop, VIP, nobility, profile, avatar, diamonds to coins, stamina, knapsack.
+	/// </summary>
+	public class EconomyJobTests
+	{
+		static void Edit(string data, string file, string from, string to)
+		{
+			string path = Path.Combine(data, file);
+			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
+		}
+
+		/// <summary>
+		/// Logs in with the profile's fields changed (pairs of old and new text of 1001.json).
+		/// </summary>
+		static Game Start(params string[] profile)
+		{
+			return new Game(data => {
+				for (int i = 0; i < profile.Length; i += 2)
+					Edit(data, "1001.json", profile[i], profile[i + 1]);
+			}).Ship();
+		}
+
+		static void Sees(Game game, string path, string text)
+		{
+			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text));
+		}
+
+		static string Tip(Game game)
+		{
+			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
+			string tip = game.Show("WeakTipPanel(Clone)");
+			UnityEngine.Object.Destroy(game.Find("WeakTipPanel(Clone)"));
+			game.Do("frames 1");
+			return tip;
+		}
+
+		/// <summary>
+		/// What a row's button does: its message to the row at that index of a list.
+		/// </summary>
+		static void Row(Game game, string list, int index, string method)
+		{
+			GameObject row = game.Find(list).transform.GetChild(index).gameObject;
+			row.SendMessage(method, row);
+			game.Do("wait 1");
+		}
+
+		static void Reply(Game game, int code, string json)
+		{
+			File.WriteAllText(Path.Combine(game.Data, code + ".json"), json);
+		}
+
+		[Fact]
+		public void StoreListsGoodsAndBuysForCoins()
+		{
+			using (Game game = Start()) {
+				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
+				Sees(game, "StorePanel(Clone)/uiTradeTable", "[label: Mary]");
+				game.Do("wait 2");
+				Assert.Matches(@"timeLabelTrans \[label: New goods in 00:59:\d\d\]", game.Show("StorePanel(Clone)"));
+				Assert.Contains("Small Experience Book [34e23c]x5[-]", game.Show("uiStoreTable"));
+				Row(game, "uiStoreTable", 0, "OnBuy");
+				Sees(game, "StorePanel(Clone)/totalCoinLabelTrans", "[label: 3000]");
+				Assert.Contains("[label: Bought]", game.Show("uiStoreTable"));
+				Assert.Contains("[label: Captain]", game.Show("uiTradeTable"));
+				Assert.Contains("[label: 3000]", game.Show("coinText"));
+			}
+		}
+
+		[Fact]
+		public void StoreRefusesTooFewDiamondsAndChangedGoods()
+		{
+			using (Game game = Start()) {
+				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
+				Sees(game, "uiStoreTable", "Bar Normal Refresh Card");
+				Row(game, "uiStoreTable", 2, "OnBuy");
+				Assert.Contains("Not enough diamonds.", Tip(game));
+				Reply(game, 2001, "{\"sc\":1048}");
+				Row(game, "uiStoreTable", 0, "OnBuy");
+				Assert.Contains("The goods changed. Please try again.", Tip(game));
+				Assert.DoesNotContain("Bought", game.Show("uiStoreTable"));
+				Assert.Contains("[label: 5000]", game.Show("coinText"));
+			}
+		}
+
+		[Fact]
+		public void ShopListsGoodsAndPaymentAddsNoDiamonds()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnShop");
+				Sees(game, "ShopPanel(Clone)/uiTable", "[label: 300 [34e23c]x2[-]]");
+				Assert.Contains("[label: VIP 1]", game.Show("ShopPanel(Clone)/uiTable"));
+				Row(game, "ShopPanel(Clone)/uiTable", 0, "OnButtonDown");
+				game.Do("wait 2");
+				// The order came back and went to the platform's pay, which answered unpaid.
+				Row(game, "ShopPanel(Clone)/uiTable", 0, "OnButtonDown");
+				Assert.Contains("You cannot buy more of this.", Tip(game));
+				Assert.Contains("[label: 100]", game.Show("moneyText"));
+				Assert.Contains("[label: 100]", game.Show("ShopPanel(Clone)/totalMoneyLabelTrans"));
+			}
+		}
+
+		[Fact]
+		public void VipShowsLevelAndClaimsReward()
+		{
+			using (Game game = Start("\"vipLevel\":0,\"vipScore\":0,\"vipReward\":[]", "\"vipLevel\":1,\"vipScore\":20,\"vipReward\":[]")) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnVIP");
+				Sees(game, "VIPPanel(Clone)/slotObjs1", "icon_small_book");
+				string panel = game.Show("VIPPanel(Clone)");
+				Assert.Contains("vipLabelTrans [label: LV.1]", panel);
+				Assert.Contains("vipProgressLabelTrans [label: 20/100]", panel);
+				Assert.Contains("Buy stamina 3 times a day]", panel);
+				Assert.Contains("rewardVIPLabel [label: VIP 1]", panel);
+				Edit(game.Data, "1001.json", "\"vipReward\":[]", "\"vipReward\":[1]");
+				Edit(game.Data, "1001.json", "\"coin\":5000", "\"coin\":15000");
+				game.Do("send VIPPanel(Clone) OnReward VIPPanel(Clone)");
+				Sees(game, "VIPPanel(Clone)/rewardVIPLabel", "[label: VIP 2]");
+				Assert.Null(game.Find("VIPPanel(Clone)/rewardButtonObj"));
+				Assert.Contains("icon_repute", game.Show("VIPPanel(Clone)/slotObjs0"));
+				Assert.DoesNotContain("StoryRewardItem", game.Show("VIPPanel(Clone)/slotObjs1"));
+				Assert.Contains("[label: 15000]", game.Show("coinText"));
+			}
+		}
+
+		[Fact]
+		public void VipRewardWaitsWhileCoinsAreFull()
+		{
+			using (Game game = Start("\"vipLevel\":0,\"vipScore\":0", "\"vipLevel\":1,\"vipScore\":20", "\"coin\":5000", "\"coin\":20000")) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnVIP");
+				Sees(game, "VIPPanel(Clone)/slotObjs0", "icon_coin");
+				game.Do("send VIPPanel(Clone) OnReward VIPPanel(Clone)");
+				Assert.Contains("Your coin store is full.", Tip(game));
+				game.Do("wait 1");
+				Assert.Contains("rewardVIPLabel [label: VIP 1]", game.Show("VIPPanel(Clone)"));
+				Assert.NotNull(game.Find("VIPPanel(Clone)/rewardButtonObj"));
+			}
+		}
+
+		[Fact]
+		public void NobilityRisesWithReputation()
+		{
+			using (Game game = Start("\"repute\":200", "\"repute\":1500")) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnNobility");
+				Sees(game, "NobilityPanel(Clone)/uiGrid", "[label: Duke]");
+				Assert.Contains("currentReputeTrans [label: 1500]", game.Show("NobilityPanel(Clone)"));
+				Row(game, "NobilityPanel(Clone)/uiGrid", 1, "OnUpgrade");
+				Assert.Contains("You are now Baron!", Tip(game));
+				string panel = game.Show("NobilityPanel(Clone)");
+				Assert.Contains("currentNobilityNameTrans [label: Baron]", panel);
+				Assert.Contains("currentDailyCoinTrans [label: 500]", panel);
+				Assert.Contains("currentReputeTrans [label: 500]", panel);
+				Assert.Contains("upgradeButtonObj", game.Show("NobilityPanel(Clone)/uiGrid").Split("NobilityListItem")[3]);
+			}
+		}
+
+		[Fact]
+		public void NobilityNeedsReputation()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnNobility");
+				Sees(game, "NobilityPanel(Clone)/uiGrid", "[label: Baron]");
+				Row(game, "NobilityPanel(Clone)/uiGrid", 1, "OnUpgrade");
+				Assert.Contains("Not enough reputation.", Tip(game));
+				Assert.Contains("currentNobilityNameTrans [label: ]", game.Show("NobilityPanel(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void ProfileShowsLevelNameAndShipStats()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController");
+				Sees(game, "UserInfoPanel(Clone)", "tenacityTrans [label:");
+				string panel = game.Show("UserInfoPanel(Clone)");
+				Assert.Contains("levelTrans [label: 1]", panel);
+				Assert.Contains("nameTrans [label: Captain]", panel);
+				Assert.Contains("iconTrans [sprite: player_icon_1]", panel);
+				Assert.Matches(@"hpTrans \[label: [1-9]\d*\]", panel);
+				Assert.Matches(@"attackTrans \[label: [1-9]\d*\]", panel);
+			}
+		}
+
+		[Fact]
+		public void AvatarIsBoughtThenUsed()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnIconSelect");
+				Sees(game, "IconSelectPanel(Clone)/dragPanel", "player_icon_8");
+				Row(game, "IconSelectPanel(Clone)/dragPanel", 2, "OnSelectIcon");
+				Sees(game, "preBuyPanel_(Clone)", "Spend 50 Diamonds on Portrait?");
+				game.Do("send preBuyPanel_(Clone) OnBuy", "wait 2");
+				Sees(game, "moneyText", "[label: 50]");
+				Assert.DoesNotContain("lockObj_", game.Show("IconSelectPanel(Clone)/dragPanel").Split("8 8")[1].Split("9 9")[0]);
+				Row(game, "IconSelectPanel(Clone)/dragPanel", 2, "OnSelectIcon");
+				game.Do("send UIConfirmPanel(Clone) OnConfirm");
+				Sees(game, "playerImage", "player_icon_8");
+			}
+		}
+
+		[Fact]
+		public void AvatarNeedsDiamondsAndVip()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnIconSelect");
+				Sees(game, "IconSelectPanel(Clone)/dragPanel", "[label: Needs VIP 2.]");
+				Row(game, "IconSelectPanel(Clone)/dragPanel", 3, "OnSelectIcon");
+				game.Do("send preBuyPanel_(Clone) OnBuy");
+				Assert.Contains("Not enough diamonds.", Tip(game));
+				game.Do("send preBuyPanel_(Clone) OnClose");
+				Row(game, "IconSelectPanel(Clone)/dragPanel", 4, "OnSelectIcon");
+				Assert.Contains("[label: Needs VIP 2]", game.Show("preDetailPanel_(Clone)"));
+				Assert.Contains("[label: 100]", game.Show("moneyText"));
+			}
+		}
+
+		[Fact]
+		public void DiamondsBuyCoins()
+		{
+			using (Game game = Start()) {
+				game.Do("send BaseUIPanelController OnMoneyToCoin");
+				Sees(game, "MoneyToCoinPanel(Clone)/consumeValueTrans", "[label: 10]");
+				Assert.Contains("gainValueTrans [label: 1000]", game.Show("MoneyToCoinPanel(Clone)"));
+				game.Do("send MoneyToCoinPanel(Clone) OnEnter");
+				Sees(game, "MoneyToCoinPanel(Clone)/coinLabelTrans", "[label: 6000]");
+				string panel = game.Show("MoneyToCoinPanel(Clone)");
+				Assert.Contains("totalMoneyLabelTrans [label: 90]", panel);
+				Assert.Contains("consumeValueTrans [label: 20]", panel);
+				Assert.Contains("[label: 90]", game.Show("moneyText"));
+			}
+		}
+
+		[Fact]
+		public void DiamondsToCoinsNeedsRoomAndDiamonds()
+		{
+			using (Game game = Start("\"coin\":5000", "\"coin\":20000", "\"money\":100", "\"money\":5")) {
+				game.Do("send BaseUIPanelController OnMoneyToCoin", "send MoneyToCoinPanel(Clone) OnEnter");
+				Assert.Contains("Your coin store is full.", Tip(game));
+				PlayerInfo.GetInstance().SetCoin(100);
+				game.Do("send MoneyToCoinPanel(Clone) OnEnter");
+				Assert.Contains("Not enough diamonds.", Tip(game));
+				Assert.Contains("[label: 5]", game.Show("moneyText"));
+			}
+		}
+
+		[Fact]
+		public void StaminaIsClaimedThenBought()
+		{
+			using (Game game = Start("\"buyPpTimes\":0", "\"buyPpTimes\":2")) {
+				NetUtility.ShowBuyPhysicalPowerDialog();
+				Sees(game, "UIConfirmPanel(Clone)", "Stamina is 50. Claim stamina from your tasks.");
+				game.Do("send UIConfirmPanel(Clone) OnConfirm");
+				Sees(game, "powerText", "[label: 80/100]");
+				game.Do("wait 1");
+				NetUtility.ShowBuyPhysicalPowerDialog();
+				Sees(game, "UIConfirmPanel(Clone)", "Buy stamina for 10 diamonds? (2 buys left today, stamina 80)");
+				game.Do("send UIConfirmPanel(Clone) OnConfirm");
+				Sees(game, "powerText", "[label: 100/100]");
+				Assert.Contains("[label: 90]", game.Show("moneyText"));
+			}
+		}
+
+		[Fact]
+		public void StaminaCannotBeBoughtPastTheDailyLimit()
+		{
+			using (Game game = Start("\"finishDailyTaskTypes\":[]", "\"finishDailyTaskTypes\":[100003]")) {
+				NetUtility.ShowBuyPhysicalPowerDialog();
+				Assert.Contains("No more stamina can be bought today.", Tip(game));
+				Assert.Null(game.Find("UIConfirmPanel(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void KnapsackShowsTheBagItemsOfItsGroup()
+		{
+			using (Game game = Start("\"bag\":[]", "\"bag\":[{\"type\":1001,\"num\":2,\"data\":\"\"},{\"type\":401,\"num\":3,\"data\":\"\"}]")) {
+				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_BAR);
+				game.Do("wait 1", "send BarPanel(Clone) OnKnapsack");
+				Sees(game, "KnapsackDetailPanel(Clone)/uiTable", "[label: Skill Reset Card]");
+				string list = game.Show("KnapsackDetailPanel(Clone)/uiTable");
+				Assert.Contains("[label: x2]", list.Split("Skill Reset Card")[0]);
+				Assert.DoesNotContain("Armament Reinforce Stone", list);
+			}
+		}
+	}
+}
