@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [System.Serializable]
-class TestFish : MonoBehaviour {
+public class TestFish : MonoBehaviour {
 	public int sceneId;
 	
 	bool isLoadHere;

@@ -33,8 +33,15 @@ namespace GameStart
 			Player.Scenes.Clear();
 			foreach (KeyValuePair<string, Type[]> level in SceneTable.Levels)
 				Player.Scenes[level.Key] = level.Value;
+			// A level played directly, as the editor plays an open one, carries its test scripts
+			// on this first load only.
+			Type[] test;
+			if (SceneTable.TestScenes.TryGetValue(firstLevel, out test))
+				Player.Scenes[firstLevel] = SceneTable.Levels[firstLevel].Concat(test).ToArray();
 			Application.LoadLevel(firstLevel);
 			Frames(1);
+			if (test != null)
+				Player.Scenes[firstLevel] = SceneTable.Levels[firstLevel];
 		}
 
 		/// <summary>

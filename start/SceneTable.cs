@@ -25,5 +25,17 @@ namespace GameStart
 			{ HTSceneManager.SCNEE_FISH, new Type[] {
 				typeof(FishManager), typeof(UIManager) } },
 		};
+
+		/// <summary>
+		/// A level played as the open one (the start's --level) carries these too on that first load: its test
+		/// script, and the managers that the prefabs the test script makes (_Main, AudioObject) would carry.
+		/// </summary>
+		public static readonly Dictionary<string, Type[]> TestScenes = new Dictionary<string, Type[]> {
+			{ HTSceneManager.SCENE_ON_BATTLE, new Type[] {
+				typeof(EasierLoader), typeof(HTSceneManager), typeof(AudioManager), typeof(TestStart),
+				typeof(RuntimeAtlasManager), typeof(SailFactory) } },
+			{ HTSceneManager.SCNEE_FISH, new Type[] {
+				typeof(TestFish), typeof(HTSceneManager), typeof(AudioManager), typeof(TestStart) } },
+		};
 	}
 }
