@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,42 +8,9 @@ namespace GameTests
 	/// </summary>
 	public class BattleJobTests
 	{
-		static void Reply(Game game, int code, string json)
-		{
-			File.WriteAllText(Path.Combine(game.Data, code + ".json"), json);
-		}
-
-		/// <summary>
-		/// Logs in with the profile's fields changed (pairs of old and new text of 1001.json).
-		/// </summary>
-		static Game Start(params string[] profile)
-		{
-			return new Game(data => {
-				for (int i = 0; i < profile.Length; i += 2)
-					Edit(data, "1001.json", profile[i], profile[i + 1]);
-			}).Ship();
-		}
-
-		static void Edit(string data, string file, string from, string to)
-		{
-			string path = Path.Combine(data, file);
-			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
-		}
-
-		static string Tip(Game game)
-		{
-			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
-			return game.Show("WeakTipPanel(Clone)");
-		}
-
 		static string Text(string key)
 		{
 			return LanguageManager.GetInstance().GetText(key);
-		}
-
-		static void Sees(Game game, string path, string text)
-		{
-			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text), 40f);
 		}
 
 		/// <summary>
@@ -63,19 +29,19 @@ namespace GameTests
 				OpenStage(game, "StoryNode_100_101");
 				Assert.DoesNotContain("StoryNode_100_102", game.Show("MapStoryController(Clone)"));
 				game.Do("send StoryPanel(Clone) OnBattle");
-				Sees(game, "BattlePlayer(Clone)", "0 - 30");
-				Sees(game, "WarPrizePanel(Clone)", "Coins:");
+				game.Sees("BattlePlayer(Clone)", "0 - 30", 40f);
+				game.Sees("WarPrizePanel(Clone)", "Coins:", 40f);
 				Assert.Contains("Value [label: 100]", game.Show("WarPrizePanel(Clone)/contentObjs0"));
 				Assert.Equal(48, PlayerInfo.GetInstance().GetPhysicalPower());
 				game.Do("send WarPrizePanel(Clone) OnClose");
-				Sees(game, "MapStoryController(Clone)", "StoryNode_100_102");
+				game.Sees("MapStoryController(Clone)", "StoryNode_100_102", 40f);
 				Assert.Equal(HTSceneManager.SCENE_SHIP_INSIDE, Application.loadedLevelName);
 			}
 		}
 			[Fact]
 		public void QuickBattleOnAClearedStageCostsDiamondsAndStamina()
 		{
-			using (Game game = Start("\"storyId\":101", "\"storyId\":102")) {
+			using (Game game = Game.ShipWith("\"storyId\":101", "\"storyId\":102")) {
 				OpenStage(game, "StoryNode_100_101");
 				Assert.Contains("quickAttackObj", game.Show("StoryPanel(Clone)"));
 				game.Do("send StoryPanel(Clone) OnQuickBattle", "wait 1");
@@ -90,10 +56,10 @@ namespace GameTests
 		[Fact]
 		public void QuickBattleWithTooFewDiamondsShowsATip()
 		{
-			using (Game game = Start("\"storyId\":101", "\"storyId\":102", "\"money\":100", "\"money\":1")) {
+			using (Game game = Game.ShipWith("\"storyId\":101", "\"storyId\":102", "\"money\":100", "\"money\":1")) {
 				OpenStage(game, "StoryNode_100_101");
 				game.Do("send StoryPanel(Clone) OnQuickBattle", "wait 1", "send UIMoneyConfirmPanel(Clone) OnConfirm");
-				Assert.Contains(Text("basic_no_enough_money"), Tip(game));
+				Assert.Contains(Text("basic_no_enough_money"), game.Tip());
 				game.Do("wait 1");
 				Assert.Equal(50, PlayerInfo.GetInstance().GetPhysicalPower());
 			}
@@ -102,16 +68,16 @@ namespace GameTests
 		[Fact]
 		public void ArenaAttackPlaysTheBattleAndReturnsToTheArenaWithItsLog()
 		{
-			using (Game game = Start("\"exp\":0,", "\"exp\":20000,")) {
+			using (Game game = Game.ShipWith("\"exp\":0,", "\"exp\":20000,")) {
 				game.Do("send BaseUIPanelController OnEnterArena");
-				Sees(game, "ArenaPanel(Clone)", "Blackbeard");
+				game.Sees("ArenaPanel(Clone)", "Blackbeard", 40f);
 				Assert.Contains("Rank: 120", game.Show("ArenaPanel(Clone)/rankTxt_"));
 				Assert.Contains(string.Format(Text("arena_remind_info"), 5), game.Show("ArenaPanel(Clone)"));
 				game.Do("send ArenaPanel(Clone) OnBattleFirst", "wait 1", "send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "WarPrizePanel(Clone)", "Reputation:");
+				game.Sees("WarPrizePanel(Clone)", "Reputation:", 40f);
 				Assert.Equal(100, PlayerInfo.GetInstance().GetRank());
 				game.Do("send WarPrizePanel(Clone) OnClose");
-				Sees(game, "ArenaPanel(Clone)", "You attacked");
+				game.Sees("ArenaPanel(Clone)", "You attacked", 40f);
 				Assert.Contains("rank up to 100", game.Show("ArenaPanel(Clone)"));
 			}
 		}
@@ -119,19 +85,19 @@ namespace GameTests
 		[Fact]
 		public void ArenaNeedsTheLevelAndBattlesLeft()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnEnterArena");
-				Assert.Contains(string.Format(Text("dialog_arena_no_enough_level"), 10), Tip(game));
+				Assert.Contains(string.Format(Text("dialog_arena_no_enough_level"), 10), game.Tip());
 				Assert.Null(game.Find("ArenaPanel(Clone)"));
 			}
 			using (Game game = new Game(data => {
-				Edit(data, "1001.json", "\"exp\":0,", "\"exp\":20000,");
-				Edit(data, "1040.json", "\"battleTimes\": 5", "\"battleTimes\": 0");
+				Game.Edit(data, "1001.json", "\"exp\":0,", "\"exp\":20000,");
+				Game.Edit(data, "1040.json", "\"battleTimes\": 5", "\"battleTimes\": 0");
 			}).Ship()) {
 				game.Do("send BaseUIPanelController OnEnterArena");
-				Sees(game, "ArenaPanel(Clone)", "Blackbeard");
+				game.Sees("ArenaPanel(Clone)", "Blackbeard", 40f);
 				game.Do("send ArenaPanel(Clone) OnBattleFirst");
-				Assert.Contains(Text("dialog_arena_no_battle_times"), Tip(game));
+				Assert.Contains(Text("dialog_arena_no_battle_times"), game.Tip());
 				Assert.Null(game.Find("UIConfirmPanel(Clone)"));
 			}
 		}
@@ -139,17 +105,17 @@ namespace GameTests
 		[Fact]
 		public void ArenaLogReplaysFetchedBattleAndTheResultPanelReplaysIt()
 		{
-			using (Game game = Start("\"exp\":0,", "\"exp\":20000,")) {
+			using (Game game = Game.ShipWith("\"exp\":0,", "\"exp\":20000,")) {
 				game.Do("send BaseUIPanelController OnEnterArena");
-				Sees(game, "preArenaInfoSimpleItem_(Clone)", "attacked you");
+				game.Sees("preArenaInfoSimpleItem_(Clone)", "attacked you", 40f);
 				game.Do("send preArenaInfoSimpleItem_(Clone) OnReplay");
-				Sees(game, "WarPrizePanel(Clone)", Text("dialog_war_win_notify"));
+				game.Sees("WarPrizePanel(Clone)", Text("dialog_war_win_notify"), 40f);
 				Assert.True(BattleManager.GetInstance().GetBattleParams().isRevert_);
 				game.Do("send WarPrizePanel(Clone) OnReplay");
-				Sees(game, "BattlePlayer(Clone)", "0 - 30");
-				Sees(game, "WarPrizePanel(Clone)", "Replay");
+				game.Sees("BattlePlayer(Clone)", "0 - 30", 40f);
+				game.Sees("WarPrizePanel(Clone)", "Replay", 40f);
 				game.Do("send WarPrizePanel(Clone) OnClose");
-				Sees(game, "ArenaPanel(Clone)", "Blackbeard");
+				game.Sees("ArenaPanel(Clone)", "Blackbeard", 40f);
 			}
 		}
 	}

@@ -9,16 +9,6 @@ namespace GameTests
 	/// </summary>
 	public class DeveloperJobTests
 	{
-		static void Reply(Game game, int code, string json)
-		{
-			File.WriteAllText(Path.Combine(game.Data, code + ".json"), json);
-		}
-
-		static void Sees(Game game, string path, string text)
-		{
-			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text));
-		}
-
 		/// <summary>
 		/// The configs as an earlier run's config sync left them on the device, for a level played on its own.
 		/// </summary>
@@ -36,7 +26,7 @@ namespace GameTests
 			using (Game game = new Game().Ship()) {
 				CheatController.Create();
 				game.Do("frames 2", "send CheatPanel(Clone) OnAddCoin");
-				Sees(game, "PlayerInfoController/coinText", "6000");
+				game.Sees("PlayerInfoController/coinText", "6000");
 				string hud = game.Show("PlayerInfoController");
 				Assert.Contains("reputeText [label: 250]", hud);
 				Assert.Contains("powerText [label: 60/100]", hud);
@@ -49,13 +39,12 @@ namespace GameTests
 		{
 			using (Game game = new Game().Ship()) {
 				CheatController.Create();
-				Reply(game, 40, "{\"sc\":0,\"addMoney\":50}");
-				string basic = Path.Combine(game.Data, "1001.json");
-				File.WriteAllText(basic, File.ReadAllText(basic).Replace("\"money\":100", "\"money\":999"));
+				game.Reply(40, "{\"sc\":0,\"addMoney\":50}");
+				Game.Edit(game.Data, "1001.json", "\"money\":100", "\"money\":999");
 				game.Do("frames 2", "send CheatPanel(Clone) OnAddMoney");
-				Sees(game, "PlayerInfoController/moneyText", "999");
+				game.Sees("PlayerInfoController/moneyText", "999");
 
-				Reply(game, 40, "{\"sc\":0}");
+				game.Reply(40, "{\"sc\":0}");
 				game.Do("send CheatPanel(Clone) OnCabinLevelUp");
 				game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_LOAD_SCENE && game.Find("EnterGamePanelUI") != null);
 			}
@@ -66,11 +55,11 @@ namespace GameTests
 		{
 			using (Game game = new Game().Ship()) {
 				JsonValue first = JsonUtility.ToObject(File.ReadAllText(Path.Combine(game.Data, "1081.json")));
-				Reply(game, 1081, "{\"sc\":0,\"isWin\":0}");
+				game.Reply(1081, "{\"sc\":0,\"isWin\":0}");
 				RankListController.Create();
 				game.Do("frames 2");
 				game.Find("RankListPanel(Clone)").SendMessage("OnTestReplay", first);
-				Sees(game, "ArenaSweepPanel(Clone)/container", "win 100/100 when you're white");
+				game.Sees("ArenaSweepPanel(Clone)/container", "win 100/100 when you're white");
 				Assert.Contains("win 1/100 when you're black", game.Show("ArenaSweepPanel(Clone)/container"));
 			}
 		}
@@ -84,7 +73,7 @@ namespace GameTests
 				File.WriteAllText(Path.Combine(Application.persistentDataPath, "TempBattle"),
 					"{\"root\":{\"attack\":[" + log.Get("attack") + "],\"defend\":[" + log.Get("defend") + "]}}");
 				game.Boot(HTSceneManager.SCENE_ON_BATTLE);
-				Sees(game, "WarPrizePanel(Clone)", "Victory");
+				game.Sees("WarPrizePanel(Clone)", "Victory");
 			}
 		}
 
@@ -94,7 +83,7 @@ namespace GameTests
 			using (Game game = new Game()) {
 				Synced(game);
 				game.Boot(HTSceneManager.SCNEE_FISH);
-				Sees(game, "fishController_/remainTimeTxt_", "Ends in 05:5");
+				game.Sees("fishController_/remainTimeTxt_", "Ends in 05:5");
 				game.Do("wait 3");
 				Assert.True(game.Find("FishManager/fishHolder_").transform.childCount > 0);
 				Assert.Matches(@"remainTimeTxt_ \[label: Ends in 05:[45]\d\]", game.Show("fishController_"));

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,32 +8,9 @@ namespace GameTests
 	/// </summary>
 	public class EconomyJobTests
 	{
-		static void Edit(string data, string file, string from, string to)
-		{
-			string path = Path.Combine(data, file);
-			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
-		}
-
-		/// <summary>
-		/// Logs in with the profile's fields changed (pairs of old and new text of 1001.json).
-		/// </summary>
-		static Game Start(params string[] profile)
-		{
-			return new Game(data => {
-				for (int i = 0; i < profile.Length; i += 2)
-					Edit(data, "1001.json", profile[i], profile[i + 1]);
-			}).Ship();
-		}
-
-		static void Sees(Game game, string path, string text)
-		{
-			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text));
-		}
-
 		static string Tip(Game game)
 		{
-			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
-			string tip = game.Show("WeakTipPanel(Clone)");
+			string tip = game.Tip();
 			UnityEngine.Object.Destroy(game.Find("WeakTipPanel(Clone)"));
 			game.Do("frames 1");
 			return tip;
@@ -51,22 +26,17 @@ namespace GameTests
 			game.Do("wait 1");
 		}
 
-		static void Reply(Game game, int code, string json)
-		{
-			File.WriteAllText(Path.Combine(game.Data, code + ".json"), json);
-		}
-
 		[Fact]
 		public void StoreListsGoodsAndBuysForCoins()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
-				Sees(game, "StorePanel(Clone)/uiTradeTable", "[label: Mary]");
+				game.Sees("StorePanel(Clone)/uiTradeTable", "[label: Mary]");
 				game.Do("wait 2");
 				Assert.Matches(@"timeLabelTrans \[label: New goods in 00:59:\d\d\]", game.Show("StorePanel(Clone)"));
 				Assert.Contains("Small Experience Book [34e23c]x5[-]", game.Show("uiStoreTable"));
 				Row(game, "uiStoreTable", 0, "OnBuy");
-				Sees(game, "StorePanel(Clone)/totalCoinLabelTrans", "[label: 3000]");
+				game.Sees("StorePanel(Clone)/totalCoinLabelTrans", "[label: 3000]");
 				Assert.Contains("[label: Bought]", game.Show("uiStoreTable"));
 				Assert.Contains("[label: Captain]", game.Show("uiTradeTable"));
 				Assert.Contains("[label: 3000]", game.Show("coinText"));
@@ -76,12 +46,12 @@ namespace GameTests
 		[Fact]
 		public void StoreRefusesTooFewDiamondsAndChangedGoods()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
-				Sees(game, "uiStoreTable", "Bar Normal Refresh Card");
+				game.Sees("uiStoreTable", "Bar Normal Refresh Card");
 				Row(game, "uiStoreTable", 2, "OnBuy");
 				Assert.Contains("Not enough diamonds.", Tip(game));
-				Reply(game, 2001, "{\"sc\":1048}");
+				game.Reply(2001, "{\"sc\":1048}");
 				Row(game, "uiStoreTable", 0, "OnBuy");
 				Assert.Contains("The goods changed. Please try again.", Tip(game));
 				Assert.DoesNotContain("Bought", game.Show("uiStoreTable"));
@@ -92,9 +62,9 @@ namespace GameTests
 		[Fact]
 		public void ShopListsGoodsAndPaymentAddsNoDiamonds()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnShop");
-				Sees(game, "ShopPanel(Clone)/uiTable", "[label: 300 [34e23c]x2[-]]");
+				game.Sees("ShopPanel(Clone)/uiTable", "[label: 300 [34e23c]x2[-]]");
 				Assert.Contains("[label: VIP 1]", game.Show("ShopPanel(Clone)/uiTable"));
 				Row(game, "ShopPanel(Clone)/uiTable", 0, "OnButtonDown");
 				game.Do("wait 2");
@@ -109,18 +79,18 @@ namespace GameTests
 		[Fact]
 		public void VipShowsLevelAndClaimsReward()
 		{
-			using (Game game = Start("\"vipLevel\":0,\"vipScore\":0,\"vipReward\":[]", "\"vipLevel\":1,\"vipScore\":20,\"vipReward\":[]")) {
+			using (Game game = Game.ShipWith("\"vipLevel\":0,\"vipScore\":0,\"vipReward\":[]", "\"vipLevel\":1,\"vipScore\":20,\"vipReward\":[]")) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnVIP");
-				Sees(game, "VIPPanel(Clone)/slotObjs1", "icon_small_book");
+				game.Sees("VIPPanel(Clone)/slotObjs1", "icon_small_book");
 				string panel = game.Show("VIPPanel(Clone)");
 				Assert.Contains("vipLabelTrans [label: LV.1]", panel);
 				Assert.Contains("vipProgressLabelTrans [label: 20/100]", panel);
 				Assert.Contains("Buy stamina 3 times a day]", panel);
 				Assert.Contains("rewardVIPLabel [label: VIP 1]", panel);
-				Edit(game.Data, "1001.json", "\"vipReward\":[]", "\"vipReward\":[1]");
-				Edit(game.Data, "1001.json", "\"coin\":5000", "\"coin\":15000");
+				Game.Edit(game.Data, "1001.json", "\"vipReward\":[]", "\"vipReward\":[1]");
+				Game.Edit(game.Data, "1001.json", "\"coin\":5000", "\"coin\":15000");
 				game.Do("send VIPPanel(Clone) OnReward VIPPanel(Clone)");
-				Sees(game, "VIPPanel(Clone)/rewardVIPLabel", "[label: VIP 2]");
+				game.Sees("VIPPanel(Clone)/rewardVIPLabel", "[label: VIP 2]");
 				Assert.Null(game.Find("VIPPanel(Clone)/rewardButtonObj"));
 				Assert.Contains("icon_repute", game.Show("VIPPanel(Clone)/slotObjs0"));
 				Assert.DoesNotContain("StoryRewardItem", game.Show("VIPPanel(Clone)/slotObjs1"));
@@ -131,9 +101,9 @@ namespace GameTests
 		[Fact]
 		public void VipRewardWaitsWhileCoinsAreFull()
 		{
-			using (Game game = Start("\"vipLevel\":0,\"vipScore\":0", "\"vipLevel\":1,\"vipScore\":20", "\"coin\":5000", "\"coin\":20000")) {
+			using (Game game = Game.ShipWith("\"vipLevel\":0,\"vipScore\":0", "\"vipLevel\":1,\"vipScore\":20", "\"coin\":5000", "\"coin\":20000")) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnVIP");
-				Sees(game, "VIPPanel(Clone)/slotObjs0", "icon_coin");
+				game.Sees("VIPPanel(Clone)/slotObjs0", "icon_coin");
 				game.Do("send VIPPanel(Clone) OnReward VIPPanel(Clone)");
 				Assert.Contains("Your coin store is full.", Tip(game));
 				game.Do("wait 1");
@@ -145,9 +115,9 @@ namespace GameTests
 		[Fact]
 		public void NobilityRisesWithReputation()
 		{
-			using (Game game = Start("\"repute\":200", "\"repute\":1500")) {
+			using (Game game = Game.ShipWith("\"repute\":200", "\"repute\":1500")) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnNobility");
-				Sees(game, "NobilityPanel(Clone)/uiGrid", "[label: Duke]");
+				game.Sees("NobilityPanel(Clone)/uiGrid", "[label: Duke]");
 				Assert.Contains("currentReputeTrans [label: 1500]", game.Show("NobilityPanel(Clone)"));
 				Row(game, "NobilityPanel(Clone)/uiGrid", 1, "OnUpgrade");
 				Assert.Contains("You are now Baron!", Tip(game));
@@ -162,9 +132,9 @@ namespace GameTests
 		[Fact]
 		public void NobilityNeedsReputation()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnNobility");
-				Sees(game, "NobilityPanel(Clone)/uiGrid", "[label: Baron]");
+				game.Sees("NobilityPanel(Clone)/uiGrid", "[label: Baron]");
 				Row(game, "NobilityPanel(Clone)/uiGrid", 1, "OnUpgrade");
 				Assert.Contains("Not enough reputation.", Tip(game));
 				Assert.Contains("currentNobilityNameTrans [label: ]", game.Show("NobilityPanel(Clone)"));
@@ -174,9 +144,9 @@ namespace GameTests
 		[Fact]
 		public void ProfileShowsLevelNameAndShipStats()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController");
-				Sees(game, "UserInfoPanel(Clone)", "tenacityTrans [label:");
+				game.Sees("UserInfoPanel(Clone)", "tenacityTrans [label:");
 				string panel = game.Show("UserInfoPanel(Clone)");
 				Assert.Contains("levelTrans [label: 1]", panel);
 				Assert.Contains("nameTrans [label: Captain]", panel);
@@ -189,26 +159,26 @@ namespace GameTests
 		[Fact]
 		public void AvatarIsBoughtThenUsed()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnIconSelect");
-				Sees(game, "IconSelectPanel(Clone)/dragPanel", "player_icon_8");
+				game.Sees("IconSelectPanel(Clone)/dragPanel", "player_icon_8");
 				Row(game, "IconSelectPanel(Clone)/dragPanel", 2, "OnSelectIcon");
-				Sees(game, "preBuyPanel_(Clone)", "Spend 50 Diamonds on Portrait?");
+				game.Sees("preBuyPanel_(Clone)", "Spend 50 Diamonds on Portrait?");
 				game.Do("send preBuyPanel_(Clone) OnBuy", "wait 2");
-				Sees(game, "moneyText", "[label: 50]");
+				game.Sees("moneyText", "[label: 50]");
 				Assert.DoesNotContain("lockObj_", game.Show("IconSelectPanel(Clone)/dragPanel").Split("8 8")[1].Split("9 9")[0]);
 				Row(game, "IconSelectPanel(Clone)/dragPanel", 2, "OnSelectIcon");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "playerImage", "player_icon_8");
+				game.Sees("playerImage", "player_icon_8");
 			}
 		}
 
 		[Fact]
 		public void AvatarNeedsDiamondsAndVip()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnIconSelect");
-				Sees(game, "IconSelectPanel(Clone)/dragPanel", "[label: Needs VIP 2.]");
+				game.Sees("IconSelectPanel(Clone)/dragPanel", "[label: Needs VIP 2.]");
 				Row(game, "IconSelectPanel(Clone)/dragPanel", 3, "OnSelectIcon");
 				game.Do("send preBuyPanel_(Clone) OnBuy");
 				Assert.Contains("Not enough diamonds.", Tip(game));
@@ -222,12 +192,12 @@ namespace GameTests
 		[Fact]
 		public void DiamondsBuyCoins()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnMoneyToCoin");
-				Sees(game, "MoneyToCoinPanel(Clone)/consumeValueTrans", "[label: 10]");
+				game.Sees("MoneyToCoinPanel(Clone)/consumeValueTrans", "[label: 10]");
 				Assert.Contains("gainValueTrans [label: 1000]", game.Show("MoneyToCoinPanel(Clone)"));
 				game.Do("send MoneyToCoinPanel(Clone) OnEnter");
-				Sees(game, "MoneyToCoinPanel(Clone)/coinLabelTrans", "[label: 6000]");
+				game.Sees("MoneyToCoinPanel(Clone)/coinLabelTrans", "[label: 6000]");
 				string panel = game.Show("MoneyToCoinPanel(Clone)");
 				Assert.Contains("totalMoneyLabelTrans [label: 90]", panel);
 				Assert.Contains("consumeValueTrans [label: 20]", panel);
@@ -238,7 +208,7 @@ namespace GameTests
 		[Fact]
 		public void DiamondsToCoinsNeedsRoomAndDiamonds()
 		{
-			using (Game game = Start("\"coin\":5000", "\"coin\":20000", "\"money\":100", "\"money\":5")) {
+			using (Game game = Game.ShipWith("\"coin\":5000", "\"coin\":20000", "\"money\":100", "\"money\":5")) {
 				game.Do("send BaseUIPanelController OnMoneyToCoin", "send MoneyToCoinPanel(Clone) OnEnter");
 				Assert.Contains("Your coin store is full.", Tip(game));
 				PlayerInfo.GetInstance().SetCoin(100);
@@ -251,16 +221,16 @@ namespace GameTests
 		[Fact]
 		public void StaminaIsClaimedThenBought()
 		{
-			using (Game game = Start("\"buyPpTimes\":0", "\"buyPpTimes\":2")) {
+			using (Game game = Game.ShipWith("\"buyPpTimes\":0", "\"buyPpTimes\":2")) {
 				NetUtility.ShowBuyPhysicalPowerDialog();
-				Sees(game, "UIConfirmPanel(Clone)", "Stamina is 50. Claim stamina from your tasks.");
+				game.Sees("UIConfirmPanel(Clone)", "Stamina is 50. Claim stamina from your tasks.");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "powerText", "[label: 80/100]");
+				game.Sees("powerText", "[label: 80/100]");
 				game.Do("wait 1");
 				NetUtility.ShowBuyPhysicalPowerDialog();
-				Sees(game, "UIConfirmPanel(Clone)", "Buy stamina for 10 diamonds? (2 buys left today, stamina 80)");
+				game.Sees("UIConfirmPanel(Clone)", "Buy stamina for 10 diamonds? (2 buys left today, stamina 80)");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "powerText", "[label: 100/100]");
+				game.Sees("powerText", "[label: 100/100]");
 				Assert.Contains("[label: 90]", game.Show("moneyText"));
 			}
 		}
@@ -268,7 +238,7 @@ namespace GameTests
 		[Fact]
 		public void StaminaCannotBeBoughtPastTheDailyLimit()
 		{
-			using (Game game = Start("\"finishDailyTaskTypes\":[]", "\"finishDailyTaskTypes\":[100003]")) {
+			using (Game game = Game.ShipWith("\"finishDailyTaskTypes\":[]", "\"finishDailyTaskTypes\":[100003]")) {
 				NetUtility.ShowBuyPhysicalPowerDialog();
 				Assert.Contains("No more stamina can be bought today.", Tip(game));
 				Assert.Null(game.Find("UIConfirmPanel(Clone)"));
@@ -278,10 +248,10 @@ namespace GameTests
 		[Fact]
 		public void KnapsackShowsTheBagItemsOfItsGroup()
 		{
-			using (Game game = Start("\"bag\":[]", "\"bag\":[{\"type\":1001,\"num\":2,\"data\":\"\"},{\"type\":401,\"num\":3,\"data\":\"\"}]")) {
+			using (Game game = Game.ShipWith("\"bag\":[]", "\"bag\":[{\"type\":1001,\"num\":2,\"data\":\"\"},{\"type\":401,\"num\":3,\"data\":\"\"}]")) {
 				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_BAR);
 				game.Do("wait 1", "send BarPanel(Clone) OnKnapsack");
-				Sees(game, "KnapsackDetailPanel(Clone)/uiTable", "[label: Skill Reset Card]");
+				game.Sees("KnapsackDetailPanel(Clone)/uiTable", "[label: Skill Reset Card]");
 				string list = game.Show("KnapsackDetailPanel(Clone)/uiTable");
 				Assert.Contains("[label: x2]", list.Split("Skill Reset Card")[0]);
 				Assert.DoesNotContain("Armament Reinforce Stone", list);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,25 +14,12 @@ namespace GameTests
 		/// </summary>
 		static Action<string> Profile(string from, string to)
 		{
-			return data => {
-				string file = Path.Combine(data, "1001.json");
-				File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
-			};
-		}
-
-		static Action<string> Reply(int code, string json)
-		{
-			return data => File.WriteAllText(Path.Combine(data, code + ".json"), json);
-		}
-
-		static string Label(Game game, string path)
-		{
-			return game.Find(path).GetComponent<UILabel>().text;
+			return data => Game.Edit(data, "1001.json", from, to);
 		}
 
 		static string Tip(Game game)
 		{
-			return game.Find("WeakTipPanel(Clone)") == null ? null : Label(game, "WeakTipPanel(Clone)/labelSprite");
+			return game.Find("WeakTipPanel(Clone)") == null ? null : game.Label("WeakTipPanel(Clone)/labelSprite");
 		}
 
 		/// <summary>
@@ -65,25 +51,25 @@ namespace GameTests
 			using (Game game = new Game()) {
 				game.Ship();
 				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
-				Assert.Equal("Bronze Cannon ", Label(game, "ArmamentLevelPanel(Clone)/nameTrans"));
-				Assert.Equal("100", Label(game, "ArmamentLevelPanel(Clone)/costCoinTrans"));
+				Assert.Equal("Bronze Cannon ", game.Label("ArmamentLevelPanel(Clone)/nameTrans"));
+				Assert.Equal("100", game.Label("ArmamentLevelPanel(Clone)/costCoinTrans"));
 				game.Do("send ArmamentLevelPanel(Clone) OnReinforce");
-				game.Until(() => Label(game, "ArmamentLevelPanel(Clone)/levelTrans") == "+1");
-				Assert.Equal("20", Label(game, "ArmamentLevelPanel(Clone)/bonusValues0/Value"));
-				Assert.Equal("200", Label(game, "ArmamentLevelPanel(Clone)/costCoinTrans"));
-				Assert.Equal("4900", Label(game, "PlayerInfoController/coinText"));
+				game.Until(() => game.Label("ArmamentLevelPanel(Clone)/levelTrans") == "+1");
+				Assert.Equal("20", game.Label("ArmamentLevelPanel(Clone)/bonusValues0/Value"));
+				Assert.Equal("200", game.Label("ArmamentLevelPanel(Clone)/costCoinTrans"));
+				Assert.Equal("4900", game.Label("PlayerInfoController/coinText"));
 			}
 		}
 
 		[Fact]
 		public void ArmamentLevelUpFailurePlaysTheFailTip()
 		{
-			using (Game game = new Game(Reply(1900, "{\"sc\":2300,\"costCoin\":100}"))) {
+			using (Game game = new Game(data => Game.Reply(data, 1900, "{\"sc\":2300,\"costCoin\":100}"))) {
 				game.Ship();
 				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
 				game.Do("send ArmamentLevelPanel(Clone) OnReinforce");
 				game.Until(() => Tip(game) == "Reinforcing failed.");
-				Assert.Equal("+0", Label(game, "ArmamentLevelPanel(Clone)/levelTrans"));
+				Assert.Equal("+0", game.Label("ArmamentLevelPanel(Clone)/levelTrans"));
 			}
 		}
 
@@ -96,11 +82,11 @@ namespace GameTests
 			using (Game game = new Game(Profile(from, to))) {
 				game.Ship();
 				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
-				string level = Label(game, "ArmamentLevelPanel(Clone)/levelTrans");
+				string level = game.Label("ArmamentLevelPanel(Clone)/levelTrans");
 				game.Do(tick, "send ArmamentLevelPanel(Clone) OnReinforce");
 				game.Until(() => Tip(game) == tip);
 				game.Runner.Frames(30);
-				Assert.Equal(level, Label(game, "ArmamentLevelPanel(Clone)/levelTrans"));
+				Assert.Equal(level, game.Label("ArmamentLevelPanel(Clone)/levelTrans"));
 			}
 		}
 
@@ -112,11 +98,11 @@ namespace GameTests
 				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
 				game.Do("send ArmamentTabPanel(Clone) OnTab stepObj");
 				game.Until(() => game.Find("ArmamentStepPanel(Clone)/nextStepInfoObj") != null);
-				Assert.Equal("1/1", Label(game, "ArmamentStepPanel(Clone)/knapsackItemObjs0/numTrans"));
+				Assert.Equal("1/1", game.Label("ArmamentStepPanel(Clone)/knapsackItemObjs0/numTrans"));
 				game.Do("send ArmamentStepPanel(Clone) OnMoveStep");
 				game.Until(() => game.Find("ArmamentStepPanel(Clone)/stepTrans") != null);
 				Assert.Equal("1", game.Find("ArmamentStepPanel(Clone)/stepTrans").GetComponent<UISprite>().spriteName);
-				Assert.Equal("Armament is at max step.", Label(game, "ArmamentStepPanel(Clone)/stepTipLabelTrans"));
+				Assert.Equal("Armament is at max step.", game.Label("ArmamentStepPanel(Clone)/stepTipLabelTrans"));
 				Assert.Null(game.Find("ArmamentStepPanel(Clone)/nextStepInfoObj"));
 			}
 		}
@@ -170,13 +156,13 @@ namespace GameTests
 				game.Ship();
 				OpenCrystals(game);
 				Drag(game, game.Find("CrystalInlayPanel(Clone)/uiTable").transform.GetChild(0).gameObject, game.Find("CrystalInlayPanel(Clone)/selectedItems0"));
-				game.Until(() => Label(game, "CrystalInlayPanel(Clone)/uiTable/CrystalInlayListItem(Clone)/numTrans") == "3");
+				game.Until(() => game.Label("CrystalInlayPanel(Clone)/uiTable/CrystalInlayListItem(Clone)/numTrans") == "3");
 				Assert.Equal("651", game.Find("CrystalInlayPanel(Clone)/selectedItems0/iconTrans").GetComponent<UISprite>().spriteName);
-				Assert.Equal("Critical", Label(game, "CrystalInlayPanel(Clone)/attrItems0/Label"));
-				Assert.Equal("+10", Label(game, "CrystalInlayPanel(Clone)/attrItems0/Value"));
+				Assert.Equal("Critical", game.Label("CrystalInlayPanel(Clone)/attrItems0/Label"));
+				Assert.Equal("+10", game.Label("CrystalInlayPanel(Clone)/attrItems0/Value"));
 				game.Do("send CrystalTabPanel(Clone) OnClose CrystalTabPanel(Clone)");
 				game.Until(() => game.Find("CrystalTabPanel(Clone)") == null);
-				Assert.Equal("Critical [6DDD28]+10[-]", Label(game, "MilitaryCabinPanel(Clone)/crystalObjs0/Label"));
+				Assert.Equal("Critical [6DDD28]+10[-]", game.Label("MilitaryCabinPanel(Clone)/crystalObjs0/Label"));
 			}
 		}
 
@@ -189,7 +175,7 @@ namespace GameTests
 				Drag(game, game.Find("CrystalInlayPanel(Clone)/uiTable").transform.GetChild(0).gameObject, game.Find("CrystalInlayPanel(Clone)/selectedItems1"));
 				game.Until(() => Tip(game) == "Unlocks at level 10.");
 				Assert.Null(game.Find("CrystalInlayPanel(Clone)/selectedItems1/iconTrans"));
-				Assert.Equal("4", Label(game, "CrystalInlayPanel(Clone)/uiTable/CrystalInlayListItem(Clone)/numTrans"));
+				Assert.Equal("4", game.Label("CrystalInlayPanel(Clone)/uiTable/CrystalInlayListItem(Clone)/numTrans"));
 			}
 		}
 
@@ -202,12 +188,12 @@ namespace GameTests
 				game.Do("send CrystalTabPanel(Clone) OnTab secObj");
 				game.Until(() => game.Find("CrystalSyntheticPanel(Clone)/uiGrid/CrystalSyntheticListItem(Clone)") != null);
 				TapItem(game, "CrystalSyntheticPanel(Clone)/uiGrid", 0);
-				Assert.Equal("Costs 1000 coins and 3 crystals", Label(game, "CrystalSyntheticPanel(Clone)/tipConsumeCoinLabelTrans"));
-				Assert.Equal("Critical +25", Label(game, "CrystalSyntheticPanel(Clone)/destCrystalTrans"));
+				Assert.Equal("Costs 1000 coins and 3 crystals", game.Label("CrystalSyntheticPanel(Clone)/tipConsumeCoinLabelTrans"));
+				Assert.Equal("Critical +25", game.Label("CrystalSyntheticPanel(Clone)/destCrystalTrans"));
 				game.Do("send CrystalSyntheticPanel(Clone) OnSynthetic");
-				game.Until(() => Label(game, "CrystalSyntheticPanel(Clone)/destNumTrans") == "x1");
-				Assert.Equal("x1", Label(game, "CrystalSyntheticPanel(Clone)/numTrans"));
-				Assert.Equal("4000", Label(game, "PlayerInfoController/coinText"));
+				game.Until(() => game.Label("CrystalSyntheticPanel(Clone)/destNumTrans") == "x1");
+				Assert.Equal("x1", game.Label("CrystalSyntheticPanel(Clone)/numTrans"));
+				Assert.Equal("4000", game.Label("PlayerInfoController/coinText"));
 			}
 		}
 
@@ -223,7 +209,7 @@ namespace GameTests
 				game.Do("send CrystalSyntheticPanel(Clone) OnSynthetic");
 				game.Until(() => Tip(game) == "Not enough Tenacity Crystal 1.");
 				game.Runner.Frames(30);
-				Assert.Equal("5000", Label(game, "PlayerInfoController/coinText"));
+				Assert.Equal("5000", game.Label("PlayerInfoController/coinText"));
 			}
 		}
 
@@ -233,16 +219,16 @@ namespace GameTests
 			using (Game game = new Game()) {
 				game.Ship();
 				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
-				Assert.Equal("Sloop", Label(game, "SuitPanel(Clone)/shipNameTxt_"));
+				Assert.Equal("Sloop", game.Label("SuitPanel(Clone)/shipNameTxt_"));
 				game.Do("send SuitPanel(Clone) OnRight SuitPanel(Clone)");
-				game.Until(() => Label(game, "SuitPanel(Clone)/shipNameTxt_") == "Frigate");
+				game.Until(() => game.Label("SuitPanel(Clone)/shipNameTxt_") == "Frigate");
 				game.Do("send suitTabContainer_ OnClickShip suitTabContainer_");
-				Assert.Equal("Spend 50 Diamonds on Ship?", Label(game, "preBuyPanel_(Clone)/requireLabel_"));
+				Assert.Equal("Spend 50 Diamonds on Ship?", game.Label("preBuyPanel_(Clone)/requireLabel_"));
 				game.Do("send preBuyPanel_(Clone) OnBuy");
-				game.Until(() => Label(game, "PlayerInfoController/moneyText") == "50");
+				game.Until(() => game.Label("PlayerInfoController/moneyText") == "50");
 				Assert.Equal(2, PlayerInfo.GetInstance().GetSelectSuit());
 				game.Do("send SuitPanel(Clone) OnLeft SuitPanel(Clone)");
-				game.Until(() => Label(game, "SuitPanel(Clone)/shipNameTxt_") == "Sloop");
+				game.Until(() => game.Label("SuitPanel(Clone)/shipNameTxt_") == "Sloop");
 				game.Do("send SuitPanel(Clone) OnEquip SuitPanel(Clone)");
 				game.Until(() => Tip(game) == "Use this ship?");
 				Assert.Equal(1, PlayerInfo.GetInstance().GetSelectSuit());
@@ -257,12 +243,12 @@ namespace GameTests
 				game.Ship();
 				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnRight SuitPanel(Clone)");
-				game.Until(() => Label(game, "SuitPanel(Clone)/shipNameTxt_") == "Frigate");
+				game.Until(() => game.Label("SuitPanel(Clone)/shipNameTxt_") == "Frigate");
 				game.Do("send suitTabContainer_ OnClickShip suitTabContainer_", "send preBuyPanel_(Clone) OnBuy");
 				game.Until(() => Tip(game) == "Not enough diamonds.");
 				game.Runner.Frames(30);
 				Assert.False(PlayerInfo.GetInstance().IsInSuits(2));
-				Assert.Equal("10", Label(game, "PlayerInfoController/moneyText"));
+				Assert.Equal("10", game.Label("PlayerInfoController/moneyText"));
 			}
 		}
 
@@ -326,9 +312,9 @@ namespace GameTests
 				Transform logo = game.Find("sailLogoTabContainer_/container_").transform.GetChild(2);
 				Assert.True(logo.Find("lockObj_").gameObject.activeSelf);
 				TapItem(game, "sailLogoTabContainer_/container_", 2);
-				Assert.Equal("Spend 30 Diamonds on Sail logo?", Label(game, "preBuyPanel_(Clone)/requireLabel_"));
+				Assert.Equal("Spend 30 Diamonds on Sail logo?", game.Label("preBuyPanel_(Clone)/requireLabel_"));
 				game.Do("send preBuyPanel_(Clone) OnBuy");
-				game.Until(() => Label(game, "PlayerInfoController/moneyText") == "70");
+				game.Until(() => game.Label("PlayerInfoController/moneyText") == "70");
 				Assert.True(PlayerInfo.GetInstance().IsInSailLogos(2));
 				Assert.False(logo.Find("lockObj_").gameObject.activeSelf);
 			}

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -40,45 +38,37 @@ namespace GameTests
 		[Fact]
 		public void NetCatchesASwimmingFishAndOpensOneTreasure()
 		{
-			var old = Console.Out;
-			var requests = new StringWriter();
-			Console.SetOut(TextWriter.Synchronized(requests));
-			try {
-				using (Game game = new Game(data => {
-					string configs = Path.Combine(data, "configs");
-					File.WriteAllText(Path.Combine(configs, "GameConfigFish.json"), File.ReadAllText(Path.Combine(configs, "GameConfigFish.json"))
-						.Replace("\"caughtRate\":0.8,\"genRate\":3,\"treasureRate\":0.2", "\"caughtRate\":1,\"genRate\":3,\"treasureRate\":1"));
-					File.WriteAllText(Path.Combine(configs, "GameConfigFishScene.json"), File.ReadAllText(Path.Combine(configs, "GameConfigFishScene.json"))
-						.Replace("\"caughtRateBegin\":0.8", "\"caughtRateBegin\":1").Replace("\"sceneDampFactor\":1,", "\"sceneDampFactor\":1000,"));
-				})) {
-					game.Ship();
-					game.Do("wait 11");
-					NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_FISH);
-					game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
-					game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
-					game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);
-					LayOut(FishManager.GetInstance());
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = new Game(data => {
+				Game.Edit(data, "configs/GameConfigFish.json", "\"caughtRate\":0.8,\"genRate\":3,\"treasureRate\":0.2", "\"caughtRate\":1,\"genRate\":3,\"treasureRate\":1");
+				Game.Edit(data, "configs/GameConfigFishScene.json", "\"caughtRateBegin\":0.8", "\"caughtRateBegin\":1");
+				Game.Edit(data, "configs/GameConfigFishScene.json", "\"sceneDampFactor\":1,", "\"sceneDampFactor\":1000,");
+			})) {
+				game.Ship();
+				game.Do("wait 11");
+				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_FISH);
+				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
+				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
+				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);
+				LayOut(FishManager.GetInstance());
 
-					game.Until(() => game.Find("fishHolder_/Sardine(Clone)/Sardine") != null);
-					Transform sardine = game.Find("fishHolder_/Sardine(Clone)/Sardine").transform;
-					Vector3 start = sardine.position;
-					game.Do("wait 1");
-					Assert.Equal(start.x - 0.8f, sardine.position.x, 1);
-					Assert.Equal(1, sardine.position.z, 3);
+				game.Until(() => game.Find("fishHolder_/Sardine(Clone)/Sardine") != null);
+				Transform sardine = game.Find("fishHolder_/Sardine(Clone)/Sardine").transform;
+				Vector3 start = sardine.position;
+				game.Do("wait 1");
+				Assert.Equal(start.x - 0.8f, sardine.position.x, 1);
+				Assert.Equal(1, sardine.position.z, 3);
 
-					game.Do("click fishController_");
-					game.Until(() => requests.ToString().Contains("1704 {\"id\":7001"));
-					game.Until(() => game.Show("fishController_/coinAnim_").Contains("[label: 10]"));
-					game.Until(() => game.Find("CurrencyTipPanel(Clone)") != null);
-					Assert.Contains("+ 100", game.Show("CurrencyTipPanel(Clone)"));
+				game.Do("click fishController_");
+				game.Until(() => requests.ToString().Contains("1704 {\"id\":7001"));
+				game.Until(() => game.Show("fishController_/coinAnim_").Contains("[label: 10]"));
+				game.Until(() => game.Find("CurrencyTipPanel(Clone)") != null);
+				Assert.Contains("+ 100", game.Show("CurrencyTipPanel(Clone)"));
 
-					// Another catch scores again but the one treasure of the scene is taken.
-					game.Do("wait 2", "click fishController_");
-					game.Until(() => game.Show("fishController_/coinAnim_").Contains("[label: 20]"));
-					Assert.Single(Regex.Matches(requests.ToString(), "\n1704 "));
-				}
-			} finally {
-				Console.SetOut(old);
+				// Another catch scores again but the one treasure of the scene is taken.
+				game.Do("wait 2", "click fishController_");
+				game.Until(() => game.Show("fishController_/coinAnim_").Contains("[label: 20]"));
+				Assert.Single(Regex.Matches(requests.ToString(), "\n1704 "));
 			}
 		}
 	}

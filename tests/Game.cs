@@ -105,6 +105,101 @@ namespace GameTests
 			return Runner.Find(path);
 		}
 
+		/// <summary>
+		/// Runs frames until the object at the path shows the text.
+		/// </summary>
+		public void Sees(string path, string text, float seconds = 20f)
+		{
+			Until(() => Find(path) != null && Show(path).Contains(text), seconds);
+		}
+
+		/// <summary>
+		/// Waits for the weak tip and returns what it shows.
+		/// </summary>
+		public string Tip()
+		{
+			Until(() => Find("WeakTipPanel(Clone)") != null);
+			return Show("WeakTipPanel(Clone)");
+		}
+
+		public string Label(string path)
+		{
+			return Find(path).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>
+		/// From now on the server answers the code with this reply.
+		/// </summary>
+		public void Reply(int code, string json)
+		{
+			Reply(Data, code, json);
+		}
+
+		/// <summary>
+		/// The server of this data folder answers the code with this reply.
+		/// </summary>
+		public static void Reply(string data, int code, string json)
+		{
+			File.WriteAllText(Path.Combine(data, code + ".json"), json);
+		}
+
+		/// <summary>
+		/// Replaces a text in a file of the data folder.
+		/// </summary>
+		public static void Edit(string data, string file, string from, string to)
+		{
+			string path = Path.Combine(data, file);
+			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
+		}
+
+		/// <summary>
+		/// Logs in with the profile's fields changed (pairs of old and new text of 1001.json).
+		/// </summary>
+		public static Game ShipWith(params string[] profile)
+		{
+			return new Game(data => {
+				for (int i = 0; i < profile.Length; i += 2)
+					Edit(data, "1001.json", profile[i], profile[i + 1]);
+			}).Ship();
+		}
+
+		/// <summary>
+		/// Logs in with the living cabin at level 5, housing five sailors unless cramped; the bag holds the given items.
+		/// </summary>
+		public static Game ShipWithBag(string bag = "", bool roomy = true, Action<string> more = null)
+		{
+			return new Game(data => {
+				if (roomy)
+					Edit(data, "901.json", "\"cabinNameId\":1001,\"level\":1", "\"cabinNameId\":1001,\"level\":5");
+				Edit(data, "1001.json", "\"bag\":[]", "\"bag\":[" + bag + "]");
+				more?.Invoke(data);
+			}).Ship();
+		}
+
+		/// <summary>
+		/// The server stand-in prints each request it gets ("CODE BODY"); a test reads them from standard output.
+		/// </summary>
+		public sealed class Requests : IDisposable
+		{
+			readonly TextWriter old_ = Console.Out;
+			readonly StringWriter log_ = new StringWriter();
+
+			public Requests()
+			{
+				Console.SetOut(TextWriter.Synchronized(log_));
+			}
+
+			public override string ToString()
+			{
+				return log_.ToString();
+			}
+
+			public void Dispose()
+			{
+				Console.SetOut(old_);
+			}
+		}
+
 		public void Dispose()
 		{
 			Player.Reset();

@@ -39,7 +39,7 @@ namespace GameTests
 		[Fact]
 		public void NewPlayerCreatesCharacter()
 		{
-			using (Game game = new Game(data => File.WriteAllText(Path.Combine(data, "1001.json"), "{\"sc\":0,\"exist\":0}"))) {
+			using (Game game = new Game(data => Game.Reply(data, 1001, "{\"sc\":0,\"exist\":0}"))) {
 				EnterGame(game);
 				game.Until(() => game.Find("GameCreateUI") != null || FindCreate(game) != null);
 				GameCreateUI create = FindCreate(game);
@@ -56,7 +56,7 @@ namespace GameTests
 		[Fact]
 		public void VelneViaLoginSignUpAndBind()
 		{
-			using (Game game = new Game(data => File.WriteAllText(Path.Combine(data, "400.json"), "{\"sc\":10003}"))) {
+			using (Game game = new Game(data => Game.Reply(data, 400, "{\"sc\":10003}"))) {
 				game.Boot();
 				game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_LOAD_SCENE && game.Find("LoginManager") != null);
 				game.Runner.Frames(10);

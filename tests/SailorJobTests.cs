@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,27 +9,7 @@ namespace GameTests
 	/// </summary>
 	public class SailorJobTests
 	{
-		const string ROOMY = "\"cabinNameId\":1001,\"level\":5";
 		const string GRACE = "{\"id\":3,\"name\":\"Grace\",\"icon\":21,\"star\":4,\"exp\":0,\"dreamWork\":1,\"backRepute\":40,\"costCoin\":400,\"workCabinId\":0,\"skillId\":0,\"trainCount\":0,\"prop\":{\"attack\":40,\"armor\":20,\"hp\":400,\"motion\":4}},";
-
-		static void Edit(string data, string file, string from, string to)
-		{
-			string path = Path.Combine(data, file);
-			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
-		}
-
-		/// <summary>
-		/// The living cabin at level 5 houses five sailors; the bag holds the given items.
-		/// </summary>
-		static Game Start(string bag = "", bool roomy = true, Action<string> more = null)
-		{
-			return new Game(data => {
-				if (roomy)
-					Edit(data, "901.json", "\"cabinNameId\":1001,\"level\":1", ROOMY);
-				Edit(data, "1001.json", "\"bag\":[]", "\"bag\":[" + bag + "]");
-				more?.Invoke(data);
-			}).Ship();
-		}
 
 		static void Open(Game game, int page)
 		{
@@ -38,51 +17,40 @@ namespace GameTests
 			game.Do("wait 1");
 		}
 
-		static void Sees(Game game, string path, string text)
-		{
-			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text));
-		}
-
-		static string Tip(Game game)
-		{
-			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
-			return game.Show("WeakTipPanel(Clone)");
-		}
-
 		[Fact]
 		public void BarListsRefreshesAndRecruits()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_BAR);
-				Sees(game, "BarPanel(Clone)/SailorPanel0", "[label: Mira]");
+				game.Sees("BarPanel(Clone)/SailorPanel0", "[label: Mira]");
 				Assert.Matches(@"refreshButtonLabel \[label: 00:59:\d\d\]", game.Show("BarPanel(Clone)"));
 				game.Do("send BarPanel(Clone) OnRefreshBtn", "send UIMoneyConfirmPanel(Clone) OnConfirm");
-				Sees(game, "BarPanel(Clone)/SailorPanel0", "[label: Jonas]");
+				game.Sees("BarPanel(Clone)/SailorPanel0", "[label: Jonas]");
 				Assert.Contains("[label: 90]", game.Show("moneyText"));
 				game.Do("send BarPanel(Clone) OnAdvancedRefresh", "send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "BarAdvancedResultPanel(Clone)/tokenObjs0", "Grace token");
+				game.Sees("BarAdvancedResultPanel(Clone)/tokenObjs0", "Grace token");
 				Assert.Contains("[label: x2]", game.Show("BarAdvancedResultPanel(Clone)/tokenObjs0"));
 				game.Do("send BarAdvancedResultPanel(Clone) OnClose", "send BarPanel(Clone)/SailorPanel0 OnButtonDown");
 				game.Until(() => PlayerInfo.GetInstance().GetCurShip().GetSailorList().Count == 3);
 				Assert.DoesNotContain("Jonas", game.Show("BarPanel(Clone)/SailorPanel0"));
-				Sees(game, "coinText", "[label: 4700]");
+				game.Sees("coinText", "[label: 4700]");
 			}
 		}
 
 		[Fact]
 		public void BarRecruitNeedsRoomAndCoins()
 		{
-			using (Game game = Start(roomy: false)) {
+			using (Game game = Game.ShipWithBag(roomy: false)) {
 				Open(game, NavigatorManager.PAGE_BAR);
-				Sees(game, "BarPanel(Clone)/SailorPanel0", "Mira");
+				game.Sees("BarPanel(Clone)/SailorPanel0", "Mira");
 				game.Do("send BarPanel(Clone)/SailorPanel0 OnButtonDown");
-				Assert.Contains("No room in the living cabin.", Tip(game));
+				Assert.Contains("No room in the living cabin.", game.Tip());
 			}
-			using (Game game = Start(more: data => Edit(data, "1001.json", "\"coin\":5000", "\"coin\":250"))) {
+			using (Game game = Game.ShipWithBag(more: data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":250"))) {
 				Open(game, NavigatorManager.PAGE_BAR);
-				Sees(game, "BarPanel(Clone)/SailorPanel0", "Mira");
+				game.Sees("BarPanel(Clone)/SailorPanel0", "Mira");
 				game.Do("send BarPanel(Clone)/SailorPanel0 OnButtonDown");
-				Assert.Contains("Not enough coins.", Tip(game));
+				Assert.Contains("Not enough coins.", game.Tip());
 				Assert.Equal(2, PlayerInfo.GetInstance().GetCurShip().GetSailorList().Count);
 			}
 		}
@@ -90,28 +58,28 @@ namespace GameTests
 		[Fact]
 		public void PrisonRecruitsFreesOneAndFreesAll()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_PRISON);
-				Sees(game, "PrisonPanel(Clone)/capacityTxt", "2/5");
+				game.Sees("PrisonPanel(Clone)/capacityTxt", "2/5");
 				game.Do("send PrisonListItem(Clone) OnButtonDown");
-				Sees(game, "PrisonSailorDetailPanel(Clone)", "Recruit for 600 coins");
+				game.Sees("PrisonSailorDetailPanel(Clone)", "Recruit for 600 coins");
 				Assert.Contains("[label: Rook]", game.Show("PrisonSailorDetailPanel(Clone)"));
 				game.Do("send PrisonSailorDetailPanel(Clone) OnRecruit");
-				Sees(game, "PrisonPanel(Clone)/capacityTxt", "1/5");
+				game.Sees("PrisonPanel(Clone)/capacityTxt", "1/5");
 				Assert.Contains("[label: 4400]", game.Show("coinText"));
 				game.Do("send PrisonListItem(Clone) OnButtonDown");
-				Sees(game, "PrisonSailorDetailPanel(Clone)", "[label: Silas]");
+				game.Sees("PrisonSailorDetailPanel(Clone)", "[label: Silas]");
 				game.Do("send PrisonSailorDetailPanel(Clone) OnFree");
-				Sees(game, "PrisonPanel(Clone)/capacityTxt", "0/5");
+				game.Sees("PrisonPanel(Clone)/capacityTxt", "0/5");
 				Assert.Contains("[label: 210]", game.Show("reputeText"));
 			}
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_PRISON);
-				Sees(game, "PrisonPanel(Clone)/capacityTxt", "2/5");
+				game.Sees("PrisonPanel(Clone)/capacityTxt", "2/5");
 				game.Do("send PrisonPanel(Clone) OnFreeAll");
-				Sees(game, "UIConfirmPanel(Clone)", "Free all prisoners?");
+				game.Sees("UIConfirmPanel(Clone)", "Free all prisoners?");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "PrisonPanel(Clone)/capacityTxt", "0/5");
+				game.Sees("PrisonPanel(Clone)/capacityTxt", "0/5");
 				Assert.Contains("[label: 240]", game.Show("reputeText"));
 			}
 		}
@@ -119,16 +87,16 @@ namespace GameTests
 		[Fact]
 		public void CrewListFiresThenExpels()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
-				Sees(game, "SailorListItem(Clone)", "[label: Dismiss]");
+				game.Sees("SailorListItem(Clone)", "[label: Dismiss]");
 				game.Do("send SailorListItem(Clone) OnSelectSailor");
-				Sees(game, "SailorListItem(Clone)", "[label: Expel]");
+				game.Sees("SailorListItem(Clone)", "[label: Expel]");
 				Assert.Contains("currentWorkTrans [label: Idle]", game.Show("SailorListItem(Clone)"));
 				game.Do("send SailorListItem(Clone) OnSelectSailor");
-				Sees(game, "UIConfirmPanel(Clone)", "Expel this sailor?");
+				game.Sees("UIConfirmPanel(Clone)", "Expel this sailor?");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "capacityTxt", "Crew capacity1/5");
+				game.Sees("capacityTxt", "Crew capacity1/5");
 				Assert.Contains("[label: Nora]", game.Show("SailorListItem(Clone)"));
 			}
 		}
@@ -136,15 +104,15 @@ namespace GameTests
 		[Fact]
 		public void TrainShowsGainAndSavesIt()
 		{
-			using (Game game = Start("{\"type\":200,\"num\":6,\"data\":\"501\"}", more: data => Edit(data, "902.json", "\"sailors\":[", "\"sailors\":[" + GRACE))) {
+			using (Game game = Game.ShipWithBag("{\"type\":200,\"num\":6,\"data\":\"501\"}", more: data => Game.Edit(data, "902.json", "\"sailors\":[", "\"sailors\":[" + GRACE))) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
 				game.Do("send SailorTabPanel(Clone) OnTab SailorTabPanel(Clone)/trainObj");
-				Sees(game, "SailorTrainPanel(Clone)/uiGrid", "Grace");
+				game.Sees("SailorTrainPanel(Clone)/uiGrid", "Grace");
 				game.Do("send SailorTrainListItem(Clone) OnButtonDown", "send SailorTrainPanel(Clone) OnTrain");
-				Sees(game, "SailorTrainPanel(Clone)/attackTrans", "40 [8cc763]+5[-]");
+				game.Sees("SailorTrainPanel(Clone)/attackTrans", "40 [8cc763]+5[-]");
 				Assert.Contains("[label: Save]", game.Show("SailorTrainPanel(Clone)/trainLabelTrans"));
 				game.Do("send SailorTrainPanel(Clone) OnTrain");
-				Sees(game, "SailorTrainPanel(Clone)/trainCountTrans", "1/4");
+				game.Sees("SailorTrainPanel(Clone)/trainCountTrans", "1/4");
 				Assert.Contains("[label: 45]", game.Show("SailorTrainPanel(Clone)/attackTrans"));
 			}
 		}
@@ -152,17 +120,17 @@ namespace GameTests
 		[Fact]
 		public void TrainNeedsFourStarsAndTokens()
 		{
-			using (Game game = Start("{\"type\":200,\"num\":4,\"data\":\"501\"}", more: data => Edit(data, "902.json", "\"sailors\":[", "\"sailors\":[" + GRACE))) {
+			using (Game game = Game.ShipWithBag("{\"type\":200,\"num\":4,\"data\":\"501\"}", more: data => Game.Edit(data, "902.json", "\"sailors\":[", "\"sailors\":[" + GRACE))) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
 				game.Do("send SailorTabPanel(Clone) OnTab SailorTabPanel(Clone)/trainObj");
-				Sees(game, "SailorTrainPanel(Clone)/uiGrid", "Finn");
+				game.Sees("SailorTrainPanel(Clone)/uiGrid", "Finn");
 				SailorTrainListItemController[] items = Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(SailorTrainListItemController)), o => (SailorTrainListItemController)o);
 				Array.Find(items, i => i.GetSailor().GetStar() == 2).OnButtonDown(null);
-				Assert.Contains("Only sailors of 4 stars or more can be trained.", Tip(game));
+				Assert.Contains("Only sailors of 4 stars or more can be trained.", game.Tip());
 				Array.Find(items, i => i.GetSailor().GetStar() == 4).OnButtonDown(null);
 				game.Runner.Frames(60);
 				game.Do("send SailorTrainPanel(Clone) OnTrain");
-				Sees(game, "WeakTipPanel(Clone)", "Not enough tokens to train.");
+				game.Sees("WeakTipPanel(Clone)", "Not enough tokens to train.");
 				Assert.Contains("[label: Train]", game.Show("SailorTrainPanel(Clone)/trainLabelTrans"));
 			}
 		}
@@ -170,15 +138,15 @@ namespace GameTests
 		[Fact]
 		public void BooksLevelUpASailor()
 		{
-			using (Game game = Start("{\"type\":100,\"num\":2},{\"type\":101,\"num\":1}")) {
+			using (Game game = Game.ShipWithBag("{\"type\":100,\"num\":2},{\"type\":101,\"num\":1}")) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
 				game.Do("send SailorTabPanel(Clone) OnTab SailorTabPanel(Clone)/upgradeObj");
-				Sees(game, "SailorUpgradePanel(Clone)/uiGrid", "Finn");
+				game.Sees("SailorUpgradePanel(Clone)/uiGrid", "Finn");
 				Assert.Contains("Small books: 2", game.Show("SailorUpgradePanel(Clone)/smallBookTrans"));
 				game.Do("send SailorTabPanel(Clone) OnUpgradeTabSelectFirst");
-				Sees(game, "SailorUpgradePanel(Clone)/expTrans", "0/320");
+				game.Sees("SailorUpgradePanel(Clone)/expTrans", "0/320");
 				game.Do("send SailorTabPanel(Clone) OnUpgradeTabUpgradeA");
-				Sees(game, "SailorUpgradePanel(Clone)/expTrans", "100/320");
+				game.Sees("SailorUpgradePanel(Clone)/expTrans", "100/320");
 				Assert.Contains("Small books: 1", game.Show("SailorUpgradePanel(Clone)/smallBookTrans"));
 				Assert.Contains("[label: 1]", game.Show("SailorUpgradePanel(Clone)/levelTrans"));
 			}
@@ -186,18 +154,18 @@ namespace GameTests
 			[Fact]
 		public void SkillRerollShowsNewSkillAndKeepsIt()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
 				game.Do("send SailorTabPanel(Clone) OnTab SailorTabPanel(Clone)/skillObj");
-				Sees(game, "SailorSkillResetPanel(Clone)/uiGrid", "Finn");
+				game.Sees("SailorSkillResetPanel(Clone)/uiGrid", "Finn");
 				game.Do("send SailorTabPanel(Clone) OnSkillTabSelectFirst");
-				Sees(game, "SailorSkillResetPanel(Clone)/currentSkillNameTrans", "No skill");
+				game.Sees("SailorSkillResetPanel(Clone)/currentSkillNameTrans", "No skill");
 				Assert.Contains("[label: Free]", game.Show("SailorSkillResetPanel(Clone)/resetButtonNotifyTrans"));
 				game.Do("send SailorTabPanel(Clone) OnSkillTabSkillReset");
-				Sees(game, "SailorSkillResetPanel(Clone)/resetSkillNameTrans", "Boarding party");
+				game.Sees("SailorSkillResetPanel(Clone)/resetSkillNameTrans", "Boarding party");
 				Assert.DoesNotContain("Free", game.Show("SailorSkillResetPanel(Clone)/resetButtonNotifyTrans"));
 				game.Do("send SailorTabPanel(Clone) OnSkillTabSkillSave");
-				Sees(game, "SailorSkillResetPanel(Clone)/currentSkillNameTrans", "Boarding party");
+				game.Sees("SailorSkillResetPanel(Clone)/currentSkillNameTrans", "Boarding party");
 			}
 		}
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -12,60 +11,6 @@ namespace GameTests
 	{
 		const string TOKENS = "{\"type\":200,\"num\":12,\"data\":\"501\"},{\"type\":200,\"num\":3,\"data\":\"504\"},{\"type\":200,\"num\":4,\"data\":\"502\"}";
 
-		/// <summary>
-		/// The server stand-in prints each request it gets ("CODE BODY"); a test reads them from standard output.
-		/// </summary>
-		sealed class Requests : IDisposable
-		{
-			readonly TextWriter old_ = Console.Out;
-			readonly StringWriter log_ = new StringWriter();
-
-			public Requests()
-			{
-				Console.SetOut(TextWriter.Synchronized(log_));
-			}
-
-			public override string ToString()
-			{
-				return log_.ToString();
-			}
-
-			public void Dispose()
-			{
-				Console.SetOut(old_);
-			}
-		}
-
-		static void Edit(string data, string file, string from, string to)
-		{
-			string path = Path.Combine(data, file);
-			File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
-		}
-
-		/// <summary>
-		/// The living cabin at level 5 houses five sailors unless cramped; the bag holds the given items.
-		/// </summary>
-		static Game Start(string bag = "", bool roomy = true, Action<string> more = null)
-		{
-			return new Game(data => {
-				if (roomy)
-					Edit(data, "901.json", "\"cabinNameId\":1001,\"level\":1", "\"cabinNameId\":1001,\"level\":5");
-				Edit(data, "1001.json", "\"bag\":[]", "\"bag\":[" + bag + "]");
-				more?.Invoke(data);
-			}).Ship();
-		}
-
-		static void Sees(Game game, string path, string text)
-		{
-			game.Until(() => game.Find(path) != null && game.Show(path).Contains(text));
-		}
-
-		static string Tip(Game game)
-		{
-			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
-			return game.Show("WeakTipPanel(Clone)");
-		}
-
 		static T[] All<T>() where T : UnityEngine.Object
 		{
 			return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(T)), o => (T)o);
@@ -74,33 +19,33 @@ namespace GameTests
 		static SailorTokenSwitchController OpenSwitch(Game game)
 		{
 			NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
-			Sees(game, "SailorTokenPanel(Clone)/uiGrid", "Grace");
+			game.Sees("SailorTokenPanel(Clone)/uiGrid", "Grace");
 			Array.Find(All<SailorTokenItemController>(), i => i.GetItem().GetName() == "Grace").OnSwitch();
-			Sees(game, "SailorTokenSwitchPanel(Clone)/uiGrid", "Bess");
+			game.Sees("SailorTokenSwitchPanel(Clone)/uiGrid", "Bess");
 			return All<SailorTokenSwitchController>()[0];
 		}
 
 		[Fact]
 		public void TokensRecruitASailorAndSwitch()
 		{
-			using (Requests requests = new Requests())
-			using (Game game = Start(TOKENS)) {
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = Game.ShipWithBag(TOKENS)) {
 				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
-				Sees(game, "SailorTokenPanel(Clone)/uiGrid", "[label:  x12]");
+				game.Sees("SailorTokenPanel(Clone)/uiGrid", "[label:  x12]");
 				Assert.Contains("[label: Invite]", game.Show("SailorTokenItem(Clone)"));
 				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem");
 				game.Until(() => PlayerInfo.GetInstance().GetCurShip().GetSailorList().Count == 3);
-				Sees(game, "SailorTokenItem(Clone)", "[label:  x2]");
+				game.Sees("SailorTokenItem(Clone)", "[label:  x2]");
 				Assert.Contains("[label: Tokens give reputation.]", game.Show("SailorTokenItem(Clone)"));
 
 				SailorTokenSwitchController panel = OpenSwitch(game);
 				Assert.Contains("[label: Switches left today: 1]", game.Show("SailorTokenSwitchPanel(Clone)/tipConsumeDiamondLabelTrans"));
 				game.Do("send SailorTokenSwitchListItem(Clone) OnButtonDown");
-				Sees(game, "SailorTokenSwitchPanel(Clone)/destNameTrans", "Bess");
+				game.Sees("SailorTokenSwitchPanel(Clone)/destNameTrans", "Bess");
 				// The prefab's sweep speed of the switch animation.
 				panel.tokenSwitchAnim.maskMoveAnim_.moveSpeed_ = 1f;
 				game.Do("send SailorTokenSwitchPanel(Clone) OnSwitch");
-				Sees(game, "WeakTipPanel(Clone)", "Tokens switched.");
+				game.Sees("WeakTipPanel(Clone)", "Tokens switched.");
 				Assert.Contains("1034 {\"sId\":501,\"tId\":504", requests.ToString());
 				Assert.Contains("[label: x1]", game.Show("SailorTokenSwitchPanel(Clone)/numTrans"));
 				Assert.Contains("[label: x4]", game.Show("SailorTokenSwitchPanel(Clone)/destNumTrans"));
@@ -112,17 +57,17 @@ namespace GameTests
 		[Fact]
 		public void TokensNeedRoomATargetAndCoins()
 		{
-			using (Requests requests = new Requests())
-			using (Game game = Start(TOKENS, false, data => Edit(data, "1001.json", "\"coin\":5000", "\"coin\":4000"))) {
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = Game.ShipWithBag(TOKENS, false, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":4000"))) {
 				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
-				Sees(game, "SailorTokenPanel(Clone)/uiGrid", "Grace");
+				game.Sees("SailorTokenPanel(Clone)/uiGrid", "Grace");
 				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem");
-				Assert.Contains("No room in the living cabin.", Tip(game));
+				Assert.Contains("No room in the living cabin.", game.Tip());
 				OpenSwitch(game);
 				game.Do("send SailorTokenSwitchPanel(Clone) OnSwitch");
-				Sees(game, "WeakTipPanel(Clone)", "Choose the target token.");
+				game.Sees("WeakTipPanel(Clone)", "Choose the target token.");
 				game.Do("send SailorTokenSwitchListItem(Clone) OnButtonDown", "send SailorTokenSwitchPanel(Clone) OnSwitch");
-				Sees(game, "WeakTipPanel(Clone)", "Not enough coins.");
+				game.Sees("WeakTipPanel(Clone)", "Not enough coins.");
 				Assert.DoesNotContain("1031 ", requests.ToString());
 				Assert.DoesNotContain("1034 ", requests.ToString());
 			}
@@ -131,9 +76,9 @@ namespace GameTests
 		[Fact]
 		public void CollectionShowsProgressDetailsAndPartners()
 		{
-			using (Game game = Start()) {
+			using (Game game = Game.ShipWithBag()) {
 				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_ILLUSTRATED);
-				Sees(game, "SailorIllustratedPanel(Clone)/nameLabelTrans", "Finn");
+				game.Sees("SailorIllustratedPanel(Clone)/nameLabelTrans", "Finn");
 				string panel = game.Show("SailorIllustratedPanel(Clone)");
 				Assert.Contains("progressLabelTrans [label: 0.2%]", panel);
 				Assert.Contains("descTrans [label: The first mate.]", panel);
@@ -143,7 +88,7 @@ namespace GameTests
 				Assert.Contains("[sprite: have_fetch_light]", game.Show("SailorIllustratedPanel(Clone)/sailorHaveFetchTrans"));
 				Assert.Contains("[sprite: have_fetch]", game.Show("SailorIllustratedPanel(Clone)/partnerHaveFetchTrans"));
 				Array.Find(All<SailorIllustratedItemController>(), i => i.GetData().GetLocalName() == "Hook").SendMessage("OnButtonDown", null);
-				Sees(game, "SailorIllustratedPanel(Clone)/partnerNameTxt", "Lost Captains");
+				game.Sees("SailorIllustratedPanel(Clone)/partnerNameTxt", "Lost Captains");
 				Assert.Contains("[sprite: have_fetch]", game.Show("SailorIllustratedPanel(Clone)/sailorHaveFetchTrans"));
 			}
 		}
@@ -151,13 +96,13 @@ namespace GameTests
 		[Fact]
 		public void SkillsResetThenDragIntoASlotSaves()
 		{
-			using (Requests requests = new Requests())
-			using (Game game = Start()) {
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = Game.ShipWithBag()) {
 				game.Until(() => GameManager.GetInstance().CanTouch());
 				game.Do("send BaseUIPanelController OnEnterSkills", "send SkillPanel(Clone) OnReset");
-				Sees(game, "UIConfirmPanel(Clone)", "Reset all skills for 50 diamonds?");
+				game.Sees("UIConfirmPanel(Clone)", "Reset all skills for 50 diamonds?");
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "SkillPanel(Clone)", "Level [label: 1]");
+				game.Sees("SkillPanel(Clone)", "Level [label: 1]");
 				Assert.Contains("[label: 50]", game.Show("moneyText"));
 				Drag(game, 2, 2);
 				game.Until(() => requests.ToString().Contains("1100 {\"skillIds\":[1,2,0,0,0,0]"));
@@ -168,10 +113,10 @@ namespace GameTests
 		[Fact]
 		public void SkillSaveRefusedRollsTheSlotBack()
 		{
-			using (Requests requests = new Requests())
-			using (Game game = Start(more: data => {
-				Edit(data, "1001.json", "\"skills\":[]", "\"skills\":[1,2]");
-				File.WriteAllText(Path.Combine(data, "1100.json"), "{\"sc\":1}");
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = Game.ShipWithBag(more: data => {
+				Game.Edit(data, "1001.json", "\"skills\":[]", "\"skills\":[1,2]");
+				Game.Reply(data, 1100, "{\"sc\":1}");
 			})) {
 				game.Until(() => GameManager.GetInstance().CanTouch());
 				game.Do("send BaseUIPanelController OnEnterSkills", "wait 1");

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -10,44 +9,6 @@ namespace GameTests
 	/// </summary>
 	public class SocialJobTests
 	{
-		/// <summary>
-		/// The server stand-in prints each request it gets ("CODE BODY"); a test reads them from standard output.
-		/// </summary>
-		sealed class Requests : IDisposable
-		{
-			readonly TextWriter old_ = Console.Out;
-			readonly StringWriter log_ = new StringWriter();
-
-			public Requests()
-			{
-				Console.SetOut(TextWriter.Synchronized(log_));
-			}
-
-			public override string ToString()
-			{
-				return log_.ToString();
-			}
-
-			public void Dispose()
-			{
-				Console.SetOut(old_);
-			}
-		}
-
-		static void Reply(string data, int code, string json)
-		{
-			File.WriteAllText(Path.Combine(data, code + ".json"), json);
-		}
-
-		/// <summary>
-		/// The profile of 1001.json with one field changed (level comes from exp).
-		/// </summary>
-		static void Profile(string data, string from, string to)
-		{
-			string file = Path.Combine(data, "1001.json");
-			File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
-		}
-
 		static Game OpenFriends(Game game, string tab)
 		{
 			game.Ship();
@@ -68,7 +29,7 @@ namespace GameTests
 		public void FriendListGivesTakesStaminaSparsAndDeletes()
 		{
 			using (Game game = OpenFriends(new Game(), "friendObj"))
-			using (Requests requests = new Requests()) {
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Until(() => game.Show("FriendPanel(Clone)").Contains("Ishmael"));
 				string list = game.Show("FriendPanel(Clone)");
 				Assert.Contains("countLabelTrans [label: Friends: 2/20]", list);
@@ -97,8 +58,8 @@ namespace GameTests
 		[Fact]
 		public void FriendListRefusesSparWithoutCoinsAndStaminaWhenFull()
 		{
-			using (Game game = OpenFriends(new Game(data => { Profile(data, "\"coin\":5000", "\"coin\":50"); Profile(data, "\"pp\":50", "\"pp\":100"); }), "friendObj"))
-			using (Requests requests = new Requests()) {
+			using (Game game = OpenFriends(new Game(data => { Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":50"); Game.Edit(data, "1001.json", "\"pp\":50", "\"pp\":100"); }), "friendObj"))
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Until(() => game.Show("FriendPanel(Clone)").Contains("Ishmael"));
 				game.Do("send FriendListItem(Clone) OnFight");
 				Assert.Contains(LanguageManager.GetInstance().GetText("basic_no_coin"), game.Show("WeakTipPanel(Clone)"));
@@ -114,7 +75,7 @@ namespace GameTests
 		public void FriendRequestsAddAgreeAndReject()
 		{
 			using (Game game = OpenFriends(new Game(), "requestObj"))
-			using (Requests requests = new Requests()) {
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Until(() => game.Show("FriendRequestPanel(Clone)").Contains("Queequeg"));
 				Assert.Contains("gpIdTrans [label: 20001]", game.Show("FriendRequestPanel(Clone)"));
 
@@ -135,7 +96,7 @@ namespace GameTests
 		[InlineData(2004, "dialog_friend_full_notify")]
 		public void AddFriendShowsWhyItFailed(int status, string tip)
 		{
-			using (Game game = OpenFriends(new Game(data => Reply(data, 1503, "{\"sc\":" + status + "}")), "requestObj")) {
+			using (Game game = OpenFriends(new Game(data => Game.Reply(data, 1503, "{\"sc\":" + status + "}")), "requestObj")) {
 				game.Until(() => game.Show("FriendRequestPanel(Clone)").Contains("Queequeg"));
 				game.Do("type gpIdUIInput 20077", "send FriendRequestPanel(Clone) OnAdd");
 				game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
@@ -147,7 +108,7 @@ namespace GameTests
 		public void MessagesListSendAndDeleteKeepTheLocalFile()
 		{
 			using (Game game = OpenFriends(new Game(), "msgObj"))
-			using (Requests requests = new Requests()) {
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Until(() => game.Show("FriendMsgPanel(Clone)").Contains("Welcome aboard."));
 				Assert.Contains("countLabelTrans [label: Messages: 2/50]", game.Show("FriendMsgPanel(Clone)"));
 
@@ -175,7 +136,7 @@ namespace GameTests
 		public void MessageSendRefusesPlaceholderAndTooLongText()
 		{
 			using (Game game = OpenFriends(new Game(), "msgObj"))
-			using (Requests requests = new Requests()) {
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Until(() => game.Show("FriendMsgPanel(Clone)").Contains("Fair winds"));
 				game.Do("send FriendMsgListItem(Clone) OnReply");
 				game.Until(() => game.Find("FriendSendMsgPanel(Clone)") != null);
@@ -194,7 +155,7 @@ namespace GameTests
 			string msgs = "{\"sc\":0,\"friends\":[],\"msgs\":[{\"type\":1,\"battleName\":\"Ahab\",\"targetRank\":1500},"
 				+ "{\"type\":10000,\"hp1\":100,\"hp2\":120,\"attack1\":10,\"attack2\":12,\"armor1\":5,\"armor2\":6,\"motion1\":3,\"motion2\":4,\"pp1\":100,\"pp2\":105,\"newSkill\":0},"
 				+ "{\"type\":3,\"orderNo\":\"A1\",\"deltaMoney\":200,\"orinalDeltaMoney\":100}]}";
-			using (Game game = OpenFriends(new Game(data => Reply(data, 1501, msgs)), "friendObj")) {
+			using (Game game = OpenFriends(new Game(data => Game.Reply(data, 1501, msgs)), "friendObj")) {
 				game.Until(() => game.Find("TopTipPanel(Clone)") != null && game.Find("LevelUpTipPanel(Clone)") != null);
 				Assert.Contains("Ahab", game.Show("TopTipPanel(Clone)"));
 				Assert.Contains("1000+", game.Show("TopTipPanel(Clone)"));
@@ -212,7 +173,7 @@ namespace GameTests
 		[Fact]
 		public void RankListsShowPodiumAndRows()
 		{
-			using (Game game = new Game(data => Profile(data, "\"exp\":0,", "\"exp\":12000,"))) {
+			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"exp\":0,", "\"exp\":12000,"))) {
 				game.Ship();
 				game.Do("wait 2", "send BaseUIPanelController OnEnterArena");
 				game.Until(() => game.Find("ArenaPanel(Clone)") != null);
@@ -249,7 +210,7 @@ namespace GameTests
 		public void FishingEntersFiresCommitsAndTakesTheChampionReward()
 		{
 			using (Game game = OpenFish(new Game()))
-			using (Requests requests = new Requests()) {
+			using (Game.Requests requests = new Game.Requests()) {
 				string scene = game.Show("preFishSceneItem_(Clone)");
 				Assert.Contains("bestNameTxt [label: Ahab]", scene);
 				Assert.Contains("bestScoreTxt [label: 880]", scene);
@@ -274,8 +235,8 @@ namespace GameTests
 		[Fact]
 		public void FishingRefusesEntryWithoutCoins()
 		{
-			using (Game game = OpenFish(new Game(data => Profile(data, "\"coin\":5000", "\"coin\":100"))))
-			using (Requests requests = new Requests()) {
+			using (Game game = OpenFish(new Game(data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":100"))))
+			using (Game.Requests requests = new Game.Requests()) {
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				Assert.Contains(LanguageManager.GetInstance().GetText("basic_no_coin"), game.Show("WeakTipPanel(Clone)"));
 				game.Runner.Frames(30);

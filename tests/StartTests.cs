@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +9,6 @@ namespace GameTests
 	/// </summary>
 	public class StartTests
 	{
-		static string Label(Game game, string path)
-		{
-			return game.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static void ReachLoginScreen(Game game)
 		{
 			game.Boot();
@@ -27,9 +21,9 @@ namespace GameTests
 		{
 			using (Game game = new Game()) {
 				ReachLoginScreen(game);
-				Assert.Equal("Welcome aboard! This is the local test server.", Label(game, "LoginManager/noticeTrans"));
-				Assert.Equal("Harbour", Label(game, "LoginManager/serverNameTrans"));
-				Assert.Equal("Captain", Label(game, "LoginManager/playerNameTrans"));
+				Assert.Equal("Welcome aboard! This is the local test server.", game.Label("LoginManager/noticeTrans"));
+				Assert.Equal("Harbour", game.Label("LoginManager/serverNameTrans"));
+				Assert.Equal("Captain", game.Label("LoginManager/playerNameTrans"));
 			}
 		}
 
@@ -39,7 +33,7 @@ namespace GameTests
 			using (Game game = new Game()) {
 				game.Server.Stop();
 				ReachLoginScreen(game);
-				Assert.Equal(string.Empty, Label(game, "LoginManager/serverNameTrans"));
+				Assert.Equal(string.Empty, game.Label("LoginManager/serverNameTrans"));
 			}
 		}
 
@@ -55,7 +49,7 @@ namespace GameTests
 				Assert.Contains("Maintenance", game.Show("SelectServerPanel(Clone)/uiGrid"));
 				grid.GetChild(1).gameObject.SendMessage("OnButtonDown", grid.gameObject);
 				game.Do("send SelectServerPanel(Clone) OnSave SelectServerPanel(Clone)", "frames 5");
-				Assert.Equal("Open Sea", Label(game, "LoginManager/serverNameTrans"));
+				Assert.Equal("Open Sea", game.Label("LoginManager/serverNameTrans"));
 				Assert.Null(game.Find("SelectServerPanel(Clone)"));
 			}
 		}
@@ -68,7 +62,7 @@ namespace GameTests
 				Environment.SetEnvironmentVariable("GAME_SDK_USER_NAME", "Mate");
 				Environment.SetEnvironmentVariable("GAME_SDK_USER_ID", "10002");
 				game.Do("send EnterGamePanelUI OnAccountSwitch EnterGamePanelUI");
-				game.Until(() => Label(game, "LoginManager/playerNameTrans") == "Mate");
+				game.Until(() => game.Label("LoginManager/playerNameTrans") == "Mate");
 			}
 		}
 	}

@@ -9,17 +9,6 @@ namespace GameTests
 	/// </summary>
 	public class TaskJobTests
 	{
-		static void Reply(string data, string code, string json)
-		{
-			File.WriteAllText(Path.Combine(data, code + ".json"), json);
-		}
-
-		static void Profile(string data, string from, string to)
-		{
-			string file = Path.Combine(data, "1001.json");
-			File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
-		}
-
 		/// <summary>
 		/// The ship screen once its post-load has run and it takes touches (a second after the load).
 		/// </summary>
@@ -32,11 +21,6 @@ namespace GameTests
 		static bool Active(Game game, string path)
 		{
 			return game.Find(path) != null;
-		}
-
-		static string Label(Game game, string path)
-		{
-			return game.Find(path).GetComponent<UILabel>().text;
 		}
 
 		static int Rows(Game game, string grid)
@@ -61,7 +45,7 @@ namespace GameTests
 		[Fact]
 		public void RewardTasksListClaimAndShine()
 		{
-			using (Game game = new Game(data => Reply(data, "1060", "{\"sc\":0,\"addCoin\":200}"))) {
+			using (Game game = new Game(data => Game.Reply(data, 1060, "{\"sc\":0,\"addCoin\":200}"))) {
 				Ship(game);
 				Assert.False(Active(game, "BaseUIPanelController/taskTrans/shine"));
 				game.Do("send BaseUIPanelController OnExtend");
@@ -73,14 +57,14 @@ namespace GameTests
 				row.SendMessage("OnButtonDown", row);
 				game.Until(() => TaskRow(game, "Daily coins") == null);
 				Assert.Contains("Reach level 1", game.Show("TaskPanel(Clone)"));
-				Assert.Equal("5200", Label(game, "PlayerInfoController/coinText"));
+				Assert.Equal("5200", game.Label("PlayerInfoController/coinText"));
 			}
 		}
 
 		[Fact]
 		public void RewardTaskWithCoinsFullShowsTip()
 		{
-			using (Game game = new Game(data => Profile(data, "\"coin\":5000", "\"coin\":20000"))) {
+			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":20000"))) {
 				Ship(game);
 				game.Do("send BaseUIPanelController OnDailyTasks");
 				game.Until(() => TaskRow(game, "Daily coins") != null);
@@ -101,7 +85,7 @@ namespace GameTests
 				Assert.False(Active(game, "BaseUIPanelController/signInTaskButtonObj"));
 				game.Do("send BaseUIPanelController OnNewbieTask");
 				game.Until(() => Rows(game, "NewbieTaskPanel(Clone)/uiGrid") == 1);
-				Assert.Equal("Day 1", Label(game, "NewbieTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/dayLabelTrans"));
+				Assert.Equal("Day 1", game.Label("NewbieTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/dayLabelTrans"));
 				game.Do("send NewbieTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone) OnHunt");
 				game.Until(() => game.Find("NewbieTaskPanel(Clone)") == null);
 				Assert.False(Active(game, "BaseUIPanelController/newbieTaskButtonObj"));
@@ -112,15 +96,15 @@ namespace GameTests
 		[Fact]
 		public void DailySignInMarksDayAndTotal()
 		{
-			using (Game game = new Game(data => Profile(data, "\"finishTaskIds\":[]", "\"finishTaskIds\":[1001001]"))) {
+			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"finishTaskIds\":[]", "\"finishTaskIds\":[1001001]"))) {
 				Ship(game);
 				Assert.True(Active(game, "BaseUIPanelController/signInTaskButtonObj"));
 				game.Do("send BaseUIPanelController OnSignInTask");
 				game.Until(() => Rows(game, "SignInTaskPanel(Clone)/uiGrid") == 2);
-				Assert.Equal("Sign in", Label(game, "SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/buttonLabelTrans"));
+				Assert.Equal("Sign in", game.Label("SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/buttonLabelTrans"));
 				game.Do("send SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone) OnHunt");
-				game.Until(() => Label(game, "SignInTaskPanel(Clone)/totalLabelTrans") == "Signed in 1 days in total");
-				Assert.Equal("Signed in", Label(game, "SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/buttonLabelTrans"));
+				game.Until(() => game.Label("SignInTaskPanel(Clone)/totalLabelTrans") == "Signed in 1 days in total");
+				Assert.Equal("Signed in", game.Label("SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/buttonLabelTrans"));
 			}
 		}
 
@@ -130,22 +114,22 @@ namespace GameTests
 			using (Game game = new Game()) {
 				Ship(game);
 				game.Do("send BaseUIPanelController OnDailyTask");
-				game.Until(() => Label(game, "DailyTaskPanel(Clone)/buttonLabelTrans") == "Accept");
-				Assert.Equal("Three victories[0/3]", Label(game, "DailyTaskPanel(Clone)/taskTitleTrans"));
+				game.Until(() => game.Label("DailyTaskPanel(Clone)/buttonLabelTrans") == "Accept");
+				Assert.Equal("Three victories[0/3]", game.Label("DailyTaskPanel(Clone)/taskTitleTrans"));
 				game.Do("send DailyTaskPanel(Clone) OnHunt");
-				game.Until(() => Label(game, "DailyTaskPanel(Clone)/buttonLabelTrans") == "Give up task");
-				Assert.Equal("Three victories[1/3]", Label(game, "DailyTaskPanel(Clone)/taskTitleTrans"));
-				Assert.Equal("Tasks left today: 2", Label(game, "DailyTaskPanel(Clone)/remainLabelTrans"));
+				game.Until(() => game.Label("DailyTaskPanel(Clone)/buttonLabelTrans") == "Give up task");
+				Assert.Equal("Three victories[1/3]", game.Label("DailyTaskPanel(Clone)/taskTitleTrans"));
+				Assert.Equal("Tasks left today: 2", game.Label("DailyTaskPanel(Clone)/remainLabelTrans"));
 				Assert.True(Active(game, "BaseUIPanelController/dailyTaskStartObj"));
 				game.Do("send DailyTaskPanel(Clone) OnHunt");
-				game.Until(() => Label(game, "DailyTaskPanel(Clone)/buttonLabelTrans") == "Accept");
+				game.Until(() => game.Label("DailyTaskPanel(Clone)/buttonLabelTrans") == "Accept");
 
-				Reply(game.Data, "2101", "{\"sc\":0,\"dailyTask\":1,\"dtv\":3,\"dailyTaskStatus\":1,\"lastAddExp\":0,\"availDailyTaskCount\":2}");
+				game.Reply(2101, "{\"sc\":0,\"dailyTask\":1,\"dtv\":3,\"dailyTaskStatus\":1,\"lastAddExp\":0,\"availDailyTaskCount\":2}");
 				game.Do("send DailyTaskPanel(Clone) OnHunt");
-				game.Until(() => Label(game, "DailyTaskPanel(Clone)/buttonLabelTrans") == "Reward");
+				game.Until(() => game.Label("DailyTaskPanel(Clone)/buttonLabelTrans") == "Reward");
 				game.Do("send DailyTaskPanel(Clone) OnHunt");
-				game.Until(() => Label(game, "PlayerInfoController/coinText") == "20000");
-				Assert.Equal("250", Label(game, "PlayerInfoController/reputeText"));
+				game.Until(() => game.Label("PlayerInfoController/coinText") == "20000");
+				Assert.Equal("250", game.Label("PlayerInfoController/reputeText"));
 			}
 		}
 
@@ -158,14 +142,14 @@ namespace GameTests
 				Assert.True(Active(game, "BaseUIPanelController/giftEngButtonObj"));
 				game.Do("send BaseUIPanelController OnGift");
 				game.Until(() => Rows(game, "GiftPanel(Clone)/uiGrid") == 2);
-				Assert.Equal("Welcome aboard", Label(game, "GiftPanel(Clone)/titleLabelTrans"));
+				Assert.Equal("Welcome aboard", game.Label("GiftPanel(Clone)/titleLabelTrans"));
 				game.Do("send GiftPanel(Clone) OnEnter");
 				game.Until(() => game.Find("GiftPanel(Clone)") == null);
 				Assert.False(Active(game, "BaseUIPanelController/giftButtonObj"));
-				Assert.Equal("120", Label(game, "PlayerInfoController/moneyText"));
+				Assert.Equal("120", game.Label("PlayerInfoController/moneyText"));
 
 				game.Do("send BaseUIPanelController OnGiftEng", "frames 3");
-				Assert.Equal("+ 20", Label(game, "GiftEngPanel(Clone)/engValueTrans"));
+				Assert.Equal("+ 20", game.Label("GiftEngPanel(Clone)/engValueTrans"));
 				game.Do("send GiftEngPanel(Clone) OnEnter");
 				game.Until(() => game.Find("GiftEngPanel(Clone)") == null);
 				Assert.False(Active(game, "BaseUIPanelController/giftEngButtonObj"));
@@ -175,7 +159,7 @@ namespace GameTests
 		[Fact]
 		public void StaminaGiftRefusedWhenStaminaFull()
 		{
-			using (Game game = new Game(data => Profile(data, "\"pp\":50", "\"pp\":100"))) {
+			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"pp\":50", "\"pp\":100"))) {
 				Ship(game);
 				game.Do("send BaseUIPanelController OnGiftEng", "frames 3", "send GiftEngPanel(Clone) OnEnter", "frames 3");
 				Assert.Contains(LanguageManager.GetInstance().GetText("full_of_physical_power"), game.Show());
@@ -190,7 +174,7 @@ namespace GameTests
 			using (Game game = new Game()) {
 				Ship(game);
 				game.Do("send BaseUIPanelController OnOption", "frames 3");
-				Assert.Equal("Account", Label(game, "OptionPanel(Clone)/itemObjs0/Label"));
+				Assert.Equal("Account", game.Label("OptionPanel(Clone)/itemObjs0/Label"));
 				Assert.True(Active(game, "OptionPanel(Clone)/musicButtonObj"));
 				game.Do("send OptionPanel(Clone) OnMusic", "send OptionPanel(Clone) OnSound", "frames 1");
 				Assert.False(Active(game, "OptionPanel(Clone)/musicButtonObj"));
@@ -217,7 +201,7 @@ namespace GameTests
 				Assert.Contains("Cabins", help);
 				Assert.Contains("Sailors", help);
 				game.Do("send HelpTabPanel(Clone) OnTab HelpTabPanel(Clone)/noticeObj", "wait 1");
-				Assert.Equal("Welcome aboard! This is the local test server.", Label(game, "NoticePanel(Clone)/contentTrans"));
+				Assert.Equal("Welcome aboard! This is the local test server.", game.Label("NoticePanel(Clone)/contentTrans"));
 			}
 		}
 
@@ -261,7 +245,7 @@ namespace GameTests
 			using (Game game = new Game(data => File.WriteAllText(Path.Combine(data, "configs", "GameConfigGuide_en.json"), GUIDE))) {
 				Ship(game);
 				game.Until(() => game.Find("GuideTalkPanel(Clone)") != null);
-				Assert.Equal("Welcome aboard, Captain! Let me show you around your ship.", Label(game, "GuideTalkPanel(Clone)/talkLabelTrans"));
+				Assert.Equal("Welcome aboard, Captain! Let me show you around your ship.", game.Label("GuideTalkPanel(Clone)/talkLabelTrans"));
 				game.Do("send GuideTalkPanel(Clone) OnClose");
 				game.Until(() => game.Find("GuideTouchPanel(Clone)") != null);
 				game.Do("send GuideTouchPanel(Clone) OnClickObject GuideTouchPanel(Clone)");
