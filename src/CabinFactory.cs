@@ -41,6 +41,12 @@ public class CabinFactory : MonoBehaviour
 			cabinStateModels[i].stateObject_.default_ = new CabinModelPair();
 			cabinStateModels[i].stateObject_.default_.modelPath = "NewCabin/" + workingModels[i];
 		}
+		// The model of the fishing cabin (cabin name 2003), found by name for the help page's fishing row.
+		cabinModels = new CabinModelPair[1];
+		cabinModels[0] = new CabinModelPair();
+		cabinModels[0].id = 2003;
+		cabinModels[0].modelName = CabinID.FISH_ID;
+		cabinModels[0].modelPath = "NewCabin/" + CabinID.FISH_ID;
 	}
 		 
 	public virtual void  Awake ()

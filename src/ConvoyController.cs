@@ -66,6 +66,11 @@ public class ConvoyController : TabItemController
 
         public GameObject nullIconObj;
         public GameObject propInfoObj;
+
+        public UpSide() {
+            // The prefab's streak ribbons: one per entry of DefaultConvoyWinRewardCounts.
+            rewardRibbonLabels = new UILabel[3];
+        }
     }
 
 

@@ -193,8 +193,6 @@ namespace GameTests
 		{
 			using (Game game = new Game()) {
 				Ship(game);
-				// The scene's CabinFactory table of cabin models (inspector data, not in the scene table) names the fish cabin.
-				CabinFactory.GetInstance().cabinModels = new CabinModelPair[] { new CabinModelPair { id = 2002, modelName = "Fish" } };
 				game.Do("send BaseUIPanelController OnHelp");
 				game.Until(() => game.Find("HelpTabPanel(Clone)/NoticePanel(Clone)") != null || Active(game, "HelpPanel(Clone)/uiFAQGrid/HelpItem(Clone)"));
 				string help = game.Show("HelpTabPanel(Clone)");

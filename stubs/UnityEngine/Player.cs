@@ -376,8 +376,8 @@ namespace UnityEngine
 			return placed ?? (filling_.Contains(t) ? null : owner.transform.Find(name).gameObject.GetComponent(t));
 		}
 		/// <summary>As the engine's serializer leaves them: a text is empty, a [Serializable] class is made with its texts empty;
-		/// its arrays of engine objects are empty, and its other arrays are left for FillFields, which gives them one slot
-		/// as the script's own (a battle scene's route pair).</summary>
+		/// its arrays are left for FillFields, which gives them slots as the script's own (a sailor page's partner icons, a
+		/// battle scene's route pair), except arrays of plain data nested deeper, which are empty.</summary>
 		static object Plain(Type t, int depth)
 		{
 			if (t == typeof(string)) return string.Empty;
@@ -385,7 +385,9 @@ namespace UnityEngine
 			object made = Activator.CreateInstance(t);
 			foreach (FieldInfo f in Fields(t))
 				if (f.GetValue(made) == null && f.FieldType.IsArray)
-					f.SetValue(made, depth > 0 || typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : null);
+				{
+					if (depth > 0 && !typeof(Object).IsAssignableFrom(f.FieldType.GetElementType())) f.SetValue(made, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				}
 				else if (f.GetValue(made) == null && !typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsGenericType)
 					f.SetValue(made, Plain(f.FieldType, depth + 1));
 			return made;
