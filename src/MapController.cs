@@ -25,7 +25,8 @@ public class MapController : UIRootComponent
         public GameObject preNode;
     }
 
-    public EliteNodePair[] preEliteNodeObjects;
+    // The prefab's elite entry: the first chapter's elite node.
+    public EliteNodePair[] preEliteNodeObjects = { new EliteNodePair { id = FIRST_CHAPTER_ID } };
 
     public float startPosX;
     public float startAnimTime = 0.6f;

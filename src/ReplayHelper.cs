@@ -146,6 +146,13 @@ public class LogReplayHelper
     private void ReplayImpl()
     {
         JsonValue eventListJson = HTUtility.LoadBattleLog(logInfo_.GetBattleLog());
+        // The player's own attacks keep only the reply's list of fights; it is read as a fetched log holding it.
+        if (eventListJson != null && eventListJson.IsArray())
+        {
+            JsonValue fetchedJson = new JsonValue();
+            fetchedJson.Add("log", eventListJson);
+            eventListJson = fetchedJson;
+        }
         // A missing, null or empty log shows the failure tip instead of loading a battle.
         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(eventListJson, null) || eventListJson.IsNull() || eventListJson.Get("log").IsNull() || eventListJson.Get("log").GetLength() <= 0)
         {
