@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -137,8 +138,13 @@ namespace GameTests
 				game.Do("send ConvoyPanel(Clone) OnQuery ConvoyPanel(Clone)", "wait 1");
 				Sees(game, "RobTabPanel(Clone)/ConvoyPanel(Clone)", "Reward: 3000 coins");
 				Assert.Equal(4000, PlayerInfo.GetInstance().GetCoin());
-				game.Do("send ConvoyPanel(Clone) OnConvoy ConvoyPanel(Clone)", "wait 1");
-				Assert.Contains("Arrives in 01:59:", game.Show("RobTabPanel(Clone)/ConvoyPanel(Clone)"));
+				game.Do("send ConvoyPanel(Clone) OnConvoy ConvoyPanel(Clone)");
+				Sees(game, "RobTabPanel(Clone)/ConvoyPanel(Clone)", "Arrives in ");
+				// The reply ends the escort at 7200; the label counts down from the game's time (or the second before).
+				long left = 7200 - GameManager.GetInstance().GetCurrentTime();
+				string shown = game.Show("RobTabPanel(Clone)/ConvoyPanel(Clone)");
+				Assert.True(shown.Contains("Arrives in " + TimeSpan.FromSeconds(left)) || shown.Contains("Arrives in " + TimeSpan.FromSeconds(left + 1)), shown);
+				Assert.StartsWith("01:", TimeSpan.FromSeconds(left).ToString());
 				Assert.Equal(2, RobManager.GetInstance().GetConvoyCount());
 				game.Do("send ConvoyPanel(Clone) OnInspire ConvoyPanel(Clone)", "wait 1");
 				Assert.Contains("Inspire for 5 diamonds", game.Show("UIConfirmPanel(Clone)"));
@@ -248,17 +254,23 @@ namespace GameTests
 		{
 			using (Game game = Start()) {
 				OpenRob(game);
-				game.Do("send RobPanel(Clone) OnMoreInfo", "wait 1", "send preRobInfoItem(Clone)/container/preItem(Clone) OnReplay");
+				game.Do("send RobPanel(Clone) OnMoreInfo");
+				game.Until(() => game.Find("preRobInfoItem(Clone)/container/preItem(Clone)") != null);
+				game.Do("send preRobInfoItem(Clone)/container/preItem(Clone) OnReplay");
 				Sees(game, "WarPrizePanel(Clone)", Text("dialog_war_failed_notify"));
 				Assert.True(BattleManager.GetInstance().GetBattleParams().isVideo_);
 				game.Do("send WarPrizePanel(Clone) OnClose");
 				Sees(game, "RobTabPanel(Clone)/RobPanel(Clone)", "plundered you");
-				game.Do("send RobPanel(Clone) OnQueryEnemy", "wait 1", "send RobPanel(Clone) OnRob");
+				game.Do("send RobPanel(Clone) OnQueryEnemy");
+				Sees(game, "RobTabPanel(Clone)/RobPanel(Clone)", "Ishmael");
+				game.Do("send RobPanel(Clone) OnRob");
 				Sees(game, "WarPrizePanel(Clone)", "Coins:");
 				game.Do("send WarPrizePanel(Clone) OnClose");
 				Sees(game, "RobTabPanel(Clone)/RobPanel(Clone)", "plundered you");
-				game.Do("send RobPanel(Clone) OnMoreInfo", "wait 1", "send preRobInfoItem(Clone) OnTabAttack", "wait 1");
-				Assert.Contains("Ishmael", game.Show("preRobInfoItem(Clone)/container"));
+				game.Do("send RobPanel(Clone) OnMoreInfo");
+				game.Until(() => game.Find("preRobInfoItem(Clone)/container/preItem(Clone)") != null);
+				game.Do("send preRobInfoItem(Clone) OnTabAttack");
+				Sees(game, "preRobInfoItem(Clone)/container", "Ishmael");
 				game.Do("send preRobInfoItem(Clone)/container/preItem(Clone) OnReplay");
 				Sees(game, "BattlePlayer(Clone)", "0 - 30");
 				Sees(game, "WarPrizePanel(Clone)", Text("dialog_war_win_notify"));
