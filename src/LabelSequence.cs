@@ -8,17 +8,18 @@ public class LabelSequence : MonoBehaviour {
 	/// Sets the label texts.
 	/// The elements will be sub-labels.
 	/// </summary>
-	public UILabel[] sequenceLabels_;
+	// The prefab's two labels: a caption and its value.
+	public UILabel[] sequenceLabels_ = new UILabel[2];
 	
 	/// <summary>
 	/// Lays the labels out left to right from the first label's x, each one starting where the
-	/// previous label's scaled width ends. One label is filled per text; there must be at least
-	/// as many labels as texts.
+	/// previous label's scaled width ends. textList needs at least as many entries as there are
+	/// labels.
 	/// </summary>
 	public virtual void RefreshContents(List<string> textList) {
 		float pos = 0;
 		float deltaX = sequenceLabels_[0].transform.localPosition.x;
-		for (int i = 0; i < textList.Count; ++i) {
+		for (int i = 0; i < sequenceLabels_.Length; ++i) {
 			UILabel label = sequenceLabels_[i];
             label.text = textList[i];
 			label.transform.localPosition = 
