@@ -34,7 +34,7 @@ public class ActionCallable : ICallable
     }
 }
 
-public sealed class ActionCallable<T> : ICallable
+public class ActionCallable<T> : ICallable
 {
     private readonly Action<T> action_;
 

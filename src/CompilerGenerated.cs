@@ -1,79 +1,41 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 
 /// <summary>
 /// The callable adapters the UnityScript compiler made for passing a method as a callback. Each
-/// wraps a method and, when called, hands it the first argument cast to its parameter type (null
-/// when missing or of another type).
+/// wraps a method and, when called, hands it the first argument.
 /// </summary>
 public static class CompilerGenerated
 {
 	/// <summary>callable(JsonValue)</summary>
-	public sealed class jl : ICallable
+	public sealed class jl : ActionCallable
 	{
-		readonly Action<JsonValue> method_;
-
-		public jl(Action<JsonValue> method)
+		public jl(Action<JsonValue> method) : base(method)
 		{
-			method_ = method;
-		}
-
-		public object Call(object[] args)
-		{
-			method_(FirstArg(args) as JsonValue);
-			return null;
 		}
 	}
 
 	/// <summary>callable()</summary>
-	public sealed class jg : ICallable
+	public sealed class jg : ActionCallable
 	{
-		readonly Action method_;
-
-		public jg(Action method)
+		public jg(Action method) : base(method)
 		{
-			method_ = method;
-		}
-
-		public object Call(object[] args)
-		{
-			method_();
-			return null;
 		}
 	}
 
 	/// <summary>callable(BarSailorController)</summary>
-	public sealed class kc : ICallable
+	public sealed class kc : ActionCallable<BarSailorController>
 	{
-		readonly Action<BarSailorController> method_;
-
-		public kc(Action<BarSailorController> method)
+		public kc(Action<BarSailorController> method) : base(method)
 		{
-			method_ = method;
-		}
-
-		public object Call(object[] args)
-		{
-			method_(FirstArg(args) as BarSailorController);
-			return null;
 		}
 	}
 
 	/// <summary>callable(SailorSmallListItemController)</summary>
-	public sealed class kh : ICallable
+	public sealed class kh : ActionCallable<SailorSmallListItemController>
 	{
-		readonly Action<SailorSmallListItemController> method_;
-
-		public kh(Action<SailorSmallListItemController> method)
+		public kh(Action<SailorSmallListItemController> method) : base(method)
 		{
-			method_ = method;
-		}
-
-		public object Call(object[] args)
-		{
-			method_(FirstArg(args) as SailorSmallListItemController);
-			return null;
 		}
 	}
 
@@ -86,10 +48,5 @@ public static class CompilerGenerated
 		{
 			return delegate(GameObject obj) { callable.Call(new object[0]); };
 		}
-	}
-
-	static object FirstArg(object[] args)
-	{
-		return (args != null && args.Length > 0) ? args[0] : null;
 	}
 }

@@ -1,27 +1,18 @@
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// A sailor row's select handler as a callable: the row (prison or crew list) passes itself as the
 /// first argument.
 /// </summary>
-public class HandleDataDelegate : ICallable
+public class HandleDataDelegate : ActionCallable<object>
 {
-	readonly Action<object> method_;
-
 	public HandleDataDelegate(Action<PrisonListItemController> method)
+		: base(delegate(object item) { method(item as PrisonListItemController); })
 	{
-		method_ = delegate(object item) { method(item as PrisonListItemController); };
 	}
 
 	public HandleDataDelegate(Action<SailorListItemController> method)
+		: base(delegate(object item) { method(item as SailorListItemController); })
 	{
-		method_ = delegate(object item) { method(item as SailorListItemController); };
-	}
-
-	public object Call(object[] args)
-	{
-		method_((args != null && args.Length > 0) ? args[0] : null);
-		return null;
 	}
 }

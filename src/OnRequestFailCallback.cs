@@ -1,22 +1,12 @@
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// A request's failure handler as a callable: hands the reply (the first argument, null when
 /// missing) to the method.
 /// </summary>
-public class OnRequestFailCallback : ICallable
+public class OnRequestFailCallback : ActionCallable
 {
-	readonly Action<JsonValue> method_;
-
-	public OnRequestFailCallback(Action<JsonValue> method)
+	public OnRequestFailCallback(Action<JsonValue> method) : base(method)
 	{
-		method_ = method;
-	}
-
-	public object Call(object[] args)
-	{
-		method_((args != null && args.Length > 0) ? args[0] as JsonValue : null);
-		return null;
 	}
 }

@@ -1,21 +1,11 @@
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// An armament row's select handler as a callable: the row passes itself as the first argument.
 /// </summary>
-public class SelectItemCallback : ICallable
+public class SelectItemCallback : ActionCallable<ArmamentListItemController>
 {
-	readonly Action<ArmamentListItemController> method_;
-
-	public SelectItemCallback(Action<ArmamentListItemController> method)
+	public SelectItemCallback(Action<ArmamentListItemController> method) : base(method)
 	{
-		method_ = method;
-	}
-
-	public object Call(object[] args)
-	{
-		method_((args != null && args.Length > 0) ? args[0] as ArmamentListItemController : null);
-		return null;
 	}
 }

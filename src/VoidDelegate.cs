@@ -1,21 +1,11 @@
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// A parameterless method as a callable; any arguments are ignored.
 /// </summary>
-public class VoidDelegate : ICallable
+public class VoidDelegate : ActionCallable
 {
-	readonly Action method_;
-
-	public VoidDelegate(Action method)
+	public VoidDelegate(Action method) : base(method)
 	{
-		method_ = method;
-	}
-
-	public object Call(object[] args)
-	{
-		method_();
-		return null;
 	}
 }
