@@ -317,6 +317,7 @@ public class BaseUIPanelController : UIComponent
 
     public virtual void OnCheat()
     {
+        CheatController.Create();
     }
 
     public virtual void OnEnterSkills ()

@@ -601,9 +601,9 @@ public class ConvoyController : TabItemController
             else 
             {
                 text = LanguageManager.GetInstance().GetText("dialog_convoy_cur_inspire_state_intro");
-                // The bonus is shown as a whole percent. For example, a multiplier of 1.2 is shown
-                // as 20, with the fraction cut off by the int cast.
-                text = string.Format(text,convoyInfo.GetInspireCount(), (int)((GetAddRateForInspire( convoyInfo.GetInspireCount()) - 1) * 100));
+                // The bonus is shown as a whole percent, rounded to the nearest. For example, a
+                // multiplier of 1.15 is shown as 15.
+                text = string.Format(text,convoyInfo.GetInspireCount(), Mathf.RoundToInt((GetAddRateForInspire( convoyInfo.GetInspireCount()) - 1) * 100));
             }
 
             downSide.introLabel.text = text;

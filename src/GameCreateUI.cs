@@ -18,7 +18,7 @@ public class GameCreateUI : UIComponent {
 	private int selectPhotoID_;
 	private bool isEnter_;
 	
-	public virtual void Start () {
+	public override void Start () {
 		base.Start();
 		
 		isEnter_ = false;
@@ -46,7 +46,7 @@ public class GameCreateUI : UIComponent {
 	/// <summary>
 	/// Runs only once, so the head box does not reopen on later resumes.
 	/// </summary>
-	public virtual void OnResume() {
+	public override void OnResume() {
 		if (isInit_) {
 			return;
 		}

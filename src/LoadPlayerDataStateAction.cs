@@ -1,6 +1,6 @@
 /// <summary>
 /// Loads the player's sailors (command 902), then cabins (901), then runs the after-login module
-/// load and enters the ship. A failed load goes back to Idle.
+/// load and enters the ship. A failed load unloads the modules, as log-out does, and goes back to Idle.
 /// </summary>
 [System.Serializable]
 public class LoadPlayerDataStateAction : StateAction
@@ -27,6 +27,7 @@ public class LoadPlayerDataStateAction : StateAction
 	void OnLoadFail (JsonValue jsonData)
 	{
 		WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_server_maintain"));
+		GameModule.UnLoad();
 		LoginManager.GetInstance().UpdateState(LoginState.Idle);
 	}
 }

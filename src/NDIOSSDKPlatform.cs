@@ -23,22 +23,22 @@ public class NDIOSSDKPlatform : ISDKPlatform
 			return true;
 		}
 		
-		public virtual void Login()
+		public override void Login()
 		{
 			MobileSDK.Login();
 		}
 		
-		public virtual void DebugMode()
+		public override void DebugMode()
 		{
 			MobileSDK.SetDebugMode();
 		}
 		
-		public virtual void Pause()
+		public override void Pause()
 		{
 			MobileSDK.Pause();
 		}
 		
-		public virtual void UniPay(string cooOrderSerial, string productId, string productName, double productPrice, double productOriginalPrice, int productCount, string payDescription)
+		public override void UniPay(string cooOrderSerial, string productId, string productName, double productPrice, double productOriginalPrice, int productCount, string payDescription)
 		{
 			MobileSDK.UniPay(cooOrderSerial, productId, productName, productPrice, productOriginalPrice, productCount, payDescription);
 		}
@@ -47,32 +47,32 @@ public class NDIOSSDKPlatform : ISDKPlatform
 		{
 		}
 		
-		public virtual void Logout()
+		public override void Logout()
 		{
 			MobileSDK.Logout();
 		}
 		
-		public virtual void SwitchAccount()
+		public override void SwitchAccount()
 		{
 			MobileSDK.SwitchAccount();
 		}
 		
-		public virtual bool IsLogined()
+		public override bool IsLogined()
 		{
 			return MobileSDK.IsLogined();
 		}
 		
-		public virtual void EnterPlatform()
+		public override void EnterPlatform()
 		{
 			MobileSDK.EnterPlatform();
 		}
 		
-		public virtual void EnterAppBBS()
+		public override void EnterAppBBS()
 		{
 			MobileSDK.EnterAppBBS();
 		}
 		
-		public virtual void UserFeedBack()
+		public override void UserFeedBack()
 		{
 			MobileSDK.UserFeedBack();
 		}
@@ -80,35 +80,35 @@ public class NDIOSSDKPlatform : ISDKPlatform
 		/// <summary>
 		/// Does nothing on iOS.
 		/// </summary>
-		public virtual void CheckUpdate(int nFlag)
+		public override void CheckUpdate(int nFlag)
 		{
 		}
 		
 		/// <summary>
 		/// On iOS the player ID is the SDK's uin string.
 		/// </summary>
-		public virtual string GetPlayerID()
+		public override string GetPlayerID()
 		{
 			return MobileSDK.GetUin();
 		}
 		
-		public virtual string GetUserName()
+		public override string GetUserName()
 		{
 			return MobileSDK.GetNickname();
 		}
 		
-		public virtual int GetLoginType()
+		public override int GetLoginType()
 		{
 			// The login type and account type are fixed on this platform, as on Android.
 			return ((int)LoginType.quick);
 		}
 		
-		public virtual int GetAccountType()
+		public override int GetAccountType()
 		{
 			return ((int)AccountType.QuickGame);
 		}
 		
-		public virtual void EnableLockScreen(bool val)
+		public override void EnableLockScreen(bool val)
 		{
 			if(val)
 			{
@@ -120,7 +120,7 @@ public class NDIOSSDKPlatform : ISDKPlatform
 			}
 		}
 		
-		public virtual PlatformType GetPlatformType()
+		public override PlatformType GetPlatformType()
 		{
 			return PlatformType.ND91IOS;
 		}

@@ -38,6 +38,7 @@ public class PlayerLoginStateAction : StateAction
 	void OnLoginFail (JsonValue jsonData)
 	{
 		WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_server_maintain"));
+		GameModule.UnLoad();
 		LoginManager.GetInstance().UpdateState(LoginState.Idle);
 	}
 }

@@ -165,6 +165,7 @@ public class RankListController : UIRootComponent
             NetUtility.ShowBuyPhysicalPowerDialog();
             return;
         }
+        ArenaEasierBattle.Create(rankItem.GetRankData(), new Callable<JsonValue>(OnTestReplay), true);
     }
     
     private void OnTestReplay(JsonValue json)

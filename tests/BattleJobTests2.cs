@@ -132,7 +132,9 @@ namespace GameTests
 		[Fact]
 		public void ConvoyStartsAnEscortCountsDownAndInspires()
 		{
-			using (Game game = Start()) {
+			// A first inspiration of 150 thousandths: the offer and the page both show +15%.
+			using (Game game = Start("configs/GameConfigValues.json", "{\"key\":\"perfectDreamValue\"",
+				"{\"key\":\"addRateBattlePropOfConvoyInspire\",\"value\":\"150,200\"},{\"key\":\"perfectDreamValue\"")) {
 				OpenConvoy(game);
 				Assert.Contains("Convoys left: 3", game.Show("RobTabPanel(Clone)/ConvoyPanel(Clone)"));
 				game.Do("send ConvoyPanel(Clone) OnQuery ConvoyPanel(Clone)", "wait 1");
@@ -147,9 +149,9 @@ namespace GameTests
 				Assert.StartsWith("01:", TimeSpan.FromSeconds(left).ToString());
 				Assert.Equal(2, RobManager.GetInstance().GetConvoyCount());
 				game.Do("send ConvoyPanel(Clone) OnInspire ConvoyPanel(Clone)", "wait 1");
-				Assert.Contains("Inspire for 5 diamonds", game.Show("UIConfirmPanel(Clone)"));
+				Assert.Contains("Inspire for 5 diamonds: +15% reward", game.Show("UIConfirmPanel(Clone)"));
 				game.Do("send UIConfirmPanel(Clone) OnConfirm");
-				Sees(game, "RobTabPanel(Clone)/ConvoyPanel(Clone)", "Inspired 1 times");
+				Sees(game, "RobTabPanel(Clone)/ConvoyPanel(Clone)", "Inspired 1 times: +15% reward");
 				Assert.Equal(95, PlayerInfo.GetInstance().GetMoney());
 			}
 		}

@@ -24,8 +24,7 @@ namespace GameTests
 		public void CheatCommandShowsTheReplyOnTheHud()
 		{
 			using (Game game = new Game().Ship()) {
-				CheatController.Create();
-				game.Do("frames 2", "send CheatPanel(Clone) OnAddCoin");
+				game.Do("send BaseUIPanelController OnCheat", "frames 2", "send CheatPanel(Clone) OnAddCoin");
 				game.Sees("PlayerInfoController/coinText", "6000");
 				string hud = game.Show("PlayerInfoController");
 				Assert.Contains("reputeText [label: 250]", hud);
@@ -38,7 +37,7 @@ namespace GameTests
 		public void CheatMoneyResyncsAndCabinLevelUpLogsOut()
 		{
 			using (Game game = new Game().Ship()) {
-				CheatController.Create();
+				game.Do("send BaseUIPanelController OnCheat");
 				game.Reply(40, "{\"sc\":0,\"addMoney\":50}");
 				Game.Edit(game.Data, "1001.json", "\"money\":100", "\"money\":999");
 				game.Do("frames 2", "send CheatPanel(Clone) OnAddMoney");
@@ -53,12 +52,14 @@ namespace GameTests
 		[Fact]
 		public void BattleSweepCountsWinsOfBothSides()
 		{
-			using (Game game = new Game().Ship()) {
-				JsonValue first = JsonUtility.ToObject(File.ReadAllText(Path.Combine(game.Data, "1081.json")));
+			using (Game game = Game.ShipWith("\"exp\":0,", "\"exp\":20000,")) {
+				// The try battle's reply (1042) opens the sweep; each sweep battle (1081) is lost by white.
 				game.Reply(1081, "{\"sc\":0,\"isWin\":0}");
-				RankListController.Create();
-				game.Do("frames 2");
-				game.Find("RankListPanel(Clone)").SendMessage("OnTestReplay", first);
+				game.Do("send BaseUIPanelController OnEnterArena");
+				game.Sees("ArenaPanel(Clone)", "Blackbeard", 40f);
+				game.Do("send ArenaPanel(Clone) OnRank");
+				game.Sees("RankListPanel(Clone)", "Ahab");
+				game.Do("send RankListPanel(Clone)/container_/preRankListItem(Clone) OnHide");
 				game.Sees("ArenaSweepPanel(Clone)/container", "win 100/100 when you're white");
 				Assert.Contains("win 1/100 when you're black", game.Show("ArenaSweepPanel(Clone)/container"));
 			}

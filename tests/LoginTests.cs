@@ -41,14 +41,31 @@ namespace GameTests
 		{
 			using (Game game = new Game(data => Game.Reply(data, 1001, "{\"sc\":0,\"exist\":0}"))) {
 				EnterGame(game);
-				game.Until(() => game.Find("GameCreateUI") != null || FindCreate(game) != null);
-				GameCreateUI create = FindCreate(game);
-				create.OnConfirm();
-				game.Runner.Frames(2);
+				// Once a photo is picked, the panel resumes: the head box opens and the name prompt shows.
+				game.Until(() => game.Find("photoList(Clone)/photo.3") != null);
+				game.Do("send photoList(Clone)/photo.3 OnSelectPhoto photoList(Clone)/photo.3", "send photoList(Clone) OnConfirm");
+				game.Sees("GameCreatePanel(Clone)/nameUIInput", "[label: Name]");
+				game.Do("send GameCreatePanel(Clone) OnConfirm");
+				Assert.Contains("Please enter a name.", game.Tip());
+				game.Do("type GameCreatePanel(Clone)/nameUIInput N", "send GameCreatePanel(Clone) OnConfirm");
 				Assert.Contains(LanguageManager.GetInstance().GetText("dialog_name_length_check"), game.Show());
-				create.nameUIInput.text = "Nemo";
+				game.Do("type GameCreatePanel(Clone)/nameUIInput Nemo");
 				File.Copy(Path.Combine(game.Data, "1003.json"), Path.Combine(game.Data, "1001.json"), true);
-				create.OnConfirm();
+				game.Do("send GameCreatePanel(Clone) OnConfirm");
+				game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_SHIP_INSIDE);
+			}
+		}
+
+		[Fact]
+		public void FailedPlayerLoginLetsEnterLogInAgain()
+		{
+			using (Game game = new Game(data => File.Move(Path.Combine(data, "902.json"), Path.Combine(data, "902.keep")))) {
+				game.Reply(902, "{\"sc\":9}");
+				EnterGame(game);
+				Assert.Contains(LanguageManager.GetInstance().GetText("dialog_server_maintain"), game.Tip());
+				game.Until(() => LoginManager.GetInstance().IsIdleState());
+				File.Move(Path.Combine(game.Data, "902.keep"), Path.Combine(game.Data, "902.json"), true);
+				game.Do("wait 2", "send EnterGamePanelUI OnEnterGame EnterGamePanelUI");
 				game.Until(() => Application.loadedLevelName == HTSceneManager.SCENE_SHIP_INSIDE);
 			}
 		}
@@ -95,11 +112,6 @@ namespace GameTests
 				Assert.Equal(6, CabinManager.GetInstance().GetCabinCount());
 				Assert.NotNull(game.Find("preCabinGroup(Clone)/Living0"));
 			}
-		}
-
-		static GameCreateUI FindCreate(Game game)
-		{
-			return Object.FindObjectOfType(typeof(GameCreateUI)) as GameCreateUI;
 		}
 	}
 }
