@@ -1,11 +1,14 @@
 // The start: does the Unity player's part for the game. It loads the first level from the scene table, runs
 // frames at 1/30 s, passes taps and typed text on through NGUI, and prints what a player would see.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace GameStart
@@ -62,10 +65,10 @@ namespace GameStart
 				Frames((int)Math.Ceiling(float.Parse(rest, CultureInfo.InvariantCulture) / FRAME_TIME));
 				break;
 			case "show":
-				out_.Write(Show(rest));
+				out_.Write(Show(Unquote(rest)));
 				break;
 			case "click":
-				UICamera.Tap(Require(rest));
+				UICamera.Tap(Require(Unquote(rest)));
 				Frames(1);
 				break;
 			case "send":
@@ -99,56 +102,81 @@ namespace GameStart
 			}
 		}
 
+		private static readonly FieldInfo tasks_ = typeof(ExecutionManager).GetField("tasks_", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		/// <summary>
-		/// While a request is out, each frame also waits a little real time, so that replies
-		/// come back within a few frames as they would on a phone.
+		/// Before each frame, waits (in real time, at most 15 s, past the 10 s network timeout) for the
+		/// requests already out, so that a reply comes back in the next frames as it would on a phone,
+		/// even on a busy machine; otherwise game time would run on while the server waits for a CPU.
 		/// </summary>
 		public virtual void Frames(int count)
 		{
 			for (int i = 0; i < count; ++i) {
-				if (ExecutionManager.GetInstance().HasTask())
-					System.Threading.Thread.Sleep(2);
+				DateTime end = DateTime.UtcNow.AddSeconds(15);
+				while (Pending() && DateTime.UtcNow < end)
+					System.Threading.Thread.Sleep(1);
 				Player.Frame(FRAME_TIME);
 			}
 		}
 
+		private static bool Pending()
+		{
+			return ((IList)tasks_.GetValue(ExecutionManager.GetInstance())).Cast<object>()
+				.Any(job => !((Task)job.GetType().GetField("work_").GetValue(job)).IsCompleted);
+		}
+
 		/// <summary>
 		/// The active object at a path from a root ("UI Root/Panel/Button"), or else the first
-		/// active object whose path ends with it.
+		/// active object whose path ends with it. A part "NAME#N" is the Nth (from 1) of the active
+		/// objects of that name under the same parent ("Grid/Row(Clone)#2/Button").
 		/// </summary>
 		public virtual GameObject Find(string path)
 		{
-			path = path.Trim('/');
+			string[] parts = path.Trim('/').Split('/');
 			GameObject found = null;
 			foreach (GameObject root in Player.Roots) {
-				found = FindBelow(root, path);
+				found = FindBelow(root, parts);
 				if (found != null)
 					break;
 			}
 			return found;
 		}
 
-		private static GameObject FindBelow(GameObject obj, string path)
+		private static GameObject FindBelow(GameObject obj, string[] parts)
 		{
 			if (obj == null || !obj.activeInHierarchy)
 				return null;
-			string objPath = PathOf(obj);
-			if (objPath == path || objPath.EndsWith("/" + path))
+			if (Matches(obj, parts, parts.Length - 1))
 				return obj;
 			foreach (Transform child in obj.transform) {
-				GameObject found = FindBelow(child.gameObject, path);
+				GameObject found = FindBelow(child.gameObject, parts);
 				if (found != null)
 					return found;
 			}
 			return null;
 		}
 
-		public static string PathOf(GameObject obj)
+		/// <summary>
+		/// Whether the object stands for the path's part i and its parents for the parts before it.
+		/// </summary>
+		private static bool Matches(GameObject obj, string[] parts, int i)
 		{
-			string path = obj.name;
-			for (Transform t = obj.transform.parent; t != null; t = t.parent)
-				path = t.name + "/" + path;
-			return path;
+			string name = parts[i];
+			int mark = name.LastIndexOf('#');
+			int nth;
+			if (mark > 0 && int.TryParse(name.Substring(mark + 1), NumberStyles.None, CultureInfo.InvariantCulture, out nth)) {
+				name = name.Substring(0, mark);
+				Transform parent = obj.transform.parent;
+				IEnumerable<GameObject> siblings = parent != null
+					? parent.Cast<Transform>().Select(t => t.gameObject) : Player.Roots;
+				if (siblings.Where(g => g.activeInHierarchy && g.name == name).ElementAtOrDefault(nth - 1) != obj)
+					return false;
+			}
+			if (obj.name != name)
+				return false;
+			if (i == 0)
+				return true;
+			return obj.transform.parent != null && Matches(obj.transform.parent.gameObject, parts, i - 1);
 		}
 
 		private GameObject Require(string path)
@@ -160,33 +188,52 @@ namespace GameStart
 		}
 
 		/// <summary>
+		/// The first word of the text, or its first "quoted part" (a path with spaces); the text
+		/// keeps what follows.
+		/// </summary>
+		private static string Next(ref string text)
+		{
+			int end = text.StartsWith("\"") ? text.IndexOf('"', 1) : text.IndexOf(' ');
+			if (end < 0)
+				end = text.Length;
+			string word = Unquote(text.Substring(0, Math.Min(end + 1, text.Length)).Trim());
+			text = text.Substring(Math.Min(end + 1, text.Length)).Trim();
+			return word;
+		}
+
+		private static string Unquote(string text)
+		{
+			return text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2) : text;
+		}
+
+		/// <summary>
 		/// What a button's UIButtonMessage does: SendMessage of the method to the object, with
 		/// another object, a number or a text as its argument.
 		/// </summary>
 		private void Send(string rest)
 		{
-			string[] words = rest.Split(new char[] {' '}, 3);
-			GameObject target = Require(words[0]);
-			if (words.Length < 3) {
-				target.SendMessage(words[1], SendMessageOptions.RequireReceiver);
+			GameObject target = Require(Next(ref rest));
+			string method = Next(ref rest);
+			if (rest.Length == 0) {
+				target.SendMessage(method, SendMessageOptions.RequireReceiver);
 				return;
 			}
-			object arg = Find(words[2]);
+			string text = Unquote(rest);
+			object arg = Find(text);
 			if (arg == null) {
 				int number;
-				if (int.TryParse(words[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+				if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
 					arg = number;
 				else
-					arg = words[2];
+					arg = text;
 			}
-			target.SendMessage(words[1], arg, SendMessageOptions.RequireReceiver);
+			target.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
 		}
 
 		private void Type(string rest)
 		{
-			string[] words = rest.Split(new char[] {' '}, 2);
-			UIInput input = Require(words[0]).GetComponent<UIInput>();
-			input.text = words.Length > 1 ? words[1] : string.Empty;
+			UIInput input = Require(Next(ref rest)).GetComponent<UIInput>();
+			input.text = rest;
 		}
 
 		/// <summary>

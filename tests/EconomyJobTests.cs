@@ -162,7 +162,8 @@ namespace GameTests
 			using (Game game = Game.ShipWith()) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController", "send UserInfoPanel(Clone) OnIconSelect");
 				game.Sees("IconSelectPanel(Clone)/dragPanel", "player_icon_8");
-				Row(game, "IconSelectPanel(Clone)/dragPanel", 2, "OnSelectIcon");
+				// The rows are named "order id": a path with a space, quoted.
+				game.Do("send \"dragPanel/8 8\" OnSelectIcon \"dragPanel/8 8\"");
 				game.Sees("preBuyPanel_(Clone)", "Spend 50 Diamonds on Portrait?");
 				game.Do("send preBuyPanel_(Clone) OnBuy", "wait 2");
 				game.Sees("moneyText", "[label: 50]");

@@ -33,37 +33,7 @@ namespace GameTests
 			Environment.SetEnvironmentVariable("GAME_SDK_USER_ID", "10001");
 			Environment.SetEnvironmentVariable("GAME_SDK_USER_NAME", "Captain");
 			ResetSingletons();
-			Runner = new PacedRunner(Output);
-		}
-
-		/// <summary>
-		/// The start's frames, but a frame waits (in real time, at most 15 s, past the 10 s network timeout) for the calls
-		/// already out to finish, so a reply comes back in the next frames even on a busy machine, as on
-		/// an idle one; otherwise game time runs on while the server stand-in waits for a CPU.
-		/// </summary>
-		sealed class PacedRunner : Runner
-		{
-			static readonly FieldInfo tasks_ = typeof(ExecutionManager).GetField("tasks_", BindingFlags.Instance | BindingFlags.NonPublic);
-
-			public PacedRunner(TextWriter output) : base(output)
-			{
-			}
-
-			public override void Frames(int count)
-			{
-				for (int i = 0; i < count; ++i) {
-					DateTime end = DateTime.UtcNow.AddSeconds(15);
-					while (Pending() && DateTime.UtcNow < end)
-						System.Threading.Thread.Sleep(1);
-					base.Frames(1);
-				}
-			}
-
-			static bool Pending()
-			{
-				return ((System.Collections.IList)tasks_.GetValue(ExecutionManager.GetInstance())).Cast<object>()
-					.Any(job => !((System.Threading.Tasks.Task)job.GetType().GetField("work_").GetValue(job)).IsCompleted);
-			}
+			Runner = new Runner(Output);
 		}
 
 		/// <summary>

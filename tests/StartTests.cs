@@ -45,10 +45,10 @@ namespace GameTests
 				game.Do("send EnterGamePanelUI OnServerSwitch EnterGamePanelUI");
 				game.Until(() => game.Find("SelectServerPanel(Clone)/uiGrid") != null
 					&& game.Find("SelectServerPanel(Clone)/uiGrid").transform.childCount == 3);
-				Transform grid = game.Find("SelectServerPanel(Clone)/uiGrid").transform;
 				Assert.Contains("Maintenance", game.Show("SelectServerPanel(Clone)/uiGrid"));
-				grid.GetChild(1).gameObject.SendMessage("OnButtonDown", grid.gameObject);
-				game.Do("send SelectServerPanel(Clone) OnSave SelectServerPanel(Clone)", "frames 5");
+				// The second of the same-named rows, named as the start names it.
+				game.Do("send \"SelectServerPanel(Clone)/uiGrid/SelectServerListItem(Clone)#2\" OnButtonDown SelectServerPanel(Clone)/uiGrid",
+					"send SelectServerPanel(Clone) OnSave SelectServerPanel(Clone)", "frames 5");
 				Assert.Equal("Open Sea", game.Label("LoginManager/serverNameTrans"));
 				Assert.Null(game.Find("SelectServerPanel(Clone)"));
 			}
