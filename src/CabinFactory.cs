@@ -41,12 +41,17 @@ public class CabinFactory : MonoBehaviour
 			cabinStateModels[i].stateObject_.default_ = new CabinModelPair();
 			cabinStateModels[i].stateObject_.default_.modelPath = "NewCabin/" + workingModels[i];
 		}
-		// The model of the fishing cabin (cabin name 2003), found by name for the help page's fishing row.
-		cabinModels = new CabinModelPair[1];
-		cabinModels[0] = new CabinModelPair();
-		cabinModels[0].id = 2003;
-		cabinModels[0].modelName = CabinID.FISH_ID;
-		cabinModels[0].modelPath = "NewCabin/" + CabinID.FISH_ID;
+		// The models of the business cabins, cabin names 2001 to 2008: the cabin page's feature button
+		// opens the page of the model's name, and the help page finds the fishing cabin by its model.
+		string[] businessModels = {CabinID.STORE_ID, CabinID.BAR_ID, CabinID.FISH_ID, CabinID.PRISON_ID,
+			CabinID.TAILOR_ID, CabinID.SAILOR_TOKEN_ID, CabinID.SAILOR_ILLUSTRATED_ID, CabinID.ARMAMENT_ID};
+		cabinModels = new CabinModelPair[businessModels.Length];
+		for (int i = 0; i < cabinModels.Length; i++) {
+			cabinModels[i] = new CabinModelPair();
+			cabinModels[i].id = 2001 + i;
+			cabinModels[i].modelName = businessModels[i];
+			cabinModels[i].modelPath = "NewCabin/" + businessModels[i];
+		}
 	}
 		 
 	public virtual void  Awake ()

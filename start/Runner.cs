@@ -36,6 +36,7 @@ namespace GameStart
 			Player.Scenes.Clear();
 			foreach (KeyValuePair<string, Type[]> level in SceneTable.Levels)
 				Player.Scenes[level.Key] = level.Value;
+			Player.Prefabs = SceneTable.Prefabs;
 			// A level played directly, as the editor plays an open one, carries its test scripts
 			// on this first load only.
 			Type[] test;

@@ -2,6 +2,7 @@
 // that its scene carries, one placeholder object each.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameStart
 {
@@ -25,6 +26,15 @@ namespace GameStart
 			{ HTSceneManager.SCNEE_FISH, new Type[] {
 				typeof(FishManager), typeof(UIManager) } },
 		};
+
+		/// <summary>
+		/// The prefabs that carry a script which their name doesn't tell: a business cabin's model is what that cabin
+		/// shows while working, so it carries what the business cabin's working prefab carries.
+		/// </summary>
+		public static readonly Dictionary<string, Type[]> Prefabs = new[] {
+			CabinID.BAR_ID, CabinID.PRISON_ID, CabinID.TAILOR_ID, CabinID.SAILOR_TOKEN_ID, CabinID.SAILOR_ILLUSTRATED_ID,
+			CabinID.FISH_ID, CabinID.STORE_ID, CabinID.ARMAMENT_ID
+		}.ToDictionary(model => "NewCabin/" + model, model => new Type[] { typeof(BusinessCabinBehavior) });
 
 		/// <summary>
 		/// A level played as the open one (the start's --level) carries these too on that first load: its test

@@ -30,7 +30,7 @@ namespace GameTests
 		public void StoreListsGoodsAndBuysForCoins()
 		{
 			using (Game game = Game.ShipWith()) {
-				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
+				game.OpenCabin();
 				game.Sees("StorePanel(Clone)/uiTradeTable", "[label: Mary]");
 				game.Do("wait 2");
 				Assert.Matches(@"timeLabelTrans \[label: New goods in 00:59:\d\d\]", game.Show("StorePanel(Clone)"));
@@ -47,7 +47,7 @@ namespace GameTests
 		public void StoreRefusesTooFewDiamondsAndChangedGoods()
 		{
 			using (Game game = Game.ShipWith()) {
-				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_STORE);
+				game.OpenCabin();
 				game.Sees("uiStoreTable", "Bar Normal Refresh Card");
 				Row(game, "uiStoreTable", 2, "OnBuy");
 				Assert.Contains("Not enough diamonds.", Tip(game));
@@ -249,9 +249,9 @@ namespace GameTests
 		[Fact]
 		public void KnapsackShowsTheBagItemsOfItsGroup()
 		{
-			using (Game game = Game.ShipWith("\"bag\":[]", "\"bag\":[{\"type\":1001,\"num\":2,\"data\":\"\"},{\"type\":401,\"num\":3,\"data\":\"\"}]")) {
-				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_BAR);
-				game.Do("wait 1", "send BarPanel(Clone) OnKnapsack");
+			using (Game game = Game.ShipWithBag("{\"type\":1001,\"num\":2,\"data\":\"\"},{\"type\":401,\"num\":3,\"data\":\"\"}", more: Game.Cabin(Game.BAR))) {
+				game.OpenCabin();
+				game.Do("send BarPanel(Clone) OnKnapsack");
 				game.Sees("KnapsackDetailPanel(Clone)/uiTable", "[label: Skill Reset Card]");
 				string list = game.Show("KnapsackDetailPanel(Clone)/uiTable");
 				Assert.Contains("[label: x2]", list.Split("Skill Reset Card")[0]);

@@ -23,11 +23,11 @@ namespace GameTests
 		}
 
 		/// <summary>
-		/// Opens a page as a cabin's feature button does.
+		/// Opens the first business cabin's page, as its feature button does.
 		/// </summary>
-		static void Open(Game game, int page, string panel)
+		static void Open(Game game, string panel)
 		{
-			NavigatorManager.GetInstance().OpenPage(page);
+			game.OpenCabin();
 			game.Until(() => game.Find(panel) != null);
 			game.Runner.Frames(10);
 		}
@@ -48,9 +48,9 @@ namespace GameTests
 		[Fact]
 		public void ArmamentLevelUpShowsTheNextLevel()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.SMITHY))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
+				Open(game, "ArmamentLevelPanel(Clone)/nameTrans");
 				Assert.Equal("Bronze Cannon ", game.Label("ArmamentLevelPanel(Clone)/nameTrans"));
 				Assert.Equal("100", game.Label("ArmamentLevelPanel(Clone)/costCoinTrans"));
 				game.Do("send ArmamentLevelPanel(Clone) OnReinforce");
@@ -64,9 +64,9 @@ namespace GameTests
 		[Fact]
 		public void ArmamentLevelUpFailurePlaysTheFailTip()
 		{
-			using (Game game = new Game(data => Game.Reply(data, 1900, "{\"sc\":2300,\"costCoin\":100}"))) {
+			using (Game game = new Game(Game.Cabin(Game.SMITHY, data => Game.Reply(data, 1900, "{\"sc\":2300,\"costCoin\":100}")))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
+				Open(game, "ArmamentLevelPanel(Clone)/nameTrans");
 				game.Do("send ArmamentLevelPanel(Clone) OnReinforce");
 				game.Until(() => Tip(game) == "Reinforcing failed.");
 				Assert.Equal("+0", game.Label("ArmamentLevelPanel(Clone)/levelTrans"));
@@ -79,9 +79,9 @@ namespace GameTests
 		[InlineData("\"coin\":5000", "\"coin\":5000", "send ArmamentLevelPanel(Clone) OnSelectKnapsack", "Not enough Armament Reinforce Stone 1.")]
 		public void ArmamentLevelUpIsCheckedBeforeTheRequest(string from, string to, string tick, string tip)
 		{
-			using (Game game = new Game(Profile(from, to))) {
+			using (Game game = new Game(Game.Cabin(Game.SMITHY, Profile(from, to)))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
+				Open(game, "ArmamentLevelPanel(Clone)/nameTrans");
 				string level = game.Label("ArmamentLevelPanel(Clone)/levelTrans");
 				game.Do(tick, "send ArmamentLevelPanel(Clone) OnReinforce");
 				game.Until(() => Tip(game) == tip);
@@ -93,9 +93,9 @@ namespace GameTests
 		[Fact]
 		public void ArmamentStepUpTakesTheNextStep()
 		{
-			using (Game game = new Game(Profile("\"bag\":[]", "\"bag\":[{\"type\":1611,\"num\":1}]"))) {
+			using (Game game = new Game(Game.Cabin(Game.SMITHY, Profile("\"bag\":[]", "\"bag\":[{\"type\":1611,\"num\":1}]")))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
+				Open(game, "ArmamentLevelPanel(Clone)/nameTrans");
 				game.Do("send ArmamentTabPanel(Clone) OnTab stepObj");
 				game.Until(() => game.Find("ArmamentStepPanel(Clone)/nextStepInfoObj") != null);
 				Assert.Equal("1/1", game.Label("ArmamentStepPanel(Clone)/knapsackItemObjs0/numTrans"));
@@ -110,9 +110,9 @@ namespace GameTests
 		[Fact]
 		public void ArmamentStepUpNeedsTheRecipeItems()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.SMITHY))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_ARMAMENT, "ArmamentLevelPanel(Clone)/nameTrans");
+				Open(game, "ArmamentLevelPanel(Clone)/nameTrans");
 				game.Do("send ArmamentTabPanel(Clone) OnTab stepObj");
 				game.Until(() => game.Find("ArmamentStepPanel(Clone)/nextStepInfoObj") != null);
 				game.Do("send ArmamentStepPanel(Clone) OnMoveStep");
@@ -216,9 +216,9 @@ namespace GameTests
 		[Fact]
 		public void SuitIsBoughtAndWorn()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.TAILOR))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
+				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				Assert.Equal("Sloop", game.Label("SuitPanel(Clone)/shipNameTxt_"));
 				game.Do("send SuitPanel(Clone) OnRight SuitPanel(Clone)");
 				game.Until(() => game.Label("SuitPanel(Clone)/shipNameTxt_") == "Frigate");
@@ -239,9 +239,9 @@ namespace GameTests
 		[Fact]
 		public void SuitBuyNeedsEnoughDiamonds()
 		{
-			using (Game game = new Game(Profile("\"money\":100", "\"money\":10"))) {
+			using (Game game = new Game(Game.Cabin(Game.TAILOR, Profile("\"money\":100", "\"money\":10")))) {
 				game.Ship();
-				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
+				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnRight SuitPanel(Clone)");
 				game.Until(() => game.Label("SuitPanel(Clone)/shipNameTxt_") == "Frigate");
 				game.Do("send suitTabContainer_ OnClickShip suitTabContainer_", "send preBuyPanel_(Clone) OnBuy");
@@ -280,10 +280,10 @@ namespace GameTests
 		[Fact]
 		public void SailMeshColourAndLogoAreUsed()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.TAILOR))) {
 				game.Ship();
 				SailInspector();
-				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
+				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnTab tabItemBtns_1");
 				game.Until(() => game.Find("sailMeshTabContainer_/container_") != null && game.Find("sailMeshTabContainer_/container_").transform.childCount == 3);
 				TapItem(game, "sailMeshTabContainer_/container_", 2);
@@ -303,10 +303,10 @@ namespace GameTests
 		[Fact]
 		public void SailLogoIsBought()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.TAILOR))) {
 				game.Ship();
 				SailInspector();
-				Open(game, NavigatorManager.PAGE_SUIT, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
+				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnTab tabItemBtns_2");
 				game.Until(() => game.Find("sailLogoTabContainer_/container_") != null && game.Find("sailLogoTabContainer_/container_").transform.childCount == 3);
 				Transform logo = game.Find("sailLogoTabContainer_/container_").transform.GetChild(2);

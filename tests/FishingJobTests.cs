@@ -39,14 +39,14 @@ namespace GameTests
 		public void NetCatchesASwimmingFishAndOpensOneTreasure()
 		{
 			using (Game.Requests requests = new Game.Requests())
-			using (Game game = new Game(data => {
+			using (Game game = new Game(Game.Cabin(Game.FISH, data => {
 				Game.Edit(data, "configs/GameConfigFish.json", "\"caughtRate\":0.8,\"genRate\":3,\"treasureRate\":0.2", "\"caughtRate\":1,\"genRate\":3,\"treasureRate\":1");
 				Game.Edit(data, "configs/GameConfigFishScene.json", "\"caughtRateBegin\":0.8", "\"caughtRateBegin\":1");
 				Game.Edit(data, "configs/GameConfigFishScene.json", "\"sceneDampFactor\":1,", "\"sceneDampFactor\":1000,");
-			})) {
+			}))) {
 				game.Ship();
 				game.Do("wait 11");
-				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_FISH);
+				game.OpenCabin();
 				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);

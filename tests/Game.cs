@@ -176,6 +176,31 @@ namespace GameTests
 			}).Ship();
 		}
 
+		/// <summary>The business cabins' names (GameConfigCabinName), each with its model and page.</summary>
+		public const int STORE = 2001, BAR = 2002, FISH = 2003, PRISON = 2004, TAILOR = 2005, CLUB = 2006, LIBRARY = 2007, SMITHY = 2008;
+
+		/// <summary>
+		/// The player's first business cabin (Business0) is this one; then the further edits.
+		/// </summary>
+		public static Action<string> Cabin(int nameId, Action<string> more = null)
+		{
+			return data => {
+				Edit(data, "901.json", "\"cabinNameId\":2001", "\"cabinNameId\":" + nameId);
+				more?.Invoke(data);
+			};
+		}
+
+		/// <summary>
+		/// Opens the page of the first business cabin as a player does: taps the cabin (as CabinCamera does),
+		/// then the cabin panel's feature button.
+		/// </summary>
+		public void OpenCabin()
+		{
+			Do("send Business0 Select");
+			Until(() => Find("BusinessCabinPanel(Clone)") != null);
+			Do("send BusinessCabinPanel(Clone) OnExtra", "wait 1");
+		}
+
 		/// <summary>
 		/// The server stand-in prints each request it gets ("CODE BODY"); a test reads them from standard output.
 		/// </summary>

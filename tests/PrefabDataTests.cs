@@ -39,9 +39,9 @@ namespace GameTests
 		[Fact]
 		public void CollectionShowsTheSelectedSailorsPartners()
 		{
-			using (Game game = new Game()) {
+			using (Game game = new Game(Game.Cabin(Game.LIBRARY))) {
 				game.Ship();
-				NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_SAILOR_ILLUSTRATED);
+				game.OpenCabin();
 				Sees(game, "SailorIllustratedPanel(Clone)/partnerNameTxt", "Old Fleet");
 				// Old Fleet has two members: two of the partner icons show, the others are hidden.
 				SailorIllustratedIconItem[] icons = game.Find("SailorIllustratedPanel(Clone)").GetComponent<SailorIllustratedController>().middle.icons;

@@ -20,8 +20,8 @@ namespace GameTests
 		[Fact]
 		public void BarListsRefreshesAndRecruits()
 		{
-			using (Game game = Game.ShipWithBag()) {
-				Open(game, NavigatorManager.PAGE_BAR);
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.BAR))) {
+				game.OpenCabin();
 				game.Sees("BarPanel(Clone)/SailorPanel0", "[label: Mira]");
 				Assert.Matches(@"refreshButtonLabel \[label: 00:59:\d\d\]", game.Show("BarPanel(Clone)"));
 				game.Do("send BarPanel(Clone) OnRefreshBtn", "send UIMoneyConfirmPanel(Clone) OnConfirm");
@@ -40,14 +40,14 @@ namespace GameTests
 		[Fact]
 		public void BarRecruitNeedsRoomAndCoins()
 		{
-			using (Game game = Game.ShipWithBag(roomy: false)) {
-				Open(game, NavigatorManager.PAGE_BAR);
+			using (Game game = Game.ShipWithBag(roomy: false, more: Game.Cabin(Game.BAR))) {
+				game.OpenCabin();
 				game.Sees("BarPanel(Clone)/SailorPanel0", "Mira");
 				game.Do("send BarPanel(Clone)/SailorPanel0 OnButtonDown");
 				Assert.Contains("No room in the living cabin.", game.Tip());
 			}
-			using (Game game = Game.ShipWithBag(more: data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":250"))) {
-				Open(game, NavigatorManager.PAGE_BAR);
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.BAR, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":250")))) {
+				game.OpenCabin();
 				game.Sees("BarPanel(Clone)/SailorPanel0", "Mira");
 				game.Do("send BarPanel(Clone)/SailorPanel0 OnButtonDown");
 				Assert.Contains("Not enough coins.", game.Tip());
@@ -58,8 +58,8 @@ namespace GameTests
 		[Fact]
 		public void PrisonRecruitsFreesOneAndFreesAll()
 		{
-			using (Game game = Game.ShipWithBag()) {
-				Open(game, NavigatorManager.PAGE_PRISON);
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.PRISON))) {
+				game.OpenCabin();
 				game.Sees("PrisonPanel(Clone)/capacityTxt", "2/5");
 				game.Do("send PrisonListItem(Clone) OnButtonDown");
 				game.Sees("PrisonSailorDetailPanel(Clone)", "Recruit for 600 coins");
@@ -73,8 +73,8 @@ namespace GameTests
 				game.Sees("PrisonPanel(Clone)/capacityTxt", "0/5");
 				Assert.Contains("[label: 210]", game.Show("reputeText"));
 			}
-			using (Game game = Game.ShipWithBag()) {
-				Open(game, NavigatorManager.PAGE_PRISON);
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.PRISON))) {
+				game.OpenCabin();
 				game.Sees("PrisonPanel(Clone)/capacityTxt", "2/5");
 				game.Do("send PrisonPanel(Clone) OnFreeAll");
 				game.Sees("UIConfirmPanel(Clone)", "Free all prisoners?");

@@ -18,7 +18,6 @@ namespace GameTests
 
 		static SailorTokenSwitchController OpenSwitch(Game game)
 		{
-			NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
 			game.Sees("SailorTokenPanel(Clone)/uiGrid", "Grace");
 			Array.Find(All<SailorTokenItemController>(), i => i.GetItem().GetName() == "Grace").OnSwitch();
 			game.Sees("SailorTokenSwitchPanel(Clone)/uiGrid", "Bess");
@@ -29,8 +28,8 @@ namespace GameTests
 		public void TokensRecruitASailorAndSwitch()
 		{
 			using (Game.Requests requests = new Game.Requests())
-			using (Game game = Game.ShipWithBag(TOKENS)) {
-				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
+			using (Game game = Game.ShipWithBag(TOKENS, more: Game.Cabin(Game.CLUB))) {
+				game.OpenCabin();
 				game.Sees("SailorTokenPanel(Clone)/uiGrid", "[label:  x12]");
 				Assert.Contains("[label: Invite]", game.Show("SailorTokenItem(Clone)"));
 				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem");
@@ -58,8 +57,8 @@ namespace GameTests
 		public void TokensNeedRoomATargetAndCoins()
 		{
 			using (Game.Requests requests = new Game.Requests())
-			using (Game game = Game.ShipWithBag(TOKENS, false, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":4000"))) {
-				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_TOKEN);
+			using (Game game = Game.ShipWithBag(TOKENS, false, Game.Cabin(Game.CLUB, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":4000")))) {
+				game.OpenCabin();
 				game.Sees("SailorTokenPanel(Clone)/uiGrid", "Grace");
 				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem");
 				Assert.Contains("No room in the living cabin.", game.Tip());
@@ -76,8 +75,8 @@ namespace GameTests
 		[Fact]
 		public void CollectionShowsProgressDetailsAndPartners()
 		{
-			using (Game game = Game.ShipWithBag()) {
-				NavigatorManager.GetInstance().RunCommand(NavigatorManager.PAGE_SAILOR_ILLUSTRATED);
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.LIBRARY))) {
+				game.OpenCabin();
 				game.Sees("SailorIllustratedPanel(Clone)/nameLabelTrans", "Finn");
 				string panel = game.Show("SailorIllustratedPanel(Clone)");
 				Assert.Contains("progressLabelTrans [label: 0.2%]", panel);

@@ -201,7 +201,7 @@ namespace GameTests
 			game.Ship();
 			// The rank refresh is due once more than fishRefreshMaxTime (10 s) has passed on the game clock.
 			game.Do("wait 11");
-			NavigatorManager.GetInstance().OpenPage(NavigatorManager.PAGE_FISH);
+			game.OpenCabin();
 			game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
 			return game;
 		}
@@ -209,7 +209,7 @@ namespace GameTests
 		[Fact]
 		public void FishingEntersFiresCommitsAndTakesTheChampionReward()
 		{
-			using (Game game = OpenFish(new Game()))
+			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH))))
 			using (Game.Requests requests = new Game.Requests()) {
 				string scene = game.Show("preFishSceneItem_(Clone)");
 				Assert.Contains("bestNameTxt [label: Ahab]", scene);
@@ -235,7 +235,7 @@ namespace GameTests
 		[Fact]
 		public void FishingRefusesEntryWithoutCoins()
 		{
-			using (Game game = OpenFish(new Game(data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":100"))))
+			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":100")))))
 			using (Game.Requests requests = new Game.Requests()) {
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				Assert.Contains(LanguageManager.GetInstance().GetText("basic_no_coin"), game.Show("WeakTipPanel(Clone)"));

@@ -68,7 +68,11 @@ namespace UnityEngine
 			{
 				string last = path.Substring(path.LastIndexOf('/') + 1);
 				if (text) o = file == null ? null : new TextAsset(File.ReadAllText(file)) { name = last };
-				else if (prefab) o = new GameObject(last, false) { placeholder_ = true };
+				else if (prefab)
+				{
+					o = new GameObject(last, false) { placeholder_ = true };
+					if (Player.Prefabs.TryGetValue(path, out Type[] scripts)) foreach (Type s in scripts) ((GameObject)o).AddComponent(s);
+				}
 				else o = Blank(t, last);
 				cache_[key] = o;
 			}

@@ -119,12 +119,13 @@ namespace UnityEngine
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
 		/// <summary>
-		/// The component whose type has this name. A placeholder lacking it gets it added; a prefab named after a kind
-		/// of that script (prefab "Closed", script "CabinBehavior": ClosedCabinBehavior) gets that kind, as it carries it.
+		/// The component whose type, or a base type of it, has this name. A placeholder lacking it gets it added; a prefab
+		/// named after a kind of that script (prefab "Closed", script "CabinBehavior": ClosedCabinBehavior) gets that kind,
+		/// as it carries it.
 		/// </summary>
 		public Component GetComponent(string type)
 		{
-			Component c = components_.FirstOrDefault(x => x.GetType().Name == type);
+			Component c = components_.FirstOrDefault(x => { for (Type t = x.GetType(); t != null; t = t.BaseType) if (t.Name == type) return true; return false; });
 			if (c != null || !placeholder_) return c;
 			Type t = Player.TypeNamed(type);
 			Type kind = t == null ? null : Player.TypeNamed(name.Replace("(Clone)", "") + type);

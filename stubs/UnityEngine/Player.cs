@@ -15,6 +15,9 @@ namespace UnityEngine
 		/// <summary>Level name -> the game's script types the level carries (one placeholder object each).</summary>
 		public static Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>();
 
+		/// <summary>Prefab path -> the game's script types the prefab carries beyond what its placeholder makes on demand.</summary>
+		public static Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
+
 		internal static readonly List<GameObject> objects_ = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> scripts_ = new List<MonoBehaviour>();
 		internal static readonly List<MonoBehaviour> starts_ = new List<MonoBehaviour>();
