@@ -27,6 +27,8 @@ public  class MaskMoveAnim : UnityEngine.MonoBehaviour
 	public  MaskMoveAnim()
 	{
 		this.startPos_ = -0.2f;
+		// The prefab's sweep speed.
+		this.moveSpeed_ = 1f;
 	}
 	
 	public  virtual  void  Start()

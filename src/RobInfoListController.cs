@@ -20,7 +20,8 @@ public class RobInfoListController : UIRootComponent {
 
     public float listPosX_;
     public int itemHeight_;
-    public int limitItemCount1_;
+    // The prefab's first page: five rows beyond the first.
+    public int limitItemCount1_ = 5;
     public int limitItemCount2_;
     private Bounds bound;
     private Vector2 min;

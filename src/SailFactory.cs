@@ -16,11 +16,14 @@ public class SailFactory : MonoBehaviour
 
 	public bool isShowBaseTexs_ = true;
 
-	public SailPartType[] sailLogoParts_ = new SailPartType[1];
+	// The inspector's logos and patterns: the ids that the sail logo config names, on blank textures.
+	public SailPartType[] sailLogoParts_ = {new SailPartType {id_ = 1, texturePath_ = "Sail/Logo/1"},
+		new SailPartType {id_ = 2, texturePath_ = "Sail/Logo/2"}};
 
 	public bool isShowLogoTexs_ = true;
 
-	public SailPartType[] sailMeshParts_ = new SailPartType[1];
+	public SailPartType[] sailMeshParts_ = {new SailPartType {id_ = 1, texturePath_ = "Sail/Mesh/1"},
+		new SailPartType {id_ = 2, texturePath_ = "Sail/Mesh/2"}};
 
 	public bool isShowMeshTexs_ = true;
 

@@ -20,7 +20,8 @@ public class SailorListController : TabItemController
 	private float listPosX_;
 
 	public int itemWidth_ = 150;
-	public int limitItemCount1_;
+	// The prefab's first page: five rows beyond the first.
+	public int limitItemCount1_ = 5;
 	public int limitItemCount2_;
 
 	public static SailorListController Create( SailorTabController sailorTabController )

@@ -33,6 +33,15 @@ public class SignInTaskController : UIRootComponent
         this.taskItems_ = new List<NewbieTaskListItemController>();
     }
 
+    /// <summary>
+    /// The inspector's defaults: the milestone boxes are named "box_0", "box_1", ..., as OnGetTotal reads them.
+    /// </summary>
+    public virtual void Reset()
+    {
+        for (int i = 0; i < this.rewardBoxControllers.Length; i++)
+            this.rewardBoxControllers[i].name = "box_" + i;
+    }
+
     public static SignInTaskController Create()
     {
         GameObject obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GUI/Task/SignInTaskPanel"));

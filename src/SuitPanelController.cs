@@ -44,7 +44,7 @@ public class SuitPanelController : UIRootComponent
 
 	public RobBtnAnimation frameAnim_;
 
-	public TabItemBtn[] tabItemBtns_;
+	public TabItemBtn[] tabItemBtns_ = new TabItemBtn[3];
 
 	public UIWidget[] maskWidgets_;
 
@@ -85,6 +85,21 @@ public class SuitPanelController : UIRootComponent
 	public SuitPanelController()
 	{
 		tabItemMap_ = new Dictionary<int, TabItemController>();
+	}
+
+	/// <summary>
+	/// The inspector's defaults: the three tab buttons open the ship, sail pattern and sail logo tabs
+	/// of their containers, with ids in that order.
+	/// </summary>
+	public virtual void Reset()
+	{
+		TabItemController[] tabs = {suitTabContainer_.GetComponent<SuitShipTabController>(),
+			sailMeshTabContainer_.GetComponent<SailMeshTabController>(), sailLogoTabContainer_.GetComponent<SailLogoTabController>()};
+		for (int i = 0; i < tabItemBtns_.Length; i++)
+		{
+			tabItemBtns_[i].id_ = i;
+			tabItemBtns_[i].tabItemController_ = tabs[i];
+		}
 	}
 
 	public static SuitPanelController Create()

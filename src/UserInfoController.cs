@@ -51,6 +51,16 @@ public class UserInfoController : UIRootComponent {
 	
 	private System.Collections.Generic.Dictionary<int, int> selectedSkills_ = null;
 	
+	/// <summary>
+	/// The inspector's defaults: the skill slots are named "skill_1" to "skill_6", the keys of the
+	/// selected skills that they show, as OnShowSkill reads them.
+	/// </summary>
+	public virtual void Reset()
+	{
+		for (int i = 0; i < skillsTrans.Length; i++)
+			skillsTrans[i].name = "skill_" + (i + 1);
+	}
+	
 	public static UserInfoController Create()
 	{
 		// Resources.Load returns null when the prefab path is missing, and the Instantiate call

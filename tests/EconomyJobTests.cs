@@ -144,9 +144,12 @@ namespace GameTests
 		[Fact]
 		public void ProfileShowsLevelNameAndShipStats()
 		{
-			using (Game game = Game.ShipWith()) {
+			using (Game game = Game.ShipWith("\"skills\":[]", "\"skills\":[1,2]", "\"selectedSkills\":[]", "\"selectedSkills\":[1,2]")) {
 				game.Do("send BaseUIPanelController OnUserInfo BaseUIPanelController");
 				game.Sees("UserInfoPanel(Clone)", "tenacityTrans [label:");
+				// The second skill slot shows its skill's tip.
+				game.Do("send UserInfoPanel(Clone) OnShowSkill UserInfoPanel(Clone)/skill_2");
+				game.Sees("SkillTipDetailPanel(Clone)", "Boarding party");
 				string panel = game.Show("UserInfoPanel(Clone)");
 				Assert.Contains("levelTrans [label: 1]", panel);
 				Assert.Contains("nameTrans [label: Captain]", panel);

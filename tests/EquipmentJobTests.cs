@@ -252,37 +252,11 @@ namespace GameTests
 			}
 		}
 
-		/// <summary>
-		/// What the suit panel prefab and the start scene's sail factory hold in the inspector: three tab buttons wired to
-		/// the ship, sail and logo tabs, and two sail patterns and two logos.
-		/// </summary>
-		static void SailInspector()
-		{
-			SuitPanelController prefab = ((GameObject)Resources.Load("GUI/Suit/SuitPanel")).GetComponent<SuitPanelController>();
-			TabItemController[] tabs = {
-				prefab.suitTabContainer_.GetComponent<SuitShipTabController>(),
-				prefab.sailMeshTabContainer_.GetComponent<SailMeshTabController>(),
-				prefab.sailLogoTabContainer_.GetComponent<SailLogoTabController>() };
-			prefab.tabItemBtns_ = prefab.tabItemBtns_[..3];
-			for (int i = 0; i < 3; ++i) {
-				prefab.tabItemBtns_[i].id_ = i;
-				prefab.tabItemBtns_[i].tabItemController_ = tabs[i];
-			}
-			foreach (SailPartTabController tab in new SailPartTabController[] { (SailPartTabController)tabs[1], (SailPartTabController)tabs[2] })
-				for (int i = 0; i < tab.palette_.colorIds.Length; ++i)
-					tab.palette_.colorIds[i].id = i;
-			SailFactory.GetInstance().sailMeshParts_ = new SailPartType[] {
-				new SailPartType { id_ = 1, texturePath_ = "Sail/Mesh/1" }, new SailPartType { id_ = 2, texturePath_ = "Sail/Mesh/2" } };
-			SailFactory.GetInstance().sailLogoParts_ = new SailPartType[] {
-				new SailPartType { id_ = 1, texturePath_ = "Sail/Logo/1" }, new SailPartType { id_ = 2, texturePath_ = "Sail/Logo/2" } };
-		}
-
 		[Fact]
 		public void SailMeshColourAndLogoAreUsed()
 		{
 			using (Game game = new Game(Game.Cabin(Game.TAILOR))) {
 				game.Ship();
-				SailInspector();
 				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnTab tabItemBtns_1");
 				game.Until(() => game.Find("sailMeshTabContainer_/container_") != null && game.Find("sailMeshTabContainer_/container_").transform.childCount == 3);
@@ -305,7 +279,6 @@ namespace GameTests
 		{
 			using (Game game = new Game(Game.Cabin(Game.TAILOR))) {
 				game.Ship();
-				SailInspector();
 				Open(game, "SuitPanel(Clone)/shipArea_/centerShip_/ship1(Clone)");
 				game.Do("send SuitPanel(Clone) OnTab tabItemBtns_2");
 				game.Until(() => game.Find("sailLogoTabContainer_/container_") != null && game.Find("sailLogoTabContainer_/container_").transform.childCount == 3);

@@ -90,6 +90,9 @@ namespace GameTests
 			using (Game game = Game.ShipWithBag()) {
 				Open(game, NavigatorManager.PAGE_SAILOR);
 				game.Sees("SailorListItem(Clone)", "[label: Dismiss]");
+				// The first page lists every sailor, then the free berth.
+				Assert.Contains("[label: Nora]", game.Show("SailorListItem(Clone)#2"));
+				Assert.NotNull(game.Find("SailorListItem(Clone)#3"));
 				game.Do("send SailorListItem(Clone) OnSelectSailor");
 				game.Sees("SailorListItem(Clone)", "[label: Expel]");
 				Assert.Contains("currentWorkTrans [label: Idle]", game.Show("SailorListItem(Clone)"));

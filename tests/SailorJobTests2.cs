@@ -37,12 +37,10 @@ namespace GameTests
 				game.Sees("SailorTokenItem(Clone)", "[label:  x2]");
 				Assert.Contains("[label: Tokens give reputation.]", game.Show("SailorTokenItem(Clone)"));
 
-				SailorTokenSwitchController panel = OpenSwitch(game);
+				OpenSwitch(game);
 				Assert.Contains("[label: Switches left today: 1]", game.Show("SailorTokenSwitchPanel(Clone)/tipConsumeDiamondLabelTrans"));
 				game.Do("send SailorTokenSwitchListItem(Clone) OnButtonDown");
 				game.Sees("SailorTokenSwitchPanel(Clone)/destNameTrans", "Bess");
-				// The prefab's sweep speed of the switch animation.
-				panel.tokenSwitchAnim.maskMoveAnim_.moveSpeed_ = 1f;
 				game.Do("send SailorTokenSwitchPanel(Clone) OnSwitch");
 				game.Sees("WeakTipPanel(Clone)", "Tokens switched.");
 				Assert.Contains("1034 {\"sId\":501,\"tId\":504", requests.ToString());

@@ -105,6 +105,9 @@ namespace GameTests
 				game.Do("send SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone) OnHunt");
 				game.Until(() => game.Label("SignInTaskPanel(Clone)/totalLabelTrans") == "Signed in 1 days in total");
 				Assert.Equal("Signed in", game.Label("SignInTaskPanel(Clone)/uiGrid/NewbieTaskListItem(Clone)/buttonLabelTrans"));
+				// The first total-day box, not yet reached, shows its reward.
+				game.Do("send SignInTaskPanel(Clone) OnGetTotal SignInTaskPanel(Clone)/box_0");
+				game.Sees("KnapsackDetailPanel(Clone)", "[sprite: icon_coin]");
 			}
 		}
 

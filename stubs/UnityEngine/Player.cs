@@ -310,14 +310,15 @@ namespace UnityEngine
 		/// Stands in for the prefab and the inspector: each null serialized engine-object field of a script on a placeholder
 		/// gets the placed script of the level (if the field's type is one), else a placeholder child named after the field,
 		/// or a blank asset; null arrays and lists become empty; empty slots of engine-object arrays get children too.
-		/// The fields of [Serializable] classes the script holds are filled the same way.
+		/// The fields of [Serializable] classes the script holds are filled the same way. Then the script's Reset sets its
+		/// inspector defaults, as the editor does when a script is added to a prefab.
 		/// </summary>
 		internal static void Fill(Component c)
 		{
 			Type type = c.GetType();
 			if (filling_.Contains(type) || filling_.Count > 4) return;
 			filling_.Add(type);
-			try { FillFields(c, c, 0); }
+			try { FillFields(c, c, 0); Call(c, "Reset"); }
 			finally { filling_.Remove(type); }
 		}
 
