@@ -77,7 +77,7 @@ namespace GameTests
 				game.Sees("WarPrizePanel(Clone)", "Reputation:", 40f);
 				Assert.Equal(100, PlayerInfo.GetInstance().GetRank());
 				game.Do("send WarPrizePanel(Clone) OnClose");
-				game.Sees("ArenaPanel(Clone)", "You attacked", 40f);
+				game.Sees("ArenaPanel(Clone)", "verbLabel [label: Attack]", 40f);
 				Assert.Contains("rank up to 100", game.Show("ArenaPanel(Clone)"));
 			}
 		}

@@ -231,6 +231,7 @@ namespace GameTests
 				string chest = null;
 				game.Until(() => (chest = Enumerable.Range(0, 5).Select(i => "preTreasureObjs" + i + "(Clone)").FirstOrDefault(p => game.Find(p) != null)) != null, 40f);
 				Assert.Equal(5300, PlayerInfo.GetInstance().GetCoin());
+				Assert.Equal(20040, PlayerInfo.GetInstance().GetExp());
 				game.Do("send " + chest + " Select");
 				game.Until(() => PlayerInfo.GetInstance().GetCoin() == 5500);
 				Sees(game, "WarPrizePanel(Clone)", "Coins:");

@@ -196,6 +196,16 @@ namespace GameTests
 			}
 		}
 
+		/// <summary>At its dream job a sailor's business counts 1.5 times (perfectDreamValue 1500): +18 where it gives +12 elsewhere.</summary>
+		[Fact]
+		public void ASailorAtItsDreamJobEarnsMore()
+		{
+			using (Game game = Start(data => Game.Edit(data, "902.json", "\"dreamWork\":1,\"backRepute\":20", "\"dreamWork\":2001,\"backRepute\":20"))) {
+				game.Do("send Business0 Select");
+				game.Sees("BusinessCabinPanel(Clone)", "sailorSpeedTrans [label: +18]", 70f);
+			}
+		}
+
 		[Fact]
 		public void StaffsAWorkCabin()
 		{

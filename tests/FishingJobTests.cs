@@ -45,7 +45,6 @@ namespace GameTests
 				Game.Edit(data, "configs/GameConfigFishScene.json", "\"sceneDampFactor\":1,", "\"sceneDampFactor\":1000,");
 			}))) {
 				game.Ship();
-				game.Do("wait 11");
 				game.OpenCabin();
 				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");

@@ -111,6 +111,8 @@ namespace GameTests
 				Assert.Contains("powerText [label: 50/100]", hud);
 				Assert.Equal(6, CabinManager.GetInstance().GetCabinCount());
 				Assert.NotNull(game.Find("preCabinGroup(Clone)/Living0"));
+				// A business cabin's plate shows its bonus.
+				Assert.Contains("gameObjs0 [label: HP]", game.Show("Business0"));
 			}
 		}
 	}

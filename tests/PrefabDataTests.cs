@@ -21,6 +21,7 @@ namespace GameTests
 				game.Until(() => GameManager.GetInstance().CanTouch());
 				game.Do("send BaseUIPanelController OnHelp BaseUIPanelController");
 				Sees(game, "HelpTabPanel(Clone)", "Fishing today");
+				Assert.Contains("[label: Stamina purchases today]", game.Show("HelpTabPanel(Clone)"));
 			}
 		}
 

@@ -170,14 +170,22 @@ namespace GameTests
 			}
 		}
 
+		/// <summary>
+		/// At level 12, opens the arena's rank list.
+		/// </summary>
+		static Game OpenArenaRank()
+		{
+			Game game = new Game(data => Game.Edit(data, "1001.json", "\"exp\":0,", "\"exp\":12000,")).Ship();
+			game.Do("wait 2", "send BaseUIPanelController OnEnterArena");
+			game.Until(() => game.Find("ArenaPanel(Clone)") != null);
+			game.Do("send ArenaPanel(Clone) OnRank");
+			return game;
+		}
+
 		[Fact]
 		public void RankListsShowPodiumAndRows()
 		{
-			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"exp\":0,", "\"exp\":12000,"))) {
-				game.Ship();
-				game.Do("wait 2", "send BaseUIPanelController OnEnterArena");
-				game.Until(() => game.Find("ArenaPanel(Clone)") != null);
-				game.Do("send ArenaPanel(Clone) OnRank");
+			using (Game game = OpenArenaRank()) {
 				game.Until(() => game.Show("RankListPanel(Clone)").Contains("Starbuck"));
 				string arena = game.Show("RankListPanel(Clone)");
 				Assert.Contains("podiumRankListItems0\n    nameTxt_ [label: Ahab]", arena);
@@ -196,11 +204,21 @@ namespace GameTests
 			}
 		}
 
+		[Fact]
+		public void RankListChallengeCostsStaminaAndPlaysTheTryBattle()
+		{
+			using (Game game = OpenArenaRank()) {
+				game.Sees("RankListPanel(Clone)", "Starbuck");
+				game.Do("send container_/preRankListItem(Clone) OnButtonDown container_/preRankListItem(Clone)", "send UIConfirmPanel(Clone) OnConfirm");
+				game.Sees("BattlePlayer(Clone)", "0 - 30", 40f);
+				// The reply's stamina (pp) replaces the player's.
+				Assert.Equal(49, PlayerInfo.GetInstance().GetPhysicalPower());
+			}
+		}
+
 		static Game OpenFish(Game game)
 		{
 			game.Ship();
-			// The rank refresh is due once more than fishRefreshMaxTime (10 s) has passed on the game clock.
-			game.Do("wait 11");
 			game.OpenCabin();
 			game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
 			return game;
