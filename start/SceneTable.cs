@@ -28,13 +28,11 @@ namespace GameStart
 		};
 
 		/// <summary>
-		/// The prefabs that carry a script which their name doesn't tell: a business cabin's model is what that cabin
-		/// shows while working, so it carries what the business cabin's working prefab carries.
+		/// The prefabs that carry a script which their name doesn't tell: the business cabins' models (CabinFactory's
+		/// table) are what those cabins show while working, so they carry what the business cabin's working prefab carries.
 		/// </summary>
-		public static readonly Dictionary<string, Type[]> Prefabs = new[] {
-			CabinID.BAR_ID, CabinID.PRISON_ID, CabinID.TAILOR_ID, CabinID.SAILOR_TOKEN_ID, CabinID.SAILOR_ILLUSTRATED_ID,
-			CabinID.FISH_ID, CabinID.STORE_ID, CabinID.ARMAMENT_ID
-		}.ToDictionary(model => "NewCabin/" + model, model => new Type[] { typeof(BusinessCabinBehavior) });
+		public static readonly Dictionary<string, Type[]> Prefabs = new CabinFactory().cabinModels
+			.ToDictionary(model => model.modelPath, model => new Type[] { typeof(BusinessCabinBehavior) });
 
 		/// <summary>
 		/// A level played as the open one (the start's --level) carries these too on that first load: its test
