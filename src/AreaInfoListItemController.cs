@@ -63,7 +63,7 @@ public class AreaInfoListItemController : ListItemController{
 			SetLabelText("arena_info_defend", verbLabel);
 		}
 		
-		SetLabelText(arenaInfo_.GetEnemyName(), nameLabel);
+		NGUIUtility.SetLabelText(arenaInfo_.GetEnemyName(), nameLabel);
 
 		if (timeLabel != null){
 			var timeInfoText = HTUtility.GetTimeInfoText(arenaInfo_.GetCreatedTime());
