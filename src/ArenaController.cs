@@ -66,6 +66,7 @@ public class ArenaController : UIRootComponent
     private const string MONEY_NOTIFY_KEY = "Arena";
     private Vector3 rewardBtnOriginPos_;
     static private int REFRESH_INTERVAL = 30;
+    private long fetchFailTime_ = 0;
 
     public static ArenaController Create()
     {
@@ -115,7 +116,10 @@ public class ArenaController : UIRootComponent
         // Once 30 time units pass since the manager's last enemy fetch, this asks for fetchEnemy
         // every frame. SetState ignores a repeat of the current state, so it only re-runs after
         // the state has moved on.
-        if(GameManager.GetInstance().GetCurrentTime() - ArenaManager.GetInstance().GetLastFetchEnemyTime() > REFRESH_INTERVAL)
+        // After a failed fetch the next automatic one also waits REFRESH_INTERVAL; the refresh
+        // button asks again at once.
+        long now = GameManager.GetInstance().GetCurrentTime();
+        if(now - ArenaManager.GetInstance().GetLastFetchEnemyTime() > REFRESH_INTERVAL && now - fetchFailTime_ > REFRESH_INTERVAL)
             SetState(ArenaState.fetchEnemy);
     }
     /////////////////////////////////////////////////////////
@@ -205,7 +209,7 @@ public class ArenaController : UIRootComponent
 
     public virtual void SendFetchEnemiesRequest()
     {
-        SocketNetCommand cmd = new SocketNetCommand((short)SocketProtocal.ARENNA_QUERY, new ArenaCallable<JsonValue>(OnReceiveEnemies));
+        SocketNetCommand cmd = new SocketNetCommand((short)SocketProtocal.ARENNA_QUERY, new ArenaCallable<JsonValue>(OnReceiveEnemies), new ArenaCallable<JsonValue>(OnFetchEnemiesFail));
         // Sends the time of the previous fetch so the server can decide what is new since then.
         cmd.AddField("lastLogTime", ArenaManager.GetInstance().GetLastFetchEnemyTime());
         SocketManager.GetInstance().Send(cmd);
@@ -249,6 +253,12 @@ public class ArenaController : UIRootComponent
         }
     }
     
+    public virtual void OnFetchEnemiesFail(JsonValue json)
+    {
+        fetchFailTime_ = GameManager.GetInstance().GetCurrentTime();
+        SetState(ArenaState.normal);
+    }
+
     public virtual void OnQueryRewardFail(JsonValue json)
     {
         SetState(ArenaState.normal);

@@ -103,6 +103,20 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void ArenaRefreshesAfterAFailedFetch()
+		{
+			using (Game game = Game.ShipWith("\"exp\":0,", "\"exp\":20000,")) {
+				string enemies = System.IO.File.ReadAllText(System.IO.Path.Combine(game.Data, "1040.json"));
+				game.Reply(1040, "{\"sc\":1048}");
+				game.Do("send BaseUIPanelController OnEnterArena", "wait 2");
+				Assert.DoesNotContain("Blackbeard", game.Show("ArenaPanel(Clone)"));
+				game.Reply(1040, enemies);
+				game.Do("send ArenaPanel(Clone) OnRefreshEnemies");
+				game.Sees("ArenaPanel(Clone)", "Blackbeard", 40f);
+			}
+		}
+
+		[Fact]
 		public void ArenaLogReplaysFetchedBattleAndTheResultPanelReplaysIt()
 		{
 			using (Game game = Game.ShipWith("\"exp\":0,", "\"exp\":20000,")) {
