@@ -94,8 +94,8 @@ public class BattleInfo
     /// </summary>
     public virtual bool CheckAlive()
     {
-        // Zero hp still counts as alive; only negative hp is dead.
-        if (hp_ < 0)
+        // Zero or negative hp counts as dead.
+        if (hp_ <= 0)
         {
             Debug.Log(this + "dead ");
             return false;
