@@ -134,9 +134,11 @@ public class BattleSweepTestController : UIMaskComponent
             return;
         }
 
-        // A black-only test stops here with no summary and nothing saved.
+        // A black-only test stops here with only the black summary and nothing saved.
         if (!isWhiteTest_)
         {
+            SweepInfoItemController.Create(string.Format(BLACK_SUM_CONTENT, blackWin_, SWEEP_COUNT), null, container.gameObject);
+            container.Reposition();
             return;
         }
 
