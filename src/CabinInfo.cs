@@ -162,7 +162,8 @@ public class CabinInfo
 				SaveBusiness(json);
 				break;
 			case CabinType.military:
-				SaveMilitary(json);
+				if(bonuses_ != null)
+					SaveMilitary(json);
 				break;
 			default:
 				break;
