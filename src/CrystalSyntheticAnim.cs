@@ -69,6 +69,8 @@ public class CrystalSyntheticAnim : MonoBehaviour
 	{
 		rotateSpeed_[0] = 0;
 		rotateSpeed_[1] = 0;
+		HOTween.Kill(leftLight);
+		HOTween.Kill(rightLight);
 		leftLight.alpha = 0;
 		rightLight.alpha = 0;
 		animState_ = AnimState.finish;
