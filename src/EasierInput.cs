@@ -46,9 +46,11 @@ public class EasierInput : MonoBehaviour
             return;
 
         // Compares squared distance, so moving more than one pixel with the default offset of 1
-        // cancels the click; the press is not released by this.
+        // cancels the click and releases the press.
         if ((touch.pos - touch_.pos).sqrMagnitude > moveMaxOffset_)
         {
+            if (selectObject_ != null)
+                selectObject_.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             selectObject_ = null;
         }
         touch_ = touch;
