@@ -39,6 +39,9 @@ public class EffectPlayer : MonoBehaviour {
 
 		SkillAction[] playeChils = gameObject.GetComponentsInChildren<SkillAction>();
 		foreach(SkillAction cp in playeChils) {
+			if (cp == play) {
+				continue;
+			}
 			cp.StartPlay(this, castShip, targetShip);
 		}
 	}
