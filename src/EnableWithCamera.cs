@@ -17,8 +17,10 @@ public class EnableWithCamera : MonoBehaviour {
     }
 
     public virtual void Update(){
-        // Uses Camera.current on every frame rather than the camera saved in Start.
-        float dis = Vector3.Distance(transform.position,Camera.current.transform.position);
+        // Uses Camera.current on every frame, or Camera.main when none is rendering, rather than the camera saved in Start.
+        Camera cam = Camera.current != null ? Camera.current : Camera.main;
+        if(cam == null)return;
+        float dis = Vector3.Distance(transform.position,cam.transform.position);
         bool isShow = true;
         // Visible only when the distance is greater than near and at most far, so by default
         // between 50 and 500 units.
