@@ -205,7 +205,7 @@ public class FishManager : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		if(!isPause_ && !fishInfo_.IsFinish())
+		if(!isPause_ && fishInfo_ != null && !fishInfo_.IsFinish())
 		{
 			fishInfo_.CutDownTime(Time.deltaTime);
 			fishController_.AssignTime();

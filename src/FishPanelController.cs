@@ -77,7 +77,7 @@ public class FishPanelController : UIComponent
 		float cd = FishManager.GetInstance().GetFishCannonConfig().cannonCD_;
 
 		FishInfo fishInfo = FishManager.GetInstance().GetFishInfo();
-		if(fishInfo.GetRemainBullet()<=0)
+		if(fishInfo == null || fishInfo.GetRemainBullet()<=0)
 			return;
 		if(Time.time - lastShotTime_ < cd)
 			return;
