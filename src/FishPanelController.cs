@@ -76,6 +76,8 @@ public class FishPanelController : UIComponent
 	{
 		float cd = FishManager.GetInstance().GetFishCannonConfig().cannonCD_;
 
+		if(!isDown)
+			return;
 		FishInfo fishInfo = FishManager.GetInstance().GetFishInfo();
 		if(fishInfo == null || fishInfo.GetRemainBullet()<=0)
 			return;

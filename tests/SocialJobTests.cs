@@ -241,12 +241,12 @@ namespace GameTests
 				Assert.Contains("1701 {\"sceneId\":1", requests.ToString());
 				Assert.Contains("[label: 50]", game.Show("fishController_/bulletLabel_"));
 				game.Do("click fishController_");
-				Assert.Contains("[label: 48]", game.Show("fishController_/bulletLabel_"));
+				Assert.Contains("[label: 49]", game.Show("fishController_/bulletLabel_"));
 
 				game.Do("send fishController_ OnCommit");
 				game.Until(() => game.Find("FishResultPanel(Clone)") != null);
 				Assert.Contains("coinTxt [label: Reward: 150 coins]", game.Show("FishResultPanel(Clone)"));
-				Assert.Matches("1702 \\{\"id\":\"F9001\",\"sceneId\":1,.*\"remainBullet\":48,.*\"sign\":\"[0-9a-f]{32}\"", requests.ToString());
+				Assert.Matches("1702 \\{\"id\":\"F9001\",\"sceneId\":1,.*\"remainBullet\":49,.*\"sign\":\"[0-9a-f]{32}\"", requests.ToString());
 			}
 		}
 
