@@ -70,6 +70,7 @@ public class FriendManager : RootManager {
   public virtual void Clear () {
     data_.Clear ();
     msgData_.Clear ();
+    lastTime_ = 0;
   }
 
 
