@@ -134,18 +134,18 @@ public class KnapsackItem
     public virtual string GetIcon()
     {
         // A super sailor whose data does not resolve to a sailor makes GetSailor return null here,
-        // so that case is not guarded.
-        return (IsSailorToken() || IsSuperSailor()) ? GetSailor().GetIcon().ToString() : KnapsackManager.GetInstance().GetIcon(type_);
+        // so that case falls back to the normal icon.
+        return (IsSailorToken() || (IsSuperSailor() && GetSailor() != null)) ? GetSailor().GetIcon().ToString() : KnapsackManager.GetInstance().GetIcon(type_);
     }
 
     public virtual string GetRewardIcon()
     {
-        return (IsSailorToken() || IsSuperSailor()) ? GetSailor().GetIcon().ToString() : KnapsackManager.GetInstance().GetRewardIcon(type_);
+        return (IsSailorToken() || (IsSuperSailor() && GetSailor() != null)) ? GetSailor().GetIcon().ToString() : KnapsackManager.GetInstance().GetRewardIcon(type_);
     }
 
     public virtual string GetName()
     {
-        if (IsSailorToken() || IsSuperSailor())
+        if (IsSailorToken() || (IsSuperSailor() && GetSailor() != null))
         {
             SailorInfo sailor = GetSailor();
             // The star value indexes the quality colour table directly and must stay within its

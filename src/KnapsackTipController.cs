@@ -89,7 +89,8 @@ public class KnapsackTipController : UIComponent
                 isLarge_ = true;
 
                 SailorInfo si = ki.GetSailor();
-                WeakTipManager.GetInstance().AddTipMessage(string.Format(LanguageManager.GetInstance().GetText("dialog_get_advanced_sailor_notify"), si.GetStar(), si.GetLocalName()));
+                if (si != null)
+                    WeakTipManager.GetInstance().AddTipMessage(string.Format(LanguageManager.GetInstance().GetText("dialog_get_advanced_sailor_notify"), si.GetStar(), si.GetLocalName()));
 
                 NGUIUtility.SetSprite(ki.GetRewardIcon(), itemTrans);
                 break;

@@ -178,7 +178,7 @@ public class StoryRewardController : MonoBehaviour
                 fontSize = 18;
             }
         }
-        else if (type == KnapsackType.SuperSailor)
+        else if (type == KnapsackType.SuperSailor && item_.GetSailor() != null)
         {
             desc = string.Format(LanguageManager.GetInstance().GetText("light_tip_reward_boss_detail"), item_.GetSailor().GetLocalName());
             fontSize = 16;
