@@ -15,6 +15,8 @@ public class MapPathController : MonoBehaviour
 
     private bool isAnimating;
 
+    private float animCutoff_;
+
     public virtual void Start()
     {
         cutoffWidget_ = gameObject.GetComponent<UIWidget>();
@@ -40,6 +42,7 @@ public class MapPathController : MonoBehaviour
         NGUIUtility.SetAtlas(animAtlas, transform, sprite.spriteName, true);
 
         isAnimating = true;
+        animCutoff_ = startCutoff_;
         SetAlphaCutOff(startCutoff_);
     }
 
@@ -90,9 +93,10 @@ public class MapPathController : MonoBehaviour
         if(!isAnimating)
             return;
 
-        // Steps by (end minus start) divided by animTime per second; the int cast drops fractions,
-        // so very small steps can leave the value unchanged.
-        cutoffAlpha_ = (int)(cutoffAlpha_ + (overCutoff_-startCutoff_)/animTime_ * Time.deltaTime);
+        // Steps by (end minus start) divided by animTime per second; fractions are kept in a float
+        // between frames.
+        animCutoff_ += (overCutoff_-startCutoff_)/animTime_ * Time.deltaTime;
+        cutoffAlpha_ = (int)animCutoff_;
 
         int minCutoff = Mathf.Min(startCutoff_, overCutoff_);
         int maxCutoff = Mathf.Max(startCutoff_, overCutoff_);
