@@ -83,18 +83,21 @@ public class MessageManager
     }
 
     /// <summary>
-    /// Resets only the tip flag, so the next Update after EnableDisplay starts a tip again; the
-    /// dialog flag stays set.
+    /// Resets the tip and dialog flags, so the next Update after EnableDisplay starts a tip or
+    /// dialog again.
     /// </summary>
     public virtual void DisableDisplay()
     {
         isDisplay_ = false;
         isTipWorking_ = false;
+        isDialogWorking_ = false;
     }
 
     public virtual void Clear()
     {
         isDisplay_ = false;
+        isTipWorking_ = false;
+        isDialogWorking_ = false;
         dialogMsgQueue_.Clear();
         tipMsgQueue_.Clear();
     }

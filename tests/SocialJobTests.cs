@@ -170,6 +170,22 @@ namespace GameTests
 			}
 		}
 
+		[Fact]
+		public void DialogQueuedWhenLeavingTheShipShowsOnReturn()
+		{
+			string msgs = "\"msgs\":[{\"type\":10000,\"hp1\":100,\"hp2\":120,\"attack1\":10,\"attack2\":12,\"armor1\":5,\"armor2\":6,\"motion1\":3,\"motion2\":4,\"pp1\":100,\"pp2\":105,\"newSkill\":0},"
+				+ "{\"type\":3,\"orderNo\":\"A1\",\"deltaMoney\":200,\"orinalDeltaMoney\":100}],";
+			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1700.json", "{\"sc\":0,", "{\"sc\":0," + msgs))))) {
+				game.Until(() => game.Find("LevelUpTipPanel(Clone)") != null);
+				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
+				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_") != null);
+				game.Do("send fishController_ OnCommit");
+				game.Until(() => game.Find("FishResultPanel(Clone)") != null);
+				game.Do("send FishResultPanel(Clone) OnConfirm");
+				game.Until(() => game.Find("BuyMoneyTipPanel(Clone)") != null, 30f);
+			}
+		}
+
 		/// <summary>
 		/// At level 12, opens the arena's rank list.
 		/// </summary>
