@@ -15,6 +15,8 @@ public  class NGUIAlphaCutoff : UnityEngine.MonoBehaviour
 	public  int overCutoff_;
 
 	public  float animTime_;
+
+	private float animCutoff_;
 	
 	public  NGUIAlphaCutoff()
 	{
@@ -26,6 +28,7 @@ public  class NGUIAlphaCutoff : UnityEngine.MonoBehaviour
 	public virtual  void  OnEnable()
 	{
 		cutoffAlpha_=startCutoff_;
+		animCutoff_=startCutoff_;
 		SetAlphaCutOff(cutoffAlpha_);
 	}
 	
@@ -61,10 +64,10 @@ public  class NGUIAlphaCutoff : UnityEngine.MonoBehaviour
 	
 	public virtual  void  Update()
 	{
-		// The step per second is (overCutoff_ - startCutoff_) / animTime_, and each frame's result
-		// is cast to int, e.g. 255 over 2 s at 60 fps adds 2.125, which becomes 2.
-		cutoffAlpha_=((int)(cutoffAlpha_+(overCutoff_-startCutoff_)/animTime_*Time.deltaTime));
-		cutoffAlpha_=((int)Mathf.Clamp(startCutoff_,overCutoff_,cutoffAlpha_));
+		// The step per second is (overCutoff_ - startCutoff_) / animTime_; fractions are kept in a
+		// float between frames.
+		animCutoff_+=(overCutoff_-startCutoff_)/animTime_*Time.deltaTime;
+		cutoffAlpha_=((int)Mathf.Clamp((int)animCutoff_,Mathf.Min(startCutoff_,overCutoff_),Mathf.Max(startCutoff_,overCutoff_)));
 		SetAlphaCutOff(cutoffAlpha_);
 	}
 }
