@@ -69,7 +69,7 @@ public class NodeCamera : MonoBehaviour
 
 			// The offset is in world space but Translate works in local space, hence the
 			// conversion.
-			moveVector -= rootNode_.TransformDirection(v);
+			moveVector -= rootNode_.InverseTransformDirection(v);
 		}
 	}
 
