@@ -161,10 +161,9 @@ public class PlayerManager : RootManager
 			player.SetVipStartExp(config.GetStartExp());
 			player.SetVipEndExp(config.GetEndExp());
 			
-			// Returns null when no items exist for this level, so the loop relies on every
-			// configured VIP level having at least one item.
+			// Returns null when no items exist for this level, in which case the loop is skipped.
 			List<VipItemConfig> items = GetVipItemConfigs( player.GetVipLevel() );
-			foreach ( VipItemConfig item in items ) {
+			foreach ( VipItemConfig item in items ?? new List<VipItemConfig>() ) {
 				if ( item.IsBuyEngCount() )
 					player.SetBuyPpTotalTimes(item.GetNum());
 				else if ( item.IsMoneyToCoinCount() )

@@ -35,7 +35,7 @@ public class VIPListItemController : ListItemController
 		// Lines are numbered from 1 in config order, e.g. "1.name", "2.name", counting only
 		// displayed privileges.
 		int counter = 1;
-		foreach (VipItemConfig item in items)
+		foreach (VipItemConfig item in items ?? new List<VipItemConfig>())
 		{
 			if (item.IsDisplay() == false)
 				continue;
