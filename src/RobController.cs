@@ -443,8 +443,10 @@ public class RobController : TabItemController {
 
 		SocketNetCommand netCommand = new SocketNetCommand((short)GameRequest.RqPillageReady, OnRobSuccess, OnRobFail);
 		netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
-		// Reads enemyRobPlayerInfo_ without a null check, so this is only reached from
-		// hasCandidate, where robObj_ is the one shown.
+		// The held enemy may have been dropped while a confirmation was open; nothing is sent then.
+		if(null == enemyRobPlayerInfo_) {
+			return;
+		}
 		netCommand.AddField("targetGpId", enemyRobPlayerInfo_.GetUserId());
 		// Sends back the same token ids the enemy was shown with, taken from GetSailorTokensJson.
 		netCommand.AddField("sailorTokens", enemyRobPlayerInfo_.GetSailorTokensJson());
