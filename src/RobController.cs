@@ -460,7 +460,7 @@ public class RobController : TabItemController {
 		PlayerInfo.GetInstance().AddCoin(addCoin);
 		
 		RobManager.GetInstance().SetAvailableCount(json.Get("availableCount").GetInt());
-		RobManager.GetInstance().SetRecoverTime(json.Get("recoverTime").GetInt());
+		RobManager.GetInstance().SetRecoverTime(json.Get("recoverTime").GetLong());
 		
 		RobPlayerInfo robPlayerInfo = RobManager.GetInstance().GetMyRobPlayerInfo();
 		robPlayerInfo.AddRobCoin(addCoin);

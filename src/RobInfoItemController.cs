@@ -118,7 +118,7 @@ public class RobInfoItemController : MonoBehaviour {
         RobManager.GetInstance().SetAvailableCount(json.Get("availableCount").GetInt());
         // The server reply is reused as the saved log entry: the creation time and coin amount are
         // added here under the keys RobLogInfo reads back.
-        RobManager.GetInstance().SetRecoverTime(json.Get("recoverTime").GetInt());
+        RobManager.GetInstance().SetRecoverTime(json.Get("recoverTime").GetLong());
 
         json.Add(RobLogInfo.CREATED_AT_KEY, GameManager.GetInstance().GetCurrentTime());
         // From the player's side, the coins won on revenge are stored under the key the log shows
