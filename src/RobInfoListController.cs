@@ -37,8 +37,8 @@ public class RobInfoListController : UIRootComponent {
         GameObject uiObj = (GameObject)UnityEngine.Object.Instantiate(preRobInfoObj);
         RobInfoListController robInfoController = uiObj.GetComponent<RobInfoListController>();
         robInfoController.Init(defaultType);
-        // This returns null; the list controller is reached only through the created object.
-        return null;
+        // This returns the list controller found on the created object.
+        return robInfoController;
     }
 
     public virtual void Init(RobLogType defaultType) {
