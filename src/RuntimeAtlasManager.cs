@@ -77,6 +77,7 @@ public class RuntimeAtlasManager : MonoBehaviour
 		if(atlasMap_.ContainsKey(atlas.gameObject.name) == true)
 		{
 			// The material was created at runtime, so it has to be freed explicitly.
+			DestroyImmediate(atlas.spriteMaterial.mainTexture);
 			DestroyImmediate(atlas.spriteMaterial);
 			Destroy(atlas.gameObject);
 			atlasMap_.Remove(atlas.gameObject.name);
@@ -87,6 +88,7 @@ public class RuntimeAtlasManager : MonoBehaviour
 	{
 		foreach(RuntimeAtlasPair pair in atlasMap_.Values)
 		{
+			DestroyImmediate(pair.atlas.spriteMaterial.mainTexture);
 			DestroyImmediate(pair.atlas.spriteMaterial);
 			Destroy(pair.atlas.gameObject);
 		}
