@@ -7,10 +7,6 @@ using System.Collections.Generic;
 /// </summary>
 [System.Serializable]
 public class SailRenderCamera : MonoBehaviour {
-	private static int MESH_BASE_INTERVAL = 100;
-	private static int COLOR_INTERVAL = 100;
-	private static int LOGO_BASE_INTERVAL = 1000;
-	
 	private static int RENDER_WIDTH = 128;
 	private static int RENDER_HEIGHT = 128;
 	
@@ -95,13 +91,12 @@ public class SailRenderCamera : MonoBehaviour {
 		if(logoPart != null)
 			logoPartId = logoPart.id_;
 		
-		// Packs the ids into one int. For example, logo part 2 with logo colour 3 gives 2*100*1000
-		// + 3*100 = 200300. The digit ranges overlap, so different combinations can share a key,
-		// and with a mesh part id of 3 or more the int overflows.
-		var ret = meshPartId * MESH_BASE_INTERVAL * COLOR_INTERVAL * COLOR_INTERVAL * LOGO_BASE_INTERVAL;
-		ret += meshColorId * COLOR_INTERVAL * COLOR_INTERVAL * LOGO_BASE_INTERVAL;
-		ret += logoPartId * COLOR_INTERVAL * LOGO_BASE_INTERVAL;
-		ret += logoColorId * COLOR_INTERVAL;
+		// Joins the ids with separators. For example, logo part 2 with logo colour 3 and no mesh
+		// part gives "_0_0_2_3", so every combination gets its own key.
+		var ret = "_" + meshPartId;
+		ret += "_" + meshColorId;
+		ret += "_" + logoPartId;
+		ret += "_" + logoColorId;
 		return prefix + ret;
 	}
 }
