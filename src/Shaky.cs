@@ -9,12 +9,14 @@ public class Shaky : MonoBehaviour
 	// movement modifer
 	private float waveMove_;
 	private float orignY_;
+	private float orignX_;
 	public float waveSpeed_ = 0.5f;
 	public float waveRange_ = 0.5f;
 
 	public void Start()
 	{
 		orignY_ = transform.position.y;
+		orignX_ = transform.localEulerAngles.x;
 	}
 
 	public void Update()
@@ -23,8 +25,8 @@ public class Shaky : MonoBehaviour
 		// changed; the result swings between plus and minus waveRange_.
 		waveMove_ = Mathf.Sin(Time.realtimeSinceStartup * waveSpeed_) * waveRange_;
 		Vector3 angles = transform.localEulerAngles;
-		// The offset is added every frame instead of being set, so the tilt accumulates over time.
-		angles.x += waveMove_;
+		// The offset is applied to the starting angle each frame, so the tilt stays within waveRange_.
+		angles.x = orignX_ + waveMove_;
 		transform.localEulerAngles = angles;
 	}
 
