@@ -77,11 +77,11 @@ public class TaskController : UIRootComponent
             UnityRuntimeServices.Update(enumerator2, task);
             this.taskItems_.Add(list2);
         }
-        // The item at index 1, the second row, is what OnGetTopTask claims; it stays null with
-        // fewer than two rows.
-        if (this.taskItems_.Count > 1)
+        // The item at index 0, the top row, is what OnGetTopTask claims; it stays null with
+        // no rows.
+        if (this.taskItems_.Count > 0)
         {
-            this.topItem_ = this.taskItems_[1];
+            this.topItem_ = this.taskItems_[0];
         }
         this.uiGrid.Reposition();
     }

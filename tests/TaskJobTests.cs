@@ -62,6 +62,19 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void GetTopTaskClaimsTheTopRow()
+		{
+			using (Game game = new Game(data => Game.Reply(data, 1060, "{\"sc\":0,\"addCoin\":200}"))) {
+				Ship(game);
+				game.Do("send BaseUIPanelController OnDailyTasks");
+				game.Until(() => TaskRow(game, "Daily coins") != null);
+				game.Do("send TaskPanel(Clone) OnGetTopTask");
+				game.Until(() => TaskRow(game, "Daily coins") == null);
+				Assert.Equal("5200", game.Label("PlayerInfoController/coinText"));
+			}
+		}
+
+		[Fact]
 		public void RewardTaskWithCoinsFullShowsTip()
 		{
 			using (Game game = new Game(data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":20000"))) {
