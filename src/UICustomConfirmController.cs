@@ -38,7 +38,7 @@ public class UICustomConfirmController: UIMaskComponent
 		contentLabel.text = text;
 		
 		// The mask behaviour comes from the prefab's isMaskPostClose value.
-		SetIsHideMaskLayer(isMaskPostClose);
+		SetIsHideMaskLayer(!isMaskPostClose);
 	}
 	
 	public virtual void OnConfirm()

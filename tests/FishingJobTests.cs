@@ -70,5 +70,22 @@ namespace GameTests
 				Assert.Single(Regex.Matches(requests.ToString(), "\n1704 "));
 			}
 		}
+
+		[Fact]
+		public void PauseDialogHidesTheMaskWhenCancelled()
+		{
+			using (Game game = new Game(Game.Cabin(Game.FISH))) {
+				game.Ship();
+				game.OpenCabin();
+				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
+				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
+				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);
+				game.Do("wait 1", "send fishController_ OnPause fishController_", "wait 1");
+				Assert.NotNull(game.Find("anchor_/MaskLayer(Clone)"));
+				game.Do("send prePauseObj_(Clone) OnCancel", "wait 1");
+				Assert.Null(game.Find("prePauseObj_(Clone)"));
+				Assert.Null(game.Find("anchor_/MaskLayer(Clone)"));
+			}
+		}
 	}
 }
