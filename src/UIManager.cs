@@ -171,12 +171,14 @@ public class UIManager : MonoBehaviour
 			currentZ += zInterval;
 		}
 		
-		// A collision here means two panels would share one key. The old holder is popped first so
-		// that Add cannot throw on a duplicate key.
-		if (uiStack_.ContainsKey((int)uiComponnent.GetZ()))
+		// A collision here means two panels would share one key. The new panel steps further in
+		// until its depth is free, so that Add cannot throw on a duplicate key.
+		while (uiStack_.ContainsKey((int)uiComponnent.GetZ()))
 		{ 
 			Debug.LogError("[UIManager] UI has same z");
-			PopUIComponent(uiStack_[(int)uiComponnent.GetZ()]);
+			uiComponnent.SetZ(uiComponnent.GetZ() + zInterval);
+			if (!uiComponnent.IsUseFinalDepth())
+				currentZ += zInterval;
 		}
 		
 		uiStack_.Add((int)uiComponnent.GetZ(), uiComponnent);
