@@ -58,10 +58,10 @@ public class UIPathParam : MonoBehaviour
 			else
 				pathIndex = pathNodes.Length-i-1;
 			
-			// Node world positions are used, with z replaced by the caller's value.
-			res[pathIndex] = pathNodes[pathIndex].position;
-			res[pathIndex].z = z;
-			Debug.Log("path is "+res[pathIndex]);
+			// Node world positions, shifted by the start offset, are used, with z replaced by the caller's value.
+			res[i] = pathNodes[pathIndex].position + adjustLength;
+			res[i].z = z;
+			Debug.Log("path is "+res[i]);
 			
 		}
 		
