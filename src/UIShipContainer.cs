@@ -19,7 +19,7 @@ public class UIShipContainer : MonoBehaviour
 
     public virtual void Start ()
     {
-        shipModelPos_ = shipModel_.position;
+        shipModelPos_ = transform.InverseTransformPoint(shipModel_.position);
         shipModelRot_ = shipModel_.localRotation;
         shipModelScale_ = shipModel_.localScale;
         // The placeholder model is read for its transform and then removed; ships set later use
@@ -43,7 +43,7 @@ public class UIShipContainer : MonoBehaviour
 
     public virtual Vector3 GetPosition()
     {
-        return shipModelPos_;
+        return transform.TransformPoint(shipModelPos_);
     }
 
     public virtual Quaternion GetRotation()
@@ -92,7 +92,7 @@ public class UIShipContainer : MonoBehaviour
     void ReplaceShip()
     {
         shipModel_.parent = transform;
-        shipModel_.position = shipModelPos_;
+        shipModel_.position = transform.TransformPoint(shipModelPos_);
         shipModel_.localRotation = shipModelRot_;
         shipModel_.localScale = shipModelScale_;
         // Moves the model onto the "gui" layer, with children included, so the UI camera renders
