@@ -41,8 +41,8 @@ public class VelneViaLoginController : UIRootComponent
 		
 		if (VelneViaLoginManager.GetInstance().HasAccount())
 		{
-			accountUIInput.label.text	= VelneViaLoginManager.GetInstance().GetUserName();
-			passwordUIInput.label.text	= VelneViaLoginManager.GetInstance().GetPassword();
+			accountUIInput.text	= VelneViaLoginManager.GetInstance().GetUserName();
+			passwordUIInput.text	= VelneViaLoginManager.GetInstance().GetPassword();
 		}
 		else
 		{
@@ -53,27 +53,27 @@ public class VelneViaLoginController : UIRootComponent
 	
 	public virtual void OnLogin ()
 	{
-		if (string.IsNullOrEmpty(accountUIInput.label.text))
+		if (string.IsNullOrEmpty(accountUIInput.text))
 		{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_input_email_need_notify"));
 			return;
 		}
 		
-		if (string.IsNullOrEmpty(passwordUIInput.label.text))
+		if (string.IsNullOrEmpty(passwordUIInput.text))
 		{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_input_password_need_notify"));
 			return;
 		}
 		
-		VelneViaLoginManager.GetInstance().SetUserName(accountUIInput.label.text);
-		VelneViaLoginManager.GetInstance().SetPassword(passwordUIInput.label.text);
+		VelneViaLoginManager.GetInstance().SetUserName(accountUIInput.text);
+		VelneViaLoginManager.GetInstance().SetPassword(passwordUIInput.text);
 		
 		SocketNetCommand command		= new SocketNetCommand(NetProtocol.ON_VELNEVIA_LOGIN, OnLoginSuccess, OnLoginFail);
 		command.UnAddGID();
 		command.SetHost("203.0.113.10");
 		command.SetPort(2234);
-		command.AddField("account", accountUIInput.label.text);
-		command.AddField("password", passwordUIInput.label.text);
+		command.AddField("account", accountUIInput.text);
+		command.AddField("password", passwordUIInput.text);
 		command.AddField("accountType", AccountType.Velnevia);
 		SocketManager.GetInstance().Send(command);
 	}

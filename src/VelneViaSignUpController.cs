@@ -58,25 +58,25 @@ public class VelneViaSignUpController : UIRootComponent
 	
 	public virtual void OnSignUp ()
 	{
-		if (string.IsNullOrEmpty(accountUIInput.label.text))
+		if (string.IsNullOrEmpty(accountUIInput.text))
 		{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_input_email_need_notify"));
 			return;
 		}
 		
-		if (string.IsNullOrEmpty(passwordUIInput.label.text))
+		if (string.IsNullOrEmpty(passwordUIInput.text))
 		{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_input_password_need_notify"));
 			return;
 		}
 		
-		if (!passwordUIInput.label.text.Equals(rePasswordUIInput.label.text))
+		if (!passwordUIInput.text.Equals(rePasswordUIInput.text))
 		{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_input_repassword_fail_notify"));
 			return;
 		}
 		
-		VelneViaSignUp(accountUIInput.label.text, passwordUIInput.label.text);
+		VelneViaSignUp(accountUIInput.text, passwordUIInput.text);
 	}
 	
 	public virtual void VelneViaSignUp (string account, string password)
