@@ -417,10 +417,11 @@ public class SailorInHomeController : SailorController
 			int cabinIndex = UnityEngine.Random.Range(0, CabinManager.GetInstance().GetCabinGroup());
 			cabinBehavior = CabinManager.GetInstance().GetCabin(cabinIndex);
 		}
-		// This only logs; the parenting below still dereferences cabinBehavior.
+		// This logs and leaves the sailor unplaced.
 		if (null == cabinBehavior)
 		{
-			Debug.Log("[SailorInHomeController] CabinBehavior is Null. Index:" + cabin_.GetIndex());
+			Debug.Log("[SailorInHomeController] CabinBehavior is Null. Index:" + (cabin_ != null ? cabin_.GetIndex().ToString() : "none"));
+			return;
 		}
 		transform.parent = cabinBehavior.transform;
 		cabinSize_ = cabinBehavior.GetCabinSize();
