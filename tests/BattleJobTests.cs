@@ -4,9 +4,9 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 24-30: story, elite story, treasure map, arena, plunder, convoy, and the battle view with its replays.
+	/// Story, elite story, treasure map, arena, plunder, convoy, and the battle view with its replays.
 	/// </summary>
-	public class BattleJobTests
+	public partial class BattleJobTests
 	{
 		static string Text(string key)
 		{

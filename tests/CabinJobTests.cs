@@ -4,7 +4,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 8-14: build, upgrade, expand, speed up, collect, rebuild and staff cabins on the ship screen.
+	/// Build, upgrade, expand, speed up, collect, rebuild and staff cabins on the ship screen.
 	/// </summary>
 	public class CabinJobTests
 	{

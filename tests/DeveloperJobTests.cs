@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 59-61: cheat panel, battle sweep test, test scenes.
+	/// Cheat panel, battle sweep test, test scenes.
 	/// </summary>
 	public class DeveloperJobTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 41-49: store, shop, VIP, nobility, profile, avatar, diamonds to coins, stamina, knapsack.
+	/// Store, shop, VIP, nobility, profile, avatar, diamonds to coins, stamina, knapsack.
 	/// </summary>
 	public class EconomyJobTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// Jobs 37-40: armament level and step, crystal inlay and synthesis, ship suits, sail mesh and logo.
+	/// Armament level and step, crystal inlay and synthesis, ship suits, sail mesh and logo.
 	/// </summary>
 	public class EquipmentJobTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 36, fishing: fish swim along the scene's paths, a fired net catches the fish it overlaps, a catch opens a
+	/// Fish swim along the scene's paths, a fired net catches the fish it overlaps, a catch opens a
 	/// treasure (1704).
 	/// </summary>
 	public class FishingJobTests

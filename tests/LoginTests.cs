@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 2, 5, 7: enter game (config sync, player login), character creation, the ship screen.
+	/// Enter game (config sync, player login), character creation, the ship screen.
 	/// </summary>
 	public class LoginTests
 	{

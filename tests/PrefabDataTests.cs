@@ -4,7 +4,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 22, 45, 56 from the ship screen with only the engine stand-in's placeholders for the prefab data.
+	/// The sailor collection, the profile and the help pages from the ship screen, with only the engine stand-in's placeholders for the prefab data.
 	/// </summary>
 	public class PrefabDataTests
 	{

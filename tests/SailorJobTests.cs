@@ -5,9 +5,9 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 15-23: bar, prison, crew list, training, books, skill re-roll, tokens, collection, captain skills.
+	/// Bar, prison, crew list, training, books, skill re-roll, tokens, collection, captain skills.
 	/// </summary>
-	public class SailorJobTests
+	public partial class SailorJobTests
 	{
 		const string GRACE = "{\"id\":3,\"name\":\"Grace\",\"icon\":21,\"star\":4,\"exp\":0,\"dreamWork\":1,\"backRepute\":40,\"costCoin\":400,\"workCabinId\":0,\"skillId\":0,\"trainCount\":0,\"prop\":{\"attack\":40,\"armor\":20,\"hp\":400,\"motion\":4}},";
 

@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 31-36: friends, friend requests, private messages, server push messages, rank lists, fishing.
+	/// Friends, friend requests, private messages, server push messages, rank lists, fishing.
 	/// </summary>
 	public class SocialJobTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 1, 3, 4: boot, server list, switch account, through the start's scene table.
+	/// Boot, server list, switch account, through the start's scene table.
 	/// </summary>
 	public class StartTests
 	{

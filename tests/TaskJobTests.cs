@@ -5,7 +5,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 50-58: reward tasks, newbie rewards, sign-in, daily task, gifts, options, HUD tips and the guide.
+	/// Reward tasks, newbie rewards, sign-in, daily task, gifts, options, HUD tips and the guide.
 	/// </summary>
 	public class TaskJobTests
 	{

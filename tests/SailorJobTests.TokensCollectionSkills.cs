@@ -5,9 +5,9 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 21-23: sailor tokens, sailor collection, captain skills.
+	/// Sailor tokens, sailor collection, captain skills.
 	/// </summary>
-	public class SailorJobTests2
+	public partial class SailorJobTests
 	{
 		const string TOKENS = "{\"type\":200,\"num\":12,\"data\":\"501\"},{\"type\":200,\"num\":3,\"data\":\"504\"},{\"type\":200,\"num\":4,\"data\":\"502\"}";
 

@@ -7,10 +7,10 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>
-	/// JOBS.md 25, 26, 28, 29 and the rest of 27 and 30: elite story, treasure map, plunder, convoy, the arena's
+	/// Elite story, treasure map, plunder, convoy, the arena's
 	/// bought fights and reward, and the treasure and rob-log replays of the battle view.
 	/// </summary>
-	public class BattleJobTests2
+	public partial class BattleJobTests
 	{
 		const string LEVEL_20 = "\"exp\":0,";
 
@@ -36,11 +36,6 @@ namespace GameTests
 		{
 			game.Until(() => game.Find("WeakTipPanel(Clone)") != null);
 			return game.Show("WeakTipPanel(Clone)");
-		}
-
-		static string Text(string key)
-		{
-			return LanguageManager.GetInstance().GetText(key);
 		}
 
 		static void Sees(Game game, string path, string text)
