@@ -93,9 +93,9 @@ public class RobRankListController : UIRootComponent
 
         //write down refresh time.
         long refreshTime = json.Get("refreshTime").GetLong();
-        long millisecondPassed = GameManager.GetInstance().GetCurrentTime() - refreshTime;
-        // The time difference is divided by 60 to get the minutes shown in the label.
-        long minutePassed = (long)(millisecondPassed/60f);
+        long secondPassed = GameManager.GetInstance().GetCurrentTime() - refreshTime;
+        // The game clock counts seconds, so the difference is divided by 60 to get the minutes shown.
+        long minutePassed = (long)(secondPassed/60f);
 
         String text = LanguageManager.GetInstance().GetText("dialog_rob_time_refresh");
 		text = string.Format(text, minutePassed.ToString());
