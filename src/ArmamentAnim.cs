@@ -107,9 +107,8 @@ public class ArmamentAnim : MonoBehaviour {
 
     public virtual void StopAnim ()
     {
-        ArmamentAnim self_ = this;
-        self_.SetProgressesRate(lowProgress);
-        self_.SetParticeRate(lowEmissionRate_);
+        SetProgressesRate(lowProgress);
+        SetParticeRate(lowEmissionRate_);
         sparkFireSprite.alpha = 0;
         if (isStart_)
         {

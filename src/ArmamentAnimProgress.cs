@@ -17,14 +17,13 @@ public class ArmamentAnimProgress : MonoBehaviour {
     /// </summary>
     public virtual void SetStardardValue ( float standardValue  )
     {
-        ArmamentAnimProgress self_ = this;
         if (curTweener_ != null)
         {
             curTweener_.Kill();
         }
         fireBg.SetActive(true);
         standardValue_ = standardValue;
-        self_.LauchNewShake(upperTime);
+        LauchNewShake(upperTime);
     }
 
     public virtual void NoProgress ()
@@ -44,8 +43,7 @@ public class ArmamentAnimProgress : MonoBehaviour {
 
     private void LanchNormalShake ()
     {
-        ArmamentAnimProgress self_ = this;
-        self_.LauchNewShake(shakeTime);
+        LauchNewShake(shakeTime);
     }
 
     private void LauchNewShake ( float curShakeTime  )

@@ -100,12 +100,12 @@ public class BaseUIPanelController : UIComponent
 
         // Each VarDetect pairs a state check with the handler that shows or hides its badge;
         // Update polls all of them every frame.
-        VarDetect varDetect = new VarDetect(DetectTask, DoShowTask);
-        varDetects_.Add(varDetect);
-        VarDetect varDetect2 = new VarDetect(DetectNewbieTask, DoShowNewbieTask);
-        varDetects_.Add(varDetect2);
-        VarDetect varDetect3 = new VarDetect(DetectSignInTask, DoShowSignInTask);
-        varDetects_.Add(varDetect3);
+        VarDetect taskDetect = new VarDetect(DetectTask, DoShowTask);
+        varDetects_.Add(taskDetect);
+        VarDetect newbieTaskDetect = new VarDetect(DetectNewbieTask, DoShowNewbieTask);
+        varDetects_.Add(newbieTaskDetect);
+        VarDetect signInTaskDetect = new VarDetect(DetectSignInTask, DoShowSignInTask);
+        varDetects_.Add(signInTaskDetect);
     }
 
     public override void NextFrame()

@@ -473,14 +473,14 @@ public class BattlePlayer : UIComponent {
 			
 			// Every performer is told the event finished, not only the caster, so both sides stay
 			// in step between events.
-			foreach(BattlePerformer performer2 in shipPerformerMap_.Values)
+			foreach(BattlePerformer performer in shipPerformerMap_.Values)
 			{
-				performer2.OnEventFinish();
+				performer.OnEventFinish();
 			}
 			
-			foreach(BattlePerformer performer2 in infoPerformerMap_.Values)
+			foreach(BattlePerformer performer in infoPerformerMap_.Values)
 			{
-				performer2.OnEventFinish();
+				performer.OnEventFinish();
 			}
 			
 			//如果处于暂停状态，
@@ -543,9 +543,9 @@ public class BattlePlayer : UIComponent {
 		}
 
 		//卸载shipPerformers;
-		foreach(BattlePerformer performer4 in shipPerformerMap_.Values)
+		foreach(BattlePerformer performer in shipPerformerMap_.Values)
 		{
-			performer4.Destroy();
+			performer.Destroy();
 		}
 		shipPerformerMap_.Clear();
 		
@@ -595,15 +595,15 @@ public class BattlePlayer : UIComponent {
 		isPause_ = isPause;
 		
 		BattlePerformer performer;
-		foreach(BattlePerformer performer2 in shipPerformerMap_.Values)
+		foreach(BattlePerformer shipPerformer in shipPerformerMap_.Values)
 		{
-			performer = (BattlePerformer)performer2;
+			performer = shipPerformer;
 			performer.Pause(isPause);
 		}
 		
-		foreach(BattlePerformer performer3 in infoPerformerMap_.Values)
+		foreach(BattlePerformer infoPerformer in infoPerformerMap_.Values)
 		{
-			performer = (BattlePerformer)performer3;
+			performer = infoPerformer;
 			performer.Pause(isPause);
 		}
 	}

@@ -22,17 +22,17 @@ public class BattleSkillUIContent : MonoBehaviour
         gameObject.transform.parent = sample.transform.parent;
         gameObject.transform.localScale = sample.transform.localScale;
         gameObject.transform.localPosition = sample.transform.localPosition;
-        float singleton = gameObject.transform.localPosition.x + (float) curX;
-        Vector3 singleton2 = gameObject.transform.localPosition;
-        float singleton3;
-        singleton2.x = singleton3 = singleton;
-        Vector3 singleton4;
-        gameObject.transform.localPosition = singleton4 = singleton2;
-        float singleton5 = gameObject.transform.localPosition.y + (float) curY;
-        singleton2 = gameObject.transform.localPosition;
-        float singleton6;
-        singleton2.y = singleton6 = singleton5;
-        gameObject.transform.localPosition = singleton4 = singleton2;
+        float newX = gameObject.transform.localPosition.x + (float) curX;
+        Vector3 position = gameObject.transform.localPosition;
+        float x;
+        position.x = x = newX;
+        Vector3 newPosition;
+        gameObject.transform.localPosition = newPosition = position;
+        float newY = gameObject.transform.localPosition.y + (float) curY;
+        position = gameObject.transform.localPosition;
+        float y;
+        position.y = y = newY;
+        gameObject.transform.localPosition = newPosition = position;
         // uiObj must carry a BattleSkillUIContent, or component is null and CreateUI throws.
         BattleSkillUIContent component = gameObject.GetComponent<BattleSkillUIContent>();
         component.CreateUI(skillId, level, target);

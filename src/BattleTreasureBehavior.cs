@@ -30,15 +30,14 @@ public class BattleTreasureBehavior : MonoBehaviour
     /// </summary>
     public virtual void Select(TouchInfo touchInfo)
     {
-        BattleTreasureBehavior singleton = this;
         animation.Play(animClickName_);
-        int singleton2 = 0;
-        GameObject[] singleton3 = disappearObjects_;
-        int singleton4 = singleton3.Length;
-        while (singleton2 < singleton4)
+        int i = 0;
+        GameObject[] objects = disappearObjects_;
+        int count = objects.Length;
+        while (i < count)
         {
-            singleton3[singleton2].SetActive(false);
-            singleton2++;
+            objects[i].SetActive(false);
+            i++;
         }
         // The reply arrives asynchronously; the handlers only record the result, and DelayDestroy
         // acts on it.
@@ -48,7 +47,7 @@ public class BattleTreasureBehavior : MonoBehaviour
         command_.SetDoGlobalHandle(false);
         SocketManager.GetInstance().Send(command_);
         StartCoroutine(DelayDestroy());
-        StartCoroutine(singleton.DelayDisappearSurf());
+        StartCoroutine(DelayDisappearSurf());
     }
 
     public virtual void OnResponseTreasure(JsonValue json)

@@ -120,11 +120,11 @@ public class CabinFactory : MonoBehaviour
 		}
 		if (obj == null) {
 			int resId = (groupIndex % 2) +1;
-			GameObject obj2 = GetModelObject(resId);
-			if (obj2 == null) {
-				obj2 = Resources.Load(models.default_.modelPath) as GameObject;
+			GameObject prefab = GetModelObject(resId);
+			if (prefab == null) {
+				prefab = Resources.Load(models.default_.modelPath) as GameObject;
 			}
-			obj = GameObject.Instantiate(obj2) as GameObject;
+			obj = GameObject.Instantiate(prefab) as GameObject;
 		}
 		
 		CabinBehavior behavior = obj.GetComponent("CabinBehavior") as CabinBehavior;

@@ -18,10 +18,10 @@ public class FishCommitHelper
     public virtual void Send()
     {
         SocketNetCommand command = new SocketNetCommand(1702, new JsonCallable(OnCommitFish), new JsonCallable(OnCommitFishFail));
-        JsonValue json1 = fishInfo_.Save();
-        string signSource = "id=" + fishInfo_.GetKey() + "&sceneId=" + fishInfo_.GetSceneId() + "&fishs=" + JsonUtility.ToString(json1.Get("fishs")) + "&key=" + "YOUR_SIGN_KEY";
+        JsonValue fishInfoJson = fishInfo_.Save();
+        string signSource = "id=" + fishInfo_.GetKey() + "&sceneId=" + fishInfo_.GetSceneId() + "&fishs=" + JsonUtility.ToString(fishInfoJson.Get("fishs")) + "&key=" + "YOUR_SIGN_KEY";
         string sign = Md5Sum.Encode(signSource);
-        command.SetField(json1);
+        command.SetField(fishInfoJson);
         command.AddField("sign", sign);
         Debug.Log("the score is " + fishInfo_.GetScore());
         SocketManager.GetInstance().Send(command);

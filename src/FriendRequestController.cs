@@ -34,15 +34,15 @@ public class FriendRequestController : TabItemController {
 
 	public virtual void ResetGpIdInput() {
 		gpIdUIInput.label.text = LanguageManager.GetInstance().GetText("dialog_friend_add_input_notify");
-		Color c1 = gpIdUIInput.label.color;
-		c1.a = 0.8f;
-		gpIdUIInput.label.color = c1;
+		Color color = gpIdUIInput.label.color;
+		color.a = 0.8f;
+		gpIdUIInput.label.color = color;
 	}
 
 	public virtual void OnTouchInput() {
-		Color c1 = gpIdUIInput.label.color;
-		c1.a = 1.0f;
-		gpIdUIInput.label.color = c1;
+		Color color = gpIdUIInput.label.color;
+		color.a = 1.0f;
+		gpIdUIInput.label.color = color;
 	}
 
 	/// <summary>

@@ -29,9 +29,9 @@ public class FriendSendMsgController : UIMaskComponent {
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_label_send"), sendLabelTrans);
 		// content
 		contentUIInput.label.text = LanguageManager.GetInstance().GetText("dialog_friend_send_msg_input_notify");
-		Color c1 = contentUIInput.label.color;
-		c1.a = 0.8f;
-		contentUIInput.label.color = c1;
+		Color color = contentUIInput.label.color;
+		color.a = 0.8f;
+		contentUIInput.label.color = color;
 		// tip
 		NGUIUtility.SetLabelText(string.Empty, tipLabelTrans);
 		JudgeWordCount();
@@ -94,9 +94,9 @@ public class FriendSendMsgController : UIMaskComponent {
 	}
 
 	public virtual void OnTouchInput() {
-		Color c1 = contentUIInput.label.color;
-		c1.a = 1.0f;
-		contentUIInput.label.color = c1;
+		Color color = contentUIInput.label.color;
+		color.a = 1.0f;
+		contentUIInput.label.color = color;
 	}
 
 	public virtual void OnClose() {

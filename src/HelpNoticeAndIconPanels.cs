@@ -707,9 +707,9 @@ public class IconManager : RootManager
 		JsonValue json = HTUtility.LoadJsonConfig(ICON_CONFIG_FILE).Get("root");
 		for (int i = 0; i < json.GetLength(); i++)
 		{
-			JsonValue json2 = json.Get(i);
+			JsonValue iconJson = json.Get(i);
 			var iconConfig = new IconConfig();
-			iconConfig.Init(json2);
+			iconConfig.Init(iconJson);
 			iconMap_[iconConfig.id_] = iconConfig;
 		}
 	}
@@ -955,8 +955,8 @@ public class IconSelectPanel : UIRootComponent
 		columnDist_ = sample2.transform.localPosition.x - sample1.transform.localPosition.x;
 		rowDist_ = sample3.transform.localPosition.y - sample1.transform.localPosition.y;
 		IconConfig[] iconConfigArray = IconManager.GetInstance().GetIconConfigArray();
-		float num = 0f;
-		float num2 = 0f;
+		float offsetX = 0f;
+		float offsetY = 0f;
 		// Sorting relies on IconConfig's own comparison, so the on-screen order follows it and not
 		// the order of the dictionary.
 		Array.Sort(iconConfigArray);
@@ -966,11 +966,11 @@ public class IconSelectPanel : UIRootComponent
 			IconSelectItemController iconSelectItemController = IconSelectItemController.Create(preIconSelectItem, iconConfig, this);
 			Transform transform = iconSelectItemController.transform;
 			transform.localScale = sample1.transform.localScale;
-			float x = sample1.transform.localPosition.x + num;
+			float x = sample1.transform.localPosition.x + offsetX;
 			Vector3 localPosition = transform.localPosition;
 			localPosition.x = x;
 			transform.localPosition = localPosition;
-			float y = sample1.transform.localPosition.y + num2;
+			float y = sample1.transform.localPosition.y + offsetY;
 			localPosition = transform.localPosition;
 			localPosition.y = y;
 			transform.localPosition = localPosition;
@@ -982,12 +982,12 @@ public class IconSelectPanel : UIRootComponent
 			// (c,0), (c,r), (2c,0), where c and r are the offsets of the sample objects.
 			if (i%2 == 0)
 			{
-				num2 = rowDist_;
+				offsetY = rowDist_;
 			}
 			else
 			{
-				num2 = 0f;
-				num += columnDist_;
+				offsetY = 0f;
+				offsetX += columnDist_;
 			}
 		}
 		sample1.SetActive(false);

@@ -34,46 +34,46 @@ public class MessageManager
     public virtual void TestTip()
     {
         JsonValue json = JsonValue.Array();
-        JsonValue json1 = JsonValue.Object();
-        json1.Add("type", 1);
-        json.Add(json1);
-        json1 = JsonValue.Object();
-        json1.Add("type", 2);
-        json.Add(json1);
+        JsonValue msgJson = JsonValue.Object();
+        msgJson.Add("type", 1);
+        json.Add(msgJson);
+        msgJson = JsonValue.Object();
+        msgJson.Add("type", 2);
+        json.Add(msgJson);
         GetInstance().AddMsgs(json);
     }
     
     public virtual void TestDialog()
     {
         JsonValue json = JsonValue.Array();
-        JsonValue json1 = JsonValue.Object();
-        json1.Add("type", 10000);
-        json1.Add("hp1", 100);
-        json1.Add("hp2", 200);
-        json1.Add("attack1", 50);
-        json1.Add("attack2", 200);
-        json1.Add("armor1", 40);
-        json1.Add("armor2", 60);            
-        json1.Add("motion1", 60);
-        json1.Add("motion2", 60);
-        json1.Add("pp1", 60);
-        json1.Add("pp2", 90);
-        json1.Add("newSkill", 2);
-        json1.Add("isOpenCabinGroup", true);
-        json.Add(json1);
+        JsonValue msgJson = JsonValue.Object();
+        msgJson.Add("type", 10000);
+        msgJson.Add("hp1", 100);
+        msgJson.Add("hp2", 200);
+        msgJson.Add("attack1", 50);
+        msgJson.Add("attack2", 200);
+        msgJson.Add("armor1", 40);
+        msgJson.Add("armor2", 60);            
+        msgJson.Add("motion1", 60);
+        msgJson.Add("motion2", 60);
+        msgJson.Add("pp1", 60);
+        msgJson.Add("pp2", 90);
+        msgJson.Add("newSkill", 2);
+        msgJson.Add("isOpenCabinGroup", true);
+        json.Add(msgJson);
         GetInstance().AddMsgs(json);
     }
 
     public virtual void TestBuyMoneyDialog()
     {
         JsonValue json = JsonValue.Array();
-        JsonValue json1 = JsonValue.Object();
-        json1.Add("type", 3);
-        json1.Add("orderNo", "1234567");
-        json1.Add("deltaMoney", 14000);
+        JsonValue msgJson = JsonValue.Object();
+        msgJson.Add("type", 3);
+        msgJson.Add("orderNo", "1234567");
+        msgJson.Add("deltaMoney", 14000);
         // The key spelling matches what BuyMoneyTipController reads.
-        json1.Add("orinalDeltaMoney", 7000);
-        json.Add(json1);
+        msgJson.Add("orinalDeltaMoney", 7000);
+        json.Add(msgJson);
         GetInstance().AddMsgs(json);
     }
 

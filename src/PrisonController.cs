@@ -35,13 +35,12 @@ public class PrisonController : UIRootComponent
 
 	public virtual void Init()
 	{
-		PrisonController self = this;
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_prison_title"), titleTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_close"), closeTrans);
 		NGUIUtility.SetLabelText(LanguageManager.GetInstance().GetText("dialog_button_free_all"), extendTrans);
 
 		// Items appear only after the server answers; until then the grid stays empty.
-		self.RequestSailors();
+		RequestSailors();
     }
 
 	public override void PostStart()
@@ -61,44 +60,41 @@ public class PrisonController : UIRootComponent
 
 	private void OnLoadSailorsSuccess(JsonValue jsonData)
 	{
-		PrisonController self = this;
 		SailorManager.GetInstance().SetPrisonSailors(jsonData.Get("sailors"));
-		self.RefreshSailors();
+		RefreshSailors();
 	}
 
 	private void OnLoadSailorsFail(JsonValue jsonData)
 	{
-		PrisonController self = this;
 		int sc = jsonData.Get("sc").GetInt();
 
 		// A network error closes the panel; any other failure still redraws from whatever prison
 		// list the manager already holds.
 		if (sc == NetStatusCode.NET_ERROR)
 		{
-			self.End();
+			End();
 			return;
 		}
-		self.RefreshSailors();
+		RefreshSailors();
 	}
 
 	private void RefreshSailors()
 	{
-		PrisonController self = this;
 		// Existing items are ended before the list is rebuilt so no stale rows stay in the grid.
-		foreach (PrisonListItemController sailorItem in self.sailorItems_)
+		foreach (PrisonListItemController sailorItem in sailorItems_)
 			sailorItem.End();
-		self.sailorItems_.Clear();
+		sailorItems_.Clear();
 
 		List<SailorInfo> sailors = SailorManager.GetInstance().GetPrisonSailors();
 		PrisonListItemController sailorItemController;
 		foreach (SailorInfo sailor in sailors)
 		{
-			sailorItemController = PrisonListItemController.Create (sailor, new HandleDataDelegate(OnSelectItem), self.uiGrid.gameObject);
-			self.sailorItems_.Add(sailorItemController);
+			sailorItemController = PrisonListItemController.Create (sailor, new HandleDataDelegate(OnSelectItem), uiGrid.gameObject);
+			sailorItems_.Add(sailorItemController);
 		}
-		self.uiGrid.Reposition();
+		uiGrid.Reposition();
 		
-		self.RefreshCapacity();
+		RefreshCapacity();
 	}
 
 	public virtual void OnFreeAll()
@@ -121,12 +117,11 @@ public class PrisonController : UIRootComponent
 
 	private void OnFreeAllConfirmSuccess(JsonValue jsonData)
 	{
-		PrisonController self = this;
 		NetUtility.ProcessCurrency(jsonData, true);
 		// On success only low-star sailors are dropped locally before redrawing.
 		SailorManager.GetInstance().RemoveLowStarSailors();
-		self.RefreshSailors();
-		self.RefreshCapacity();
+		RefreshSailors();
+		RefreshCapacity();
 		AudioManager.GetInstance().PlaySound(AudioManager.SoundType.Free);
 	}
 
@@ -195,7 +190,6 @@ public class PrisonController : UIRootComponent
 
 	private void OnRecruitSuccess(JsonValue jsonData)
 	{
-		PrisonController self = this;
 		NetUtility.ProcessCurrency(jsonData, true);
 
 		SailorInfo sailorInfo = new SailorInfo();
@@ -206,7 +200,7 @@ public class PrisonController : UIRootComponent
 		SailorManager.GetInstance().RemovePrisonSailor(currentItem_.GetSailor());
 		
 		// DeleteItem also refreshes the capacity display and empty-state panel.
-		self.DeleteItem(currentItem_);
+		DeleteItem(currentItem_);
 		currentItem_ = null;
 	}
 
@@ -228,11 +222,10 @@ public class PrisonController : UIRootComponent
 
 	private void OnFreeSuccess(JsonValue jsonData)
 	{
-		PrisonController self = this;
 		NetUtility.ProcessCurrency(jsonData, true);
 
 		SailorManager.GetInstance().RemovePrisonSailor(currentItem_.GetSailor());
-		self.DeleteItem(currentItem_);
+		DeleteItem(currentItem_);
 		currentItem_ = null;
 
 		AudioManager.GetInstance().PlaySound(AudioManager.SoundType.Free);
@@ -248,33 +241,30 @@ public class PrisonController : UIRootComponent
 
 	private void DeleteItem(PrisonListItemController item)
 	{
-		PrisonController self = this;
 		// Removes and ends currentItem_ regardless of the argument, so it must be called before
 		// currentItem_ is cleared.
-		self.sailorItems_.Remove(currentItem_);
+		sailorItems_.Remove(currentItem_);
 		currentItem_.End();
-		self.uiGrid.Reposition();
-		self.RefreshCapacity();
+		uiGrid.Reposition();
+		RefreshCapacity();
 	}
 
 	private void RefreshCapacity()
 	{
-		PrisonController self = this;
 		// Label reads count over capacity, e.g. 3 sailors and capacity 10 give "3/10".
 		NGUIUtility.SetLabelText(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(sailorItems_.Count, "/"), PlayerInfo.GetInstance().GetJailCapacity()), capacityTxt);
 
 		// A capacity of zero or below yields an empty bar instead of dividing by zero.
-		self.capacityProgress.sliderValue = PlayerInfo.GetInstance().GetJailCapacity() > 0 ? UnityScript.Lang.UnityBuiltins.parseFloat(sailorItems_.Count) / UnityScript.Lang.UnityBuiltins.parseFloat(PlayerInfo.GetInstance().GetJailCapacity()) : 0;
-		self.DetectDragPanelMove();
-		self.RefreshDataPanel();
+		capacityProgress.sliderValue = PlayerInfo.GetInstance().GetJailCapacity() > 0 ? UnityScript.Lang.UnityBuiltins.parseFloat(sailorItems_.Count) / UnityScript.Lang.UnityBuiltins.parseFloat(PlayerInfo.GetInstance().GetJailCapacity()) : 0;
+		DetectDragPanelMove();
+		RefreshDataPanel();
 	}
 
 	private void RefreshDataPanel()
 	{
-		PrisonController self = this;
-		if (self.sailorItems_.Count == 0)
-			self.AddNoDataPanel();
+		if (sailorItems_.Count == 0)
+			AddNoDataPanel();
 		else
-			self.RemoveNoDataPanel();
+			RemoveNoDataPanel();
 	}
 }

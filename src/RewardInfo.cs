@@ -53,26 +53,26 @@ public class RewardInfo
         this.costMoney_ = jsonData.Get("costMoney").GetInt();
         this.costRepute_ = jsonData.Get("costRepute").GetInt();
         this.costPp_ = jsonData.Get("costPp").GetInt();
-        JsonValue value = null;
-        value = !isConfig ? jsonData.Get("rewardInfo") : JsonUtility.ToObjectFromJS(jsonData.Get("rewardInfo").GetString());
-        if ((value != null && !value.IsNull()))
+        JsonValue rewardJson = null;
+        rewardJson = !isConfig ? jsonData.Get("rewardInfo") : JsonUtility.ToObjectFromJS(jsonData.Get("rewardInfo").GetString());
+        if ((rewardJson != null && !rewardJson.IsNull()))
         {
-            for (int i = 0; i < value.GetLength(); i++)
+            for (int i = 0; i < rewardJson.GetLength(); i++)
             {
                 KnapsackItem add = new KnapsackItem();
-                add.Init(value.Get(i));
+                add.Init(rewardJson.Get(i));
                 // Lists are appended to, not replaced, so calling Init twice doubles the items.
                 this.item_.Add(add);
             }
         }
-        JsonValue value3 = null;
-        value3 = !isConfig ? jsonData.Get("costInfo") : JsonUtility.ToObjectFromJS(jsonData.Get("costInfo").GetString());
-        if ((value3 != null && !value3.IsNull()))
+        JsonValue costJson = null;
+        costJson = !isConfig ? jsonData.Get("costInfo") : JsonUtility.ToObjectFromJS(jsonData.Get("costInfo").GetString());
+        if ((costJson != null && !costJson.IsNull()))
         {
-            for (int j = 0; j < value3.GetLength(); j++)
+            for (int j = 0; j < costJson.GetLength(); j++)
             {
                 KnapsackItem item = new KnapsackItem();
-                item.Init(value3.Get(j));
+                item.Init(costJson.Get(j));
                 this.costItem_.Add(item);
             }
         }
@@ -256,18 +256,18 @@ public class RewardInfo
     /// </summary>
     public virtual List<KnapsackItem> GetCurrencyItem()
     {
-        List<KnapsackItem> local = new List<KnapsackItem>();
+        List<KnapsackItem> currencyItems = new List<KnapsackItem>();
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.item_);
         while (enumerator.MoveNext())
         {
-            KnapsackItem local2 = (KnapsackItem)RuntimeServices.Coerce(enumerator.Current, typeof(KnapsackItem));
-            if (this.IsCurrencyKnapsackType(local2.GetItemType()))
+            KnapsackItem item = (KnapsackItem)RuntimeServices.Coerce(enumerator.Current, typeof(KnapsackItem));
+            if (this.IsCurrencyKnapsackType(item.GetItemType()))
             {
-                local.Add(local2);
-                UnityRuntimeServices.Update(enumerator, local2);
+                currencyItems.Add(item);
+                UnityRuntimeServices.Update(enumerator, item);
             }
         }
-        return local;
+        return currencyItems;
     }
 
     public virtual bool HasAdvancedSailor()
@@ -296,11 +296,11 @@ public class RewardInfo
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.item_);
         while (enumerator.MoveNext())
         {
-            KnapsackItem local2 = (KnapsackItem)RuntimeServices.Coerce(enumerator.Current, typeof(KnapsackItem));
-            if (local2.GetItemType() == t)
+            KnapsackItem candidate = (KnapsackItem)RuntimeServices.Coerce(enumerator.Current, typeof(KnapsackItem));
+            if (candidate.GetItemType() == t)
             {
-                item = local2;
-                UnityRuntimeServices.Update(enumerator, local2);
+                item = candidate;
+                UnityRuntimeServices.Update(enumerator, candidate);
                 break;
             }
         }

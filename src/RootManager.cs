@@ -14,9 +14,9 @@ public class RootManager
 		
 		System.DateTime currentTime = System.DateTime.Now;  
 		// Duration() makes the value non-negative even if the clock moves backwards.
-		TimeSpan ts3 = new TimeSpan(currentTime.Ticks).Subtract(new TimeSpan(beforTime.Ticks)).Duration();  
+		TimeSpan elapsed = new TimeSpan(currentTime.Ticks).Subtract(new TimeSpan(beforTime.Ticks)).Duration();  
 		
-		string ms = ts3.TotalSeconds.ToString();
+		string ms = elapsed.TotalSeconds.ToString();
 		
 		Debug.Log(GetType().Name+" : " + ms);
 	}

@@ -131,34 +131,34 @@ public class SailLogoTabController : SailPartTabController
 		logoItems_.Clear();
 		SailEquipModelType sailEquipModelType = (SailEquipModelType)shipController_.GetEquipType(EquipType.sail);
 		List<SailPartType> logoParts = SailFactory.GetInstance().GetLogoParts(sailEquipModelType);
-		int num = 0;
-		SailLogoBaseItemController item = SailLogoBaseItemController.Create(preDefaultLogoItem_, container_.gameObject, num, new CallableAdapter<SailLogoBaseItemController>(OnItemSelect));
+		int nextIndex = 0;
+		SailLogoBaseItemController item = SailLogoBaseItemController.Create(preDefaultLogoItem_, container_.gameObject, nextIndex, new CallableAdapter<SailLogoBaseItemController>(OnItemSelect));
 		if (curSuitInfo_.logoId_ == 0)
 		{
 			item.SelectItem(true);
 			selectLogoItem_ = item;
 		}
 		logoItems_.Add(item);
-		num++;
+		nextIndex++;
 		RequireConfig[] sailLogoConfigArray = SuitManager.GetInstance().GetSailLogoConfigArray();
 		// Sorting the configs fixes the display order; RequireConfig must be comparable.
 		Array.Sort(sailLogoConfigArray);
-		int num2 = 0;
+		int configIndex = 0;
 		RequireConfig[] array = sailLogoConfigArray;
-		for (int length = array.Length; num2 < length; num2++)
+		for (int length = array.Length; configIndex < length; configIndex++)
 		{
 			// Configs with no logo part for this model are skipped, so indices stay continuous.
-			SailPartType sailPartType = FindList(logoParts, array[num2].id_);
+			SailPartType sailPartType = FindList(logoParts, array[configIndex].id_);
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(sailPartType, null))
 			{
 				continue;
 			}
-			GameObject gameObject = preLogoItem_;
-			GameObject gameObject2 = container_.gameObject;
+			GameObject preLogoItem = preLogoItem_;
+			GameObject parent = container_.gameObject;
 			// The index is the position in logoItems_, which OnItemSelect relies on.
-			int num3 = num;
-			num = num3 + 1;
-			SailLogoItemController sailLogoItemController = SailLogoItemController.Create(gameObject, gameObject2, num3, sailPartType, array[num2], new CallableAdapter<SailLogoBaseItemController>(OnItemSelect));
+			int index = nextIndex;
+			nextIndex = index + 1;
+			SailLogoItemController sailLogoItemController = SailLogoItemController.Create(preLogoItem, parent, index, sailPartType, array[configIndex], new CallableAdapter<SailLogoBaseItemController>(OnItemSelect));
 			sailLogoItemController.SetForEditor(suitPanel_.isForEditor_);
 			logoItems_.Add(sailLogoItemController);
 			if (sailPartType.id_ == curSuitInfo_.logoId_)

@@ -525,8 +525,8 @@ public class SailorInHomeController : SailorController
 	{
 		// Position along stdForward chooses which way to turn: on the positive half he heads one
 		// way, otherwise the other, so he walks back toward the center.
-		float num = Vector3.Dot(transform.localPosition, stdForward);
-		if (num >= 0f)
+		float offset = Vector3.Dot(transform.localPosition, stdForward);
+		if (offset >= 0f)
 		{
 			currentDirection_ = -Vector3.forward;
 		}
@@ -534,10 +534,10 @@ public class SailorInHomeController : SailorController
 		{
 			currentDirection_ = Vector3.forward;
 		}
-		float num2 = Vector3.Angle(transform.forward, currentDirection_);
-		if (num2 != 0f)
+		float angle = Vector3.Angle(transform.forward, currentDirection_);
+		if (angle != 0f)
 		{
-			transform.Rotate(new Vector3(0f, (0f - 1f) * num2, 0f));
+			transform.Rotate(new Vector3(0f, (0f - 1f) * angle, 0f));
 		}
 		// The move vector goes back to forward because Translate works in local space, and the
 		// rotation above already carries the heading.
@@ -642,21 +642,21 @@ public class SailorIllustratedController : UIRootComponent
 		// Each band is 50 of the rate count past the 1000 base, so 175 lights three labels: labels
 		// 0 and 1 tween to the passed color in 0.6 s and 1.2 s, and label 2 to the last-passed
 		// color in 1.8 s.
-		int num = addRateCount / 50;
-		int num2 = 0;
+		int bandCount = addRateCount / 50;
+		int band = 0;
 		// Stops one short of the band count so that the newest band can get its own color below.
-		while (num2 < num - 1)
+		while (band < bandCount - 1)
 		{
-			HOTween.To(progressNums[num2], 0.6f * (float)(num2 + 1), new TweenParms().Prop("color", ColorsFactory.GetInstance().sailorIllustratedColorPassed)).Play();
-			num2++;
+			HOTween.To(progressNums[band], 0.6f * (float)(band + 1), new TweenParms().Prop("color", ColorsFactory.GetInstance().sailorIllustratedColorPassed)).Play();
+			band++;
 		}
-		if (num > 0)
+		if (bandCount > 0)
 		{
-			HOTween.To(progressNums[num - 1], 0.6f * (float)num, new TweenParms().Prop("color", ColorsFactory.GetInstance().sailorIllustratedColorLastPassed)).Play();
+			HOTween.To(progressNums[bandCount - 1], 0.6f * (float)bandCount, new TweenParms().Prop("color", ColorsFactory.GetInstance().sailorIllustratedColorLastPassed)).Play();
 		}
 		// The bar takes as long as the slowest label tween, but never less than 0.6 s, so a count
 		// under 50 still animates.
-		float duration = Mathf.Max(0.6f, 0.6f * (float)num);
+		float duration = Mathf.Max(0.6f, 0.6f * (float)bandCount);
 		// The bar fills against 400, so 200 fills it halfway and 400 fills it all.
 		HOTween.To(progressBar, duration, new TweenParms().Prop("sliderValue", UnityBuiltins.parseFloat(addRateCount) / UnityBuiltins.parseFloat(400f))).Play();
 	}

@@ -29,14 +29,12 @@ public class SailorDetailController : MonoBehaviour
 
 	public virtual void Init(SailorInfo sailor)
 	{
-		SailorDetailController self = this;
 		sailor_ = sailor;
-		self.InitGUI();
+		InitGUI();
 	}
 
 	private void InitGUI()
 	{
-		SailorDetailController self = this;
         if (iconTrans != null)
             NGUIUtility.SetSprite(sailor_.GetIconImage(), iconTrans);
         if (nameTrans != null)
@@ -91,7 +89,7 @@ public class SailorDetailController : MonoBehaviour
 		    NGUIUtility.SetLabelText(sailor_.GetLevel().ToString(), levelTrans);
 		// Star display is spawned only when an anchor point exists.
 		if (startPoint != null)
-			self.AddStar(sailor_.GetStar());
+			AddStar(sailor_.GetStar());
 	}
 
 	public virtual void OnShowSkill(GameObject sender)

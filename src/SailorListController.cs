@@ -52,14 +52,13 @@ public class SailorListController : TabItemController
 
 	public override void ActiveTab()
 	{
-		SailorListController self = this;
 		NGUITools.SetActive(gameObject, true);	
 		ResetShineAnchor();
 
 		base.ActiveTab();
 		if (!isOpen)
 		{
-			self.RefreshSailors();
+			RefreshSailors();
 			isOpen = true;
 		}
 	}
@@ -89,10 +88,9 @@ public class SailorListController : TabItemController
 
 	private void RefreshSailors()
 	{
-		SailorListController self = this;
-		foreach (SailorListItemController sailorItemController in self.sailorItems_)
+		foreach (SailorListItemController sailorItemController in sailorItems_)
 			sailorItemController.End();
-		self.sailorItems_.Clear();
+		sailorItems_.Clear();
 		
 		dragPanel.isSpringPositive = false;
 		AddSailor(limitItemCount1_);
@@ -149,7 +147,6 @@ public class SailorListController : TabItemController
 
 	public virtual void Update()
 	{
-		SailorListController self = this;
 		if (isActive_)
 		{
 			bound_ = dragPanel.bounds;
@@ -161,15 +158,14 @@ public class SailorListController : TabItemController
 			// A positive offset means the panel is scrolled past the right edge, so another page
 			// is added.
 			if (offset_.x > 0)
-				self.AddSailor(limitItemCount2_);
+				AddSailor(limitItemCount2_);
 		}
 	}
 
 	public override void OnResume()
 	{
-		SailorListController self = this;
 		base.OnResume();
-		self.ReloadSailors();
+		ReloadSailors();
 	}
 
 	public virtual void OnSelectItem(SailorListItemController item)

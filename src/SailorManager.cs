@@ -321,13 +321,13 @@ public class SailorManager : RootManager
 		root.transform.localScale = new Vector3(1,1,1);
 		
 		GameObject sailorObject = SailorModelFactory.GetInstance().GetSailorModel(sailor.GetIcon());
-		GameObject sailorObject2 = (GameObject)MonoBehaviour.Instantiate(sailorObject);
-		sailorObject2.transform.parent = root.transform;
-		sailorObject2.name = "sailor";
-		Vector3 scale = sailorObject2.transform.localScale;
-		sailorObject2.transform.localScale = new Vector3(scale.x * 3, 
+		GameObject sailorModel = (GameObject)MonoBehaviour.Instantiate(sailorObject);
+		sailorModel.transform.parent = root.transform;
+		sailorModel.name = "sailor";
+		Vector3 scale = sailorModel.transform.localScale;
+		sailorModel.transform.localScale = new Vector3(scale.x * 3, 
 		                    scale.y * 3, scale.z * 3);
-		sailorObject2.transform.localPosition = new Vector3(0f, 0f, 0f);
+		sailorModel.transform.localPosition = new Vector3(0f, 0f, 0f);
 		
 		SailorController sailorController = BuildSailorController(sailor, root);
 		if (null == sailorController)

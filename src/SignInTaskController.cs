@@ -112,20 +112,20 @@ public class SignInTaskController : UIRootComponent
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.taskItems_);
         while (enumerator.MoveNext())
         {
-            NewbieTaskListItemController local = (NewbieTaskListItemController)RuntimeServices.Coerce(enumerator.Current, typeof(NewbieTaskListItemController));
-            local.End();
-            UnityRuntimeServices.Update(enumerator, local);
+            NewbieTaskListItemController item = (NewbieTaskListItemController)RuntimeServices.Coerce(enumerator.Current, typeof(NewbieTaskListItemController));
+            item.End();
+            UnityRuntimeServices.Update(enumerator, item);
         }
         this.taskItems_.Clear();
         List<TaskInfo> tasksByType = TaskManager.GetInstance().GetTasksByType(TaskType.DailySignIn);
         int day = 1;
-        IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(tasksByType);
-        while (enumerator2.MoveNext())
+        IEnumerator taskEnumerator = UnityRuntimeServices.GetEnumerator(tasksByType);
+        while (taskEnumerator.MoveNext())
         {
-            TaskInfo task = (TaskInfo)RuntimeServices.Coerce(enumerator2.Current, typeof(TaskInfo));
-            NewbieTaskListItemController list2 = NewbieTaskListItemController.Create(day, task, new ActionCallable(this.HandleTotalSignIn), this.uiGrid.gameObject);
-            UnityRuntimeServices.Update(enumerator2, task);
-            this.taskItems_.Add(list2);
+            TaskInfo task = (TaskInfo)RuntimeServices.Coerce(taskEnumerator.Current, typeof(TaskInfo));
+            NewbieTaskListItemController item = NewbieTaskListItemController.Create(day, task, new ActionCallable(this.HandleTotalSignIn), this.uiGrid.gameObject);
+            UnityRuntimeServices.Update(taskEnumerator, task);
+            this.taskItems_.Add(item);
             day++;
         }
         this.uiGrid.Reposition();

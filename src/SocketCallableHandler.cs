@@ -17,12 +17,11 @@ public class SocketCallableHandler : NetCallableHandler {
 	/// </summary>
 	public virtual void SuccessCallback(NetResponse response)
 	{
-		var self = this;
 		if (command_.GetCommandCode() == response.Code) {
 			command_.Response(response.Body);
 		}
 		else if (response.Code == NetProtocol.ON_MAINTAIN) {
-			self.Error("server_maintain");
+			Error("server_maintain");
 		}
 		FinalCallback();
 		// Ends a guide step that waits for a network success, but only once no queued task
@@ -34,9 +33,8 @@ public class SocketCallableHandler : NetCallableHandler {
 	
 	public virtual void FailCallback()
 	{
-		var self = this;
 		UnityEngine.Debug.Log("[SocketCallableHandler] FailCallback");
-		self.Error("server_timeout");
+		this.Error("server_timeout");
 		this.FinalCallback();
 	}
 	

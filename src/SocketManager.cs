@@ -88,9 +88,8 @@ public class SocketManager {
 	
 	public virtual void Init()
 	{
-		var self = this;
 		ExecutionManager.GetInstance().Init();
-		self.InitGlobalStatusHandler();
+		this.InitGlobalStatusHandler();
 	}
 
 	/// <summary>
@@ -199,23 +198,22 @@ public class SocketManager {
 	/// </summary>
 	private void InitGlobalStatusHandler()
 	{
-		var self = this;
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.UNKNOW_ERROR, self.GetLocalText("net_unknow_error"), ServerBreak));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.PARAM_ERROR, self.GetLocalText("net_param_error"), null));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1000, self.GetLocalText("basic_no_enough_money"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1001, self.GetLocalText("basic_no_coin"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1002, self.GetLocalText("basic_no_enough_exp"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1004, self.GetLocalText("basic_no_enough_phsical_power"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1047, self.GetLocalText("player_basic_data_isnt_sync"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1005, self.GetLocalText("basic_no_enough_player_level"), SyncAllData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1006, self.GetLocalText("dialog_full_of_builder"), SyncBasicAndCabinData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1007, self.GetLocalText("basic_no_enough_exp_book"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1008, self.GetLocalText("dialog_no_living_room"), SyncBasicAndCabinData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1009, self.GetLocalText("basic_no_enough_repute"), SyncBasicData));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.LOGIN_IN_OTHER_PLACE, self.GetLocalText("login_in_other_place"), Logout));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.FORCE_RELOGIN, self.GetLocalText("force_relogin"), Logout));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1015, self.GetLocalText("dialog_error_cabin_state"), Logout));
-		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1041, self.GetLocalText("ship_sailor_existed"), null));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.UNKNOW_ERROR, this.GetLocalText("net_unknow_error"), ServerBreak));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.PARAM_ERROR, this.GetLocalText("net_param_error"), null));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1000, this.GetLocalText("basic_no_enough_money"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1001, this.GetLocalText("basic_no_coin"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1002, this.GetLocalText("basic_no_enough_exp"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1004, this.GetLocalText("basic_no_enough_phsical_power"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1047, this.GetLocalText("player_basic_data_isnt_sync"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1005, this.GetLocalText("basic_no_enough_player_level"), SyncAllData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1006, this.GetLocalText("dialog_full_of_builder"), SyncBasicAndCabinData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1007, this.GetLocalText("basic_no_enough_exp_book"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1008, this.GetLocalText("dialog_no_living_room"), SyncBasicAndCabinData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1009, this.GetLocalText("basic_no_enough_repute"), SyncBasicData));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.LOGIN_IN_OTHER_PLACE, this.GetLocalText("login_in_other_place"), Logout));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(NetStatusCode.FORCE_RELOGIN, this.GetLocalText("force_relogin"), Logout));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1015, this.GetLocalText("dialog_error_cabin_state"), Logout));
+		this.globalHandler_.AddItemHandler(new NetStatusItemHandler(1041, this.GetLocalText("ship_sailor_existed"), null));
 	}
 	
 	private string GetLocalText(string text)
@@ -247,10 +245,9 @@ public class SocketManager {
 	
 	private void SyncBasicAndCabinDataSuccess(JsonValue json)
 	{
-		var self = this;
 		PlayerInfo.GetInstance().LoadBasic(json);
 		PlayerInfo.GetInstance().LoadedPostInit();
-		self.LoadCabin();
+		this.LoadCabin();
 	}
 	
 	private void SyncAllData(JsonValue json)
@@ -265,10 +262,9 @@ public class SocketManager {
 	/// </summary>
 	private void SyncAllDataSuccess(JsonValue json)
 	{
-		var self = this;
 		PlayerInfo.GetInstance().LoadBasic(json);
 		PlayerInfo.GetInstance().LoadedPostInit();
-		self.LoadSailors();
+		this.LoadSailors();
 	}
 
 	private void LoadSailors()
@@ -279,11 +275,10 @@ public class SocketManager {
 	
 	public virtual void LoadSailorsSuccess(JsonValue json)
 	{
-		var self = this;
 		PlayerInfo.GetInstance().GetCurShip().ClearSailors();
 		
 		PlayerInfo.GetInstance().LoadSailors(json.Get("sailors"));
-		self.LoadCabin();
+		this.LoadCabin();
 	}
 	
 	private void LoadCabin()

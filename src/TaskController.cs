@@ -60,22 +60,22 @@ public class TaskController : UIRootComponent
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.taskItems_);
         while (enumerator.MoveNext())
         {
-            TaskItemController local = (TaskItemController)RuntimeServices.Coerce(enumerator.Current, typeof(TaskItemController));
-            local.End();
-            UnityRuntimeServices.Update(enumerator, local);
+            TaskItemController item = (TaskItemController)RuntimeServices.Coerce(enumerator.Current, typeof(TaskItemController));
+            item.End();
+            UnityRuntimeServices.Update(enumerator, item);
         }
         this.taskItems_.Clear();
         this.topItem_ = null;
         // Sorting relies on TaskInfo's own comparison; rows are created in that order.
         List<TaskInfo> currentTasks = TaskManager.GetInstance().GetCurrentTasks();
         currentTasks.Sort();
-        IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(currentTasks);
-        while (enumerator2.MoveNext())
+        IEnumerator taskEnumerator = UnityRuntimeServices.GetEnumerator(currentTasks);
+        while (taskEnumerator.MoveNext())
         {
-            TaskInfo task = (TaskInfo)RuntimeServices.Coerce(enumerator2.Current, typeof(TaskInfo));
-            TaskItemController list2 = TaskItemController.Create(task, new ActionCallable<TaskItemController>(this.OnSelectItem), this.uiGrid.gameObject);
-            UnityRuntimeServices.Update(enumerator2, task);
-            this.taskItems_.Add(list2);
+            TaskInfo task = (TaskInfo)RuntimeServices.Coerce(taskEnumerator.Current, typeof(TaskInfo));
+            TaskItemController item = TaskItemController.Create(task, new ActionCallable<TaskItemController>(this.OnSelectItem), this.uiGrid.gameObject);
+            UnityRuntimeServices.Update(taskEnumerator, task);
+            this.taskItems_.Add(item);
         }
         // The item at index 0, the top row, is what OnGetTopTask claims; it stays null with
         // no rows.

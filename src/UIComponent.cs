@@ -258,8 +258,6 @@ public class UIComponent : MonoBehaviour
 		
 		isClosed_ = true;
 		
-		UIComponent self = this;
-
 	    DestoryCommands();
 
 		UIManager.GetInstance().PopUIComponent(this);
@@ -269,7 +267,7 @@ public class UIComponent : MonoBehaviour
 		if (IsHasCloseAnim())
 		{
 		    animation.Play(closeAnimName);
-		    self.PlayPanelAlphaAnim(true, animation[closeAnimName].length);
+		    PlayPanelAlphaAnim(true, animation[closeAnimName].length);
 		    StartCoroutine(DestroyUntilAnimComplete());
 		    DisableTouch();
 		}

@@ -382,9 +382,7 @@ public class UIManager : MonoBehaviour
 	//类似UIModelDisplay抖左右的效果, 有可能会迟一帧？
 	public virtual void DelayEnable2DCamera()
 	{
-		var self = this;
-		
-		StartCoroutine(self.DelayEnable2dCameraImpl());
+		StartCoroutine(DelayEnable2dCameraImpl());
 	}
 	
 	private IEnumerator DelayEnable2dCameraImpl()
@@ -400,9 +398,7 @@ public class UIManager : MonoBehaviour
 	
 	public virtual void UnloadUnusedAssets()
 	{
-		var self = this;
-		
-		StartCoroutine(self.UnloadUnusedAssetsCallback());
+		StartCoroutine(UnloadUnusedAssetsCallback());
 	}
 	
 	private IEnumerator UnloadUnusedAssetsCallback()
