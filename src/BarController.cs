@@ -75,7 +75,7 @@ using Boo.Lang.Runtime;
 		
 		protected virtual void LoadSailors()
 		{
-			loadCommand_ = new SocketNetCommand(1020, new CompilerGenerated.jl(LoadSailorsSuccess));
+			loadCommand_ = new SocketNetCommand(1020, new ActionCallable(LoadSailorsSuccess));
 			if(GuideManager.GetInstance().IsWorking())
 			{
 				// During the guide the server is told so.
@@ -156,7 +156,7 @@ using Boo.Lang.Runtime;
 			{
 				// A confirmation warns first when the current list holds a high-star sailor, since
 				// refreshing replaces the whole list.
-				UIConfirmController.CreateWithText(CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(RefreshBar)), null, string.Format(LanguageManager.GetInstance().GetText("dialog_bar_refresh_hight_sailor_notify"), ((int)StarType.Star4)));
+				UIConfirmController.CreateWithText(new ActionCallable(RefreshBar), null, string.Format(LanguageManager.GetInstance().GetText("dialog_bar_refresh_hight_sailor_notify"), ((int)StarType.Star4)));
 			}
 			else
 			{
@@ -170,7 +170,7 @@ using Boo.Lang.Runtime;
 			// Otherwise the refresh is free or uses a card.
 			if((refreshTime_ - GameManager.GetInstance().GetCurrentTime() > 0) && (!KnapsackManager.GetInstance().HasItem(KnapsackType.BarNormalRefreshCard)))
 			{
-				UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(OnConfirmMoneyRefresh)), null, string.Format(LanguageManager.GetInstance().GetText("dialog_bar_manual_refresh_notify"), GlobalConfigManager.RefreshGameBarMoneyNum));
+				UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, new ActionCallable(OnConfirmMoneyRefresh), null, string.Format(LanguageManager.GetInstance().GetText("dialog_bar_manual_refresh_notify"), GlobalConfigManager.RefreshGameBarMoneyNum));
 			}
 			else
 			{
@@ -192,7 +192,7 @@ using Boo.Lang.Runtime;
 		
 		public virtual void RequestManualRefreshSailors()
 		{
-			loadCommand_ = new SocketNetCommand(1028, new CompilerGenerated.jl(OnManualRefreshSailorsSuccess));
+			loadCommand_ = new SocketNetCommand(1028, new ActionCallable(OnManualRefreshSailorsSuccess));
 			// The card flag is sent only for a timed refresh. A free refresh never spends a card.
 			if((refreshTime_ - GameManager.GetInstance().GetCurrentTime() > 0) && KnapsackManager.GetInstance().HasItem(KnapsackType.BarNormalRefreshCard))
 			{
@@ -221,11 +221,11 @@ using Boo.Lang.Runtime;
 		{
 			if(KnapsackManager.GetInstance().HasItem(KnapsackType.BarAdvancedRefreshCard))
 			{
-				UIConfirmController.CreateWithText(CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(OnConfirmAdvancedRefresh)), null, string.Format(LanguageManager.GetInstance().GetText("dialog_advanced_refresh_bar_using_card_notify"), 1, KnapsackManager.GetInstance().GetItemNum(KnapsackType.BarAdvancedRefreshCard)));
+				UIConfirmController.CreateWithText(new ActionCallable(OnConfirmAdvancedRefresh), null, string.Format(LanguageManager.GetInstance().GetText("dialog_advanced_refresh_bar_using_card_notify"), 1, KnapsackManager.GetInstance().GetItemNum(KnapsackType.BarAdvancedRefreshCard)));
 			}
 			else
 			{
-				UIConfirmController.CreateWithText(CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(OnConfirmAdvancedRefresh)), null, string.Format(LanguageManager.GetInstance().GetText("dialog_advanced_refresh_bar_notify"), GlobalConfigManager.GetAdvancedRefreshMoney(PlayerInfo.GetInstance())));
+				UIConfirmController.CreateWithText(new ActionCallable(OnConfirmAdvancedRefresh), null, string.Format(LanguageManager.GetInstance().GetText("dialog_advanced_refresh_bar_notify"), GlobalConfigManager.GetAdvancedRefreshMoney(PlayerInfo.GetInstance())));
 			}
 		}
 		
@@ -239,7 +239,7 @@ using Boo.Lang.Runtime;
 			}
 			else
 			{
-				loadCommand_ = new SocketNetCommand(1033, new CompilerGenerated.jl(OnAdvancedRefreshSuccess), new CompilerGenerated.jl(OnAdvancedRefreshFail));
+				loadCommand_ = new SocketNetCommand(1033, new ActionCallable(OnAdvancedRefreshSuccess), new ActionCallable(OnAdvancedRefreshFail));
 				if(KnapsackManager.GetInstance().HasItem(KnapsackType.BarAdvancedRefreshCard))
 				{
 					loadCommand_.AddField("card", 1);
@@ -281,7 +281,7 @@ using Boo.Lang.Runtime;
 		
 		protected virtual void RequestRecruit()
 		{
-			loadCommand_ = new SocketNetCommand(1023, new CompilerGenerated.jl(OnRecruitSuccess));
+			loadCommand_ = new SocketNetCommand(1023, new ActionCallable(OnRecruitSuccess));
 			loadCommand_.AddField("id", currentItem_.GetSailor().GetID());
 			loadCommand_.AddField("type", 0);
 			if(SessionManager.GetInstance().IsLivingCabinRecruit())
@@ -366,7 +366,7 @@ using Boo.Lang.Runtime;
 				sailor = sailorArray_[i];
 				if(null != sailor)
 				{
-					sailorController = BarSailorController.Create(sailor, new CompilerGenerated.kc(OnSelectSailor), gameObject);
+					sailorController = BarSailorController.Create(sailor, new ActionCallable<BarSailorController>(OnSelectSailor), gameObject);
 					sailorController.SetIndex(i);
 				}
 				else

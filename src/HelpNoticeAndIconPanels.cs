@@ -529,7 +529,7 @@ public class NoticeController : TabItemController
 
 	private void GetServerList()
 	{
-		loadCommand_ = new SocketNetCommand(300, new CompilerGenerated.jl(GetServerSuccess), new CompilerGenerated.jl(GetServerFail));
+		loadCommand_ = new SocketNetCommand(300, new ActionCallable(GetServerSuccess), new ActionCallable(GetServerFail));
 		loadCommand_.SetHost("203.0.113.10");
 		loadCommand_.SetPort(2234);
 		// This request goes to a fixed host and port rather than the game server, and no GID is
@@ -596,7 +596,7 @@ public class IconBuyPanel : RequireBuyPanel
 		}
 		else
 		{
-			var socketNetCommand = new SocketNetCommand(1203, new CompilerGenerated.jl(OnBuySuccess));
+			var socketNetCommand = new SocketNetCommand(1203, new ActionCallable(OnBuySuccess));
 			((NetCommand)socketNetCommand).AddField("icon", requireConfig_.id_);
 			SocketManager.GetInstance().Send(socketNetCommand);
 		}
@@ -881,13 +881,13 @@ public class IconSelectItemController : MonoBehaviour
 			{
 				return;
 			}
-			UIConfirmController.CreateWithText(CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(OnRequireSelect)), null, LanguageManager.GetInstance().GetText("dialog_selected_icon"));
+			UIConfirmController.CreateWithText(new ActionCallable(OnRequireSelect), null, LanguageManager.GetInstance().GetText("dialog_selected_icon"));
 		}
 	}
 
 	public virtual void OnRequireSelect()
 	{
-		var socketNetCommand = new SocketNetCommand(1204, new CompilerGenerated.jl(OnUseIcon));
+		var socketNetCommand = new SocketNetCommand(1204, new ActionCallable(OnUseIcon));
 		((NetCommand)socketNetCommand).AddField("icon", iconConfig_.id_);
 		SocketManager.GetInstance().Send(socketNetCommand);
 	}

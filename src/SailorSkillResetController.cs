@@ -148,7 +148,7 @@ public class SailorSkillResetController : TabItemController
 			{
 				SailorInfo sailor = (SailorInfo)((SailorInfo)enumerator.Current);
 				// Each item calls SelectItem when tapped.
-				SailorSmallListItemController item = SailorSmallListItemController.Create(sailor, new CompilerGenerated.kh(this.SelectItem), uiGrid.gameObject);
+				SailorSmallListItemController item = SailorSmallListItemController.Create(sailor, new ActionCallable<SailorSmallListItemController>(this.SelectItem), uiGrid.gameObject);
 				sailorItems_.Add(item);
 			}
 		}
@@ -179,7 +179,7 @@ public class SailorSkillResetController : TabItemController
 	{
 		// The shared loadCommand_ field is overwritten by each request, so it only ever refers to
 		// the most recent command.
-		loadCommand_ = new SocketNetCommand(((short)1102), new CompilerGenerated.jl(this.GetRefreshCountSuccess), new CompilerGenerated.jl(this.GetRefreshCountFail));
+		loadCommand_ = new SocketNetCommand(((short)1102), new ActionCallable(this.GetRefreshCountSuccess), new ActionCallable(this.GetRefreshCountFail));
 		SocketManager.GetInstance().Send(loadCommand_);
 	}
 	
@@ -212,7 +212,7 @@ public class SailorSkillResetController : TabItemController
 				}
 				else
 				{
-					UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, CompilerGenerated.ju.Adapt(new CompilerGenerated.jg(this.ResetSkillRequest)), null, System.String.Format(LanguageManager.GetInstance().GetText("dialog_skill_reset_notify"), GlobalConfigManager.RefreshSailorSkillMoneyNum));
+					UIMoneyConfirmController.Create(MONEY_NOTIFY_KEY, new ActionCallable(this.ResetSkillRequest), null, System.String.Format(LanguageManager.GetInstance().GetText("dialog_skill_reset_notify"), GlobalConfigManager.RefreshSailorSkillMoneyNum));
 				}
 			}
 			else
@@ -224,7 +224,7 @@ public class SailorSkillResetController : TabItemController
 	
 	private void ResetSkillRequest()
 	{
-		loadCommand_ = new SocketNetCommand(((short)1103), new CompilerGenerated.jl(this.ResetSkillSuccess), new CompilerGenerated.jl(this.ResetSkillFail));
+		loadCommand_ = new SocketNetCommand(((short)1103), new ActionCallable(this.ResetSkillSuccess), new ActionCallable(this.ResetSkillFail));
 		loadCommand_.AddField(JSON_SAILOR_ID, currentItem_.GetSailor().GetID());
 		// This must repeat the same test as OnSkillReset so the server charges the card only when
 		// no free rerolls are left. When neither branch adds the field, the reroll is paid with
@@ -276,7 +276,7 @@ public class SailorSkillResetController : TabItemController
 	{
 		// Only the candidate id is sent. The local sailor is changed only once the server accepts
 		// it.
-		loadCommand_ = new SocketNetCommand(((short)1104), new CompilerGenerated.jl(this.EnterResetSkillSuccess), new CompilerGenerated.jl(this.EnterResetSkillFail));
+		loadCommand_ = new SocketNetCommand(((short)1104), new ActionCallable(this.EnterResetSkillSuccess), new ActionCallable(this.EnterResetSkillFail));
 		loadCommand_.AddField(JSON_SAILOR_ID, currentItem_.GetSailor().GetID());
 		loadCommand_.AddField(JSON_SKILL_ID, currentSkillId_);
 		SocketManager.GetInstance().Send(loadCommand_);

@@ -175,7 +175,7 @@ public class SailorTabController : CabinController
 		// of 10 at level 7 gives 3.
 		int unlockNum = ((CabinManager.GetInstance().GetCabinGroup() * GlobalConfigManager.BaseNumOfLivingCabin) - cabinInfo_.GetLevel());
 		string text = LanguageManager.GetInstance().GetText("dialog_upgradeCabin");
-		LivingExpandController script = LivingExpandController.Create(config, unlockNum, new CompilerGenerated.jg(this.ConfirmUpgrade));
+		LivingExpandController script = LivingExpandController.Create(config, unlockNum, new ActionCallable(this.ConfirmUpgrade));
 		if ((GuideManager.GetInstance().IsWorking()))
 		{
 			NavigatorManager.GetInstance().PushUI(script.gameObject);
