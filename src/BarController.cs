@@ -75,7 +75,7 @@ using Boo.Lang.Runtime;
 		
 		protected virtual void LoadSailors()
 		{
-			loadCommand_ = new SocketNetCommand(1020, new ActionCallable(LoadSailorsSuccess));
+			loadCommand_ = new SocketNetCommand(NetProtocol.ON_LOAD_BAR_SAILORS, new ActionCallable(LoadSailorsSuccess));
 			if(GuideManager.GetInstance().IsWorking())
 			{
 				// During the guide the server is told so.
@@ -192,7 +192,7 @@ using Boo.Lang.Runtime;
 		
 		public virtual void RequestManualRefreshSailors()
 		{
-			loadCommand_ = new SocketNetCommand(1028, new ActionCallable(OnManualRefreshSailorsSuccess));
+			loadCommand_ = new SocketNetCommand(NetProtocol.ON_MANUAL_REFRESH_SAILOR, new ActionCallable(OnManualRefreshSailorsSuccess));
 			// The card flag is sent only for a timed refresh. A free refresh never spends a card.
 			if((refreshTime_ - GameManager.GetInstance().GetCurrentTime() > 0) && KnapsackManager.GetInstance().HasItem(KnapsackType.BarNormalRefreshCard))
 			{
@@ -239,7 +239,7 @@ using Boo.Lang.Runtime;
 			}
 			else
 			{
-				loadCommand_ = new SocketNetCommand(1033, new ActionCallable(OnAdvancedRefreshSuccess), new ActionCallable(OnAdvancedRefreshFail));
+				loadCommand_ = new SocketNetCommand(NetProtocol.ON_ADVANCED_REFRESH_SAILOR, new ActionCallable(OnAdvancedRefreshSuccess), new ActionCallable(OnAdvancedRefreshFail));
 				if(KnapsackManager.GetInstance().HasItem(KnapsackType.BarAdvancedRefreshCard))
 				{
 					loadCommand_.AddField("card", 1);
@@ -281,7 +281,7 @@ using Boo.Lang.Runtime;
 		
 		protected virtual void RequestRecruit()
 		{
-			loadCommand_ = new SocketNetCommand(1023, new ActionCallable(OnRecruitSuccess));
+			loadCommand_ = new SocketNetCommand(NetProtocol.ON_RECRUIT_SAILOR, new ActionCallable(OnRecruitSuccess));
 			loadCommand_.AddField("id", currentItem_.GetSailor().GetID());
 			loadCommand_.AddField("type", 0);
 			if(SessionManager.GetInstance().IsLivingCabinRecruit())

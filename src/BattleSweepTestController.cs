@@ -218,7 +218,7 @@ public class BattleSweepTestController : UIMaskComponent
     private void SendRequest(bool isRevert)
     {
         // Each reply from command 1081 comes back to OnOneSweepFinish.
-        SocketNetCommand socketNetCommand = new SocketNetCommand(1081, OnOneSweepFinish);
+        SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_TEST_BATTLE, OnOneSweepFinish);
         JsonValue attacks = JsonValue.Array();
         JsonValue defends = JsonValue.Array();
         if (!isRevert)

@@ -41,7 +41,7 @@ public class BattleTreasureBehavior : MonoBehaviour
         }
         // The reply arrives asynchronously; the handlers only record the result, and DelayDestroy
         // acts on it.
-        command_ = new SocketNetCommand(1009, new ActionCallable(OnResponseTreasure), new ActionCallable(OnResponseTreasureFail));
+        command_ = new SocketNetCommand(NetProtocol.ON_OPEN_TREASURE, new ActionCallable(OnResponseTreasure), new ActionCallable(OnResponseTreasureFail));
         command_.AddField("id", treasureInfo_.GetId());
         command_.SetIsBlock(false);
         command_.SetDoGlobalHandle(false);

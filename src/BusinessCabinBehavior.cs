@@ -117,7 +117,7 @@ public class BusinessCabinBehavior : WorkingCabinBehavior {
 	/// Sends request 2307 for this cabin's index; the coin animation waits for the server reply.
 	/// </summary>
 	public virtual void CollectCoin() {
-		SocketNetCommand request = new SocketNetCommand(2307, new CallableMethod<JsonValue>(OnCollectCoin));
+		SocketNetCommand request = new SocketNetCommand(NetProtocol.ON_COLLECT_CABIN, new CallableMethod<JsonValue>(OnCollectCoin));
 		request.AddField("index", cabinInfo_.GetIndex());
 		SocketManager.GetInstance().Send(request);
 	}

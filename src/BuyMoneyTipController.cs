@@ -60,7 +60,7 @@ public class BuyMoneyTipController : UIRootComponent
     {
         // Command 1001 refreshes the player's basic data so the new balance is loaded before the
         // money banners are queued.
-        SocketNetCommand command = new SocketNetCommand(1001, new CallableAction(SyncBasicOver));
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, new CallableAction(SyncBasicOver));
         SocketManager.GetInstance().Send(command);
     }
     

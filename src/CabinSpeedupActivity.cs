@@ -65,7 +65,7 @@ public class CabinSpeedupActivity {
 		
 		// Command 2306 carries only the cabin index; the server sets the charge, applied from the
 		// reply.
-		SocketNetCommand cmd = new SocketNetCommand(2306, new JsonCallback(OnBuildingSpeedUpSuccess));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_SPEEDUP_CABIN, new JsonCallback(OnBuildingSpeedUpSuccess));
 		cmd.AddField("index", cabinInfo_.GetIndex());
 		SocketManager.GetInstance().Send(cmd);
 	}

@@ -166,7 +166,7 @@ public class CheatController : UIMaskComponent
     {
         // Every command goes out as request type 40 with a single "command" field; the reply
         // always comes back through OnRequestSuccess, whichever button sent it.
-        loadCommand_ = new SocketNetCommand(40, new JsonCallback(this.OnRequestSuccess));
+        loadCommand_ = new SocketNetCommand(NetProtocol.ON_CHEAT, new JsonCallback(this.OnRequestSuccess));
         loadCommand_.AddField(COMMAND, command);
         SocketManager.GetInstance().Send(loadCommand_);
     }
@@ -221,7 +221,7 @@ public class CheatController : UIMaskComponent
     {
         // Request 1001 fetches the player's basic data. The reply replaces the cached values and
         // then runs the post-load step.
-        SocketNetCommand command = new SocketNetCommand(1001, new JsonCallback(this.SyncBasicOver));
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, new JsonCallback(this.SyncBasicOver));
         SocketManager.GetInstance().Send(command);
     }
 

@@ -361,7 +361,7 @@ public class ConvoyController : TabItemController
     /// </summary>
     void RequestConvoyInfo()
     {
-        SocketNetCommand command = new SocketNetCommand(1404, FetchInfoSuccess);
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_FETCH_ROB_INFO, FetchInfoSuccess);
         command.AddField("lastLogTime", RobManager.GetInstance().GetLastFetchTime());
         SocketManager.GetInstance().Send(command);
     }
@@ -533,7 +533,7 @@ public class ConvoyController : TabItemController
         }
 
 	    SocketNetCommand command = 
-            new SocketNetCommand(1407
+            new SocketNetCommand(NetProtocol.ON_QUERY_CONVOY
                     , this.OnQuerySuccess
                     , this.OnQueryFail
                     );
@@ -627,7 +627,7 @@ public class ConvoyController : TabItemController
     {
         if(this.state_ == ConvoyState.hasCandidate )
         {
-            SocketNetCommand command = new SocketNetCommand(1409
+            SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_CONVOY
                     , this.OnConvoySuccess 
                     , this.OnConvoyFail
                     );
@@ -697,7 +697,7 @@ public class ConvoyController : TabItemController
 
     public virtual void OnRequestSpeedup()
     {
-        SocketNetCommand command = new SocketNetCommand(1411
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_BUY_CONVOY_COUNT
                     , this.OnSpeedUpSuccess );
         SocketManager.GetInstance().Send(command);
     }
@@ -724,7 +724,7 @@ public class ConvoyController : TabItemController
 
         if (this.state_ == ConvoyState.convoyFinish)
         {
-			SocketNetCommand command = new SocketNetCommand(1408
+			SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_QUERY_FINISH
                     , this.OnRewardSuccess
                     , this.OnRewardFail
                     );
@@ -764,7 +764,7 @@ public class ConvoyController : TabItemController
             return;
         }
         
-        SocketNetCommand command = new SocketNetCommand(1410
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_CONVOY_INSPIRE
                      , OnInspireSuccess);
         command.AddField("bGpId", convoyInfo.GetPlayer().GetUserId());
         SocketManager.GetInstance().Send(command);

@@ -387,7 +387,7 @@ public class CrystalInlayController: TabItemController {
 
         RefreshAttrs();
 
-        SocketNetCommand request = new SocketNetCommand((short)1012, OnSaveSelectedSuccess, OnSaveSelectedFail);
+        SocketNetCommand request = new SocketNetCommand(NetProtocol.ON_CABIN_INLAY_CRYSTAL, OnSaveSelectedSuccess, OnSaveSelectedFail);
         request.AddField("index", cabin_.GetIndex());
 
         // One id per slot in slot order, with 0 for an empty slot. With only the first slot

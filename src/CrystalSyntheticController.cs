@@ -166,7 +166,7 @@ public class CrystalSyntheticController : TabItemController
 				{
 					// Command 1013 sends the current crystal's id. Success and failure both come
 					// back through the Callback adapters above.
-					SocketNetCommand command = new SocketNetCommand((short)1013, new Callback<JsonValue>(OnSyntheticSuccess), new Callback<JsonValue>(OnSyntheticFail));
+					SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_CABIN_SYNTHETIC_CRYSTAL, new Callback<JsonValue>(OnSyntheticSuccess), new Callback<JsonValue>(OnSyntheticFail));
 					command.AddField("crystal", item.GetID());
 					SocketManager.GetInstance().Send(command);
 				}

@@ -187,7 +187,7 @@ public class EliteStoryController : UIRootComponent {
 	}
 
     private void RequireMembers() {
-        SocketNetCommand request = new SocketNetCommand((short)1800, OnRequireMembersSuccess);
+        SocketNetCommand request = new SocketNetCommand(NetProtocol.ON_ELITESTORY_MEMBER, OnRequireMembersSuccess);
         request.AddField("chapterId", eliteStory_.GetChapterId());
 
         SocketManager.GetInstance().Send(request);
@@ -288,7 +288,7 @@ public class EliteStoryController : UIRootComponent {
     }
 
     public virtual void OnRequestFight() {
-    	SocketNetCommand request = new SocketNetCommand((short)1801, OnFightSuccess);
+    	SocketNetCommand request = new SocketNetCommand(NetProtocol.ON_ELITESTORY_FIGHT, OnFightSuccess);
         request.AddField("chapterId", eliteStory_.GetChapterId());
         request.AddField(SELECTED_MEMBERS_KEY, BuildMembersJson());
 

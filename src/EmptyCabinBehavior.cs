@@ -82,7 +82,7 @@ public class EmptyCabinBehavior : CabinBehavior {
                 return;
             }
         }      
-        SocketNetCommand cmd = new SocketNetCommand(2303,OnBuildFinished,OnBuildFinishFail);
+        SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_INFO_CABIN,OnBuildFinished,OnBuildFinishFail);
         cmd.AddField("index",GetInformationSource().GetIndex());
         SocketManager.GetInstance().Send(cmd);
 

@@ -17,7 +17,7 @@ public class FishCommitHelper
     }
     public virtual void Send()
     {
-        SocketNetCommand command = new SocketNetCommand(1702, new JsonCallable(OnCommitFish), new JsonCallable(OnCommitFishFail));
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_FISH_COMMIT, new JsonCallable(OnCommitFish), new JsonCallable(OnCommitFishFail));
         JsonValue fishInfoJson = fishInfo_.Save();
         string signSource = "id=" + fishInfo_.GetKey() + "&sceneId=" + fishInfo_.GetSceneId() + "&fishs=" + JsonUtility.ToString(fishInfoJson.Get("fishs")) + "&key=" + "YOUR_SIGN_KEY";
         string sign = Md5Sum.Encode(signSource);

@@ -396,7 +396,7 @@ public class FishManager : MonoBehaviour
 	void FetchTreasure(long treasureId)
 	{
 		// The request is non-blocking and skips global handling, so a failure is silently ignored.
-		SocketNetCommand command = new SocketNetCommand(1704,new JsonCallback(OnResponseTreasure),new JsonCallback(OnResponseTreasureFail));
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_FISH_OPEN_TREASURES,new JsonCallback(OnResponseTreasure),new JsonCallback(OnResponseTreasureFail));
 		command.AddField("id",treasureId);
 		command.SetIsBlock(false);
 		command.SetDoGlobalHandle(false);

@@ -124,7 +124,7 @@ public class FishSceneItemController : ListItemController{
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_coin_full_notify"));
 			return;
 		}
-		SocketNetCommand cmd = new SocketNetCommand(1705, OnReward, OnRewardFail);
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FISH_GET_REWARD, OnReward, OnRewardFail);
 		cmd.AddField ("gpId", PlayerInfo.GetInstance().GetUserId());
 		cmd.AddField ("sceneId", fishSceneConfig_.id_);
 		SocketManager.GetInstance().Send(cmd);

@@ -47,7 +47,7 @@ public class FishUIPanelController : UIRootComponent{
 	}
 	public override void NextFrame () {
 		if(FishRankManager.GetInstance().IsRequireRefresh()){
-			SocketNetCommand cmd = new SocketNetCommand(1700, ResponseRanks, ResponseRanksFail);
+			SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FISH_RANK, ResponseRanks, ResponseRanksFail);
 			SocketManager.GetInstance().Send (cmd);
 			isLockNet_ = true;
 		}else{
@@ -84,7 +84,7 @@ public class FishUIPanelController : UIRootComponent{
 		// Polls while unlocked so ranks refetch once FishRefreshMaxTime has passed with the panel
 		// open.
 		if(FishRankManager.GetInstance().IsRequireRefresh()){
-			SocketNetCommand cmd = new SocketNetCommand(1700, ResponseRanks);
+			SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FISH_RANK, ResponseRanks);
 			SocketManager.GetInstance().Send (cmd);
 			isLockNet_ = true;
 		}
@@ -146,7 +146,7 @@ public class FishUIPanelController : UIRootComponent{
 				return;
 			}
 		}
-		SocketNetCommand cmd = new SocketNetCommand(1701, OnStartFish);
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FISH_START, OnStartFish);
 		cmd.AddField ("sceneId", curSceneItemController_.GetSceneId());
 		SocketManager.GetInstance().Send(cmd);
 	}

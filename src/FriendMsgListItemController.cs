@@ -76,7 +76,7 @@ public class FriendMsgListItemController : ListItemController {
 
 	public virtual void OnDeleteConfirm(GameObject target) {
 		// Command 1602 deletes the message whose id is sent.
-		SocketNetCommand cmd = new SocketNetCommand(1602, new CallableAction<JsonValue>(DeleteMsgSuccess), new CallableAction<JsonValue>(DeleteMsgFail));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FRIEND_DELETE_MSG, new CallableAction<JsonValue>(DeleteMsgSuccess), new CallableAction<JsonValue>(DeleteMsgFail));
 		cmd.AddField("id", data_.GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}

@@ -61,7 +61,7 @@ public class FriendRequestController : TabItemController {
 			return;
 		}
 		// Command 1503 sends the trimmed id as fGpId.
-		SocketNetCommand cmd = new SocketNetCommand(1503, new CallableAction<JsonValue>(AddFriendSuccess), new CallableAction<JsonValue>(AddFriendFail));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_ADD_FRIEND, new CallableAction<JsonValue>(AddFriendSuccess), new CallableAction<JsonValue>(AddFriendFail));
 		cmd.AddField("fGpId", gpId);
 		SocketManager.GetInstance().Send(cmd);
 	}
@@ -101,7 +101,7 @@ public class FriendRequestController : TabItemController {
 	/// can track it.
 	/// </summary>
 	public virtual void LoadFriendRequests() {
-		SocketNetCommand cmd = new SocketNetCommand(1500, new CallableAction<JsonValue>(LoadFriendRequestsSuccess));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_LOAD_FRIEND_REQUESTS, new CallableAction<JsonValue>(LoadFriendRequestsSuccess));
 		SocketManager.GetInstance().Send(cmd);
 		AddCommand(cmd);
 	}

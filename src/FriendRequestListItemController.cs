@@ -74,7 +74,7 @@ public class FriendRequestListItemController : ListItemController {
 
 	public virtual void OnEnter() {
 		// Command 1504 accepts the request with this id; 1505 in OnDelete rejects it.
-		SocketNetCommand cmd = new SocketNetCommand(1504, new CallableAction<JsonValue>(RequestAgreeSuccess), new CallableAction<JsonValue>(RequestFail));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FRIEND_AGREE, new CallableAction<JsonValue>(RequestAgreeSuccess), new CallableAction<JsonValue>(RequestFail));
 		cmd.AddField("id", data_.GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}
@@ -86,7 +86,7 @@ public class FriendRequestListItemController : ListItemController {
 	}
 
 	public virtual void OnDelete() {
-		SocketNetCommand cmd = new SocketNetCommand(1505, new CallableAction<JsonValue>(RequestRejectSuccess), new CallableAction<JsonValue>(RequestFail));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FRIEND_REJECT, new CallableAction<JsonValue>(RequestRejectSuccess), new CallableAction<JsonValue>(RequestFail));
 		cmd.AddField("id", data_.GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}

@@ -69,7 +69,7 @@ public class FriendSendMsgController : UIMaskComponent {
 			WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("dialog_friend_send_msg_full_word_notify"), GlobalConfigManager.MsgContentMaxCount));
 			return;
 		}
-		SocketNetCommand cmd = new SocketNetCommand(1601, new CallableAction<JsonValue>(SendMsgSuccess), new CallableAction<JsonValue>(SendMsgFail));
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_FRIEND_SEND_MSG, new CallableAction<JsonValue>(SendMsgSuccess), new CallableAction<JsonValue>(SendMsgFail));
 		cmd.AddField("toGpId", friend_.GetGpID());
 		cmd.AddField("toName", friend_.GetName());
 		// The content is escaped as a JavaScript string before it is put in the command; the

@@ -126,7 +126,7 @@ public class GameCreateUI : UIComponent {
 		HOTween.To(playShineSprite, 1.0f, new TweenParms().Prop("color", new Color(1, 1, 1, 0.5f))
 			.Loops(-1, LoopType.Yoyo)).Play();
 		// Command 1003 creates the profile. No GID is attached because the player has none yet.
-		SocketNetCommand command = new SocketNetCommand(1003,
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_PROFILE_CREATED,
 			OnProfileCreated, FailCallback);
 		command.AddField("name", nameUIInput.label.text);
 		command.UnAddGID();
@@ -163,7 +163,7 @@ public class GameCreateUI : UIComponent {
 	/// exist == 1 restores the profile; otherwise nothing happens.
 	/// </summary>
 	private void CheckUserExist() {
-        SocketNetCommand command = new SocketNetCommand(1001, LoginOver);
+        SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, LoginOver);
 		command.UnAddGID();
 		command.AddField("accountType", GamePlatform.GetInstance().GetAccountType());
 		command.AddField("loginId", SessionManager.GetInstance().GetLoginId());

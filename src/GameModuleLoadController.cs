@@ -47,7 +47,7 @@ public class GameModuleLoadController : UIMaskComponent {
 		
 		GameModule.PreLoad();
 		
-		loadCommand_ = new SocketNetCommand(200,
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_SYNC_CONFIG,
 			OnSyncConfig, OnSyncConfigFail);
 		loadCommand_.UnAddGID();
 		loadCommand_.SetField(ConfigFileManager.GetInstance().ToRequestJsonValue());

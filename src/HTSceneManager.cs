@@ -162,7 +162,7 @@ public class HTSceneManager : MonoBehaviour
 				}
 				// Asks for the server time after resume; the reply then triggers the basic data
 				// sync.
-				SocketNetCommand command = new SocketNetCommand(201, CallableAdapter.Create<JsonValue>(OnPauseLoginOver));
+				SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_SYNC_TIME, CallableAdapter.Create<JsonValue>(OnPauseLoginOver));
 				SocketManager.GetInstance().Send(command);
 			}
 		}
@@ -181,7 +181,7 @@ public class HTSceneManager : MonoBehaviour
 	
 	public virtual void SyncBasicData()
 	{
-		SocketNetCommand command = new SocketNetCommand(1001, CallableAdapter.Create<JsonValue>(SyncBasicOver));
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, CallableAdapter.Create<JsonValue>(SyncBasicOver));
 		SocketManager.GetInstance().Send(command);
 	}
 	

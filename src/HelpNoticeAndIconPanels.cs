@@ -529,7 +529,7 @@ public class NoticeController : TabItemController
 
 	private void GetServerList()
 	{
-		loadCommand_ = new SocketNetCommand(300, new ActionCallable(GetServerSuccess), new ActionCallable(GetServerFail));
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_GET_SERVERS, new ActionCallable(GetServerSuccess), new ActionCallable(GetServerFail));
 		loadCommand_.SetHost("203.0.113.10");
 		loadCommand_.SetPort(2234);
 		// This request goes to a fixed host and port rather than the game server, and no GID is
@@ -596,7 +596,7 @@ public class IconBuyPanel : RequireBuyPanel
 		}
 		else
 		{
-			var socketNetCommand = new SocketNetCommand(1203, new ActionCallable(OnBuySuccess));
+			var socketNetCommand = new SocketNetCommand(NetProtocol.ON_BUY_ICON, new ActionCallable(OnBuySuccess));
 			((NetCommand)socketNetCommand).AddField("icon", requireConfig_.id_);
 			SocketManager.GetInstance().Send(socketNetCommand);
 		}
@@ -887,7 +887,7 @@ public class IconSelectItemController : MonoBehaviour
 
 	public virtual void OnRequireSelect()
 	{
-		var socketNetCommand = new SocketNetCommand(1204, new ActionCallable(OnUseIcon));
+		var socketNetCommand = new SocketNetCommand(NetProtocol.ON_USE_ICON, new ActionCallable(OnUseIcon));
 		((NetCommand)socketNetCommand).AddField("icon", iconConfig_.id_);
 		SocketManager.GetInstance().Send(socketNetCommand);
 	}

@@ -62,7 +62,7 @@ public class MilitaryCabinController : WorkCabinController {
 
     public virtual void OnRebuildCabin(CabinValueConfig cabinValueConfig)
     {
-        SocketNetCommand refreshCmd = new SocketNetCommand(2302,OnNetResponseRebuildCabin,OnNetRebuildCabinFail);
+        SocketNetCommand refreshCmd = new SocketNetCommand(NetProtocol.ON_REBUILD_CABIN,OnNetResponseRebuildCabin,OnNetRebuildCabinFail);
         refreshCmd.AddField("index",cabinInfo_.GetIndex());
         refreshCmd.AddField("cabinNameId",cabinValueConfig.id_);
         // A change card is requested only when the rebuild costs money and the player holds one.

@@ -143,7 +143,7 @@ using Boo.Lang;
 		/// </summary>
 		protected virtual void GetBuyNotifyCommand()
 		{
-			SocketNetCommand command = new SocketNetCommand(201, new ActionCallable(GetBuyNotifyCommandSuccess));
+			SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_SYNC_TIME, new ActionCallable(GetBuyNotifyCommandSuccess));
 			command.SetIsBlock(false);
 			command.SetDoGlobalHandle(false);
 			SocketManager.GetInstance().Send(command);
@@ -186,7 +186,7 @@ using Boo.Lang;
 		/// </summary>
 		protected virtual void RequestPayAppStore(string orderId, string orderToken)
 		{
-			SocketNetCommand command = new SocketNetCommand(303, new ActionCallable(RequestPayAppStoreSuccess));
+			SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_PAY_APPSTORE, new ActionCallable(RequestPayAppStoreSuccess));
 			command.SetHost("203.0.113.10");
 			command.SetPort(2234);
 			command.AddField("orderNo", orderId);

@@ -76,7 +76,7 @@ public  class MoneyToCoinController : UIRootComponent
 		else
 		{
 			// The server reply arrives as args[0]; only a success path is handled here.
-			SocketNetCommand socketCommand=new SocketNetCommand(1007,new CallableAdapter(delegate(object[] args)
+			SocketNetCommand socketCommand=new SocketNetCommand(NetProtocol.ON_BUY_COIN,new CallableAdapter(delegate(object[] args)
 			{
 				BuyCoinSuccess((JsonValue)args[0]);
 			}));

@@ -181,7 +181,7 @@ public class NetUtility
 
 	private static void GetPhysicalPowerTaskCallback()
 	{
-		SocketNetCommand cmd = new SocketNetCommand(1060, GetPhysicalPowerTaskSuccess, GetPhysicalPowerTaskFail);
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_RECEIVE_REWARD, GetPhysicalPowerTaskSuccess, GetPhysicalPowerTaskFail);
 		cmd.AddField("taskId", TaskManager.GetInstance().GetPpTask().GetID());
 		SocketManager.GetInstance().Send(cmd);
 	}
@@ -210,7 +210,7 @@ public class NetUtility
 
 	private static void BuyPhysicalPowerCallback()
 	{
-		SocketNetCommand cmd = new SocketNetCommand(1006, BuyPhysicalPowerSuccess);
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_BUY_PHYSICAL_POWER, BuyPhysicalPowerSuccess);
 		SocketManager.GetInstance().Send(cmd);
 	}
 	

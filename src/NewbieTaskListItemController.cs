@@ -154,7 +154,7 @@ public class NewbieTaskListItemController : ListItemController
 
     public virtual void RequestReward()
     {
-        SocketNetCommand socket = new SocketNetCommand((short)1060, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
+        SocketNetCommand socket = new SocketNetCommand(NetProtocol.ON_RECEIVE_REWARD, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
         socket.AddField("taskId", this.task_.GetID());
         SocketManager.GetInstance().Send(socket);
     }

@@ -107,7 +107,7 @@ public class NobilityController : UIRootComponent
 	/// </summary>
 	public virtual void UpgradeRequest()
 	{
-		this.loadCommand_ = new SocketNetCommand((short)1004, UpgradeSuccess);
+		this.loadCommand_ = new SocketNetCommand(NetProtocol.ON_BUY_NOBILITY, UpgradeSuccess);
 		SocketManager.GetInstance().Send(this.loadCommand_);
 	}
 		

@@ -294,7 +294,7 @@ public class PlayerManager : RootManager
 	private  void  CalPlayerExpCallback()
 	{
 		TaskManager.GetInstance().ProcessLevelTask();
-		SocketNetCommand cmd = new SocketNetCommand(1001, OnSyncBasicData);
+		SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_LOGIN, OnSyncBasicData);
 		
 		cmd.SetIsBlock(false);
 		SocketManager.GetInstance().Send(cmd);
@@ -353,7 +353,7 @@ public class PlayerManager : RootManager
 		{
 			PlayerInfo.GetInstance().GetCurShip().ActiveNextGroup();
 
-			SocketNetCommand cmd = new SocketNetCommand(901, OnUpgradeGroups);			
+			SocketNetCommand cmd = new SocketNetCommand(NetProtocol.ON_LOADCABINS, OnUpgradeGroups);			
 			cmd.SetIsBlock(false);
 			SocketManager.GetInstance().Send(cmd);
 		}

@@ -50,7 +50,7 @@ public class PrisonController : UIRootComponent
 
 	private void RequestSailors()
 	{
-		loadCommand_ = new SocketNetCommand(1021, 
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_LOAD_PRISON_SAILORS, 
 			new CallBackWithParamDelegate(0f, OnLoadSailorsSuccess), 
 			new CallBackWithParamDelegate(0f, OnLoadSailorsFail)
 			);
@@ -109,7 +109,7 @@ public class PrisonController : UIRootComponent
 		// Nothing is sent when the list is empty.
 		if (sailorItems_.Count <= 0)
 			return;
-		loadCommand_ = new SocketNetCommand(1032, 
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_FRELL_ALL_JAIL, 
 			new CallBackWithParamDelegate(0f, OnFreeAllConfirmSuccess)
 			);
 		SocketManager.GetInstance().Send(loadCommand_);
@@ -175,7 +175,7 @@ public class PrisonController : UIRootComponent
 
 	public virtual void RequestRecruit()
 	{
-		loadCommand_ = new SocketNetCommand(1037, 
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_RECRUIT_PRISON_SAILOR, 
 		                                    new CallBackWithParamDelegate(0f, OnRecruitSuccess), 
 		                                    new CallBackWithParamDelegate(0f, OnFail)
 		                                    );
@@ -211,7 +211,7 @@ public class PrisonController : UIRootComponent
 
 	public virtual void OnFreeSailorRequest()
 	{
-		loadCommand_ = new SocketNetCommand(1027, 
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_FREE_SAILOR, 
 			new CallBackWithParamDelegate(0f, OnFreeSuccess), 
 			new CallBackWithParamDelegate(0f, OnFail)
 			);

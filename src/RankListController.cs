@@ -74,7 +74,7 @@ public class RankListController : UIRootComponent
 
         // Asks for ranks starting at 0, RankNumCount entries long. OnFetchRanks runs when the
         // reply arrives.
-        SocketNetCommand snCommand = new SocketNetCommand((short)1044, new Callable<JsonValue>(OnFetchRanks));
+        SocketNetCommand snCommand = new SocketNetCommand(NetProtocol.ON_FETCH_RANKS, new Callable<JsonValue>(OnFetchRanks));
         snCommand.AddField("start", 0);
         snCommand.AddField("num", GlobalConfigManager.RankNumCount);
         SocketManager.GetInstance().Send(snCommand);

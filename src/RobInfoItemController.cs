@@ -79,7 +79,7 @@ public class RobInfoItemController : MonoBehaviour {
             return;
         }
         
-        SocketNetCommand netCommand = new SocketNetCommand(1406, OnSpeedupRobSuccess, OnSpeedupRobFail);
+        SocketNetCommand netCommand = new SocketNetCommand(NetProtocol.ON_ROB_SPEEDUP, OnSpeedupRobSuccess, OnSpeedupRobFail);
         netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
         SocketManager.GetInstance().Send(netCommand);   
     }
@@ -103,7 +103,7 @@ public class RobInfoItemController : MonoBehaviour {
     }
     
     public virtual void OnRequestRevenage() {
-        SocketNetCommand netCommand = new SocketNetCommand(1402, OnRevenageSuccess, OnRevenageFail);
+        SocketNetCommand netCommand = new SocketNetCommand(NetProtocol.ON_ROB, OnRevenageSuccess, OnRevenageFail);
         netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
         netCommand.AddField("targetGpId", robLogInfo_.GetEnemy().GetUserId());
         netCommand.AddField("isRevenge", 1);

@@ -46,7 +46,7 @@ public class RobRankListController : UIRootComponent
             podiumRankListItems[i].gameObject.SetActive(false);
         }
 
-        SocketNetCommand netCommand = new SocketNetCommand(1403, delegate(JsonValue json)
+        SocketNetCommand netCommand = new SocketNetCommand(NetProtocol.ON_ROB_RANK, delegate(JsonValue json)
         {
             OnFetchRanks(json);
         });

@@ -41,7 +41,7 @@ public class SailLogoItemBuyPanel : RequireBuyPanel
 		else
 		{
 			// Command 1205 buys the logo; OnBuySuccess runs on the reply.
-			SocketNetCommand socketNetCommand = new SocketNetCommand(1205, new CallableAdapter<JsonValue>(OnBuySuccess));
+			SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_BUY_SUIT_SAIL, new CallableAdapter<JsonValue>(OnBuySuccess));
 			socketNetCommand.AddField("sailLogo", requireConfig_.id_);
 			SocketManager.GetInstance().Send(socketNetCommand);
 		}

@@ -84,7 +84,7 @@ public class SailLogoTabController : SailPartTabController
 		else
 		{
 			// Command 1206 applies the logo, colour and suit; local state updates only on success.
-			SocketNetCommand socketNetCommand = new SocketNetCommand(1206, new CallableAdapter<JsonValue>(OnResponseUseSailLogo), new CallableAdapter<JsonValue>(OnUseSailLogoFail));
+			SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_USE_SUIT_SAIL, new CallableAdapter<JsonValue>(OnResponseUseSailLogo), new CallableAdapter<JsonValue>(OnUseSailLogoFail));
 			socketNetCommand.AddField("sailLogo", curSuitInfo_.logoId_);
 			socketNetCommand.AddField("color", curSuitInfo_.logoColor_);
 			socketNetCommand.AddField("suitId", curSuitInfo_.id_);

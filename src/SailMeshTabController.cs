@@ -86,7 +86,7 @@ public class SailMeshTabController : SailPartTabController {
 		
 		// The player's suit info is updated only once the server replies successfully, in
 		// OnResponseUseSailMesh.
-		var netCommand = new SocketNetCommand(1207, OnResponseUseSailMesh, OnUseSailMeshFail);
+		var netCommand = new SocketNetCommand(NetProtocol.ON_USE_SAIL_MESH, OnResponseUseSailMesh, OnUseSailMeshFail);
 		netCommand.AddField("mesh", curSuitInfo_.meshId_);
 		netCommand.AddField("color", curSuitInfo_.meshColor_);
 		netCommand.AddField("suitId", curSuitInfo_.id_);

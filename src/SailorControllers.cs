@@ -212,7 +212,7 @@ public class CabinSailorListItemController : ListItemController
 	{
 		// Command 1025 dismisses the sailor by id; local state changes only in the success
 		// callback.
-		SocketNetCommand socketNetCommand = new SocketNetCommand(1025, new CallableAdapter(OnFireSuccess));
+		SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_FIRE_SAILOR, new CallableAdapter(OnFireSuccess));
 		socketNetCommand.AddField("id", sailor_.GetID());
 		SocketManager.GetInstance().Send(socketNetCommand);
 	}
@@ -232,7 +232,7 @@ public class CabinSailorListItemController : ListItemController
 	public virtual void OnRequestEmploy()
 	{
 		// Command 1024 hires the sailor into this list's cabin, sent as the cabin index.
-		SocketNetCommand socketNetCommand = new SocketNetCommand(1024, new CallableAdapter(OnEmploy));
+		SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_EMPLOY_SAILOR, new CallableAdapter(OnEmploy));
 		socketNetCommand.AddField("id", sailor_.GetID());
 		socketNetCommand.AddField("workCabinId", cabin_.GetIndex());
 		SocketManager.GetInstance().Send(socketNetCommand);

@@ -66,7 +66,7 @@ public class SailorListItemController : ListItemController
 	{
 		// Command 1025 fires the sailor. Local state changes only in OnFireSuccess, so a failed
 		// request leaves the entry as it was.
-		SocketNetCommand fireCmd = new SocketNetCommand((short)1025, new JsonCallback(OnFireSuccess), new JsonCallback(OnFireFail));
+		SocketNetCommand fireCmd = new SocketNetCommand(NetProtocol.ON_FIRE_SAILOR, new JsonCallback(OnFireSuccess), new JsonCallback(OnFireFail));
 		fireCmd.AddField("id", sailor_.GetID());
 		SocketManager.GetInstance().Send(fireCmd);
 	}
@@ -121,7 +121,7 @@ public class SailorListItemController : ListItemController
 	/// </summary>
 	private void RequestExpel()
 	{
-		loadCommand_ = new SocketNetCommand((short)1026, new JsonCallback(OnExpelSuccess), new JsonCallback(OnExpelFail));
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_EXPEL_SAILOR, new JsonCallback(OnExpelSuccess), new JsonCallback(OnExpelFail));
 		loadCommand_.AddField("id", sailor_.GetID());
 		SocketManager.GetInstance().Send(loadCommand_);
 	}

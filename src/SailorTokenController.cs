@@ -132,7 +132,7 @@ public class SailorTokenController : UIRootComponent
 			WeakTipController.Create(LanguageManager.GetInstance().GetText("dialog_no_living_room"));
 		}
 		else{
-			SocketNetCommand command = new SocketNetCommand(1031, new CallableAdapter(delegate(object[] args) {
+			SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_EXCHANGE_SAILOR_TOKEN, new CallableAdapter(delegate(object[] args) {
 				OnReceiveRewardSuccess((JsonValue)args[0]);
 				return null;
 			}));

@@ -212,7 +212,7 @@ public class SailorTokenSwitchController : UIRootComponent
 		else
 		{
 			// No failure callback is given, so a rejected switch leaves the panel unchanged.
-			SocketNetCommand socketNetCommand = new SocketNetCommand(1034, new CallableAction<JsonValue>(SwitchSuccess));
+			SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_SAILOR_TOKEN_SWITCH, new CallableAction<JsonValue>(SwitchSuccess));
 			socketNetCommand.AddField("sId", data_.GetID());
 			socketNetCommand.AddField("tId", currentItem_.GetData().GetID());
 			SocketManager.GetInstance().Send(socketNetCommand);

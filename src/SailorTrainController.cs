@@ -229,7 +229,7 @@ public class SailorTrainController : TabItemController
 
 	private void TrainRequest()
 	{
-		SocketNetCommand socketNetCommand = new SocketNetCommand(1035, new CallableAction<JsonValue>(TrainRequestSuccess), new CallableAction<JsonValue>(TrainRequestFail));
+		SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_SAILOR_TRAIN, new CallableAction<JsonValue>(TrainRequestSuccess), new CallableAction<JsonValue>(TrainRequestFail));
 		socketNetCommand.AddField("icon", currentItem_.GetSailor().GetIcon());
 		SocketManager.GetInstance().Send(socketNetCommand);
 	}
@@ -292,7 +292,7 @@ public class SailorTrainController : TabItemController
 	/// </summary>
 	private void TrainSaveRequest()
 	{
-		SocketNetCommand socketNetCommand = new SocketNetCommand(1036, new CallableAction<JsonValue>(TrainSaveRequestSuccess), new CallableAction<JsonValue>(TrainSaveRequestFail));
+		SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_SAILOR_TRAIN_SAVE, new CallableAction<JsonValue>(TrainSaveRequestSuccess), new CallableAction<JsonValue>(TrainSaveRequestFail));
 		socketNetCommand.AddField("id", currentItem_.GetSailor().GetID());
 		JsonValue jsonValue = JsonValue.Object();
 		jsonValue.Add(trainBattle_.GetPropType(), trainBattle_.GetValue());

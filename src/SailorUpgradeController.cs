@@ -184,7 +184,7 @@ public class SailorUpgradeController : TabItemController
 	private void MoneyUpgrade( )
 	{
 		// Same command as Upgrade, plus useMoney=1 so the server charges money instead of a book.
-		loadCommand_ = new SocketNetCommand(1022, CallableAdapter.Create<JsonValue>(OnUpgradeSuccess));
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_UPGRADE_SAILOR, CallableAdapter.Create<JsonValue>(OnUpgradeSuccess));
 		
 		JsonValue jsons = new JsonValue ();
 		jsons.Add ("id", currentItem_.GetSailor().GetID ());
@@ -199,7 +199,7 @@ public class SailorUpgradeController : TabItemController
 	private void Upgrade( int type )
 	{
 		currentBookType_ = type;
-		loadCommand_ = new SocketNetCommand(1022, CallableAdapter.Create<JsonValue>(OnUpgradeSuccess));
+		loadCommand_ = new SocketNetCommand(NetProtocol.ON_UPGRADE_SAILOR, CallableAdapter.Create<JsonValue>(OnUpgradeSuccess));
 		
 		JsonValue jsons = new JsonValue ();
 		jsons.Add ("id", currentItem_.GetSailor().GetID ());

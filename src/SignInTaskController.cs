@@ -187,7 +187,7 @@ public class SignInTaskController : UIRootComponent
 
     private void RequestReward()
     {
-        SocketNetCommand socket = new SocketNetCommand((short)1060, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
+        SocketNetCommand socket = new SocketNetCommand(NetProtocol.ON_RECEIVE_REWARD, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
         socket.AddField("taskId", this.currentTask_.GetID());
         SocketManager.GetInstance().Send(socket);
     }

@@ -183,7 +183,7 @@ public class SocketManager {
 			if (PlayerInfo.GetInstance().GetUserId() == null || PlayerInfo.GetInstance().GetUserId().Equals(string.Empty))
 				return;
 
-			SocketNetCommand command = new SocketNetCommand(1001, SyncBasicOver);
+			SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, SyncBasicOver);
 			command.SetIsBlock(false);
 			command.SetDoGlobalHandle(false);
 			command.SetIsSyncDayData(false);
@@ -227,7 +227,7 @@ public class SocketManager {
 	
 	private void SyncBasicData(JsonValue json)
 	{
-		SocketNetCommand command = new SocketNetCommand(1001, SyncBasicOver);
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, SyncBasicOver);
 		GetInstance().Send(command);
 	}
 	
@@ -239,7 +239,7 @@ public class SocketManager {
 
 	private void SyncBasicAndCabinData(JsonValue json)
 	{
-		SocketNetCommand command = new SocketNetCommand(1001, SyncBasicAndCabinDataSuccess);
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, SyncBasicAndCabinDataSuccess);
 		GetInstance().Send(command);
 	}
 	
@@ -252,7 +252,7 @@ public class SocketManager {
 	
 	private void SyncAllData(JsonValue json)
 	{
-		SocketNetCommand command = new SocketNetCommand(1001, SyncAllDataSuccess);
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, SyncAllDataSuccess);
 		GetInstance().Send(command);
 	}
 	
@@ -269,7 +269,7 @@ public class SocketManager {
 
 	private void LoadSailors()
 	{
-		SocketNetCommand command = new SocketNetCommand(902, LoadSailorsSuccess);
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOADSAILORS, LoadSailorsSuccess);
 		GetInstance().Send(command);
 	}
 	
@@ -283,7 +283,7 @@ public class SocketManager {
 	
 	private void LoadCabin()
 	{
-		SocketNetCommand command = new SocketNetCommand(901, LoadCabinSuccess);
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOADCABINS, LoadCabinSuccess);
 		GetInstance().Send(command);
 	}
 	

@@ -136,7 +136,7 @@ public class StoryController : UIMaskComponent
     {
         // Command 1082 sends only the story id; the server reply gives the new stamina and the
         // rewards.
-        SocketNetCommand hm = new SocketNetCommand(1082, QuickBattleSuccess, OnStoryFail);
+        SocketNetCommand hm = new SocketNetCommand(NetProtocol.ON_QUICK_BATTLE, QuickBattleSuccess, OnStoryFail);
         hm.AddField("storyId", story_.GetStoryId());
         SocketManager.GetInstance().Send(hm);
     }
@@ -176,7 +176,7 @@ public class StoryController : UIMaskComponent
             SessionManager.GetInstance().SetStoryPage(jz);
         }
         SocketNetCommand hm = null;
-        hm = new SocketNetCommand(1080, OnStorySuccess, OnStoryFail);
+        hm = new SocketNetCommand(NetProtocol.ON_FINISH_STORY, OnStorySuccess, OnStoryFail);
         JsonValue ls = JsonValue.Array();
         // The server expects an array of player ids, even though it holds just this player.
         ls.Add(PlayerInfo.GetInstance().GetUserId());

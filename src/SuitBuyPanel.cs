@@ -25,7 +25,7 @@ public class SuitBuyPanel : RequireBuyPanel
 		else
 		{
 			// Command 1201 is the suit purchase; the result arrives in OnBuySuccess.
-			SocketNetCommand request = new SocketNetCommand(1201, OnBuySuccess);
+			SocketNetCommand request = new SocketNetCommand(NetProtocol.ON_BUY_SUIT, OnBuySuccess);
 			request.AddField("suit", requireConfig_.id_);
 			SocketManager.GetInstance().Send(request);
 		}

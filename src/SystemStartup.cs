@@ -116,7 +116,7 @@ public class SystemStartup : MonoBehaviour
 	{
 		// Request 300 is non-blocking and goes without the game ID, since no server has been
 		// chosen yet.
-		SocketNetCommand socketNetCommand = new SocketNetCommand((short)300, new ActionCallable(GetServerSuccess), new ActionCallable(GetServerFail));
+		SocketNetCommand socketNetCommand = new SocketNetCommand(NetProtocol.ON_GET_SERVERS, new ActionCallable(GetServerSuccess), new ActionCallable(GetServerFail));
 		socketNetCommand.SetIsBlock(false);
 		socketNetCommand.SetHost("203.0.113.10");
 		socketNetCommand.SetPort(2234);

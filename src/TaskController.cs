@@ -126,7 +126,7 @@ public class TaskController : UIRootComponent
 
     public virtual void RequestReward()
     {
-        this.loadCommand_ = new SocketNetCommand((short)1060, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
+        this.loadCommand_ = new SocketNetCommand(NetProtocol.ON_RECEIVE_REWARD, new ActionCallable<JsonValue>(this.OnReceiveRewardSuccess), new ActionCallable<JsonValue>(this.OnReceiveRewardFail));
         this.loadCommand_.AddField("taskId", this.currentItem_.GetTask().GetID());
         SocketManager.GetInstance().Send(this.loadCommand_);
     }

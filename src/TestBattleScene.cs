@@ -32,7 +32,7 @@ public class TestBattleScene : BattlePlayerScene {
 		JsonValue defends = jsonData.Get("defend");
 		// Points the socket at a fixed test host and port before sending the command.
 		SocketManager.GetInstance().SetIPAddress("203.0.113.10", 1234);
-		SocketNetCommand c = new SocketNetCommand(1081, OnTestBattle);
+		SocketNetCommand c = new SocketNetCommand(NetProtocol.ON_TEST_BATTLE, OnTestBattle);
         c.AddField("attacks", attacks);
         c.AddField("defends", defends);
         // Command 1081 is sent without the GID and MAC fields.

@@ -219,7 +219,7 @@ public class VIPController : UIRootComponent
 		
 		// Command 1005 claims the reward for rewardVipLevel_; the reply is handled in
 		// OnGetRewardSuccess.
-		SocketNetCommand command = new SocketNetCommand((short)1005, new JsonCallback(OnGetRewardSuccess));
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_GET_VIP_REWARD, new JsonCallback(OnGetRewardSuccess));
 		command.AddField("vipLevel", rewardVipLevel_);
 		SocketManager.GetInstance().Send(command);
 	}
@@ -244,7 +244,7 @@ public class VIPController : UIRootComponent
 		
 		// Command 1001 reloads the basic player data, so the claimed level counts as rewarded
 		// before the screen refreshes.
-		SocketNetCommand command = new SocketNetCommand((short)1001, new JsonCallback(OnSyncBasicData));
+		SocketNetCommand command = new SocketNetCommand(NetProtocol.ON_LOGIN, new JsonCallback(OnSyncBasicData));
 		SocketManager.GetInstance().Send(command);
 	}
 	

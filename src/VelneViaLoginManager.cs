@@ -76,7 +76,7 @@ public class VelneViaLoginManager
 	
 	public virtual void VelneViaThirdLogin (string account, int type)
 	{		
-		SocketNetCommand command		= new SocketNetCommand(401, new JsonCallable(VelneViaLoginSuccess), new JsonCallable(VelneViaLoginFail));
+		SocketNetCommand command		= new SocketNetCommand(NetProtocol.ON_VELNEVIA_LOGIN, new JsonCallable(VelneViaLoginSuccess), new JsonCallable(VelneViaLoginFail));
 		command.UnAddGID();
 		command.SetHost("203.0.113.10");
 		command.SetPort(2234);
@@ -140,7 +140,7 @@ public class VelneViaLoginManager
 	
 	public virtual void VelneViaThirdBindingAccount (string account)
 	{
-		SocketNetCommand command		= new SocketNetCommand(401, new JsonCallable(VelneViaThirdBindingAccountSuccess), new JsonCallable(VelneViaThirdBindingAccountFail));
+		SocketNetCommand command		= new SocketNetCommand(NetProtocol.ON_VELNEVIA_LOGIN, new JsonCallable(VelneViaThirdBindingAccountSuccess), new JsonCallable(VelneViaThirdBindingAccountFail));
 		command.UnAddGID();
 		command.SetHost("203.0.113.10");
 		command.SetPort(2234);
@@ -164,7 +164,7 @@ public class VelneViaLoginManager
 	public virtual void BindingAccount (ICallable callback)
 	{
 		bindingCallabck_				= callback;
-		SocketNetCommand command		= new SocketNetCommand(202, 
+		SocketNetCommand command		= new SocketNetCommand(NetProtocol.ON_BINDING_ACCOUNT, 
 			new JsonCallable(BindingAccountSuccess), new JsonCallable(BindingAccountFail));
 		command.AddField("oldLoginId", SessionManager.GetInstance().GetLoginId());
 		command.AddField("loginId", GetLoginId());

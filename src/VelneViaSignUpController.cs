@@ -81,7 +81,7 @@ public class VelneViaSignUpController : UIRootComponent
 	
 	public virtual void VelneViaSignUp (string account, string password)
 	{
-		SocketNetCommand command		= new SocketNetCommand(400, 
+		SocketNetCommand command		= new SocketNetCommand(NetProtocol.ON_VELNEVIA_SIGN_UP, 
 			new JsonCallable(VelneViaSignUpSuccess), new JsonCallable(VelneViaSignUpFail));
 		command.UnAddGID();
 		command.SetHost("203.0.113.10");
