@@ -74,10 +74,10 @@ public class FishPanelController : UIComponent
 	/// </summary>
 	public virtual void OnPress (bool isDown)
 	{
-		float cd = FishManager.GetInstance().GetFishCannonConfig().cannonCD_;
-
 		if(!isDown)
 			return;
+		float cd = FishManager.GetInstance().GetFishCannonConfig().cannonCD_;
+
 		FishInfo fishInfo = FishManager.GetInstance().GetFishInfo();
 		if(fishInfo == null || fishInfo.GetRemainBullet()<=0)
 			return;

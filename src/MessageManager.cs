@@ -95,9 +95,7 @@ public class MessageManager
 
     public virtual void Clear()
     {
-        isDisplay_ = false;
-        isTipWorking_ = false;
-        isDialogWorking_ = false;
+        DisableDisplay();
         dialogMsgQueue_.Clear();
         tipMsgQueue_.Clear();
     }

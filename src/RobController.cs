@@ -441,12 +441,12 @@ public class RobController : TabItemController {
 	
 	public virtual void OnRequestRob() {
 
-		SocketNetCommand netCommand = new SocketNetCommand((short)GameRequest.RqPillageReady, OnRobSuccess, OnRobFail);
-		netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
 		// The held enemy may have been dropped while a confirmation was open; nothing is sent then.
 		if(null == enemyRobPlayerInfo_) {
 			return;
 		}
+		SocketNetCommand netCommand = new SocketNetCommand((short)GameRequest.RqPillageReady, OnRobSuccess, OnRobFail);
+		netCommand.AddField("gpId", PlayerInfo.GetInstance().GetUserId());
 		netCommand.AddField("targetGpId", enemyRobPlayerInfo_.GetUserId());
 		// Sends back the same token ids the enemy was shown with, taken from GetSailorTokensJson.
 		netCommand.AddField("sailorTokens", enemyRobPlayerInfo_.GetSailorTokensJson());
