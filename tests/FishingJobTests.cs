@@ -44,9 +44,7 @@ namespace GameTests
 				Game.Edit(data, "configs/GameConfigFishScene.json", "\"caughtRateBegin\":0.8", "\"caughtRateBegin\":1");
 				Game.Edit(data, "configs/GameConfigFishScene.json", "\"sceneDampFactor\":1,", "\"sceneDampFactor\":1000,");
 			}))) {
-				game.Ship();
-				game.OpenCabin();
-				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
+				game.OpenFish();
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);
 				LayOut(FishManager.GetInstance());
@@ -75,9 +73,7 @@ namespace GameTests
 		public void PauseDialogHidesTheMaskWhenCancelled()
 		{
 			using (Game game = new Game(Game.Cabin(Game.FISH))) {
-				game.Ship();
-				game.OpenCabin();
-				game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
+				game.OpenFish();
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_/bulletLabel_") != null);
 				game.Do("wait 1", "send fishController_ OnPause fishController_", "wait 1");

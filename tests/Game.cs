@@ -201,6 +201,17 @@ namespace GameTests
 		}
 
 		/// <summary>
+		/// Logs in and opens the fishing page from its cabin, once the page shows the sample's plays left.
+		/// </summary>
+		public Game OpenFish()
+		{
+			Ship();
+			OpenCabin();
+			Until(() => Find("FishPanel(Clone)") != null && Show("FishPanel(Clone)").Contains("Plays left: 2"));
+			return this;
+		}
+
+		/// <summary>
 		/// The server stand-in prints each request it gets ("CODE BODY"); a test reads them from standard output.
 		/// </summary>
 		public sealed class Requests : IDisposable

@@ -175,7 +175,7 @@ namespace GameTests
 		{
 			string msgs = "\"msgs\":[{\"type\":10000,\"hp1\":100,\"hp2\":120,\"attack1\":10,\"attack2\":12,\"armor1\":5,\"armor2\":6,\"motion1\":3,\"motion2\":4,\"pp1\":100,\"pp2\":105,\"newSkill\":0},"
 				+ "{\"type\":3,\"orderNo\":\"A1\",\"deltaMoney\":200,\"orinalDeltaMoney\":100}],";
-			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1700.json", "{\"sc\":0,", "{\"sc\":0," + msgs))))) {
+			using (Game game = new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1700.json", "{\"sc\":0,", "{\"sc\":0," + msgs))).OpenFish()) {
 				game.Until(() => game.Find("LevelUpTipPanel(Clone)") != null);
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				game.Until(() => Application.loadedLevelName == "Fish" && game.Find("fishController_") != null);
@@ -232,18 +232,10 @@ namespace GameTests
 			}
 		}
 
-		static Game OpenFish(Game game)
-		{
-			game.Ship();
-			game.OpenCabin();
-			game.Until(() => game.Find("FishPanel(Clone)") != null && game.Show("FishPanel(Clone)").Contains("Plays left: 2"));
-			return game;
-		}
-
 		[Fact]
 		public void FishingEntersFiresCommitsAndTakesTheChampionReward()
 		{
-			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH))))
+			using (Game game = new Game(Game.Cabin(Game.FISH)).OpenFish())
 			using (Game.Requests requests = new Game.Requests()) {
 				string scene = game.Show("preFishSceneItem_(Clone)");
 				Assert.Contains("bestNameTxt [label: Ahab]", scene);
@@ -269,7 +261,7 @@ namespace GameTests
 		[Fact]
 		public void FishingRefusesEntryWithoutCoins()
 		{
-			using (Game game = OpenFish(new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":100")))))
+			using (Game game = new Game(Game.Cabin(Game.FISH, data => Game.Edit(data, "1001.json", "\"coin\":5000", "\"coin\":100"))).OpenFish())
 			using (Game.Requests requests = new Game.Requests()) {
 				game.Do("send preFishSceneItem_(Clone) OnButtonDown preFishSceneItem_(Clone)");
 				Assert.Contains(LanguageManager.GetInstance().GetText("basic_no_coin"), game.Show("WeakTipPanel(Clone)"));
