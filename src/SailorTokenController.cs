@@ -100,11 +100,12 @@ public class SailorTokenController : UIRootComponent
 	}
 
 	/// <summary>
-	/// Acts on the first sorted row; with an empty list the target is null.
+	/// Acts on the first sorted row; with an empty list there is nothing to act on.
 	/// </summary>
 	public virtual void OnExchangeTopItem()
 	{
-		OnSelectItem(topItem_, false);
+		if (topItem_ != null)
+			OnSelectItem(topItem_, false);
 	}
 
 	/// <summary>

@@ -144,7 +144,8 @@ public class SailorTokenManager : RootManager
 	}
 
 	/// <summary>
-	/// A token not yet tracked is created with the cost amount as its count, the same as Add.
+	/// A token not yet tracked is created with a count of 0, as DecNum leaves a cost larger than the
+	/// count.
 	/// </summary>
 	public virtual void Cost(KnapsackItem k)
 	{
@@ -162,7 +163,7 @@ public class SailorTokenManager : RootManager
 		}
 		else
 		{
-			tokenData_[sailor.GetID()] = CreateTokenInfo(sailor.GetID(), num);
+			tokenData_[sailor.GetID()] = CreateTokenInfo(sailor.GetID(), 0);
 		}
 	}
 

@@ -71,6 +71,30 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void ExchangeTopWithNoTokensDoesNothing()
+		{
+			using (Game.Requests requests = new Game.Requests())
+			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.CLUB))) {
+				game.OpenCabin();
+				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem", "wait 1");
+				Assert.DoesNotContain("Exception: ", requests.ToString());
+				Assert.DoesNotContain("1031 ", requests.ToString());
+			}
+		}
+
+		[Fact]
+		public void CostOfATokenNotHeldLeavesNone()
+		{
+			using (Game game = Game.ShipWithBag("{\"type\":200,\"num\":12,\"data\":\"501\"}", more: Game.Cabin(Game.CLUB, data =>
+				Game.Edit(data, "1031.json", "\"costInfo\":[", "\"costInfo\":[{\"type\":200,\"num\":2,\"data\":\"504\"},")))) {
+				game.OpenCabin();
+				game.Do("send SailorTokenPanel(Clone) OnExchangeTopItem");
+				game.Until(() => PlayerInfo.GetInstance().GetCurShip().GetSailorList().Count == 3);
+				Assert.Equal(0, SailorTokenManager.GetInstance().GetToken(504).GetNum());
+			}
+		}
+
+		[Fact]
 		public void CollectionShowsProgressDetailsAndPartners()
 		{
 			using (Game game = Game.ShipWithBag(more: Game.Cabin(Game.LIBRARY))) {
