@@ -26,7 +26,7 @@ public class MagicController : SkillEffectController {
 
 	/// <summary>
 	/// Process plays on the caster and hit plays on the target, each waiting for the previous one
-	/// to end. isFinish_ is set only when a hit stage exists.
+	/// to end. isFinish_ is set once the stages that exist have played.
 	/// </summary>
 	public override IEnumerator StartPlay() {		
 		if(!effectConfig_.process_.IsNull()) {
@@ -36,7 +36,7 @@ public class MagicController : SkillEffectController {
 		if(!effectConfig_.hit_.IsNull()) {
 			effectPlayer_ = EffectPlayer.Create(effectConfig_.hit_, targetShip_.GetGameObject(), myShip_, targetShip_);
 			yield return StartCoroutine(effectPlayer_.PlayEnd());
-			isFinish_ = true;
 		}
+		isFinish_ = true;
 	}
 }

@@ -53,8 +53,8 @@ public class ShotController: SkillEffectController
 		if(!this.effectConfig_.hit_.IsNull()) {
 			this.effectPlayer_ = EffectPlayer.Create(this.effectConfig_.hit_, this.targetShip_.GetGameObject(), this.myShip_, this.targetShip_);
 			yield return StartCoroutine(this.effectPlayer_.PlayEnd());
-			isFinish_ = true;
 		}
+		isFinish_ = true;
 	}
 
 	private IEnumerator CastAttackUpdate()
