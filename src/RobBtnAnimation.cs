@@ -97,9 +97,9 @@ public class RobBtnAnimation : MonoBehaviour
         // IsFinish reports false from here until the position sequence completes.
         isFinish_ = false;
 		
-		transform.localPosition = sourcePos_;
-		
         OpenPanel();
+		
+		transform.localPosition = sourcePos_;
 
 
         foreach (UIWidget ui in btnWidgets)
@@ -132,6 +132,7 @@ public class RobBtnAnimation : MonoBehaviour
 
     public virtual void OpenDirect()
     {
+        OpenPanel();
         transform.localPosition = destPos_;
         foreach (UIWidget ui in btnWidgets)
         {

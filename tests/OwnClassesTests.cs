@@ -1,10 +1,11 @@
+using UnityEngine;
 using Xunit;
 
 namespace GameTests
 {
 	/// <summary>
 	/// The game's own classes that the replies and screens rest on: the JSON reading and writing,
-	/// the texts, the frame-polled timer and the money check.
+	/// the texts, the frame-polled timer, the money check and the reward button's slide.
 	/// </summary>
 	public class OwnClassesTests
 	{
@@ -72,6 +73,28 @@ namespace GameTests
 			Assert.False(MoneyTypeHelper.CheckEnough(MoneyType.Coin, 501));
 			Assert.True(MoneyTypeHelper.CheckEnough(MoneyType.Diamond, 20));
 			Assert.False(MoneyTypeHelper.CheckEnough(MoneyType.Diamond, 21));
+		}
+
+		[Fact]
+		public void RewardButtonSlidesInThePanelsSpace()
+		{
+			// A panel moved off its parent's origin; the button starts under it, as the prefab holds it.
+			using Game game = new Game();
+			Transform panel = new GameObject("panel").transform;
+			panel.parent = new GameObject("root").transform;
+			panel.localPosition = new Vector3(100, 50, 0);
+			RobBtnAnimation anim = new GameObject("button").AddComponent<RobBtnAnimation>();
+			anim.transform.parent = panel;
+			anim.transform.localPosition = new Vector3(20, 10, 0);
+			anim.btnWidgets = new UIWidget[0];
+			anim.isPanelChange = true;
+			anim.hideOffsetX = 40;
+			anim.StartImpl();
+			anim.PlayAnimation().MoveNext();
+			Assert.Equal(new Vector3(-20, 10, 0), anim.transform.localPosition);
+			anim.FinishPlay();
+			anim.OpenDirect();
+			Assert.Equal(new Vector3(120, 60, 0), anim.transform.position);
 		}
 	}
 }
